@@ -1,0 +1,58 @@
+namespace Braredex.Vikings.Server.API
+{
+    /// <summary>
+    /// Names repeat StatisticType but the numbers differ. KillUnits is 41 here and 1 there, so a
+    /// cast between the two changes meaning; map them by name.
+    /// </summary>
+    public enum AllianceStatisticsType
+    {
+        Undefined,
+        HelpRequested,
+        HelpConfirmed,
+        HelpResources,
+        HelpStone,
+        HelpWood,
+        HelpFood,
+        HelpMetal,
+        HelpSilver,
+        ReinforceLostUnits,
+        ReinforceKillUnits,
+        ReinforceSend,
+        ReinforceBattle,
+        ReinforceBattleWin,
+        ReinforceBattleLost,
+        OpenPresents,
+        MaxPower,
+        MarchDistance,
+        Battles,
+        Wins,
+        Losts,
+        Attack,
+        WinAttack,
+        LostAttack,
+        Defences,
+        WinDefence,
+        LostDefence,
+        AttackTown,
+        WinAttackTown,
+        LostAttackTown,
+        DefenceTown,
+        WinDefenceTown,
+        LostDefenceTown,
+        AttackLocation,
+        WinAttackLocation,
+        LostAttackLoaction,
+        DefenceLocation,
+        WinDefenceLocation,
+        LostDefenceLocation,
+        WinDefenceSpy,
+        LostDefenceSpy,
+        KillUnits,
+        LostUnits,
+        TrainUnits,
+        RecoverUnits,
+        TrainSpy,
+        RecoverSpy,
+        KillSpy
+    }
+}

@@ -1,0 +1,21 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+/// <summary>
+/// Статус задачи.
+/// </summary>
+public enum TaskStatus
+{
+/// <summary>
+/// Zero is unset. States run from 1 to 4, Inactive through Closed.
+/// </summary>
+Undefined = 0,
+/// Неактивна.
+Inactive = 1,
+/// Активна. Можно выполнять.
+Active = 2,
+/// Выполнена. Нужно получить награду.
+Completed = 3,
+/// Закрыта. Закончилось время действия.
+Closed = 4,
+}
+}

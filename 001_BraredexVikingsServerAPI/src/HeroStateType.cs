@@ -1,0 +1,12 @@
+namespace Braredex.Vikings.Server.API
+{
+    /// <summary>
+    /// Free is 1 and Attack 2. An unset state reads as Undefined.
+    /// </summary>
+    public enum HeroStateType
+    {
+        Undefined,
+        Free,       // Свободен
+        Attack  	// Героя послали в поход который КОГДА ТО ЕЩЕ НЕ ЗАКОНЧИЛСЯ
+    }
+}

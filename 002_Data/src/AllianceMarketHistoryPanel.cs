@@ -1,0 +1,12 @@
+/// <summary>
+/// Captioned window holding the history content.
+/// </summary>
+public class AllianceMarketHistoryPanel : CaptionPanel
+{
+  protected override void CreateControls()
+  {
+    base.CreateControls();
+    this.Caption = Language.ClanStore_Dialog.ClanPurchaseHistory;
+    this.AddChild((DynamicControl) new AllianceMarketHistoryContent(), -1);
+  }
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Captioned window for the store main menu, with background enabled.
+/// </summary>
+public class AllianceMarketMainMenuPanel : CaptionPanel
+{
+  protected override void CreateControls()
+  {
+    base.CreateControls();
+    this.Caption = Language.ClanStore_Dialog.ClanStore;
+    this.AddChild((DynamicControl) new AllianceMarketMainMenuPanelContent(true), -1);
+  }
+}

@@ -1,0 +1,25 @@
+internal class ChangeTownNamePanel : CompactDialog
+{
+    public ChangeTownNamePanel() : base(null)
+    {
+    }
+
+
+    protected override void CreateControls()
+    {
+        base.CreateControls();
+
+        // Width 570 matches the caption control width.
+        this._compactSize.X = 570;
+
+        // header
+        this.AddCompactControl(
+            this.AddChild((DynamicControl)
+                          new DialogCaptionControl(Language.Stronghold_Dialog.Connected_Win_Name_ChangeCityName, null,
+                                                   570)));
+
+        var alertBg = this.AddChild((DynamicControl)new AlertBackgroundControl());
+
+        this.AddCompactControl(alertBg.AddChild((DynamicControl) new ChangeTownNameBlock()));
+    }
+}

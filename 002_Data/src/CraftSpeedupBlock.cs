@@ -1,0 +1,36 @@
+using Core;
+using Data;
+using Braredex.Vikings.Server.API.Dictionary;
+
+/// <summary>
+/// Speedup block for crafting queues in the user's craft queue.
+/// </summary>
+public class CraftSpeedupBlock : SpeedupBlock
+{
+    protected override void CraftUpdated()
+    {
+        base.CraftUpdated();
+
+        _checkFreeSpeedup = true;
+
+        // When the entry has gone, the block keeps its previous description and queue data.
+        if (!Game.User.CraftQueue.ContainsKey(Data.QueueKey))
+        {
+            return;
+        }
+
+        var queue = Game.User.CraftQueue[Data.QueueKey];
+
+        Description = string.Format(Language.SpeedUpProcess_Dialog.CreatingItemInProgress, Game.Dictionary.Armors[queue.Id].Name);
+        _queueData = queue;
+    }
+
+    public override void FreeBoostClick()
+    {
+        base.FreeBoostClick();
+
+        // The base handler runs first. Completion always targets the user's current city, not
+        // Data.CityId.
+        Server.Craft.CompleteCraft(Game.User.CurrentCityId, Data.QueueKey);
+    }
+}

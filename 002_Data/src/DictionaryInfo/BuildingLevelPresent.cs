@@ -1,0 +1,23 @@
+using Braredex.Vikings.Server.API.Dictionary;
+
+namespace DictionaryInfo
+{
+    /// <summary>
+    /// Item granted on reaching a building level.
+    /// </summary>
+    public class BuildingLevelPresent
+    {
+        public BuildingLevelPresent(PresentType type, int itemId, int count)
+        {
+            Type = type;
+            ItemId = itemId;
+            Count = count;
+        }
+
+        public PresentType Type { get; private set;}
+
+        public int ItemId { get; private set; }
+
+        public int Count { get; private set; }
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Offsets this object from the camera position relative to the map's left and top edges, scaled by
+/// Scale to give the background a slower or faster parallax.
+/// </summary>
+public class ParallaxController_v2 : MonoBehaviour
+{
+    public float Scale;
+
+    private CityView_v2 ic;
+    
+    // Use this for initialization
+	void Start ()
+	{
+        ic = FindObjectOfType<CityView_v2>();
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+        Vector3 camPos = ic.CurrentCameraPosition;
+
+        gameObject.transform.position = new Vector3((camPos.x - ic.GetLeftPosition()) * Scale, (camPos.y - ic.GetTopPosition()) * Scale, 0);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Server
+{
+    public class AnalyticsPlugin
+    {
+        public AnalyticsPlugin() { }
+    }
+}

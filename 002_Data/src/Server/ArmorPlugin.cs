@@ -1,0 +1,11 @@
+using Braredex.Vikings.Server.API;
+
+namespace Server
+{
+    public class ArmorPlugin
+    {
+        public ArmorPlugin(ServerController server)
+        {
+        }
+    }
+}
