@@ -1,0 +1,68 @@
+// Sign-in service stand-in (plain stand-in): the Facebook SDK's `FB`, `FBResult` and `Facebook.HttpMethod`.
+// The player is never logged in: Init succeeds, a login or Graph call comes back at once through the
+// caller's callback as cancelled/failed. No network.
+using System;
+
+public static class FB
+{
+    public static bool IsInitialized { get; private set; }
+
+    public static bool IsLoggedIn
+    {
+        get { return false; }
+    }
+
+    public static string UserId
+    {
+        get { return string.Empty; }
+    }
+
+    public static string AccessToken
+    {
+        get { return string.Empty; }
+    }
+
+    public static void Init(Action onInitComplete, Action<bool> onHideUnity)
+    {
+        IsInitialized = true;
+        if (onInitComplete != null)
+            onInitComplete();
+    }
+
+    public static void Login(string scope, Action<FBResult> callback)
+    {
+        if (callback != null)
+            callback(new FBResult(string.Empty, "cancelled"));
+    }
+
+    public static void Logout()
+    {
+    }
+
+    public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback)
+    {
+        if (callback != null)
+            callback(new FBResult(string.Empty, "not logged in"));
+    }
+}
+
+public class FBResult
+{
+    public FBResult(string text, string error)
+    {
+        Text = text;
+        Error = error;
+    }
+
+    public string Text { get; private set; }
+
+    public string Error { get; private set; }
+}
+
+namespace Facebook
+{
+    public enum HttpMethod
+    {
+        GET
+    }
+}
