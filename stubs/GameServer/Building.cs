@@ -1,0 +1,251 @@
+// Plain stand-in for the game's server: buildings, the building queue (blq) and the destroy queue (drq)
+// (client's BuildingPlugin). Costs and times are the flat ones of StartData.
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    internal static class BuildingHandlers
+    {
+        private const string Build = "build";
+        private const string Destroy = "destroy";
+
+        public static void Register(Server s)
+        {
+            s.StateWriters.Add((u, now, events) =>
+            {
+                var list = new List<JsonObject>();
+                foreach (var b in u.Buildings.Values)
+                    list.Add(b.ToJson());
+                events.Add(UserState.Event("bld.add", "bld", list.ToArray()));
+                foreach (var job in u.Jobs)
+                {
+                    if (job.Kind == Build)
+                        events.Add(UserState.Event("blq.add", "blq", job.ToJson(now)));
+                    else if (job.Kind == Destroy)
+                        events.Add(UserState.Event("drq.add", "drq", job.ToJson(now)));
+                }
+            });
+            s.Completions[Build] = CompleteBuild;
+            s.Completions[Destroy] = CompleteDestroy;
+            s.On("act.bda", Add);
+            s.On("act.bdu", Upgrade);
+            s.On("act.bdn", Cancel);
+            s.On("act.bds", SpeedUp);
+            s.On("act.bdc", Complete);
+            s.On("act.bdd", Delete);
+            s.On("act.dsc", DestroyCancel);
+            s.On("act.dss", DestroySpeedUp);
+            s.On("act.dcp", DestroyComplete);
+        }
+
+        private static Dictionary<int, int> Cost(int level)
+        {
+            return new Dictionary<int, int> { [1] = StartData.BuildingCostPerLevel * level, [2] = StartData.BuildingCostPerLevel * level };
+        }
+
+        /// <summary>
+        /// One building job at a time (UserWarning.ConstructQueueEmpty, 1002); the price in money when
+        /// "oid" is ObtainType.Money (2), else in resources (UserWarning.ResourceNotEnough, 1006).
+        /// </summary>
+        private static bool Pay(Context c, int level, out Dictionary<int, int> paid)
+        {
+            paid = new Dictionary<int, int>();
+            if (c.User.CountJobs(Build) + c.User.CountJobs(Destroy) > 0)
+            {
+                c.Error(1002);
+                return false;
+            }
+            if (c.Int("oid") == 2)
+                return UserHandlers.PayMoney(c, StartData.MoneyPrice * level);
+            paid = Cost(level);
+            if (!c.User.CanPay(paid))
+            {
+                c.Error(1006);
+                return false;
+            }
+            c.User.Pay(paid, c.Events);
+            return true;
+        }
+
+        /// <summary>
+        /// A new building at placement "pid": bought with money it is there at level 1 at once; otherwise it
+        /// is added at level 0 and queued to level 1.
+        /// </summary>
+        private static void Add(Context c)
+        {
+            Dictionary<int, int> paid;
+            if (!Pay(c, 1, out paid))
+                return;
+            var b = new Building { Key = c.User.NextKey(), Id = c.Int("bid"), PlacementId = c.Int("pid"), Rotation = c.Int("r") };
+            c.User.Buildings[b.Key] = b;
+            if (c.Int("oid") == 2)
+            {
+                b.Level = 1;
+                c.Events.Add(UserState.Event("bld.add", "bld", b.ToJson()));
+                return;
+            }
+            c.Events.Add(UserState.Event("bld.add", "bld", b.ToJson()));
+            Queue(c, b, paid);
+        }
+
+        private static void Upgrade(Context c)
+        {
+            Building b;
+            if (!c.User.Buildings.TryGetValue(c.Int("bkk"), out b))
+            {
+                c.Error(206);
+                return;
+            }
+            Dictionary<int, int> paid;
+            if (!Pay(c, b.Level + 1, out paid))
+                return;
+            if (c.Int("oid") == 2)
+            {
+                b.Level++;
+                c.Events.Add(UserState.Event("bld.upd", "bld", b.ToJson()));
+                return;
+            }
+            Queue(c, b, paid);
+        }
+
+        private static void Queue(Context c, Building b, Dictionary<int, int> paid)
+        {
+            int level = b.Level + 1;
+            var job = c.User.AddJob(Build, StartData.BuildingSecondsPerLevel * level, paid);
+            job.Fields = new JsonObject { ["ckk"] = job.Key, ["bkk"] = b.Key, ["bid"] = b.Id, ["l"] = level, ["pid"] = b.PlacementId, ["r"] = b.Rotation };
+            c.Events.Add(UserState.Event("blq.add", "blq", job.ToJson(job.Start)));
+        }
+
+        private static void CompleteBuild(UserState u, Job job, List<JsonObject> events)
+        {
+            Building b;
+            if (u.Buildings.TryGetValue(job.Int("bkk"), out b))
+            {
+                b.Level = job.Int("l");
+                events.Add(UserState.Event("bld.upd", "bld", b.ToJson()));
+                if (b.Id == StartData.CastleId)
+                    events.Add(u.ProfileEvent());
+            }
+            events.Add(UserState.Event("blq.del", "blq", new JsonObject { ["ckk"] = job.Key, ["bkk"] = job.Int("bkk") }));
+        }
+
+        /// <summary>
+        /// A queue key that is gone (the job just ended) is not an error: the answer is the plain echo.
+        /// </summary>
+        private static Job Find(Context c, string kind, string keyName)
+        {
+            return c.User.FindJob(kind, c.Int(keyName));
+        }
+
+        private static void Cancel(Context c)
+        {
+            var job = Find(c, Build, "ckk");
+            if (job == null)
+                return;
+            c.User.Jobs.Remove(job);
+            c.User.Pay(job.Paid, c.Events, -1);
+            c.Events.Add(UserState.Event("blq.del", "blq", new JsonObject { ["ckk"] = job.Key, ["bkk"] = job.Int("bkk") }));
+            Building b;
+            if (c.User.Buildings.TryGetValue(job.Int("bkk"), out b) && b.Level == 0)
+            {
+                c.User.Buildings.Remove(b.Key);
+                c.Events.Add(UserState.Event("bld.del", "bld", b.ToJson()));
+            }
+        }
+
+        /// <summary>
+        /// Finishes the job at once, for the money price when "m" is set; the echo carries the queue entry.
+        /// </summary>
+        private static void SpeedUp(Context c)
+        {
+            var job = Find(c, Build, "ckk");
+            if (job == null)
+                return;
+            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                return;
+            if (!ItemHandlers.Use(c, c.Int("iid")))
+                return;
+            c.User.Complete(c.Server, job, c.Events);
+            c.Events.Add(UserState.Event(c.Command, "blq", job.ToJson(job.End)));
+        }
+
+        private static void Complete(Context c)
+        {
+            var job = Find(c, Build, "ckk");
+            if (job != null)
+                c.User.Complete(c.Server, job, c.Events);
+        }
+
+        /// <summary>
+        /// Removing a building goes through the destroy queue; with "m" (money) or "it" (an item) it is
+        /// removed at once.
+        /// </summary>
+        private static void Delete(Context c)
+        {
+            Building b;
+            if (!c.User.Buildings.TryGetValue(c.Int("bkk"), out b))
+            {
+                c.Error(206);
+                return;
+            }
+            if (c.User.CountJobs(Build) + c.User.CountJobs(Destroy) > 0)
+            {
+                c.Error(1029);
+                return;
+            }
+            var job = c.User.AddJob(Destroy, StartData.BuildingSecondsPerLevel * System.Math.Max(1, b.Level), new Dictionary<int, int>());
+            job.Fields = new JsonObject { ["dkk"] = job.Key, ["bkk"] = b.Key, ["bid"] = b.Id, ["l"] = b.Level, ["pid"] = b.PlacementId };
+            if (c.Flag("m") || c.Flag("it"))
+            {
+                if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                {
+                    c.User.Jobs.Remove(job);
+                    return;
+                }
+                c.User.Complete(c.Server, job, c.Events);
+                return;
+            }
+            c.Events.Add(UserState.Event("drq.add", "drq", job.ToJson(job.Start)));
+        }
+
+        private static void CompleteDestroy(UserState u, Job job, List<JsonObject> events)
+        {
+            Building b;
+            if (u.Buildings.TryGetValue(job.Int("bkk"), out b))
+            {
+                u.Buildings.Remove(b.Key);
+                events.Add(UserState.Event("bld.del", "bld", b.ToJson()));
+            }
+            events.Add(UserState.Event("drq.del", "drq", new JsonObject { ["dkk"] = job.Key, ["bkk"] = job.Int("bkk") }));
+        }
+
+        private static void DestroyCancel(Context c)
+        {
+            var job = Find(c, Destroy, "dkk");
+            if (job == null)
+                return;
+            c.User.Jobs.Remove(job);
+            c.Events.Add(UserState.Event("drq.del", "drq", new JsonObject { ["dkk"] = job.Key, ["bkk"] = job.Int("bkk") }));
+        }
+
+        private static void DestroySpeedUp(Context c)
+        {
+            var job = Find(c, Destroy, "dkk");
+            if (job == null)
+                return;
+            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                return;
+            if (!ItemHandlers.Use(c, c.Int("iid")))
+                return;
+            c.User.Complete(c.Server, job, c.Events);
+        }
+
+        private static void DestroyComplete(Context c)
+        {
+            var job = Find(c, Destroy, "dkk");
+            if (job != null)
+                c.User.Complete(c.Server, job, c.Events);
+        }
+    }
+}

@@ -1,0 +1,112 @@
+// Plain stand-in for the game's server: research levels (rsc) and the research queue (rsq) (client's
+// ResearchPlugin). Entries are { "rid": ResearchType, "l": level }, queue entries add "ekk", "t", "s".
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    internal static class ResearchHandlers
+    {
+        private const string Research = "research";
+
+        public static void Register(Server s)
+        {
+            s.StateWriters.Add((u, now, events) =>
+            {
+                var list = new List<JsonObject>();
+                foreach (var p in u.Research)
+                    list.Add(new JsonObject { ["rid"] = p.Key, ["l"] = p.Value });
+                if (list.Count > 0)
+                    events.Add(new JsonObject { ["e"] = "rsc.add", ["rsc"] = new JsonArray(list.ToArray()) });
+                foreach (var job in u.Jobs)
+                {
+                    if (job.Kind == Research)
+                        events.Add(new JsonObject { ["e"] = "rsq.add", ["rsq"] = new JsonArray(job.ToJson(now)) });
+                }
+            });
+            s.Completions[Research] = CompleteResearch;
+            s.On("act.rsa", Learn);
+            s.On("act.rsu", Learn);
+            s.On("act.rss", SpeedUp);
+            s.On("act.rsc", Cancel);
+            s.On("act.rsm", Complete);
+        }
+
+        /// <summary>
+        /// The next level of "rid": at once for money ("oid" 2), else paid in food and metal and queued;
+        /// one research at a time (UserWarning.ExploreQueueEmpty, 1003).
+        /// </summary>
+        private static void Learn(Context c)
+        {
+            if (c.User.CountJobs(Research) > 0)
+            {
+                c.Error(1003);
+                return;
+            }
+            int id = c.Int("rid");
+            int level;
+            c.User.Research.TryGetValue(id, out level);
+            level++;
+            if (c.Int("oid") == 2)
+            {
+                if (!UserHandlers.PayMoney(c, StartData.MoneyPrice * level))
+                    return;
+                c.User.Research[id] = level;
+                c.Events.Add(Levels(id, level));
+                return;
+            }
+            var cost = new Dictionary<int, int> { [4] = StartData.ResearchCostPerLevel * level, [3] = StartData.ResearchCostPerLevel * level };
+            if (!c.User.CanPay(cost))
+            {
+                c.Error(1006);
+                return;
+            }
+            c.User.Pay(cost, c.Events);
+            var job = c.User.AddJob(Research, StartData.ResearchSecondsPerLevel * level, cost);
+            job.Fields = new JsonObject { ["ekk"] = job.Key, ["rid"] = id, ["l"] = level };
+            c.Events.Add(new JsonObject { ["e"] = "rsq.add", ["rsq"] = new JsonArray(job.ToJson(job.Start)) });
+        }
+
+        private static JsonObject Levels(int id, int level)
+        {
+            return new JsonObject { ["e"] = level == 1 ? "rsc.add" : "rsc.upd", ["rsc"] = new JsonArray(new JsonObject { ["rid"] = id, ["l"] = level }) };
+        }
+
+        private static void CompleteResearch(UserState u, Job job, List<JsonObject> events)
+        {
+            u.Research[job.Int("rid")] = job.Int("l");
+            events.Add(Levels(job.Int("rid"), job.Int("l")));
+            events.Add(new JsonObject { ["e"] = "rsq.del", ["rsq"] = new JsonArray(job.Fields.DeepClone()) });
+        }
+
+        private static void SpeedUp(Context c)
+        {
+            var job = c.User.FindJob(Research, c.Int("ekk"));
+            if (job == null)
+                return;
+            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                return;
+            if (!ItemHandlers.Use(c, c.Int("iid")))
+                return;
+            c.User.Complete(c.Server, job, c.Events);
+            c.Send(c.Command)["rsq"] = new JsonArray(job.ToJson(job.End));
+        }
+
+        private static void Cancel(Context c)
+        {
+            var job = c.User.FindJob(Research, c.Int("ekk"));
+            if (job == null)
+                return;
+            c.User.Jobs.Remove(job);
+            c.User.Pay(job.Paid, c.Events, -1);
+            c.Events.Add(new JsonObject { ["e"] = "rsq.del", ["rsq"] = new JsonArray(job.Fields.DeepClone()) });
+        }
+
+        private static void Complete(Context c)
+        {
+            var job = c.User.FindJob(Research, c.Int("ekk"));
+            if (job != null)
+                c.User.Complete(c.Server, job, c.Events);
+        }
+    }
+}

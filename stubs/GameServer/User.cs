@@ -1,0 +1,103 @@
+// Plain stand-in for the game's server: the user's profile, money and bookmarks (client's UserPlugin).
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    internal static class UserHandlers
+    {
+        public static void Register(Server s)
+        {
+            s.StateWriters.Add((u, now, events) =>
+            {
+                events.Add(u.ProfileEvent());
+                events.Add(new JsonObject { ["e"] = "usr.upd", ["xp"] = u.Xp, ["lvl"] = u.Level });
+                events.Add(u.MoneyEvent());
+                events.Add(new JsonObject { ["e"] = "usr.lpn", ["lpn"] = u.LoyaltyPoints });
+                events.Add(new JsonObject { ["e"] = "pwr.upd", ["v"] = u.Power, ["qp"] = 0 });
+                events.Add(new JsonObject { ["e"] = "bkq.upd", ["bq"] = 10 - u.Bookmarks.Count });
+                foreach (var b in u.Bookmarks.Values)
+                    events.Add(Bookmark("bkm.add", b));
+            });
+            s.On("act.unm", ChangeName);
+            s.On("act.uph", ChangeAvatar);
+            s.On("act.bka", AddBookmark);
+            s.On("act.bku", UpdateBookmark);
+            s.On("act.bkd", RemoveBookmark);
+        }
+
+        /// <summary>
+        /// Takes the money price when "m" is set; UserError.MoneyNotEnough (122) when there is too little.
+        /// </summary>
+        public static bool PayMoney(Context c, int price)
+        {
+            if (c.User.Money < price)
+            {
+                c.Error(122);
+                return false;
+            }
+            c.User.Money -= price;
+            c.Events.Add(c.User.MoneyEvent());
+            return true;
+        }
+
+        private static void ChangeName(Context c)
+        {
+            if (c.Flag("m") && !PayMoney(c, StartData.MoneyPrice))
+                return;
+            c.User.Name = c.Str("fn") ?? c.User.Name;
+            c.Events.Add(c.User.ProfileEvent());
+        }
+
+        private static void ChangeAvatar(Context c)
+        {
+            if (c.Flag("m") && !PayMoney(c, StartData.MoneyPrice))
+                return;
+            c.User.Photo = c.Str("ph") ?? string.Empty;
+            c.Events.Add(c.User.ProfileEvent());
+        }
+
+        private static JsonObject Bookmark(string e, JsonObject b)
+        {
+            return new JsonObject { ["e"] = e, ["bkm"] = new JsonArray(b.DeepClone()) };
+        }
+
+        private static void AddBookmark(Context c)
+        {
+            var b = new JsonObject
+            {
+                ["bkk"] = c.User.NextKey(), ["bt"] = c.Int("bt"), ["kid"] = c.Int("kid"), ["n"] = c.Str("n") ?? string.Empty,
+                ["m"] = c.Str("m") ?? string.Empty,
+                ["usr"] = new JsonObject { ["lcn"] = new JsonObject { ["lx"] = c.Int("x"), ["ly"] = c.Int("y"), ["kid"] = c.Int("kid") } }
+            };
+            c.User.Bookmarks[(int)b["bkk"]] = b;
+            c.Events.Add(Bookmark("bkm.add", b));
+            c.Send("bkq.upd")["bq"] = 10 - c.User.Bookmarks.Count;
+        }
+
+        private static void UpdateBookmark(Context c)
+        {
+            JsonObject b;
+            if (!c.User.Bookmarks.TryGetValue(c.Int("bkk"), out b))
+            {
+                c.Error(137);
+                return;
+            }
+            b["bt"] = c.Int("bt");
+            b["m"] = c.Str("m") ?? string.Empty;
+            c.Events.Add(Bookmark("bkm.upd", b));
+        }
+
+        private static void RemoveBookmark(Context c)
+        {
+            JsonObject b;
+            if (!c.User.Bookmarks.TryGetValue(c.Int("bkk"), out b))
+            {
+                c.Error(137);
+                return;
+            }
+            c.User.Bookmarks.Remove(c.Int("bkk"));
+            c.Events.Add(Bookmark("bkm.del", b));
+            c.Send("bkq.upd")["bq"] = 10 - c.User.Bookmarks.Count;
+        }
+    }
+}

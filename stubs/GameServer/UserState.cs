@@ -1,0 +1,280 @@
+// Plain stand-in for the game's server: the in-memory state of one user (one city, id 1) and its timed
+// jobs. Values are simple starting numbers, not the game's balance.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    internal class Resource
+    {
+        public int Id;
+        public double Value;
+        /// <summary>
+        /// Gain per second.
+        /// </summary>
+        public double Gain;
+        public int Capacity;
+        public DateTime At;
+
+        /// <summary>
+        /// The value now: it grows by Gain up to Capacity from the time it was last set.
+        /// </summary>
+        public double Current(DateTime now)
+        {
+            if (Value >= Capacity)
+                return Value;
+            return Math.Min(Capacity, Value + Gain * (now - At).TotalSeconds);
+        }
+
+        public void Add(double amount, DateTime now)
+        {
+            Value = Current(now) + amount;
+            At = now;
+        }
+    }
+
+    internal class Building
+    {
+        public int Key;
+        public int Id;
+        public int Level;
+        public int PlacementId;
+        public int Rotation;
+
+        public JsonObject ToJson()
+        {
+            return new JsonObject { ["bkk"] = Key, ["bid"] = Id, ["l"] = Level, ["pid"] = PlacementId, ["r"] = Rotation };
+        }
+    }
+
+    /// <summary>
+    /// A timed job: Kind names the area that finishes it (Server.Completions), Fields are sent with the
+    /// remaining time "t" and the total time "s".
+    /// </summary>
+    internal class Job
+    {
+        public string Kind;
+        public int Key;
+        public DateTime Start;
+        public DateTime End;
+        public Dictionary<int, int> Paid = new Dictionary<int, int>();
+        public JsonObject Fields = new JsonObject();
+
+        public int Int(string key)
+        {
+            return Context.ToInt(Fields[key]);
+        }
+
+        public JsonObject ToJson(DateTime now)
+        {
+            var o = (JsonObject)Fields.DeepClone();
+            o["t"] = Math.Max(0, (End - now).TotalSeconds);
+            o["s"] = (End - Start).TotalSeconds;
+            return o;
+        }
+    }
+
+    internal class Hero
+    {
+        public string Name = "Hero";
+        public int Level = 1;
+        public int Xp;
+        public int FreePoints = 1;
+        public int SkinId = 1;
+        public int Sex = 1;
+        public int State = 1;
+        public readonly Dictionary<int, int> Skills = new Dictionary<int, int>();
+    }
+
+    internal class UserState
+    {
+        public const int CityId = 1;
+
+        public readonly object Lock = new object();
+
+        public int Id;
+        public string LoginId;
+        public string Token;
+        public string Session;
+        public string Name;
+        public string Photo = string.Empty;
+        public int Level = 1;
+        public int Xp;
+        public int Money = 1000;
+        public int LoyaltyPoints;
+        public int Power = 100;
+
+        public string CityName = "Asgard";
+        public int X = 120;
+        public int Y = 240;
+        public int KingdomId = 1;
+        public int SkinId;
+        public int Population = 100;
+        public int Idle = 80;
+        public int Workers = 20;
+
+        public readonly Dictionary<int, Resource> Resources = new Dictionary<int, Resource>();
+        public readonly Dictionary<int, Building> Buildings = new Dictionary<int, Building>();
+        public readonly List<Job> Jobs = new List<Job>();
+        public readonly Dictionary<int, int> Units = new Dictionary<int, int>();
+        public readonly Dictionary<int, int> HiddenUnits = new Dictionary<int, int>();
+        public readonly Dictionary<int, int> Research = new Dictionary<int, int>();
+        public readonly Dictionary<int, int> Items = new Dictionary<int, int>();
+        public readonly HashSet<int> ClosedQuests = new HashSet<int>();
+        public readonly Dictionary<int, JsonObject> Bookmarks = new Dictionary<int, JsonObject>();
+        public readonly Hero Hero = new Hero();
+
+        private int _nextKey = 100;
+
+        /// <summary>
+        /// A new user: one city with resources, a few buildings and units, a hero and some items. The ids
+        /// are in StartData.
+        /// </summary>
+        public static UserState CreateFresh(int id, string loginId)
+        {
+            var now = DateTime.UtcNow;
+            var user = new UserState { Id = id, LoginId = loginId, Name = "Viking" + id };
+            foreach (var r in StartData.Resources)
+                user.Resources[r[0]] = new Resource { Id = r[0], Value = r[1], Gain = r[2] / 3600.0, Capacity = r[3], At = now };
+            int key = 1;
+            foreach (var b in StartData.Buildings)
+            {
+                user.Buildings[key] = new Building { Key = key, Id = b[0], PlacementId = b[1], Level = b[2] };
+                key++;
+            }
+            foreach (var u in StartData.Units)
+                user.Units[u[0]] = u[1];
+            foreach (var i in StartData.Items)
+                user.Items[i[0]] = i[1];
+            return user;
+        }
+
+        public int NextKey()
+        {
+            return _nextKey++;
+        }
+
+        public Building FindBuilding(int buildingId)
+        {
+            foreach (var b in Buildings.Values)
+            {
+                if (b.Id == buildingId)
+                    return b;
+            }
+            return null;
+        }
+
+        public Job FindJob(string kind, int key)
+        {
+            return Jobs.Find(j => j.Kind == kind && j.Key == key);
+        }
+
+        public int CountJobs(string kind)
+        {
+            return Jobs.FindAll(j => j.Kind == kind).Count;
+        }
+
+        public Job AddJob(string kind, double seconds, Dictionary<int, int> paid)
+        {
+            var now = DateTime.UtcNow;
+            var job = new Job { Kind = kind, Key = NextKey(), Start = now, End = now.AddSeconds(seconds), Paid = paid };
+            Jobs.Add(job);
+            return job;
+        }
+
+        /// <summary>
+        /// Finishes every job whose time is up by 'now', in the order they end, adding their events.
+        /// </summary>
+        public void CompleteDue(Server server, DateTime now, List<JsonObject> events)
+        {
+            var due = Jobs.FindAll(j => j.End <= now);
+            due.Sort((a, b) => a.End.CompareTo(b.End));
+            foreach (var job in due)
+                Complete(server, job, events);
+        }
+
+        public void Complete(Server server, Job job, List<JsonObject> events)
+        {
+            Jobs.Remove(job);
+            server.Completions[job.Kind](this, job, events);
+        }
+
+        /// <summary>
+        /// True when every resource of the cost is there now.
+        /// </summary>
+        public bool CanPay(Dictionary<int, int> cost)
+        {
+            var now = DateTime.UtcNow;
+            foreach (var p in cost)
+            {
+                Resource r;
+                if (!Resources.TryGetValue(p.Key, out r) || r.Current(now) < p.Value)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Takes the cost off the resources (negative: gives it back) and adds rss.upd.
+        /// </summary>
+        public void Pay(Dictionary<int, int> cost, List<JsonObject> events, int sign = 1)
+        {
+            var now = DateTime.UtcNow;
+            foreach (var p in cost)
+            {
+                Resource r;
+                if (Resources.TryGetValue(p.Key, out r))
+                    r.Add(-sign * p.Value, now);
+            }
+            events.Add(ResourcesEvent(now));
+        }
+
+        public JsonObject ResourcesEvent(DateTime now)
+        {
+            var list = new JsonArray();
+            foreach (var r in Resources.Values)
+            {
+                list.Add(new JsonObject
+                {
+                    ["rid"] = r.Id, ["v"] = Math.Floor(r.Current(now)), ["g"] = r.Gain, ["t"] = r.Gain,
+                    ["r"] = 0, ["b"] = 0, ["w"] = 0, ["u"] = 0, ["c"] = r.Capacity
+                });
+            }
+            return new JsonObject { ["e"] = "rss.upd", ["cid"] = CityId, ["rss"] = list };
+        }
+
+        public JsonObject MoneyEvent()
+        {
+            return new JsonObject { ["e"] = "usr.mny", ["mny"] = Money };
+        }
+
+        public JsonObject ProfileEvent()
+        {
+            var castle = FindBuilding(StartData.CastleId);
+            var usr = new JsonObject
+            {
+                ["uid"] = Id, ["fn"] = Name, ["ph"] = Photo, ["ul"] = Level, ["cl"] = castle != null ? castle.Level : 1,
+                ["pwr"] = Power, ["vl"] = 0,
+                ["lcn"] = new JsonObject { ["lx"] = X, ["ly"] = Y, ["kid"] = KingdomId, ["lid"] = 3, ["cid"] = CityId, ["ln"] = CityName }
+            };
+            return new JsonObject { ["e"] = "usr.prf", ["usr"] = usr };
+        }
+
+        /// <summary>
+        /// An event with the city id and one list, e.g. Event("bld.upd", "bld", building.ToJson()).
+        /// </summary>
+        public static JsonObject Event(string e, string listKey, params JsonObject[] items)
+        {
+            var list = new JsonArray();
+            foreach (var item in items)
+                list.Add(item);
+            return new JsonObject { ["e"] = e, ["cid"] = CityId, [listKey] = list };
+        }
+
+        public static JsonObject UnitJson(int unitId, int count)
+        {
+            return new JsonObject { ["uid"] = unitId, ["c"] = count };
+        }
+    }
+}
