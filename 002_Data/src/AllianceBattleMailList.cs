@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Language;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using EZData;
-using Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

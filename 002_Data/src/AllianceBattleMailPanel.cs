@@ -1,5 +1,4 @@
 using Data;
-using Language;
 
 /// <summary>
 /// Class AllianceBattleMailPanel.

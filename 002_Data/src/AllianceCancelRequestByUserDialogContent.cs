@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Language;
 using UnityEngine;
 
 /// <summary>

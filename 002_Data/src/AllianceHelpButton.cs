@@ -1,8 +1,5 @@
 using EZData;
 using UnityEngine;
-using Vikings.Ngui;
-using Vikings.Ngui.Core;
-using Vikings.Ngui.Gui;
 
 /// <summary>
 /// Button that shows how many alliance help requests are pending and opens the help panel for the

@@ -1,5 +1,4 @@
 using EZData;
-using Language;
 
 /// <summary>
 /// "Show more" row for clan lists, switching between a button text and a loading text through

@@ -1,6 +1,6 @@
 using Data;
 using System.Collections.Generic;
-using Language;
+using static Language;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

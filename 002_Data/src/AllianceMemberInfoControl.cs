@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Language;
 
 /// <summary>
 /// Row for one clan member with avatar, name, power and an action button.

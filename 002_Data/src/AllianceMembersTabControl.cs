@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Language;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using Client.Utils;
 
 /// <summary>
 /// A tappable row in the clan menu. Its caption and icon are chosen once from the menu type, and a

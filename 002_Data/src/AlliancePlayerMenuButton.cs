@@ -1,4 +1,3 @@
-using Client.Utils;
 using Data;
 using Braredex.Vikings.Server.API;
 

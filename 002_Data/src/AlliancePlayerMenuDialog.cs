@@ -1,4 +1,3 @@
-using Client.Utils;
 
 /// <summary>
 /// The frame for a member's pop-up menu. It has a caption taken from the "caption" entry and holds

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Client.Utils;
 using Data;
 using EZData;
 using UnityEngine;

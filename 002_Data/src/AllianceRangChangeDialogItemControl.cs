@@ -1,4 +1,3 @@
-using Client.Utils;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using EZData;
-using Braredex.Common.Controls;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using EZData;
 
-using Logger = TestFramework.Logger;
 
 /**
   * View class

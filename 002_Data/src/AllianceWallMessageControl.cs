@@ -3,7 +3,6 @@ using Data;
 using UnityEngine;
 using EZData;
 using Braredex.Vikings.Server.API;
-using Logger = TestFramework.Logger;
 
 /**
   * View класс сообщения в стене

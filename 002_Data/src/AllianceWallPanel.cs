@@ -1,7 +1,6 @@
 using Data;
 using UnityEngine;
 
-using Logger = TestFramework.Logger;
 
 /**
   * Главная панель View

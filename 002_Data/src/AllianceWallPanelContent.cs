@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 using UnityEngine;
 
-using Logger = TestFramework.Logger;
 
 /** 
   * Контент главной панели View 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Logger = TestFramework.Logger;
 
 /**
   * Главная панель View

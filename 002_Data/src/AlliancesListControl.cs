@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Language;
 using UnityEngine;
 using Braredex.Vikings.Server.API;
 

@@ -1,5 +1,4 @@
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.Data.Response;
 
 /// <summary>
 /// Panel whose caption is the localized name of the armor in Data.ArmorData, with the details

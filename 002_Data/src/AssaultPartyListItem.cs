@@ -1,12 +1,8 @@
 using System;
-using Core;
 using Data;
-using Engine.Utility;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Extensions = Engine.Extensions.Extensions;
-using HeroStatus = Data.HeroStatus;
 
 /// <summary>
 /// The view for AssaultParty control.

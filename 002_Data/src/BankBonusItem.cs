@@ -6,10 +6,8 @@ using UnityEngine;
 using EZData;
 
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.Data;
 using Braredex.Vikings.Server.API.Dictionary;
 
-using FinalEnums;
 
 /// <summary>
 /// Tile for one bank reward: sets name, description, icon and amount text from the PresentData

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Braredex.Vikings.Server.API.Data;
 
 /// <summary>
 /// Detail dialog for one bank proposal taken from Data under "proposal"; it warns and goes back

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using Braredex.Vikings.Server.API.Dictionary.Player;
 using UnityEngine;
 using EZData;
 using SimpleJson;

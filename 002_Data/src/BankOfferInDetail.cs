@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API.Dictionary.Player;
 
 /// <summary>
 /// Detail variant shown in the full gift list dialog. It uses a size set by the caller and a scroll

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Core.Data;
+using Data;
 using DictionaryInfo;
 using EZData;
 using Braredex.Vikings.Server.API;

@@ -1,4 +1,4 @@
-using Core.Data;
+using Data;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

@@ -4,7 +4,6 @@ using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Resources = Data.Resources;
 
 /// <summary>
 /// Base for city screen blocks. It subscribes to game-manager events and turns each one into a

@@ -1,7 +1,4 @@
 using EZData;
-using Braredex.Common.General;
-using Braredex.Common.Time;
-using Braredex.Vikings.Server.API.Json;
 
 public class BookmarksPanel : CaptionPanel
 {

@@ -5,8 +5,6 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Vikings.Ngui;
-using Vikings.Ngui.Gui;
 
 /// <summary>
 /// Button showing the active boost that ends soonest, together with the count of boost items in the

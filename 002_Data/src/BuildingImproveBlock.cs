@@ -1,7 +1,6 @@
 using UnityEngine;
 using DictionaryInfo;
 using System.Collections.Generic;
-using Language;
 using System;
 using Braredex.Vikings.Server.API.Dictionary;
 

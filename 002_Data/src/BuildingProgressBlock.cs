@@ -1,6 +1,5 @@
 using DictionaryInfo;
 using System;
-using Language;
 
 /// <summary>
 /// Progress view for a queued build, upgrade or demolition. The queue entry takes priority over the

@@ -1,6 +1,4 @@
-using Core;
 using Data;
-using Engine.UI;
 
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Core;
-using Core.Managers;
 using DictionaryInfo;
 using UnityEngine;
 

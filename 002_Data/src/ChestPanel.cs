@@ -1,4 +1,3 @@
-using Ngui;
 
 /// <summary>
 /// Shaded dialog that holds only the chest block.

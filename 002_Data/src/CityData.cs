@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Core;
-using Core.Data;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

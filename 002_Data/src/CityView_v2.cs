@@ -9,7 +9,6 @@ using Braredex.Vikings.Server.API;
 using DictionaryInfo;
 
 using Data;
-using Data.City;
 
 public class CityView_v2 : MapView
 {

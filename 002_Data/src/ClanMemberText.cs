@@ -1,4 +1,3 @@
-using Braredex.Vikings.Client.Core;
 
 /// <summary>
 /// Map notice shown when the target location is held by the jarl of the player's own clan.

@@ -1,4 +1,3 @@
-using Core;
 using EZData;
 using System;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Data.Vo;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using Res = Language.Common;
 
 /// <summary>
 /// One required material slot, showing its name, icon and whether the player can supply it.

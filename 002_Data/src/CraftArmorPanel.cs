@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using Constants;
 using Data;
 using DictionaryInfo;
 using EZData;
-using Events;
-using Helpers;
-using IAxesUI.LayoutEngine;
 using UnityEngine;
 
 public class CraftArmorPanel : CaptionPanel

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Game.Dictionary;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -2,7 +2,6 @@ using Data;
 using EZData;
 using Game.UI.Common;
 using UnityEngine;
-using Layouts;
 
 /// <summary>
 /// Overlay shown while an item is crafted. It shows the time left and the fill level, and offers

@@ -1,6 +1,5 @@
 using System;
 using EZData;
-using Braredex.Common.Controls;
 
 /// <summary>
 /// Form for founding a clan. Local checks run first, then a server name check, then a tag check,

@@ -1,5 +1,4 @@
 using System.Collections;
-using DataAccessor;
 using UnityEngine;
 
 /// <summary>

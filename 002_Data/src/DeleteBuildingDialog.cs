@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataAccessor;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

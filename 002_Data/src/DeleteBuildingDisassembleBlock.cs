@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core;
 using Data;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using UI.Custom;
 
 /// <summary>
 /// First step of the two-step profile deletion; shows the warning text and asks the player to

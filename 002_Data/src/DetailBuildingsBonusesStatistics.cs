@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API.Cities;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 using UnityEngine;

@@ -1,12 +1,8 @@
-using Core;
 using Data;
-using Logic;
 using System.Collections.Generic;
 using System;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Request;
-using Braredex.Vikings.Server.API.Responce;
 
 /* Displays different Statistics */
 public partial class DetailOtherStatistics : DynamicControl

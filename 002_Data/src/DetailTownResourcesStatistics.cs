@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Common.Container;
 
 /// <summary>
 /// Panel for one resource type. ShowStatistics must be called before the first fill, and Clean must

@@ -1,5 +1,3 @@
-using Braredex.ApplicationFramework;
-using Braredex.Vikings.Client.Core;
 
 /// <summary>
 /// Map notice explaining why the town cannot be moved to an empty location. Its button goes back to

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Language;
 
 /// <summary>
 /// Read-only card with another clan's name, crest, leader, power, rating, members, type, language

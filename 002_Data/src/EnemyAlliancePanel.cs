@@ -1,5 +1,4 @@
 using Data;
-using Language;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

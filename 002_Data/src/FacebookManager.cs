@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Facebook.MiniJSON;
-using Ngui.gui;
+using static Ngui;
 using UnityEngine;
 // ReSharper disable FieldCanBeMadeReadOnly.Local
 

@@ -5,10 +5,7 @@ using UnityEngine;
 using Braredex.Vikings.Server.API;
 
 using Object = UnityEngine.Object;
-using Vikings.Ngui;
-using Vikings.Ngui.Gui;
 using EZData;
-using Vikings.Ngui.Core;
 
 /// <summary>
 /// Warning button for incoming foreign marches. Attacks take priority and show red, other marches

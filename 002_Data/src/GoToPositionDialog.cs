@@ -1,4 +1,3 @@
-using Language;
 
 /// <summary>
 /// Caption for the go-to-coordinates dialog; its bookmark flag only toggles locally.

@@ -1,5 +1,4 @@
 using EZData;
-using Braredex.Vikings.Server.API.Geography;
 
 /// <summary>
 /// Block that offers a second researcher. It opens the hire panel for the current city.

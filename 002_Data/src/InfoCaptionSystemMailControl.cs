@@ -5,7 +5,6 @@ using UnityEngine;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Language;
 
 /// <summary>
 /// Block with a caption above the info text; for an AssignDignity letter it lists the dignity's

@@ -3,7 +3,6 @@ using UnityEngine;
 using Data;
 using SimpleJson;
 using Braredex.Vikings.Server.API;
-using Language;
 
 /// <summary>
 /// Base block that builds the coloured info text for each clan or competition subtype. Subtypes not

@@ -1,7 +1,6 @@
 using EZData;
 using System.Collections.Generic;
 using UnityEngine;
-using Res = Language.Common;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
@@ -213,8 +212,8 @@ public class InformationBlock : DynamicControl
 
         Title = Language.Armors.Armors_Name[_armor.Id];
         LevelText = string.Format(Language.Attack_Dialog.Level, _armor.MinHeroLevel);
-        SelectButtonText = Res.Craft;
-        SilverText = Res.Silver + ":";
+        SelectButtonText = Language.Common.Craft;
+        SilverText = Language.Common.Silver + ":";
 
         // The level label is marked enabled only when the hero level meets the armor's minimum.
         LevelEnabled = _armor.MinHeroLevel <= Core.Game.User.CurrentCity.Hero.Level;

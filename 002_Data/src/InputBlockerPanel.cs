@@ -3,16 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using EZGUI;
 using EZData;
-using Braredex.Vikings.Server.API.Warriors;
-using Braredex.Vikings.Server.API.Exchange;
-using Braredex.Vikings.Server.API.Products;
-using Braredex.Vikings.Server.API.Presets;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.Gifts;
-using Braredex.Vikings.Server.API.Giants;
-using Braredex.Vikings.Server.API.Reforge;
 using Data;
 
 /// <summary>

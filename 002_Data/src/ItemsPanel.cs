@@ -1,4 +1,3 @@
-using EZGUI;
 
 /// <summary>
 /// Panel that Open simply makes visible.

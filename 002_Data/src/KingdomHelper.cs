@@ -1,5 +1,3 @@
-using Bundles;
-using Core;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -144,7 +144,7 @@ public class KingdomManager : BaseManager
             return;
         }
 
-        if (l.Type == Dictionary.LocationType.Empty)
+        if (l.Type == API.Dictionary.LocationType.Empty)
         {
             Core.Game.User.WorldLocations.Remove(pt);
         }
@@ -429,7 +429,7 @@ public class KingdomManager : BaseManager
         // Searching wonder location from all the locations
         foreach (var l in v.Locations)
         {
-            if (l.Type != Dictionary.LocationType.WorldWonder)
+            if (l.Type != API.Dictionary.LocationType.WorldWonder)
             {
                 continue;
             }

@@ -1,5 +1,4 @@
-using Core;
-using Core.Data;
+using Data;
 using UnityEngine;
 
 /// <summary> Location Name Tag </summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Lib;
 using UnityEngine;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Shared;
 
 /// <summary>
 /// Army block of the march detail screen, listing surviving units and the hero, with detail limited

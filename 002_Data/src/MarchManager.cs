@@ -87,7 +87,7 @@ public class MarchManager : BaseManager
     /// </summary>
     public static bool CanAttackCity(LocationData location)
     {
-        if (location.Type == Dictionary.LocationType.WorldWonder && Core.Game.User.Alliance == null)
+        if (location.Type == API.Dictionary.LocationType.WorldWonder && Core.Game.User.Alliance == null)
         {
             PanelManager.OpenAlertDialog(Language.Message.Attention,
                 Language.Message.OnlyJarlsConsistingClansCanAttackPlacesOfPower,
@@ -106,7 +106,7 @@ public class MarchManager : BaseManager
             return true;
         }
 
-        if (location.Boosts != null && !location.Boosts.ContainsKey(Dictionary.BoostType.Shield))
+        if (location.Boosts != null && !location.Boosts.ContainsKey(API.Dictionary.BoostType.Shield))
         {
             return true;
         }
@@ -367,13 +367,13 @@ public class MarchManager : BaseManager
         }
         else if (march.Direction == API.MarchDirection.AttackBuilding)
         {
-            var marchBuilder = DataHelper.GetUserItem(Dictionary.ItemType.MarchBuilder);
+            var marchBuilder = DataHelper.GetUserItem(API.Dictionary.ItemType.MarchBuilder);
 
             // Cancelling a building attack needs a MarchBuilder item; without one the shop opens
             // instead and nothing is cancelled.
             if (marchBuilder == null || marchBuilder.Count == 0)
             {
-                PanelManager.OpenItemShop(Dictionary.ItemType.MarchBuilder, -1);
+                PanelManager.OpenItemShop(API.Dictionary.ItemType.MarchBuilder, -1);
             }
             else
             {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Core;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;

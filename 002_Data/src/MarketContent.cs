@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
-using DORRAVIK.Common;
 using UnityEngine;
 
 /// <summary>

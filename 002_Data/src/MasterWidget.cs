@@ -1,5 +1,4 @@
 using System;
-using EZGUI;
 using EZData;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using EZData;
 using UnityEngine;
-using Res = Language.Materials;
 
 /// <summary>
 /// Tile for one owned material at one quality class, showing its count, a colored name, its icon

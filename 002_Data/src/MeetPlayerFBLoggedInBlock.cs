@@ -2,7 +2,6 @@ using System;
 using Data;
 using UnityEngine;
 using Server;
-using Language;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

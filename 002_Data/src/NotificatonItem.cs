@@ -1,4 +1,3 @@
-using EZGUI;
 using EZData;
 using EZData.Generated;
 using System.Collections.Generic;

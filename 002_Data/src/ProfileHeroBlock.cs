@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using EZData;
-using TeldalixGames.Assets.Managers;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

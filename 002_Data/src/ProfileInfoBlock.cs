@@ -2,7 +2,6 @@ using System;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
-using Statistics;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using Code.Utils;
-using Data.Events;
 using Data;
 using DictionaryInfo;
 using EZData;

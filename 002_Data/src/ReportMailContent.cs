@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core.Init;
 
 /// <summary>
 /// Report tab of the mailbox: the list plus one reused detail dialog with previous, next and delete

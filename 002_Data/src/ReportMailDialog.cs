@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core.Init;
 
 /// <summary>
 /// Detail view of one report. It shows a loading block until the full report arrives from the

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Braredex.Common.Core;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utility;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Braredex.Common.Collections;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Data;
 using EZData;
-using Utility;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

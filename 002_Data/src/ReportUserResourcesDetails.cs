@@ -1,5 +1,4 @@
 using Data;
-using Utility;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

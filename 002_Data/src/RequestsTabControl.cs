@@ -2,13 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using EZData;
-using FinalEnums;
 using Braredex.Vikings.Server;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Data;
-using Braredex.Vikings.Server.API.Data.Response;
-using Braredex.Vikings.Server.API.Data.Request;
 /// <summary>
 /// Tab pair for incoming and outgoing alliance join requests, with each tab button showing a live
 /// count of its requests.

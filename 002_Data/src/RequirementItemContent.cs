@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API.Classes;
 using Braredex.Vikings.Server.API.Dictionary;
 
 

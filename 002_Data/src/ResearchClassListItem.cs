@@ -7,7 +7,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using Braredex.Vikings.Server.API;
 using EZData;
-using Braredex.Vikings.Data.HelperClasses;
 
 /// <summary>
 /// One row per research class: closed it shows learned totals, opened it shows the running research

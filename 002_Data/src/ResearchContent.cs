@@ -1,5 +1,4 @@
 using System;
-using Braredex.Garfield.Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

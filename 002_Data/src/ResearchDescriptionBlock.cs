@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Geom;
 
 /// <summary>
 /// Description panel for one research: current effect value, the gain at the next level and the

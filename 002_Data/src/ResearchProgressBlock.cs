@@ -1,6 +1,4 @@
-using Braredex.Garfield.Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Message;
 
 /// <summary>
 /// Progress of a queued research, with cancel, speed-up, free finish and alliance help.

@@ -1,4 +1,3 @@
-using Braredex.Garfield.UI;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

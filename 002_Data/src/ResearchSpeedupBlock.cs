@@ -1,4 +1,3 @@
-using Core;
 using Data;
 
 public class ResearchSpeedupBlock : SpeedupBlock

@@ -5,7 +5,6 @@ using Data;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Dot;
 using Server;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections;
-using DORRAVIK.Common;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core;
 using UnityEngine;
 using Data;
 using Object = UnityEngine.Object;

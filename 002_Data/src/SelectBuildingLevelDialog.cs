@@ -1,4 +1,3 @@
-using Language;
 
 /// <summary>
 /// Dialog for picking a building level; the caption text depends on the building type selected on

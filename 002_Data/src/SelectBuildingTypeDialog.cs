@@ -1,4 +1,3 @@
-using Language;
 
 /// <summary>
 /// Dialog for picking a building type; the selection block is given the shared panel data.

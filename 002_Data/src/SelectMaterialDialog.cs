@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Constants;
 using EZData;
-using EZGUI.Components;
-using Events;
 using Game.UI.Common;
 using UnityEngine;
 

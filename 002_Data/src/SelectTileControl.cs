@@ -1,5 +1,4 @@
 using EZData;
-using EZGUI;
 using UnityEngine;
 
 public class SelectTileControl : DynamicControl

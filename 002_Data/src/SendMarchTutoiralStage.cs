@@ -1,9 +1,7 @@
 using Data;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.World;
 using System.Collections.Generic;
 using UnityEngine;
-using Language = Data.Language;
 
 /// <summary>
 /// Tutorial stage that takes the player from the quest list to the world map, has them attack the

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 using DictionaryInfo;
 using EZData;
-using NGUI.Scripts;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 using UnityEngine;
-using Language = Data.Language;
 
 /// <summary>
 /// Tutorial stage that leads the player to start the FastWork research in the Academy, speed it up,

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Braredex.Platforms;
-using Braredex.Platforms.DataTypes;
 
 public class SystemLogger
 {

@@ -1,4 +1,3 @@
-using Client;
 using Data;
 
 /// <summary>

@@ -3,7 +3,6 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 
-using Language = DictionaryLanguage.D6000;
 
 /// <summary>
 /// Detail view for a system mail; the blocks shown are chosen by System.SubType.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Core;
 using UnityEngine;
 
 /// <summary>

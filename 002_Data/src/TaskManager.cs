@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Tracks the user's tasks, at most one active in-progress task per class (simple, alliance, VIP)
@@ -62,7 +62,7 @@ public class TaskManager : BaseManager
         get
         {
             return Core.Game.User != null
-                ? Core.Game.User.Tasks.Count(task => task.Value.Status == DictionaryInfo.TaskStatus.Completed)
+                ? Core.Game.User.Tasks.Count(task => task.Value.Status == TaskStatus.Completed)
                 : 0;
         }
     }
@@ -78,13 +78,13 @@ public class TaskManager : BaseManager
             int count = 0;
             foreach (KeyValuePair<int, TaskData> task in Core.Game.User.Tasks)
             {
-                if (task.Value.Class == DictionaryInfo.TaskClass.Alliance && User.Alliance == null)
+                if (task.Value.Class == TaskClass.Alliance && User.Alliance == null)
                     continue;
-                if (task.Value.Class == DictionaryInfo.TaskClass.Vip && User.VipStatus == VipStatusType.InActive)
+                if (task.Value.Class == TaskClass.Vip && User.VipStatus == VipStatusType.InActive)
                     continue;
-                if (task.Value.Status == DictionaryInfo.TaskStatus.Completed)
+                if (task.Value.Status == TaskStatus.Completed)
                     continue;
-                if (task.Value.Status == DictionaryInfo.TaskStatus.InProgress)
+                if (task.Value.Status == TaskStatus.InProgress)
                     continue;
                 count++;
             }
@@ -97,7 +97,7 @@ public class TaskManager : BaseManager
         get
         {
             return Core.Game.User != null
-                ? Core.Game.User.Tasks.Count(task => task.Value.Class == DictionaryInfo.TaskClass.Vip && task.Value.Status == DictionaryInfo.TaskStatus.Completed)
+                ? Core.Game.User.Tasks.Count(task => task.Value.Class == TaskClass.Vip && task.Value.Status == TaskStatus.Completed)
                 : 0;
         }
     }
@@ -107,7 +107,7 @@ public class TaskManager : BaseManager
         get
         {
             return Core.Game.User != null
-                ? Core.Game.User.Tasks.Count(task => task.Value.Class == DictionaryInfo.TaskClass.Vip && task.Value.Status == DictionaryInfo.TaskStatus.InProgress)
+                ? Core.Game.User.Tasks.Count(task => task.Value.Class == TaskClass.Vip && task.Value.Status == TaskStatus.InProgress)
                 : 0;
         }
     }
@@ -117,7 +117,7 @@ public class TaskManager : BaseManager
         get
         {
             return Core.Game.User != null
-                ? Core.Game.User.Tasks.Count(task => task.Value.Class == DictionaryInfo.TaskClass.Alliance && task.Value.Status == DictionaryInfo.TaskStatus.Completed)
+                ? Core.Game.User.Tasks.Count(task => task.Value.Class == TaskClass.Alliance && task.Value.Status == TaskStatus.Completed)
                 : 0;
         }
     }
@@ -127,7 +127,7 @@ public class TaskManager : BaseManager
         get
         {
             return Core.Game.User != null
-                ? Core.Game.User.Tasks.Count(task => task.Value.Class == DictionaryInfo.TaskClass.Alliance && task.Value.Status == DictionaryInfo.TaskStatus.InProgress)
+                ? Core.Game.User.Tasks.Count(task => task.Value.Class == TaskClass.Alliance && task.Value.Status == TaskStatus.InProgress)
                 : 0;
         }
     }
@@ -159,14 +159,14 @@ public class TaskManager : BaseManager
             TasksRemoveAll();
     }
 
-    public int GetCompletedTasksCountByClass(DictionaryInfo.TaskClass taskClass)
+    public int GetCompletedTasksCountByClass(TaskClass taskClass)
     {
         return Core.Game.User != null
-            ? Core.Game.User.Tasks.Count(task => task.Value.Class == taskClass && task.Value.Status == DictionaryInfo.TaskStatus.Completed)
+            ? Core.Game.User.Tasks.Count(task => task.Value.Class == taskClass && task.Value.Status == TaskStatus.Completed)
             : 0;
     }
 
-    public int GetAvailableTasksCountByClass(DictionaryInfo.TaskClass taskClass)
+    public int GetAvailableTasksCountByClass(TaskClass taskClass)
     {
         int count = 0;
         // Unlike the properties, this has no null check on Core.Game.User and ignores alliance and
@@ -175,9 +175,9 @@ public class TaskManager : BaseManager
         {
             if (task.Value.Class != taskClass)
                 continue;
-            if (task.Value.Status == DictionaryInfo.TaskStatus.Completed)
+            if (task.Value.Status == TaskStatus.Completed)
                 continue;
-            if (task.Value.Status == DictionaryInfo.TaskStatus.InProgress)
+            if (task.Value.Status == TaskStatus.InProgress)
                 continue;
             count++;
         }
@@ -211,24 +211,24 @@ public class TaskManager : BaseManager
                 case UpdateTypes.Add:
                     switch (taskData.Class)
                     {
-                        case DictionaryInfo.TaskClass.Simple:
+                        case TaskClass.Simple:
                             // The first in-progress task of a class becomes active; later ones in
                             // the same batch are stored but get no timer.
-                            if (activeTaskSimple == null && taskData.Status == DictionaryInfo.TaskStatus.InProgress)
+                            if (activeTaskSimple == null && taskData.Status == TaskStatus.InProgress)
                             {
                                 activeTaskSimple = taskData;
                                 AddTimer(activeTaskSimple);
                             }
                             break;
-                        case DictionaryInfo.TaskClass.Alliance:
-                            if (activeTaskAlliance == null && taskData.Status == DictionaryInfo.TaskStatus.InProgress)
+                        case TaskClass.Alliance:
+                            if (activeTaskAlliance == null && taskData.Status == TaskStatus.InProgress)
                             {
                                 activeTaskAlliance = taskData;
                                 AddTimer(activeTaskAlliance);
                             }
                             break;
-                        case DictionaryInfo.TaskClass.Vip:
-                            if (activeTaskVip == null && taskData.Status == DictionaryInfo.TaskStatus.InProgress)
+                        case TaskClass.Vip:
+                            if (activeTaskVip == null && taskData.Status == TaskStatus.InProgress)
                             {
                                 activeTaskVip = taskData;
                                 AddTimer(activeTaskVip);
@@ -247,8 +247,8 @@ public class TaskManager : BaseManager
                         // the active one and shares its timer.
                         switch (stored.Class)
                         {
-                            case DictionaryInfo.TaskClass.Simple:
-                                if (activeTaskSimple == null && taskData.Status == DictionaryInfo.TaskStatus.InProgress)
+                            case TaskClass.Simple:
+                                if (activeTaskSimple == null && taskData.Status == TaskStatus.InProgress)
                                 {
                                     activeTaskSimple = stored;
                                     AddTimer(activeTaskSimple);
@@ -257,7 +257,7 @@ public class TaskManager : BaseManager
                                 {
                                     // Only Completed releases the slot; any other status keeps the
                                     // task active and refreshes it.
-                                    if (taskData.Status == DictionaryInfo.TaskStatus.Completed)
+                                    if (taskData.Status == TaskStatus.Completed)
                                     {
                                         RemoveTimer(activeTaskSimple);
                                         activeTaskSimple = null;
@@ -268,15 +268,15 @@ public class TaskManager : BaseManager
                                     }
                                 }
                                 break;
-                            case DictionaryInfo.TaskClass.Alliance:
-                                if (activeTaskAlliance == null && taskData.Status == DictionaryInfo.TaskStatus.InProgress)
+                            case TaskClass.Alliance:
+                                if (activeTaskAlliance == null && taskData.Status == TaskStatus.InProgress)
                                 {
                                     activeTaskAlliance = stored;
                                     AddTimer(activeTaskAlliance);
                                 }
                                 else if (activeTaskAlliance != null && activeTaskAlliance.Id == taskData.Id)
                                 {
-                                    if (taskData.Status == DictionaryInfo.TaskStatus.Completed)
+                                    if (taskData.Status == TaskStatus.Completed)
                                     {
                                         RemoveTimer(activeTaskAlliance);
                                         activeTaskAlliance = null;
@@ -287,15 +287,15 @@ public class TaskManager : BaseManager
                                     }
                                 }
                                 break;
-                            case DictionaryInfo.TaskClass.Vip:
-                                if (activeTaskVip == null && taskData.Status == DictionaryInfo.TaskStatus.InProgress)
+                            case TaskClass.Vip:
+                                if (activeTaskVip == null && taskData.Status == TaskStatus.InProgress)
                                 {
                                     activeTaskVip = stored;
                                     AddTimer(activeTaskVip);
                                 }
                                 else if (activeTaskVip != null && activeTaskVip.Id == taskData.Id)
                                 {
-                                    if (taskData.Status == DictionaryInfo.TaskStatus.Completed)
+                                    if (taskData.Status == TaskStatus.Completed)
                                     {
                                         RemoveTimer(activeTaskVip);
                                         activeTaskVip = null;

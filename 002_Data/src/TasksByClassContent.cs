@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
 
-using Braredex.Vikings.Server.UserData;
 using Braredex.Vikings.Server.API.Dictionary;
 using TaskClass = Braredex.Vikings.Server.API.Dictionary.TaskClass;
 

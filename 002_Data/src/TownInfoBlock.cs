@@ -1,5 +1,4 @@
 using EZData;
-using TeldalixGames.Assets.Managers;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

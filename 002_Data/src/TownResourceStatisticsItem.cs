@@ -1,7 +1,6 @@
 using System;
 using Braredex.Vikings.Server.API;
 using EZData;
-using UI2D;
 
 /// <summary>
 /// Item TownStatistics.

@@ -1,5 +1,4 @@
 using EZData;
-using UI2D;
 
 /// <summary>
 /// Item TownStatistics.

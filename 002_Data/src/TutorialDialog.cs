@@ -1,4 +1,3 @@
-using Language;
 
 /// <summary>
 /// Tutorial prompt dialog at 570 by 510 that holds a single TutorialContent.

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using Data = global::Data;
-using DictionaryInfo = global::Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Mirrors server unit, training-queue, hideout and recovery updates into the current user's city
@@ -14,11 +13,11 @@ public class UnitsManager : BaseManager
 {
     #region Events
     
-    public event Parameter3Handler<UpdateTypes, int, List<DictionaryInfo.UnitId>> Changed;
+    public event Parameter3Handler<UpdateTypes, int, List<UnitId>> Changed;
     public event Parameter3Handler<UpdateTypes, int, List<int>> QueueChanged;
     public event EmptyHandler HideoutChanged;
 
-    public event Parameter3Handler<UpdateTypes, int, List<DictionaryInfo.UnitId>> RecoveryChanged;
+    public event Parameter3Handler<UpdateTypes, int, List<UnitId>> RecoveryChanged;
     public event Parameter3Handler<UpdateTypes, int, List<int>> RecoveryQueueChanged; 
 
     #endregion
@@ -105,7 +104,7 @@ public class UnitsManager : BaseManager
         // The city is looked up once per batch; all entries in one event are assumed to belong to
         // data.CityId.
         CityData cityData = Core.Game.User.GetCity(data.CityId);
-        List<DictionaryInfo.UnitId> ids = new List<DictionaryInfo.UnitId>();
+        List<UnitId> ids = new List<UnitId>();
 
         foreach (Data.UnitData unitData in data.List)
         {
@@ -199,7 +198,7 @@ public class UnitsManager : BaseManager
 
     private void RecoveryChangedHandler(UpdateTypes type, Data.RecoveryEventData data)
     {
-        List<DictionaryInfo.UnitId> ids = new List<DictionaryInfo.UnitId>();
+        List<UnitId> ids = new List<UnitId>();
 
         foreach (Data.RecoveryData recoveryData in data.UnitsList)
         {

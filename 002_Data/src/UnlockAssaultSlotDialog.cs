@@ -1,4 +1,3 @@
-using Language;
 
 /// <summary>
 /// Dialog for unlocking an assault slot: a caption above the unlock content, at 570 by 510.

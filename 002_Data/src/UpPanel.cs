@@ -3,16 +3,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Client.Core;
-using Client.Core.Data;
-using Client.Core.Data.Constructors;
-using Client.Core.Dictionary;
-using Client.Core.Gui.PanelDialogs;
-using Client.Sound;
-using Client.Core.Gui.PanelDialogs.Promotion;
-using Client.Core.Gui.PanelDialogs.Headquarter;
-using Client.Dialogs;
-using DictionaryInfo = Client.Core.DictionaryInfo;
 
 #endregion
 

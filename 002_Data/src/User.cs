@@ -4,7 +4,6 @@ using DictionaryInfo;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Data = Core.Data;
 
 /// <summary>
 /// Client-side snapshot of the signed-in player's state; collections are readonly references that

@@ -5,7 +5,6 @@ using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Utility;
 
 /// <summary>
 /// Attacker profile block: avatar, hero with experience progress toward the next level, and unit

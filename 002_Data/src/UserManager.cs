@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Mirrors server profile, currency, boost, roulette and bookmark updates into the current user and
@@ -15,7 +15,7 @@ public class UserManager : BaseManager
 
     #region Events
     public event EmptyHandler UserChanged;
-    public event UpdateHandler<List<DictionaryInfo.BoostType>> BoostChanged;
+    public event UpdateHandler<List<BoostType>> BoostChanged;
     public event EmptyHandler RouletteAward;
     public event EmptyHandler RouletteChanged;
     public event UpdateHandler<List<int>> BookmarkChanged;
@@ -88,7 +88,7 @@ public class UserManager : BaseManager
 
     private void BoostChangedHandler(UpdateTypes type, Data.ArrayData<Data.BoostData> data)
     {
-        List<DictionaryInfo.BoostType> ids = new List<DictionaryInfo.BoostType>();
+        List<BoostType> ids = new List<BoostType>();
 
         foreach (Data.BoostData boostData in data.List)
         {

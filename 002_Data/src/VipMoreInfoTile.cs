@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Braredex.Vikings.Client.Core;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,3 @@
-using Core;
-using Core.Managers;
-using Core.Server;
 using Data;
 
 /// <summary>

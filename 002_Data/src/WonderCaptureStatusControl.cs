@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 using DictionaryInfo;
 using EZData;
-using Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;

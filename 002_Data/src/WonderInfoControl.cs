@@ -1,7 +1,6 @@
 using Data;
 using DictionaryInfo;
 using EZData;
-using Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;

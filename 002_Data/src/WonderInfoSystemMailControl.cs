@@ -6,7 +6,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 using SystemMailType = Braredex.Vikings.Server.API.SystemMailType;
-using Language = DictionaryLanguage.D6000;
 
 /// <summary>
 /// Info block for stronghold, place-of-power and dignity mails; layout depends on System.SubType.

@@ -1,4 +1,3 @@
-using Language;
 using Braredex.Vikings.Server.API.Dictionary;
 
 

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Core.Game;
-using Core;
-using Events;
 
 /// <summary>
 /// Button block for a location owned by another player, or a teleport. Left is attack or reinforce,

@@ -1,7 +1,5 @@
 using Data;
 using EZData;
-using Core.Game;
-using Core;
 
 /// <summary>
 /// Single button for resource locations. It cancels our march there, withdraws from our own

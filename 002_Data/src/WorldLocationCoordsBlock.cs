@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Core.Game;
 
 /// <summary>
 /// Shows the location coordinates as "x: 12 y: 34". The text is set once at creation and does not

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Core.Game;
 using UnityEngine;
 
 /// <summary>

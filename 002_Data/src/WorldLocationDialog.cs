@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;

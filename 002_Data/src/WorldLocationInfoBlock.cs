@@ -1,7 +1,6 @@
 using System;
 using Data;
 using EZData;
-using Core.Game;
 using UnityEngine;
 
 /// <summary>

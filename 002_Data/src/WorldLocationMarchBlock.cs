@@ -1,7 +1,5 @@
 using Data;
 using EZData;
-using Core.Game;
-using Core;
 
 /// <summary>
 /// Shows mining progress for a march staying at the location. It is refreshed every frame.

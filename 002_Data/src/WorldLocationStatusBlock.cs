@@ -1,7 +1,6 @@
 using System;
 using Data;
 using EZData;
-using Core.Game;
 
 /// <summary>
 /// One line of status text describing who holds the location and what our forces are doing there.

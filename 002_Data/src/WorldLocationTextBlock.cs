@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Core.Game;
 
 /// <summary>
 /// Fixed text shown for an unowned point where a city can be moved.

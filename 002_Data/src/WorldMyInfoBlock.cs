@@ -1,5 +1,4 @@
 using System;
-using Core.Game;
 using EZData;
 using Data;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using Data;
 using EZData;
-using Core.Game;
 
 /// <summary>
 /// Description block for resource locations. Its text is looked up by location type.

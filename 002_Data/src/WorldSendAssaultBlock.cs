@@ -1,5 +1,4 @@
 using System;
-using Core;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 using Data;

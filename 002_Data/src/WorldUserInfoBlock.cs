@@ -103,7 +103,7 @@ public class WorldUserInfoBlock : DialogControl
         PanelManager.ShowWorldWonderPanel(null, Data.WorldLocation.Point.Z, true);
     }
 
-    public override Data.Point PreferableSize
+    public override Point PreferableSize
     {
         get
         {

@@ -1,5 +1,4 @@
 using Data;
-using Language;
 
 /// <summary>
 /// Dialog for a wonder location; the bookmark button is shown only inside the player's own kingdom.

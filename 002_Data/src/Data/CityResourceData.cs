@@ -1,4 +1,3 @@
-using Global;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.DictionaryInfo.Base;
 using SimpleJson;
 
 namespace DictionaryInfo

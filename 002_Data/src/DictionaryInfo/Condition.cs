@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Assets.DictionaryInfo.Base;
+using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 
 namespace DictionaryInfo

@@ -1,15 +1,9 @@
 using System.Collections.Generic;
 using Data;
-using Holoville.HOTween;
 using SimpleJson;
 using Server;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Outbound.Cache.Village;
-using Braredex.Vikings.Server.API.Resource;
-using Braredex.Vikings.Server.API.Structure;
-using Braredex.Vikings.Server.API.Units;
-using Braredex.Vikings.Server.API.Units.Tasks;
 #region GENERATED CODE
 using UnityEngine;
 #endregion

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Braredex.Server.Api;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Server.Data;
+using Data;
 
 namespace Server
 {

@@ -1,5 +1,5 @@
 using Braredex.Vikings.Server.API.Dictionary;
-using Server.Data;
+using Data;
 using Facebook;
 using SimpleJson;
 using UnityEngine;

@@ -1,0 +1,4 @@
+/// <summary>
+/// Handler of an event that carries one value.
+/// </summary>
+public delegate void ParameterHandler<T>(T value);

@@ -1,0 +1,249 @@
+// Engine stand-in (plain stand-in): Resources (files under the program's Resources/ folder; a missing prefab or
+// texture is a blank placeholder), async loads, WWW over file:// and http (HttpClient), asset bundles and Caching.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction, IWaitable
+    {
+        public bool isDone { get; internal set; } = true;
+        public float progress { get { return isDone ? 1f : 0f; } }
+
+        bool IWaitable.IsDone { get { return isDone; } }
+    }
+
+    public sealed class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static class Resources
+    {
+        private static readonly string[] s_Extensions = { "", ".txt", ".json", ".bytes", ".xml" };
+        private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();  // placeholders, one per path and type
+
+        /// <summary>AppContext.BaseDirectory + "Resources".</summary>
+        internal static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+        public static Object Load(string path)
+        {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return (T)Load(path, typeof(T));
+        }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Object file = LoadFile(path, systemTypeInstance);
+            if (file != null)
+                return file;
+            string key = systemTypeInstance.FullName + ":" + path;
+            lock (s_Cache)
+            {
+                if (s_Cache.TryGetValue(key, out Object cached) && !cached.m_Destroyed)
+                    return cached;
+                Object obj = Placeholder(path, systemTypeInstance);
+                if (obj != null)
+                    s_Cache[key] = obj;
+                return obj;
+            }
+        }
+
+        private static Object LoadFile(string path, Type type)
+        {
+            if (!type.IsAssignableFrom(typeof(TextAsset)))
+                return null;
+            foreach (string ext in s_Extensions)
+            {
+                string file = Path.Combine(Root, path + ext);
+                if (File.Exists(file))
+                    return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(path) };
+            }
+            return null;
+        }
+
+        private static Object Placeholder(string path, Type type)
+        {
+            string name = Path.GetFileName(path);
+            if (type == typeof(GameObject))
+                return new GameObject(name, true);
+            if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object))
+                return new Texture2D(2, 2) { name = name };
+            if (type == typeof(Sprite))
+                return new Sprite { name = name, texture = new Texture2D(2, 2) { name = name } };
+            if (type == typeof(Material))
+                return new Material() { name = name };
+            if (type == typeof(AudioClip))
+                return new AudioClip { name = name };
+            if (type == typeof(Font))
+                return new Font { name = name };
+            return null;
+        }
+
+        /// <summary>The files of the folder Resources/path; a sprite sheet that has no folder is three blank sprites "name_0".."name_2".</summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            List<T> list = new List<T>();
+            string dir = Path.Combine(Root, path);
+            if (Directory.Exists(dir))
+            {
+                foreach (string file in Directory.GetFiles(dir))
+                {
+                    T item = Load<T>(path + "/" + Path.GetFileNameWithoutExtension(file));
+                    if ((object)item != null)
+                        list.Add(item);
+                }
+            }
+            else if (typeof(T) == typeof(Sprite))
+            {
+                for (int i = 0; i < 3; i++)
+                    list.Add((T)Placeholder(path + "_" + i, typeof(T)));
+            }
+            return list.ToArray();
+        }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object
+        {
+            return new ResourceRequest { asset = Load<T>(path) };
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation();
+        }
+    }
+
+    /// <summary>A download of a file:// path or an http address, done on a background task; polled by isDone.</summary>
+    public sealed class WWW : IDisposable, IWaitable
+    {
+        private static readonly HttpClient s_Http = new HttpClient(new HttpClientHandler { UseProxy = false });
+        private readonly Task m_Task;
+        private byte[] m_Bytes;
+        private string m_Error;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            m_Task = Task.Run(() => Fetch(url));
+        }
+
+        private async Task Fetch(string address)
+        {
+            try
+            {
+                if (address.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                {
+                    m_Bytes = await File.ReadAllBytesAsync(new Uri(address).LocalPath);
+                }
+                else
+                {
+                    using (HttpResponseMessage response = await s_Http.GetAsync(address))
+                    {
+                        m_Bytes = await response.Content.ReadAsByteArrayAsync();
+                        if (!response.IsSuccessStatusCode)
+                            m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                m_Error = e.Message;
+                m_Bytes = new byte[0];
+            }
+        }
+
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            return new WWW(url);
+        }
+
+        public string url { get; private set; }
+        public bool isDone { get { return m_Task.IsCompleted; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
+
+        public string error
+        {
+            get
+            {
+                m_Task.Wait();
+                return m_Error;
+            }
+        }
+
+        public byte[] bytes
+        {
+            get
+            {
+                m_Task.Wait();
+                return m_Bytes;
+            }
+        }
+
+        public string text
+        {
+            get { return System.Text.Encoding.UTF8.GetString(bytes); }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                Texture2D t = new Texture2D(2, 2);
+                t.LoadImage(bytes);
+                return t;
+            }
+        }
+
+        public AssetBundle assetBundle
+        {
+            get { return new AssetBundle(); }
+        }
+
+        bool IWaitable.IsDone { get { return isDone; } }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public sealed class AssetBundle : Object
+    {
+        public Object mainAsset { get { return null; } }
+
+        public static AssetBundle CreateFromMemoryImmediate(byte[] binary)
+        {
+            return new AssetBundle();
+        }
+
+        public Object[] LoadAll()
+        {
+            return new Object[0];
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+        }
+    }
+
+    public static class Caching
+    {
+        public static long spaceFree { get { return long.MaxValue; } }
+
+        public static bool CleanCache()
+        {
+            return true;
+        }
+
+        public static bool IsVersionCached(string url, int version)
+        {
+            return false;
+        }
+    }
+}
