@@ -53,6 +53,11 @@ namespace Braredex.Vikings.Server.API
         RecoverUnits,
         TrainSpy,
         RecoverSpy,
-        KillSpy
+        KillSpy,
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        AverageLevelKnights = 48,
+        KnightExperience = 49,
+        KnightsCount = 50,
     }
 }

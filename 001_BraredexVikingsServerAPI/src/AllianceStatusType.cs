@@ -8,6 +8,9 @@ namespace Braredex.Vikings.Server.API
         Undefined,
         Opened,
         Closed,
-        Private
+        Private,
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        Open = Opened,
     }
 }

@@ -155,5 +155,26 @@ namespace Braredex.Vikings.Server.API
         /// The last value is 111, so a member appended here gets 112.
         /// </summary>
         DignityBoostProductionResourcesDecrease,	// Decreases production resources 
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        ArmySpeed = 112,
+        MailsDamageCavalry = 113,
+        MailsDamageDestroyer = 114,
+        MailsDamageMelee = 115,
+        MailsDamageRange = 116,
+        MailsDamageSiege = 117,
+        MailsDamageSpy = 118,
+        MailsDefenseAll = 119,
+        MailsDefenseCavalry = 120,
+        MailsDefenseDestroyer = 121,
+        MailsDefenseMelee = 122,
+        MailsDefenseRange = 123,
+        MailsDefenseSiege = 124,
+        MailsDefenseSpy = 125,
+        MailsUnitsHealthModifier = 126,
+        MarchCapacity = 127,
+        MarchSpeed = 128,
+        TrainingCost = 129,
+        TrainingTimeModifier = 130,
     }
 }

@@ -7,6 +7,10 @@ namespace Braredex.Vikings.Server.API
     {
         Undefined,
         Free,       // Свободен
-        Attack  	// Героя послали в поход который КОГДА ТО ЕЩЕ НЕ ЗАКОНЧИЛСЯ
+        Attack,  	// Героя послали в поход который КОГДА ТО ЕЩЕ НЕ ЗАКОНЧИЛСЯ
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        Active = Free,
+        MarchToNeutral = Attack,
     }
 }

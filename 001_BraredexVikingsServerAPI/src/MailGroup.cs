@@ -8,6 +8,14 @@ namespace Braredex.Vikings.Server.API
         Undefined,
         Battle,     
         Private,    
-        System 
+        System, 
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        IceGameCheaters = 4,
+        Combat = Battle,
+        DialogUser = Private,
+        Report = Battle,
+        UserPrivate = Private,
+        report = Battle,
     }
 }

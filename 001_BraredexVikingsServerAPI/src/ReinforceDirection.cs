@@ -8,6 +8,11 @@ namespace Braredex.Vikings.Server.API
         Undefined,
         Income,    // Приход
         Leave,     // Уходит
-        Reached    // Достигла
+        Reached,    // Достигла
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        Arrival = Income,
+        Endpoint = Reached,
+        In = Income,
     }
 }

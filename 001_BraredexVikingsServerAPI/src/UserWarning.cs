@@ -163,6 +163,11 @@ namespace Braredex.Vikings.Server.API
         /// <summary>
         /// The highest code is 1084, so the next free one is 1085.
         /// </summary>
-        AnotherKingdomUser = 1084          // Конечный пункт в другом королевстве
+        AnotherKingdomUser = 1084,          // Конечный пункт в другом королевстве
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        MaxMarchUnit = 1085,
+        CantAttackWithPeaceSoldiers = UserHasBoostNonAggresion,
+        IncorrectAssaultSummary = AssaultMaxUnits,
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Data;
 using UnityEngine;
+using static Language;
 
 /// <summary>
 /// Class AllianceBattleMailList.

@@ -1,6 +1,7 @@
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
+using static Language;
 
 /// <summary>
 /// Class AllianceBattleMailListItem.

@@ -1,4 +1,5 @@
 using EZData;
+using static Language;
 
 /// <summary>
 /// "Show more" row for clan lists, switching between a button text and a loading text through

@@ -145,8 +145,7 @@ internal class AllianceMarketHistoryItem : DynamicControl
   protected override void CreateControls()
   {
     base.CreateControls();
-    // DateTime.Parse uses the current culture and throws on a string it cannot read.
-    DateTime dateTime = DateTime.Parse(this.HistoryData.Date);
+    DateTime dateTime = this.HistoryData.Date;
     // Day/month/year over hour:minute:second, each padded to two digits, e.g. 3 Feb 2015 9:05:07
     // gives "03/02/2015\n09:05:07".
     this.DateLabel = string.Format("{0}/{1}/{2}\n{3}:{4}:{5}", new object[6]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Data;
+using static Language;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

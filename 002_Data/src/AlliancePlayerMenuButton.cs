@@ -228,7 +228,7 @@ public class AlliancePlayerMenuButton : DynamicControl
     private void SendMessage()
     {
         var data = new PanelData();
-        data.Set<UserData>("leader", _allianceMemberData.User);
+        data.Set("leader", _allianceMemberData.User);
         SoundManager.Instance.PlaySoundByName("click_base");
         PanelManager.Instance.OpenPanel(typeof(EnemyAllianceLeaderWriteMailPanel), data);
     }

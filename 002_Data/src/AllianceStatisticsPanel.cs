@@ -1,3 +1,5 @@
+using Data;
+
 public class AllianceStatisticsPanel : CaptionPanel
 {
     protected override void CreateControls()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Data;
+using static Language;
 using EZData;
 using UnityEngine;
 using Braredex.Vikings.Server.API;

@@ -91,7 +91,7 @@ public class ArmyUnit : DynamicControl {
         if (!_showDetails) return;
         // Passes the unit's count as stored at construction, so later count changes are not
         // reflected.
-        PanelManager.OpenUnitDetails(Data.CityId, _unit.Id, _isMyUnit, showArmor: true, isDismissal: _isDismissal, fromDungeon: false, count: _unit.Count);
+        PanelManager.OpenUnitDetails(Data.CityId, _unit.Id, _isMyUnit, isDismissal: _isDismissal, unitCount: _unit.Count);
     }
 
     /// <summary>

@@ -425,7 +425,7 @@ public class AssaultPartyListItem : DynamicControl
 
             // The remove row shows only to the creator or to the member themself, and never on the
             // creator's own slot, so the creator cannot remove themself here.
-            if (_assaultData.UserCreator.Id == Game.User.Id || _partyData.User.Id == Game.User.Id)
+            if (_assaultData.UserCreator.Id == Core.Game.User.Id || _partyData.User.Id == Core.Game.User.Id)
             {
                 if (_partyData.User.Id != _assaultData.UserCreator.Id)
                 {
@@ -454,11 +454,11 @@ public class AssaultPartyListItem : DynamicControl
     /// </summary>
     public void ButtonClick()
     {
-        if (_itemState == PartyItemState.Free && MarchManager.CanSendMarch(Game.User.CurrentCityId))
+        if (_itemState == PartyItemState.Free && MarchManager.CanSendMarch(Core.Game.User.CurrentCityId))
         {
             var data = new PanelData();
-            data.CityId = Game.User.CurrentCityId;
-            data.WorldLocation = new WorldLocationData(_assaultData.UserCreator.Location.Point, _assaultData.UserCreator.Location);
+            data.CityId = Core.Game.User.CurrentCityId;
+            data.WorldLocation = new WorldLocationData(_assaultData.UserCreator.Location.Point, _assaultData.UserCreator.Location, 0);
             data.Set("marchType", MarchType.Assault);
             data.Set("assaultData", _assaultData);
             data.Set("startTime", _assaultData.TimeId);
@@ -549,7 +549,7 @@ public class AssaultPartyListItem : DynamicControl
     public override void Clean()
     {
         base.Clean();
-        Game.AssaultManager.AssaultPartyUpdate -= AssaultPartyUpdateHandler;
+        Core.Game.AssaultManager.AssaultPartyUpdate -= AssaultPartyUpdateHandler;
     }
 
     protected override void FrameUpdate()
@@ -636,7 +636,7 @@ public class AssaultPartyListItem : DynamicControl
         }
 
 
-        Game.AssaultManager.AssaultPartyUpdate += AssaultPartyUpdateHandler;
+        Core.Game.AssaultManager.AssaultPartyUpdate += AssaultPartyUpdateHandler;
     }
 
     /// <summary>
@@ -646,7 +646,7 @@ public class AssaultPartyListItem : DynamicControl
     /// </summary>
     protected int GetMaxMarchUnit(int CityId)
     {
-        var addObj = DataHelper.GetBuildingBonus(DictionaryInfo.BuildingType.MilitaryBlock, DictionaryInfo.BuildingBonusType.AssaultMaxUnits, Game.User.CurrentCity.Id);
+        var addObj = DataHelper.GetBuildingBonus(DictionaryInfo.BuildingType.MilitaryBlock, DictionaryInfo.BuildingBonusType.AssaultMaxUnits, Core.Game.User.CurrentCity.Id);
         addObj = _assaultData.MaxUnits - _assaultData.CurrentUnits;
         return (int)addObj;
     }
@@ -686,7 +686,7 @@ public class AssaultPartyListItem : DynamicControl
     /// </summary>
     void RemoveMemberClickHandler()
     {
-        if (_assaultData.UserCreator.Id == Game.User.Id)
+        if (_assaultData.UserCreator.Id == Core.Game.User.Id)
         {
             PanelManager.OpenAlertDialog(Language.Message.Attention,
                 Language.Message.YouSureYouWantToExcludeThisJarlFromOnslaughtParticipantsList,
@@ -728,7 +728,7 @@ public class AssaultPartyListItem : DynamicControl
     /// </summary>
     void CancelAssault()
     {
-        Core.Server.Assault.RemoveMember(Game.User.CurrentCityId, _assaultData.Id, _partyData.User.Id);
+        Core.Server.Assault.RemoveMember(Core.Game.User.CurrentCityId, _assaultData.Id, _partyData.User.Id);
         PanelManager.Back();
     }
 

@@ -126,7 +126,7 @@ public class AssaultPartyUnitInfo : DynamicControl
                 TroopsCount = Language.ReportsMoreDetailed_Dialogs.Level + " " + _heroData.Level;
                 // The hero's skin id must be a key in the hero skins dictionary, or the lookup
                 // throws.
-                SetImage(ImageProperty, Game.Dictionary.HeroSkins[_heroData.SkinId].Icon);
+                SetImage(ImageProperty, Core.Game.Dictionary.HeroSkins[_heroData.SkinId].Icon);
             }
         }
     }

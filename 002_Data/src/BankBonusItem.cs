@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using EZData;
+using Data;
 
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

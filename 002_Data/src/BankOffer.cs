@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using EZData;
 using SimpleJson;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Store card for one currency proposal. Simple offers use the base content root; Sale, Special and

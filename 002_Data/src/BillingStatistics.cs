@@ -53,6 +53,14 @@ public static class BillingStatistics
     }
 
     /// <summary>
+    /// The offer the player is about to pay for, with its store price, currency and old price.
+    /// </summary>
+    public static void SendTransactionEvent_v2(string offerId, int position, string price, string currency, string oldPrice)
+    {
+        Core.Server.Bank.SendTransaction(InternalTransactionId, offerId, position, price, currency, oldPrice);
+    }
+
+    /// <summary>
     /// Where the player is: the city or the world map.
     /// </summary>
     private static string PlayerLocation()

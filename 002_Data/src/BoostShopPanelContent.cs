@@ -78,7 +78,7 @@ public class BoostShopPanelContent : DynamicControl
                 var boostItem = new BuyableBoostItem();
                 boostItem.SetItem(all);
                 boostItem.UseClick += ItemUseClickHandler;
-                boostItem.State = ControlStates.Normal;
+                boostItem.State = BaseItem.RESOURCE_STATE;
 
                 _scroll.AddChild(boostItem);
             }
@@ -101,7 +101,7 @@ public class BoostShopPanelContent : DynamicControl
     {
         SoundManager.Instance.PlaySoundByName("acceleration");
 
-        Core.Server.Item.UseItem(ItemCount.One, item.Id);
+        Core.Server.Item.UseItem(1, item.Id);
         // Subscribed after the request so the server's wait notifications drive the refill.
         Server.BasePlugin.Waiting += WaitUseCommandHandler;
     }

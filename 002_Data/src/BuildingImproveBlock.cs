@@ -1,6 +1,7 @@
 using UnityEngine;
 using DictionaryInfo;
 using System.Collections.Generic;
+using static Language;
 using System;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -1,5 +1,6 @@
 using DictionaryInfo;
 using System;
+using static Language;
 
 /// <summary>
 /// Progress view for a queued build, upgrade or demolition. The queue entry takes priority over the

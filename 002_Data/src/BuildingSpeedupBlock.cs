@@ -13,11 +13,11 @@ public class BuildingSpeedupBlock : SpeedupBlock
 
         if (isDestroy)
         {
-            Server.Building.DestroyComplete(Data.CityId, Data.QueueKey);
+            Core.Server.Building.DestroyComplete(Data.CityId, Data.QueueKey);
         }
         else
         {
-            Server.Building.Complete(Data.CityId, Data.QueueKey);
+            Core.Server.Building.Complete(Data.CityId, Data.QueueKey);
         }
     }
 

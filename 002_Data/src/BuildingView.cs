@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DictionaryInfo;
 using UnityEngine;
+using Material = UnityEngine.Material;
 
 /// <summary>
 /// Map view of one city building: loads its prefab, sets sorting, label, shadows, animations,

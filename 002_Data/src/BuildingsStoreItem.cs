@@ -158,7 +158,7 @@ public class BuildingsStoreItem : DynamicControl
 		Building = building;
 		if (Building == null)
 		{
-			SetImage<Texture2D>(BuildingImageProperty, null);
+			SetImage(BuildingImageProperty, null);
 			return;
 		}
 		Name = (Language.Buildings.Name)[Building.Id];

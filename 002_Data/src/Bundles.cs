@@ -79,6 +79,15 @@ public static class Bundles
         }
 
         /// <summary>
+        /// Loads the bundle name and hands its asset to callback on the next frame.
+        /// </summary>
+        public void LoadAssetAsync<T>(string name, Action<T> callback) where T : Object
+        {
+            var asset = GetAsset<T>(name);
+            Core.Instance.StartCoroutine(DeliverCoroutine(callback, asset, name));
+        }
+
+        /// <summary>
         /// Forgets the loaded asset of path; the next Load reads it again.
         /// </summary>
         public void UnloadAsset(string path, bool unloadAllObjects = false)

@@ -86,7 +86,7 @@ public class BuyableItem : BaseItem
 
         // A true result from FireUseClick means the click was handled elsewhere and no purchase is
         // sent.
-        if (FireUseClick())
+        if (FireUseClick(true))
             return;
 
         ForceBuyAndUse();

@@ -1,5 +1,6 @@
 using EZData;
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 

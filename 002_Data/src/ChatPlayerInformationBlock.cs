@@ -298,7 +298,7 @@ public class ChatPlayerInformationBlock : DynamicControl
         var panel = PanelManager.Instance.GetPanelByType(typeof (EnemyPlayerPanel)) as EnemyPlayerPanel;
 
         if(panel != null)
-            panel.SetTab(Enemy_Screen_TabType.SendMessage);
+            panel.SetTab((int)EnemyPlayerPanel.EnemyPlayerPanelTab.Mail);
     }
     
 	public void OpenPlayerInfo()

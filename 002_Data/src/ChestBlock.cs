@@ -1,4 +1,5 @@
 using UnityEngine;
+using DictionaryInfo;
 
 /// <summary>
 /// Daily reward chest: shows the prize once the countdown is over, otherwise the remaining time,

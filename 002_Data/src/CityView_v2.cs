@@ -3,6 +3,7 @@ using System.Collections;
 using System.Text;
 
 using UnityEngine;
+using Material = UnityEngine.Material;
 
 using Braredex.Vikings.Server.API;
 

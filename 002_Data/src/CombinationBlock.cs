@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using System;
 using UnityEngine;
@@ -667,7 +668,7 @@ public class CombinationBlock : DynamicControl
             {
                 case 1:
 
-                    SetImage(FirstMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
+                    SetImage(FirstMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
                     this.SetImageFromResource(
                         FirstMaterialClassProperty,
                         String.Format("materialClassBackground/material_background{0}", (Int32)classtype));
@@ -677,8 +678,8 @@ public class CombinationBlock : DynamicControl
                     break;
                 case 2:
 
-                    SetImage(FirstMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
-                    SetImage(SecondMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
+                    SetImage(FirstMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
+                    SetImage(SecondMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
                     this.SetImageFromResource(
                         FirstMaterialClassProperty,
                         String.Format("materialClassBackground/material_background{0}", (Int32)classtype));
@@ -691,9 +692,9 @@ public class CombinationBlock : DynamicControl
                     break;
                 case 3:
 
-                    SetImage(FirstMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
-                    SetImage(SecondMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
-                    SetImage(ThirdMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
+                    SetImage(FirstMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
+                    SetImage(SecondMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
+                    SetImage(ThirdMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
 
                     this.SetImageFromResource(
                         FirstMaterialClassProperty,
@@ -789,7 +790,7 @@ public class CombinationBlock : DynamicControl
                 break;
         }
 
-        SetImage(InputMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
+        SetImage(InputMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
 
         OutputMaterialCountText = "x" + _resultMaterialCount;
 
@@ -874,15 +875,15 @@ public class CombinationBlock : DynamicControl
                 "materialClassBackground/material_background{0}",
                 (Int32)_resultMaterialClassType));
 
-        SetImage(ResultMaterialImageProperty, Game.Dictionary.Materials[_resultMaterialType].Icon);
+        SetImage(ResultMaterialImageProperty, Core.Game.Dictionary.Materials[_resultMaterialType].Icon);
 
-        SetImage(FirstMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
-        SetImage(SecondMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
-        SetImage(ThirdMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
-        SetImage(FourthMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
+        SetImage(FirstMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
+        SetImage(SecondMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
+        SetImage(ThirdMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
+        SetImage(FourthMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
         // This overwrites the result icon set a few lines above with the input material's icon.
         // The two are the same image, because the result type equals the input type.
-        SetImage(ResultMaterialImageProperty, Game.Dictionary.Materials[type].Icon);
+        SetImage(ResultMaterialImageProperty, Core.Game.Dictionary.Materials[type].Icon);
 
         this.SetImageFromResource(
             FirstMaterialClassProperty,
@@ -1004,7 +1005,7 @@ public class CombinationBlock : DynamicControl
         SetImage(ThirdMaterialImageProperty, null);
         SetImage(FourthMaterialImageProperty, null);
 
-        Game.CraftManager.CraftMaterial(_resultMaterialType, _resultMaterialClassType, _resultMaterialCount);
+        Core.Game.CraftManager.CraftMaterial(_resultMaterialType, _resultMaterialClassType, _resultMaterialCount);
     }
 
     /// <summary>

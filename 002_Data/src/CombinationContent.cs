@@ -1,3 +1,5 @@
+using Braredex.Vikings.Server.API.Dictionary;
+
 public class CombinationContent : DynamicControl
 {
     private CombinationBlock _combinationBlock;

@@ -26,7 +26,7 @@ public class CommandCenterMarchDetails : MarchControl
 		base.CreateControls();
 		IsFlexibleWidth = IsFlexibleHeight = true;
 
-		var marchData = IsMyMarch ? DataHelper.GetMarchData(Data.CityId, MarchBase.TimerKey) :
+		var marchData = IsMyMarch ? (Data.MarchBaseData)DataHelper.GetMarchData(Data.CityId, MarchBase.TimerKey) :
 							DataHelper.GetForeignMarchData(Data.CityId, MarchBase.TimerKey);
 
 		// The march data may already be gone by the time this opens; in that case the panel leaves

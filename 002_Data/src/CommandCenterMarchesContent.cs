@@ -64,7 +64,7 @@ public class CommandCenterMarchesContent : MarchControl
 
 	private bool CanAddMarch(MarchBaseData data)
 	{
-		if(!DataHelper.CanShowMarchValue(data)) {
+		if(!DataHelper.CanShowMarchValue(data, 1)) {
 			return false;
 		}
 		// Only marches moving toward a target or returning are listed; any other direction is

@@ -66,6 +66,18 @@ public class Core : MonoBehaviour
     }
 
     /// <summary>
+    /// Logged only when Parameters.IsDebugVerbose2 is on.
+    /// </summary>
+    public static void LogVerbose2(string message, params object[] args)
+    {
+        if (Params == null || !Params.IsDebugVerbose2)
+        {
+            return;
+        }
+        Debug.Log(Format(message, args));
+    }
+
+    /// <summary>
     /// A message without arguments is taken as it is, so braces in it (JSON) are kept.
     /// </summary>
     private static string Format(string message, object[] args)

@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Game.UI.Common;
 using UnityEngine;
 
 /// <summary>
@@ -56,7 +55,7 @@ public class CraftProgressLayer : ProgressBlock
         // threshold.
         FreeBoostEnabled = _craftData.RemainingTime < DataHelper.GetFreeSpeedupSeconds();
 
-        TimeLeft = Helpers.Helper.SecondsToString(_craftData.RemainingTime);
+        TimeLeft = Helper.SecondsToString(_craftData.RemainingTime);
         // The bar's fill is the elapsed share of the total time. For example, total 100 with 25
         // remaining gives 75 over 100.
         ScrollValue = (_craftData.TotalTime - _craftData.RemainingTime) / _craftData.TotalTime;
@@ -90,8 +89,7 @@ public class CraftProgressLayer : ProgressBlock
                 SoundManager.Instance.PlaySoundByName("window_close");
                 PanelManager.Back();
             },
-            Language.Common.Noo,
-            autoDestroy:false);
+            Language.Common.Noo);
     }
 
     public void ArrowClick()

@@ -13,14 +13,14 @@ public class CraftSpeedupBlock : SpeedupBlock
         _checkFreeSpeedup = true;
 
         // When the entry has gone, the block keeps its previous description and queue data.
-        if (!Game.User.CraftQueue.ContainsKey(Data.QueueKey))
+        if (!Core.Game.User.CraftQueue.ContainsKey(Data.QueueKey))
         {
             return;
         }
 
-        var queue = Game.User.CraftQueue[Data.QueueKey];
+        var queue = Core.Game.User.CraftQueue[Data.QueueKey];
 
-        Description = string.Format(Language.SpeedUpProcess_Dialog.CreatingItemInProgress, Game.Dictionary.Armors[queue.Id].Name);
+        Description = string.Format(Language.SpeedUpProcess_Dialog.CreatingItemInProgress, Core.Game.Dictionary.Armors[queue.Id].Name);
         _queueData = queue;
     }
 
@@ -30,6 +30,6 @@ public class CraftSpeedupBlock : SpeedupBlock
 
         // The base handler runs first. Completion always targets the user's current city, not
         // Data.CityId.
-        Server.Craft.CompleteCraft(Game.User.CurrentCityId, Data.QueueKey);
+        Core.Server.Craft.CompleteCraft(Core.Game.User.CurrentCityId, Data.QueueKey);
     }
 }

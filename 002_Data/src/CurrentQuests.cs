@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Braredex.Vikings.Server.API.Dictionary;
 using DictionaryInfo;
 
 /// <summary> Current user quests (multiple).</summary>

@@ -1353,7 +1353,7 @@ public class DataHelper {
     /// the watchtower in the march's city exists and is at least at the given level. Every other
     /// foreign march type is shown.
     /// </summary>
-    public static bool CanShowMarchValue (Data.MarchBaseData march, int watchTowerLevel) {
+    public static bool CanShowMarchValue (Data.MarchBaseData march, int watchTowerLevel = 0) {
         if (march is Data.MarchData) {
             return true;
         }

@@ -276,7 +276,7 @@ public class DeleteBuildingDestroyBlock : DynamicControl
 		if(this._waitingForUse) return;
 
 		Data.BuildingData building = Data.Get<Data.BuildingData>("buildingData");
-		Core.Server.Building.Delete(Data.CityId, building.Key, true);
+		Core.Server.Building.Delete(Data.CityId, building.Key, true, false);
 		// The sound plays as soon as the request is sent, before the server answers.
 		SoundManager.Instance.PlaySoundByName("construction_destruction", "\0");
 

@@ -99,14 +99,14 @@ public class DeleteBuildingDisassembleBlock : DynamicControl
 	public void ApplyClick()
 	{
 		// Check task in building
-		if (!Game.BuildingManager.CheckBuildingTask(Data.CityId))
+		if (!Core.Game.BuildingManager.CheckBuildingTask(Data.CityId))
 			return;
 
 		Data.BuildingData building = Data.Get<BuildingData>("buildingData");
 
 		// The two false flags are passed as they stand; they differ from any other delete path
 		// that sets them.
-		Server.Building.Delete(building.CityId, building.Key, false, false);
+		Core.Server.Building.Delete(building.CityId, building.Key, false, false);
 
 		// Leaves the panel right after sending the request, without waiting for the server's
 		// reply.

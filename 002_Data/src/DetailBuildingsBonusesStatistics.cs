@@ -117,7 +117,8 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
             DictionaryInfo.BuildingType curType = (DictionaryInfo.BuildingType)buildings.GetValue(i);
             if (curType == DictionaryInfo.BuildingType.None) continue;
 
-            List<DictionaryInfo.BuildingBonusType> bonusTypes = DataHelper.GetBuildingBonuses(curType);
+            var curBuilding = DataHelper.GetBuildingByType(curType, Core.Game.User.CurrentCityId);
+            List<DictionaryInfo.BuildingBonusType> bonusTypes = DataHelper.GetBuildingBonuses(curType, curBuilding != null ? curBuilding.Level : 0);
             // Buildings with no bonus list, or an empty one, add no rows.
             if (bonusTypes == null || bonusTypes.Count == 0) continue;
 

@@ -16,6 +16,8 @@ public partial class DetailOtherStatistics : DynamicControl
 
     protected Scroll _scroll;
 
+    private static Game Game { get { return Core.Game; } }
+
     /* Stores given statistics */
     private UserStatistic _userStatistics;
     private OtherStatisticsType _warType;
@@ -140,7 +142,7 @@ public partial class DetailOtherStatistics : DynamicControl
         Game.UnitsManager.Changed -= UnitsChanged;
         Game.ResearchManager.Changed -= ResearchChanged;
         Game.CityManager.ResourcesChanged -= ResourcesChanged;
-        Server.City.CityResourceChanged -= CityResourceChangedHandler;
+        Core.Server.City.CityResourceChanged -= CityResourceChangedHandler;
 
         base.Clean();
     }
@@ -163,7 +165,7 @@ public partial class DetailOtherStatistics : DynamicControl
         else if (_warType == OtherStatisticsType.GrabResources)
         {
             Game.CityManager.ResourcesChanged += ResourcesChanged;
-            Server.City.CityResourceChanged += CityResourceChangedHandler;
+            Core.Server.City.CityResourceChanged += CityResourceChangedHandler;
         }
     }
 
@@ -394,6 +396,23 @@ public partial class DetailOtherStatistics : DynamicControl
                 }
             }
 
+        }
+        return power;
+    }
+
+    /* Returns power of user's researches */
+    private static float GetResearchPower()
+    {
+        float power = 0f;
+        foreach (var research in Game.User.Research)
+        {
+            DictionaryInfo.Research researchInfo;
+            if (!Game.Dictionary.Research.TryGetValue(research.Key, out researchInfo))
+                continue;
+            for (int i = 1; i <= research.Value; i++)
+            {
+                power += researchInfo.Levels[i].Power;
+            }
         }
         return power;
     }

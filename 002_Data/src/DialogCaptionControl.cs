@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class DialogCaptionControl : DialogControl
 {
-    public DialogCaptionControl(string text = null, string prefab = null, int preferableWidth = 570) :
+    public DialogCaptionControl(string text = null, string prefab = null, int width = 570) :
         base(!string.IsNullOrEmpty(prefab) ? prefab : "DialogCaption2")
     {
-        _preferableWidth = preferableWidth;
+        _preferableWidth = width;
 
         // A null or empty text leaves the bound text untouched, so callers may set Text
         // afterwards.

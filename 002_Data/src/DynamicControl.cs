@@ -749,7 +749,7 @@ public class DynamicControl : Context
         return null;
     }
 
-    public virtual void LockUpdate(bool lockUpdate)
+    public virtual void LockUpdate(bool lockUpdate = true)
     {
         var parentPanel = ParentPanel;
 

@@ -55,12 +55,12 @@ public class EmbassyClassListContent : DynamicControl
 		if (_isWorldWonderPanel)
 		{
 			LoadDefences();
-			Server.Alliance.WonderDefendersUpdate += DefendersUpdateHandler;
+			Core.Server.Alliance.WonderDefendersUpdate += DefendersUpdateHandler;
 		}
 		else
 		{
 			UpdateData();
-			Game.MarchManager.DefenceChanged += DefenceChangedHandler;
+			Core.Game.MarchManager.DefenceChanged += DefenceChangedHandler;
 		}
 	}
 
@@ -75,13 +75,13 @@ public class EmbassyClassListContent : DynamicControl
 	/// </summary>
 	private void LoadDefences()
 	{
-		Server.Alliance.WonderDefendersListRecieve += DefendersRecieve;
-		Server.Alliance.RequestWonderDefenders();
+		Core.Server.Alliance.WonderDefendersListRecieve += DefendersRecieve;
+		Core.Server.Alliance.RequestWonderDefenders();
 	}
 
 	private void DefendersRecieve(ReinforceEventData reinforce)
 	{
-		Server.Alliance.WonderDefendersListRecieve -= DefendersRecieve;
+		Core.Server.Alliance.WonderDefendersListRecieve -= DefendersRecieve;
 
 		Data.Set("reinforce", reinforce);
 		UpdateData();
@@ -103,7 +103,7 @@ public class EmbassyClassListContent : DynamicControl
 
 		foreach (UnitData unit in Data.Get<ReinforceEventData>("reinforce").LeaderAllDefence.Units.List)
 		{
-			if (Game.Dictionary.Units[unit.Id].Type == Braredex.Vikings.Server.API.Dictionary.UnitType.Scout)
+			if (Core.Game.Dictionary.Units[unit.Id].Type == Braredex.Vikings.Server.API.Dictionary.UnitType.Scout)
 				spiesCount += unit.Survived;
 			else
 				attackersCount += unit.Survived;
@@ -130,12 +130,12 @@ public class EmbassyClassListContent : DynamicControl
 
 		if (_isWorldWonderPanel)
 		{
-			Server.Alliance.WonderDefendersUpdate -= DefendersUpdateHandler;
+			Core.Server.Alliance.WonderDefendersUpdate -= DefendersUpdateHandler;
 			if (_commonUnits != null)
 				((WonderCommonUnitsContent)_commonUnits).ItemClicked -= CommonUnitsItemClickHandler;
 		}
 		else
-			Game.MarchManager.DefenceChanged -= DefenceChangedHandler;
+			Core.Game.MarchManager.DefenceChanged -= DefenceChangedHandler;
 	}
 
 	/// <summary>

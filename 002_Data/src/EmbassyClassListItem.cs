@@ -177,7 +177,7 @@ public class EmbassyClassListItem : DynamicControl
 
 		// Must stay paired with the unsubscribe in Clean, or rows that were removed would keep
 		// receiving events.
-		Game.MarchManager.DefenceChanged += DefenceChangedHandler;
+		Core.Game.MarchManager.DefenceChanged += DefenceChangedHandler;
 	}
 
 	public void PressStart()
@@ -193,7 +193,7 @@ public class EmbassyClassListItem : DynamicControl
 	public override void Clean()
 	{
 		base.Clean();
-		Game.MarchManager.DefenceChanged -= DefenceChangedHandler;
+		Core.Game.MarchManager.DefenceChanged -= DefenceChangedHandler;
 	}
 
 	/// <summary>

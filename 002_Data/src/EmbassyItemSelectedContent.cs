@@ -18,7 +18,7 @@ public class EmbassyItemSelectedContent : DynamicControl
         IsFlexibleWidth  = IsFlexibleHeight = true;
         base.CreateControls();
 
-		BackgroundControl background = AddChild(new BackgroundControl((int)BackgroundControl.ImageIdTypes.InGameAlert)) as BackgroundControl;
+		BackgroundControl background = AddChild(new BackgroundControl()) as BackgroundControl;
 
 		background.AddChild(new VBorderSpacingControl(20));
 
@@ -34,7 +34,7 @@ public class EmbassyItemSelectedContent : DynamicControl
         background.AddChild(new VBorderSpacingControl(11));
 		
 		// Subscribe on changes
-		Game.MarchManager.DefenceChanged += DefenceChangedHandler;
+		Core.Game.MarchManager.DefenceChanged += DefenceChangedHandler;
 	}
 	
 	/// <summary>
@@ -43,7 +43,7 @@ public class EmbassyItemSelectedContent : DynamicControl
 	private void SendBack()
 	{
 		ReinforceData defence = Data.Get<ReinforceData>("reinforce");
-		Server.March.ReturnDefence(Data.CityId, defence.Key);
+		Core.Server.March.ReturnDefence(Data.CityId, defence.Key);
 		PanelManager.Back();
 	}
 	
@@ -54,7 +54,7 @@ public class EmbassyItemSelectedContent : DynamicControl
 	public override void Clean()
 	{
 		// Unsubscribe changes
-		Game.MarchManager.DefenceChanged -= DefenceChangedHandler;
+		Core.Game.MarchManager.DefenceChanged -= DefenceChangedHandler;
 		
 		base.Clean();
 	}

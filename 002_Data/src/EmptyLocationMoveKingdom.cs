@@ -23,7 +23,7 @@ public class EmptyLocationMoveKingdom : DynamicControl
     {
         get
         {
-            return new Point(width:512, height:356);
+            return new Point(512, 356);
         }
     }
 

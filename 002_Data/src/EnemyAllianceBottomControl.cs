@@ -1,5 +1,6 @@
 using Data;
 using EZData;
+using static Language;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using Data;
 using EZData;
+using static Language;
 
 /// <summary>
 /// Read-only card with another clan's name, crest, leader, power, rating, members, type, language

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Braredex.Vikings.Server.API;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 public class FBConnectedContent : DynamicControl
 {

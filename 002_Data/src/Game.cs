@@ -9,7 +9,6 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 using UnityEngine;
-using StorageHelper =  global::StorageHelper;
 
 public class Game : MonoBehaviour 
 {

@@ -32,7 +32,7 @@ public class GoToPositionCaptionControl : DialogCaptionControl
     /// </summary>
     protected override void UpdateControls()
     {
-        Text = Bookmarks_Dialog.GoToCoordinates;
+        Text = Language.Bookmarks_Dialog.GoToCoordinates;
         Bookmark = false;
         base.UpdateControls();
     }

@@ -33,6 +33,14 @@ public static class Helper
     }
 
     /// <summary>
+    /// The same text for an int, callable as value.FormatNumberWithSeparator().
+    /// </summary>
+    public static string FormatNumberWithSeparator(this int value, int digitsAfterPoint = 0, string separator = ",")
+    {
+        return FormatNumberWithSeparator((double)value, digitsAfterPoint, separator);
+    }
+
+    /// <summary>
     /// An award amount (resources, gold, points), e.g. 12500 gives "12,500".
     /// </summary>
     public static string FormatAwardValueWithSeparator(double value)
@@ -222,9 +230,9 @@ public static class Helper
         Start(WaitFrameCoroutine(frames, action, key), key);
     }
 
-    public static void Wait1Frame(Action action)
+    public static void Wait1Frame(Action action, string key = null)
     {
-        WaitFrame(1, action);
+        WaitFrame(1, action, key);
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using UnityEngine;
 using Data;
 using SimpleJson;
 using Braredex.Vikings.Server.API;
+using static Language;
 
 /// <summary>
 /// Base block that builds the coloured info text for each clan or competition subtype. Subtypes not

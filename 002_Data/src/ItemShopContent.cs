@@ -515,8 +515,7 @@ public class ItemShopContent : DynamicControl
                     PanelManager.OpenAlertDialog(Language.Message.Attention,
                                                  Language.Message.ToApplyThisItemYouHaveToBeInClanAndBeItsLeader,
                                                  PanelManager.Back,
-                                                 Language.Common.Close,
-                                                 breakOperation: false);
+                                                 Language.Common.Close);
                     return;
                 }
 
@@ -528,8 +527,7 @@ public class ItemShopContent : DynamicControl
                     PanelManager.OpenAlertDialog(Language.Message.Attention,
                                                  Language.Message.ToApplyThisItemHasRightOnlyClanLeader,
                                                  PanelManager.Back,
-                                                 Language.Common.Close,
-                                                 breakOperation: false);
+                                                 Language.Common.Close);
                     return;
                 }
 
@@ -545,8 +543,7 @@ public class ItemShopContent : DynamicControl
                     PanelManager.OpenAlertDialog(Language.Message.Attention,
                                                  Language.Message.ToApplyThisItemYouHaveToBeInClanAndBeItsLeader,
                                                  PanelManager.Back,
-                                                 Language.Common.Close,
-                                                 breakOperation: false);
+                                                 Language.Common.Close);
 
                     return;
                 }
@@ -558,8 +555,7 @@ public class ItemShopContent : DynamicControl
                     PanelManager.OpenAlertDialog(Language.Message.Attention,
                                                  Language.Message.ToApplyThisItemHasRightOnlyClanLeader,
                                                  PanelManager.Back,
-                                                 Language.Common.Close,
-                                                 breakOperation: false);
+                                                 Language.Common.Close);
                     return;
                 }
 

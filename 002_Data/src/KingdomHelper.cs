@@ -1,3 +1,4 @@
+using static Bundles;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,7 +17,7 @@ public class KingdomHelper
 
     public static KingdomInfo GetKingdom(int kingdomId)
     {
-        int skinId = Game.KingdomManager.KingdomsById[kingdomId].SkinId;
+        int skinId = Core.Game.KingdomManager.KingdomsById[kingdomId].SkinId;
         KingdomInfo map;
         // Maps are cached by skin, so kingdoms that share a skin share one KingdomInfo. A null
         // result from Load is cached as well.
@@ -72,7 +73,7 @@ public class KingdomHelper
         HashSet<string> configsToPreload = new HashSet<string>();
 
         string key = String.Empty;
-        foreach (var kvp in Game.KingdomManager.KingdomsById)
+        foreach (var kvp in Core.Game.KingdomManager.KingdomsById)
         {
             key = CONFIGS_PREFIX + kvp.Value.SkinId.ToString();
             if(!preloadedConfigs.ContainsKey(key))

@@ -51,6 +51,19 @@ public class KingdomsInfoView : InteractiveMapObject
         }
     }
 
+    /// <summary>
+    /// Creates a marker from the view's prefab under parent at the given local position, for the
+    /// kingdom at map point (x, y).
+    /// </summary>
+    public static GameObject AddInfoNode(int x, int y, Vector2 position, Transform parent)
+    {
+        GameObject node = Instantiate(KingdomsView.Instance.KingdomsInfoPrefab) as GameObject;
+        node.transform.parent = parent;
+        node.transform.localPosition = new Vector3(position.x, position.y);
+        node.GetComponent<KingdomsInfoView>().Init(Core.Game.KingdomManager.KingdomsByPoint[new Point(x, y, 0)]);
+        return node;
+    }
+
     public void Init(KingdomData data)
     {
         if (initPool)

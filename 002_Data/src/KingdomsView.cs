@@ -362,7 +362,7 @@ public class KingdomsView : MapView
         foreach (KeyValuePair<Point, KingdomData> pointKingdomData in Core.Game.KingdomManager.KingdomsByPoint)
         {
             // Adds a second info node at the origin for the player's current kingdom.
-            if (pointKingdomData.Value.Id == Core.Game.User.CurrentCity.KingdomId)
+            if (pointKingdomData.Value.KingdomId == Core.Game.User.CurrentCity.KingdomId)
                 childs.Add(KingdomsInfoView.AddInfoNode(pointKingdomData.Key.X, pointKingdomData.Key.Y, new Vector2(0f, 0f), transform));
         }
        // Input is only subscribed once as many textures are preloaded as there are background

@@ -287,7 +287,7 @@ public class LeftPanel : Context
             return;
         }
 
-        CurrentQuestName = ((string) Language.Quests.Screen_QuestsName[quests.Recommended.Id]).LocalizedToNGUIString();
+        CurrentQuestName = Helper.LocalizedToNGUIString((string) Language.Quests.Screen_QuestsName[quests.Recommended.Id]);
         CompletedQuestsCount = quests.Completed.Count;
         // A completed quest with id 986 is left out of the count, so eight completed including it
         // shows 7; only one such entry is subtracted.
@@ -361,7 +361,7 @@ public class LeftPanel : Context
 
     void UpdateData()
     {
-        TasksRefreshTime = Core.Game.TaskManager.Time.SecondsToString(" ");
+        TasksRefreshTime = Helper.SecondsToString(Core.Game.TaskManager.Time, " ");
         UpdateCompetition();
     }
 
@@ -377,6 +377,6 @@ public class LeftPanel : Context
     {
         var time = DataHelper.GetNotCompletedCompetitions();
         ShowCompetitionTimer = time > 0;
-        CompetitionTime = time.SecondsToString(" ");
+        CompetitionTime = Helper.SecondsToString(time, " ");
     }
 }

@@ -428,7 +428,7 @@ public class ListBox : DynamicControl
             return;
 
         var offset = Mathf.RoundToInt(_uiList.ScrollRelativePosition * (_scrollBarBackground.height - _scrollBarThumb.height));
-        if (ListDirection == UIListBox.ListDirection.Vertical)
+        if (ListDirection == UIListBox.ListDirection.BottomToTop)
             offset = _scrollBarBackground.height - _scrollBarThumb.height - offset;
 
         var localPosition = _scrollBarThumb.transform.localPosition;

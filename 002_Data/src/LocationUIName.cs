@@ -152,9 +152,9 @@ public class LocationUIName : MonoBehaviour
             return;
         //elements
         int key = int.Parse(symbol) + 1;
-        if (Game.Dictionary.AllianceCrestsIcons.ContainsKey(key))
+        if (Core.Game.Dictionary.AllianceCrestsIcons.ContainsKey(key))
         {
-            string allyDecorPath = Game.Dictionary.AllianceCrestsIcons[key].AssetId;
+            string allyDecorPath = Core.Game.Dictionary.AllianceCrestsIcons[key].AssetId;
             // Reloads only when the asset changes; the old asset is unloaded first so each tag
             // holds at most one reference per slot.
             if (allyDecorPath != lastAllyDecorPath)
@@ -173,11 +173,11 @@ public class LocationUIName : MonoBehaviour
 
         //background
         key = int.Parse(backColor) + 1;
-        if (Game.Dictionary.AllianceCrestsIcons.ContainsKey(key))
+        if (Core.Game.Dictionary.AllianceCrestsIcons.ContainsKey(key))
         {
             // The key is checked against the icon dictionary but read from the colour dictionary,
             // so both must hold the same keys or this throws.
-            var allyBackColor = (CrestColor)Game.Dictionary.AllianceCrestsColors[key];
+            var allyBackColor = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[key];
             // The background form is picked by the symbol colour field, again shifted from
             // zero-based to one-based.
             int form = int.Parse(symbolColor) + 1;

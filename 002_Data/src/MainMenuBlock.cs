@@ -129,7 +129,7 @@ public class MainMenuBlock : DynamicControl
                 PanelManager.ShowSettings();
                 break;
             case 9:
-                PanelManager.OpenBookmarksPanel();
+                PanelManager.OpenBookmarksPanel(false);
                 break;
             case 8:
                 PanelManager.OpenBlackList();

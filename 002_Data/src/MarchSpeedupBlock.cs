@@ -30,7 +30,7 @@ public class MarchSpeedupBlock : SpeedupBlock
 
         // The subscription must be removed in Clean, or a closed panel would keep reacting to
         // queue changes.
-        Game.MarchManager.QueueChanged += QueueChangedHandler;
+        Core.Game.MarchManager.QueueChanged += QueueChangedHandler;
         // Runs once right away, because no change event may arrive for a march that is already
         // running.
         UpdateData();
@@ -40,7 +40,7 @@ public class MarchSpeedupBlock : SpeedupBlock
     {
         base.Clean();
 
-        Game.MarchManager.QueueChanged -= QueueChangedHandler;
+        Core.Game.MarchManager.QueueChanged -= QueueChangedHandler;
     }
 
     private void QueueChangedHandler(UpdateTypes type, int cityId, List<int> list)

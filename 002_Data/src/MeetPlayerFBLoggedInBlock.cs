@@ -3,6 +3,7 @@ using Data;
 using UnityEngine;
 using Server;
 using Braredex.Vikings.Server.API.Dictionary;
+using static Language;
 
 /// <summary>
 /// MeetPlayerFBLoggedInBlock

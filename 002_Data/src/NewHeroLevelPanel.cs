@@ -524,10 +524,7 @@ public class NewHeroLevelPanel : Control
 				}
 			}, this._heroPath, false, 1);
 		}
-		SoundManager.Instance.PlaySoundByName("level_up", new string[]
-		{
-			"\0"
-		});
+		SoundManager.Instance.PlaySoundByName("level_up", "\0");
 		// Made visible last, after every bound value is set.
 		this.Visible = true;
 	}

@@ -85,4 +85,12 @@ public class Point
     {
         return string.Format("({0}, {1}, {2})", X, Y, Z);
     }
+
+    /// <summary>
+    /// X and Y as a vector; Z is dropped.
+    /// </summary>
+    public UnityEngine.Vector2 Vector2()
+    {
+        return new UnityEngine.Vector2(X, Y);
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
 
@@ -116,10 +117,7 @@ public class QuestAwardBlock : DynamicControl
 			TutorialManager.Instance.SetActiveAdvisor(TutorialManager.ResearchAdvisor);
 		}
 		Core.Server.Quest.QuestStatictics(this._quest.Id, 1, 3);
-		SoundManager.Instance.PlaySoundByName("task_start", new string[]
-		{
-			"\0"
-		});
+		SoundManager.Instance.PlaySoundByName("task_start", "\0");
 		// Every panel is closed, so the player can act on the advisor's hint.
 		PanelManager.CloseAll();
 	}
@@ -130,10 +128,7 @@ public class QuestAwardBlock : DynamicControl
 		{
 			return;
 		}
-		SoundManager.Instance.PlaySoundByName("pick_up_award", new string[]
-		{
-			"\0"
-		});
+		SoundManager.Instance.PlaySoundByName("pick_up_award", "\0");
 		// The claim goes by QuestKey from Data, not by _quest, so it works even when the lookup in
 		// CreateControls failed.
 		Core.Server.Quest.Close(this.Data.QuestKey);

@@ -1,6 +1,7 @@
 using System;
 using EZData;
 using UnityEngine;
+using DictionaryInfo;
 
 /// <summary>
 /// One award tile: localized description, a signed amount and an icon.
@@ -89,6 +90,6 @@ public class QuestAwardItem : DynamicControl
 		{
 			this.Value = "+" + Helper.FormatNumberWithSeparator(this._award.Value, 0, ",");
 		}
-		base.SetImage<Texture2D>(this.IconTextureProperty, this._award.GetIconPath());
+		base.SetImage(this.IconTextureProperty, this._award.GetIconPath());
 	}
 }

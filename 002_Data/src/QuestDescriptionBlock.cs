@@ -1,4 +1,5 @@
 using System;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Description block for a single quest, switching its icon mode by quest type.

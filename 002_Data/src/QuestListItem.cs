@@ -1,6 +1,7 @@
 using System;
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Quest list row in a full or short prefab. The short one skips the type flags and the icon.

@@ -1,3 +1,4 @@
+using static Language;
 
 /// <summary>
 /// Dialog for renaming a hero: a caption above the rename content, at a fixed size of 570 by 510.

@@ -381,7 +381,7 @@ public class ReportMailBattlePartyBlock : ReportMailBattleBlock
 			}
 			else
 			{
-				Avatar = Resources.Load<Texture2D>(text);
+				Avatar = UnityEngine.Resources.Load<Texture2D>(text);
 			}
 		}
 	}

@@ -133,7 +133,7 @@ public class ReportMailDetailsInformation : DynamicControl
 
         // A fixed-width spacer stands in for a hidden side so the visible column keeps its
         // horizontal position.
-        var resultDetailsLeft = _isLeftVisible ? root.AddChild(new UserDetailsBlock(sideLeft, isLeft: true, isResult: true)) : root.AddChild(CreateEmptyBlock());
+        var resultDetailsLeft = _isLeftVisible ? root.AddChild(new UserDetailsBlock(sideLeft, left: true, showBack: true)) : root.AddChild(CreateEmptyBlock());
 
         _isRightVisible = true;
         // The right side is hidden whenever the defender is in a wild location. The first two
@@ -145,7 +145,7 @@ public class ReportMailDetailsInformation : DynamicControl
            _isRightVisible = false;
         }
 
-        var resultDetailsRight = _isRightVisible ? root.AddChild(new UserDetailsBlock(!sideLeft, isLeft: false, isResult: true)) : root.AddChild(CreateEmptyBlock());
+        var resultDetailsRight = _isRightVisible ? root.AddChild(new UserDetailsBlock(!sideLeft, left: false, showBack: true)) : root.AddChild(CreateEmptyBlock());
 
         // Alliance mails choose their layout from the alliance message type instead of the battle
         // type. Types not listed add no details beyond the user blocks.
@@ -473,7 +473,7 @@ public class ReportMailDetailsInformation : DynamicControl
                 BonusData bonus = list[i];
 
                 var type = DataHelper.GetBonusMailBonus(bonus.Id, isAttackOrDefence);
-                if (type == DataHelper.CommonBonus.Empty) continue;
+                if (type == DataHelper.CommonBonus.None) continue;
 
                 if (bonuses.ContainsKey(type))
                     bonuses[type] += bonus.Value;
@@ -492,7 +492,7 @@ public class ReportMailDetailsInformation : DynamicControl
                 if (!Core.Game.Dictionary.HeroSkills.TryGetValue(skillInfo.Key, out skillData)) continue;
 
                 var type = DataHelper.GetHeroSkillMailAttackBonus(skillData.Type, isAttackOrDefence);
-                if (type == DataHelper.CommonBonus.Empty) continue;
+                if (type == DataHelper.CommonBonus.None) continue;
 
                 DictionaryInfo.HeroLevel levelData;
                 if (!skillData.Levels.TryGetValue(skillInfo.Value, out levelData)) continue;
@@ -514,7 +514,7 @@ public class ReportMailDetailsInformation : DynamicControl
                 foreach (var materialBoost in armorData.MaterialBoosts)
                 {
                     var type = DataHelper.GetHeroArmorMailAttackBonus(materialBoost.Key, isAttackOrDefence);
-                    if (type == DataHelper.CommonBonus.Empty) continue;
+                    if (type == DataHelper.CommonBonus.None) continue;
                     for (int j = 0; j < materialBoost.Value.Count; j++)
                     {
                         var boost = materialBoost.Value[j];
@@ -587,8 +587,8 @@ public class ReportMailDetailsInformation : DynamicControl
 
             var root = AddChild(new HorizontalLayout(HorizontalAnchor.Center));
 
-            var leftReinforces = root.AddChild(new ReinforcesDetailsBlock(sideLeft, isLeft: true, isResult: false));
-            var rightReinforces = root.AddChild(new ReinforcesDetailsBlock(!sideLeft, isLeft: false, isResult: false));
+            var leftReinforces = root.AddChild(new ReinforcesDetailsBlock(sideLeft, left: true, showBack: false));
+            var rightReinforces = root.AddChild(new ReinforcesDetailsBlock(!sideLeft, left: false, showBack: false));
 
             foreach (var attacker in _mail.Battle.Attackers)
             {

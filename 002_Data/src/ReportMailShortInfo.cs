@@ -1,5 +1,6 @@
 using Data;
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Summary block: icon index, action text, location name and coordinates, and the date and time of

@@ -110,7 +110,7 @@ public class RequestsTabControl : DynamicControl
     /// Recounts from scratch on each event, so the counters reflect only the latest list and never
     /// accumulate across events.
     /// </summary>
-    private void UserRequestsInfoHandler(AllianceRequestEventData requests)
+    private void UserRequestsInfoHandler(Data.AllianceRequestEventData requests)
     {
         _incomingRequestsCount = _outcomingRequestsCount = 0;
 

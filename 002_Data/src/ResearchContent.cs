@@ -1,4 +1,5 @@
 using System;
+using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

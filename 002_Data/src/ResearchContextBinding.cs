@@ -419,7 +419,7 @@ public class ResearchContextBinding : NguiCommandBinding
 
 		// A new material is created on every refresh; labels stop at the first one already using
 		// the wanted shader.
-		var material = new Material(learned ? Shader.Find("Unlit/Text") : Shader.Find("Unlit/BW Text"));
+		var material = new UnityEngine.Material(learned ? Shader.Find("Unlit/Text") : Shader.Find("Unlit/BW Text"));
 
 		for (var i = 0; i < _labels.Length; i++)
 		{

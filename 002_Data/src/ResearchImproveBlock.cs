@@ -60,7 +60,7 @@ public class ResearchImproveBlock : ImproveBlock
 												() => {	DictionaryInfo.Research data = null;
 															// Only the first queued entry is taken, so "Go to"
 															// opens the tree of that research.
-															foreach (KeyValuePair<int, Braredex.Garfield.Data.ResearchData> iter in Core.Game.User.ResearchQueue)
+															foreach (KeyValuePair<int, Data.ResearchData> iter in Core.Game.User.ResearchQueue)
 															{
 																data = iter.Value.Research;
 																break;
@@ -223,7 +223,7 @@ public class ResearchImproveBlock : ImproveBlock
 		_priceHolder.SetPrices(foodPrice, woodPrice, metalPrice, stonePrice, tarPrice, null);
 
 		var time = DataHelper.GetUpgradeTime(type, userReseachLevel + 1);
-		var bonus = DataHelper.GetHeroBonusValue(HeroSkillsType.Knowlegedable) + DataHelper.GetBuildingBonus(BuildingType.Academy, BuildingBonusType.ResearchSpeed, Data.CityId);
+		var bonus = DataHelper.GetHeroBonusValue(HeroSkillsType.Knowlegedable) + DataHelper.GetBuildingBonus(DictionaryInfo.BuildingType.Academy, DictionaryInfo.BuildingBonusType.ResearchSpeed, Data.CityId);
 		// The boost percentage is capped at 100, which gives a factor from 0 to 1.
 		var boost = Math.Min(100, DataHelper.GetBoostBonus(DataHelper.ItemTypeToBoostType(ItemType.ResearchFasterAndMoreProgress))) * 0.01f;
 		// For example, time 3600, bonus 20 and boost 25 give 3600 / 1.2 * 0.75 = 2250 seconds.

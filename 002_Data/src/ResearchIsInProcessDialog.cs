@@ -1,3 +1,4 @@
+using static Language;
 using UnityEngine;
 
 /// <summary>

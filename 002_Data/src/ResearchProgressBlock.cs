@@ -1,3 +1,4 @@
+using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

@@ -6,7 +6,7 @@ public class ResearchSpeedupBlock : SpeedupBlock
     {
         // Completion is keyed by the timer key, so this requires ResearchUpdated to have filled
         // _queueData.
-        Server.Research.Complete(_queueData.TimerKey);
+        Core.Server.Research.Complete(_queueData.TimerKey);
     }
 
     protected override void ResearchUpdated()

@@ -78,7 +78,7 @@ public class ScrollableTabControl : TabControl
     {
         if (_tabsControl == null)
         {
-            Core.Core.LogError("Before adding tab add TabControl to parent");
+            Core.LogError("Before adding tab add TabControl to parent");
             return null;
         }
 

@@ -104,7 +104,7 @@ class SelectAssaultStartTimeContent : DynamicControl
         // have no key 1, nothing shows as selected while index 1 is still sent.
         _currentTimeIndex = 1;
         _tiles = new List<AssaultStartTimeItem>();
-        foreach (var assaultTimer in Game.Dictionary.AssaultTimers)
+        foreach (var assaultTimer in Core.Game.Dictionary.AssaultTimers)
         {
             var assaultTimerTile = new AssaultStartTimeItem(assaultTimer.Key, assaultTimer.Key == 1);
             assaultTimerTile.OnClickEvent +=OnItemClickHandler;

@@ -1,3 +1,4 @@
+using static Language;
 
 /// <summary>
 /// Dialog for picking a building level; the caption text depends on the building type selected on

@@ -1,3 +1,4 @@
+using static Language;
 
 /// <summary>
 /// Dialog for picking a building type; the selection block is given the shared panel data.

@@ -1,7 +1,7 @@
+using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using System.Collections.Generic;
 using EZData;
-using Game.UI.Common;
 using UnityEngine;
 
 /// <summary>
@@ -290,9 +290,9 @@ public class SelectMaterialDialog : DynamicControl
         set { EpicCountProperty.SetValue(value); }
     }
 
-    public override Layouts.Point PreferableSize
+    public override Point PreferableSize
     {
-        get { return new Layouts.Point(768, 0, 0); }
+        get { return new Point(768, 0, 0); }
     }
 
     protected override void CreateControls()

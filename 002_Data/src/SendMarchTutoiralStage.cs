@@ -145,7 +145,7 @@ public class SendMarchTutoiralStage : TutorialStage
                 TutorialScreenManager.SpotRoundBorderScreen.UpdateFakeAction(() =>
                 {
                     TutorialScreenManager.SpotRoundBorderScreen.UpdateFakeAction(null);
-                    var locationData = Data.DataHelper.GetLocationData(Core.Game.StudyLocationPoint);
+                    var locationData = DataHelper.GetLocationData(Core.Game.StudyLocationPoint);
 
                     PanelManager.ShowWorldLocationDialog(locationData, Core.Game.StudyLocationPoint);
                     TutorialManager.Instance.PanelOpened += FocusOnAttackButton;

@@ -949,7 +949,7 @@ public class SentinelItem : DynamicControl
 			if (buildingsByType.Count == 0)
 			{
 				var name = Language.Buildings.Name;
-				DictionaryInfo.BuildingInfo buildingInfo = DataHelper.GetBuildingInfo(DictionaryInfo.BuildingType.Market);
+				DictionaryInfo.Building buildingInfo = DataHelper.GetBuildingInfo(DictionaryInfo.BuildingType.Market);
 				string text = string.Format(Language.Message.ToPerformThisActionYouHaveToConstructBuildingN, name[buildingInfo.Id]);
 				PanelManager.OpenAlertDialog(Language.Message.Attention, text, PanelManager.Back, Language.Common.Close, null, null, true);
 			}

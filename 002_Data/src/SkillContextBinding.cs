@@ -270,7 +270,7 @@ public class SkillContextBinding : NguiCommandBinding
 		var shader = learned ? Shader.Find("Unlit/Text") : Shader.Find("Unlit/BW Text");
 
 		// A new material is created on every view update and shared by all child labels.
-		var material = new Material(shader);
+		var material = new UnityEngine.Material(shader);
 
 		for (int i = 0; i < _labels.Length; i++)
 			_labels[i].material = material;

@@ -41,7 +41,7 @@ public class StorehouseContent : DynamicControl
     private void CreateTab(DynamicControl tabContent, string tabName)
     {
         if (_tab == null) return;
-        var tab = _tab.AddTab(tabContent);
+        var tab = _tab.AddTab(tabContent, string.Empty);
         tab.Text = tabName;
     }
 }

@@ -56,7 +56,7 @@ public class SystemMailDialog : MailDialog
 
         _scroll = AddChild<Scroll>();
 
-        AddChild(_nav = new ReportMailNavigationBlock() { DeleteString = Language.Common.DeleteLetter.Value });
+        AddChild(_nav = new ReportMailNavigationBlock() { DeleteString = Language.Common.DeleteLetter });
         _nav.PrevClicked += this.PrevClickedHandler;
         _nav.NextClicked += this.NextClickedHandler;
         _nav.RemoveClicked += this.RemoveClickedHandler;

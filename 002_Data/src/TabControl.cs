@@ -144,7 +144,7 @@ public class TabControl : DynamicControl
     {
         if (_tabsControl == null)
         {
-            Core.Core.LogError("Before adding tab add TabControl to parent");
+            Core.LogError("Before adding tab add TabControl to parent");
             return null;
         }
 

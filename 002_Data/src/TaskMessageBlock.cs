@@ -17,7 +17,7 @@ public class TaskMessageBlock : DynamicControl
     /// A null prefab name falls back to the default warning prefab. Passing simple hides the
     /// button, so its text is then never shown.
     /// </summary>
-    public TaskMessageBlock(string text, string prefabName, bool simple, string buttonText, bool isVip = false) : base(prefabName ?? "TaskWarningMessage")
+    public TaskMessageBlock(string text, string prefabName, bool simple, string buttonText = null, bool isVip = false) : base(prefabName ?? "TaskWarningMessage")
     {
         Text = text;
         ButtonIsVisible = !simple;

@@ -230,7 +230,7 @@ public class TasksByClassContent : DynamicControl
         Update();
     }
 
-    private void TaskChangedHandler(UpdateTypes type, Server.Data.TaskEventData data)
+    private void TaskChangedHandler(UpdateTypes type, Data.TaskEventData data)
     {
         foreach (var task in data.Tasks)
         {
@@ -243,7 +243,7 @@ public class TasksByClassContent : DynamicControl
 
             switch (type)
             {
-                case Server.UpdateTypes.Add:
+                case UpdateTypes.Add:
                     if (task.Class == _taskClass && !_taskBlocks.ContainsKey(task.Id))
                     {
                         // No scroll means a message is being shown, so the whole panel is rebuilt
@@ -265,13 +265,13 @@ public class TasksByClassContent : DynamicControl
                         Parent.Update();
                     }
                     break;
-                case Server.UpdateTypes.Update:
+                case UpdateTypes.Update:
                     if (_taskBlocks.ContainsKey(task.Id))
                     {
                         _taskBlocks[task.Id].UpdateView();
                     }
                     break;
-                case Server.UpdateTypes.Remove:
+                case UpdateTypes.Remove:
                     if (_taskBlocks.ContainsKey(task.Id))
                     {
                         ((TaskBlock)_taskBlocks[task.Id]).Clean();
@@ -315,7 +315,7 @@ public class TasksByClassContent : DynamicControl
         _messageBlock.UpdateView(Helper.SecondsToString(taskTime, " "));
     }
 
-    private void AllianceAddedHandler(Server.Data.AllianceData v)
+    private void AllianceAddedHandler(Data.AllianceData v)
     {
         Core.Game.TaskManager.TasksTimeChanged -= TasksTimeChanged;
         ClearData();

@@ -1,5 +1,6 @@
 using System;
 using Braredex.Vikings.Server.API;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 public class TutorialStage

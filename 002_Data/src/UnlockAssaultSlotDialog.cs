@@ -1,3 +1,4 @@
+using static Language;
 
 /// <summary>
 /// Dialog for unlocking an assault slot: a caption above the unlock content, at 570 by 510.

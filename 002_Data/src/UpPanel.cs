@@ -474,7 +474,7 @@ public class UpPanel : Control
 	public void ShowBookmarksPanel()
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
-		PanelManager.OpenBookmarksPanel();
+		PanelManager.OpenBookmarksPanel(false);
 	}
 
 	public void ShowBookmarksPressStart()

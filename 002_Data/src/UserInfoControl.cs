@@ -106,7 +106,7 @@ public class UserInfoControl : DialogControl
 	{
 		PanelData panelData = new PanelData();
 		panelData.Set("user", v);
-		panelData.Set("activeTab", _writeMessage ? EnemyPlayerPanel.EnemyPlayerPanelTab.WriteMessage : EnemyPlayerPanel.EnemyPlayerPanelTab.Details);
+		panelData.Set("activeTab", _writeMessage ? EnemyPlayerPanel.EnemyPlayerPanelTab.Mail : EnemyPlayerPanel.EnemyPlayerPanelTab.Info);
 		// Reset so a later request from the info button opens on Details.
 		_writeMessage = false;
 		PanelManager.Instance.OpenPanel(typeof(EnemyPlayerPanel), panelData, -1);

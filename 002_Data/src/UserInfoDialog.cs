@@ -1,4 +1,5 @@
 using Data;
+using static Language;
 
 /// <summary>
 /// Info for a blacklisted user or a saved contact; "type" in the panel data picks which kind "user"

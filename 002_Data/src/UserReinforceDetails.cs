@@ -570,7 +570,7 @@ public class UserReinforceDetails : ReportMailBattlePartyBlock
                 added = 0;
             }
 
-            line.AddChild(new ReportMailUserUnitsItem(unit, this._attacker), -1);
+            line.AddChild(new ReportMailUserUnitsItem(unit, this._attacker, true), -1);
             added++;
             count++;
         }
@@ -601,7 +601,7 @@ public class UserReinforceDetails : ReportMailBattlePartyBlock
                 added = 0;
             }
 
-            layout.AddChild(new ReportMailUserUnitsItem(null, this._attacker), -1);
+            layout.AddChild(new ReportMailUserUnitsItem(null, this._attacker, true), -1);
             added++;
         }
     }

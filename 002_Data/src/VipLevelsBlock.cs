@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class VipLevelsBlock : DynamicControl
 {
+    private static Game Game { get { return Core.Game; } }
+
     /// <summary>
     /// One slider segment, about one ninth of the bar, because ten levels leave nine gaps between
     /// level 1 and level 10. For example, level 4 puts the thumb at 0.111111 * 3 = 0.333.
@@ -224,7 +226,7 @@ public class VipLevelsBlock : DynamicControl
     /// <summary>
     /// Fixed size, so the layout does not depend on the size of the bound content.
     /// </summary>
-    public override Point PreferableSize { get { return new Point( width:768, height:413 ); } }
+    public override Point PreferableSize { get { return new Point( 768, 413 ); } }
 
     /// <summary>
     /// Fills the static captions and the ten level labels once, then computes the dynamic state

@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 internal class VipMoreInfoTile : DynamicControl
 {
+    private static Game Game { get { return Core.Game; } }
+
     /// <summary>
     ///     Gets/sets whether LevelTextProperty is bound to some source of data.
     /// </summary>
@@ -115,7 +117,7 @@ internal class VipMoreInfoTile : DynamicControl
         {
 
             Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds( ContentTransform );
-            return new Point( width:768, height:Mathf.RoundToInt( bounds.size.y ) + 100);
+            return new Point( 768, Mathf.RoundToInt( bounds.size.y ) + 100);
         }
     }
 

@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class VipStatusBlock : DynamicControl
 {
+    private static Game Game { get { return Core.Game; } }
+
     /// <summary>
     ///     Gets/sets whether CaptionTextProperty is bound to some source of data.
     /// </summary>
@@ -74,7 +76,7 @@ public class VipStatusBlock : DynamicControl
         get
         {
             Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds( ContentTransform );
-            return new Point( width: 768, height: Mathf.RoundToInt( bounds.size.y + 234 ) );
+            return new Point( 768, Mathf.RoundToInt( bounds.size.y + 234 ) );
         }
     }
 

@@ -1,5 +1,6 @@
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class VipTutorialStage : TutorialStage
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Data;
 using DictionaryInfo;
 using EZData;
+using static Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;

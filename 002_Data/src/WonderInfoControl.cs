@@ -1,6 +1,7 @@
 using Data;
 using DictionaryInfo;
 using EZData;
+using static Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;

@@ -1,4 +1,5 @@
 using EZData;
+using static Language;
 
 
 /// <summary>

@@ -1,6 +1,7 @@
 using Data;
 using DictionaryInfo;
 using EZData;
+using static Language;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 
@@ -286,7 +287,7 @@ public class WorldCityEmptyDescriptionBlock : WorldLocationDescriptionBlock
 	private void ReplaceCity()
 	{
 		Core.Server.City.ReplaceCity(Core.Game.User.CurrentCityId, Data.WorldLocationPoint.X,
-			Data.WorldLocationPoint.Y);
+			Data.WorldLocationPoint.Y, false);
 		_waitingForUse = true;
 		BasePlugin.Waiting += WaitUseCommandHandler;
 	}

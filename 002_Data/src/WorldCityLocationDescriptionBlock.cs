@@ -1,3 +1,4 @@
+using static Language;
 using Braredex.Vikings.Server.API.Dictionary;
 
 

@@ -1,4 +1,5 @@
 using EZData;
+using static Language;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

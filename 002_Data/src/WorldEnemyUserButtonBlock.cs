@@ -46,7 +46,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
 
         if (isAllyCity)
         {
-            List<BuildingData> list = DataHelper.GetBuildingsByType(DictionaryInfo.BuildingType.Market, Game.User.CurrentCityId);
+            List<BuildingData> list = DataHelper.GetBuildingsByType(DictionaryInfo.BuildingType.Market, Core.Game.User.CurrentCityId);
 
             // Sending resources needs a Market in the current city. With none, an alert names the
             // building and the flow stops before any server request.
@@ -66,7 +66,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
             // The handler is subscribed before the request is made so a fast reply is not missed.
             // It unsubscribes itself on the first reply.
             Core.Server.Alliance.AllianceInfo += AllianceInfoHandler;
-            Game.AllianceManager.GetAllianceInfo(Game.User.Alliance.Id);
+            Core.Game.AllianceManager.GetAllianceInfo(Core.Game.User.Alliance.Id);
         }
         else
         {
@@ -84,8 +84,8 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
         if (!MarchManager.CanSendMarch(Data.CityId, true, false)) return;
         if (MarchManager.IsAssaultCreatorMarchExist(Data.CityId)) return;
 
-        var militaryblock = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.MilitaryBlock, Game.User.CurrentCityId);
-        var alliance = Game.User.Alliance;
+        var militaryblock = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.MilitaryBlock, Core.Game.User.CurrentCityId);
+        var alliance = Core.Game.User.Alliance;
 
         // A non-teleport target counts for siege only when its owner's city level is above 14. For
         // example, level 15 qualifies and level 14 does not.
@@ -103,7 +103,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
             if (Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.LOCATION_TYPE_TELEPORT || attackedLevel1 || hasAlly)
             {
                 var panelData = new PanelData();
-                panelData.CityId = Game.User.CurrentCityId;
+                panelData.CityId = Core.Game.User.CurrentCityId;
                 panelData.WorldLocation = Data.WorldLocation;
                 panelData.Set("marchType", Braredex.Vikings.Server.API.MarchType.MARCH_TYPE_SIEGE);
 
@@ -130,7 +130,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
     {
         Core.Server.Alliance.AllianceInfo -= AllianceInfoHandler;
 
-        var alliance = Game.User.Alliance;
+        var alliance = Core.Game.User.Alliance;
 
         // Replies for any other alliance are ignored, and so is a reply that comes after the user
         // has left their alliance.
@@ -147,13 +147,13 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
     {
         // The march limit is checked only once the target is found among the members. If the
         // target is not a member, nothing opens.
-        var marchCount = Game.User.CurrentCity.March.Count;
+        var marchCount = Core.Game.User.CurrentCity.March.Count;
 
         for (int i = 0; i < _members.Count; i++)
         {
             if (_members[i].User.Id != Data.WorldLocation.Data.User.Id) continue;
 
-            if (marchCount >= DataHelper.GetMaxMarch(Game.User.CurrentCityId))
+            if (marchCount >= DataHelper.GetMaxMarch(Core.Game.User.CurrentCityId))
             {
                 PanelManager.OpenAlertDialog(Language.Message.Attention,
                     string.Format(Language.Market_Dialog.ReachedMaxNumberOfTradingCaravansSentAtTheSameTime),
@@ -180,7 +180,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
         base.CreateControls();
 
         if (Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.LOCATION_TYPE_CITY &&
-            Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.ALLIANCE_MEMBER_ROLE_LEADER)
+            Core.Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.ALLIANCE_MEMBER_ROLE_LEADER)
         {
             // Wonder state is requested only for cities when the viewer leads their alliance. In
             // every other case _wonderState stays null, which keeps the title button disabled.
@@ -318,7 +318,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
         var user = location.Data.User;
         var locationAlliance = user != null ? user.Alliance : null;
 
-        if (Game.User.Alliance != null && locationAlliance != null && Game.User.Alliance.Id == locationAlliance.Id)
+        if (Core.Game.User.Alliance != null && locationAlliance != null && Core.Game.User.Alliance.Id == locationAlliance.Id)
             return false;
 
         // Returns false, allowing the attack, when the location has a boost table without the
@@ -347,10 +347,10 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock
         {
             if (Data.WorldLocation.Data.Type != Braredex.Vikings.Server.API.Dictionary.LocationType.LOCATION_TYPE_CITY) return false;
             if (Data.WorldLocation.IsMyLocation) return false;
-            if (Game.User.Alliance == null) return false;
+            if (Core.Game.User.Alliance == null) return false;
             if (_wonderState == null) return false;
-            if (Game.User.Alliance.Id != _wonderState.AllianceId) return false;
-            if (Game.User.Alliance.Leader.Id != Game.User.Id) return false;
+            if (Core.Game.User.Alliance.Id != _wonderState.AllianceId) return false;
+            if (Core.Game.User.Alliance.Leader.Id != Core.Game.User.Id) return false;
             return true;
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using static Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;

@@ -1,4 +1,5 @@
 using Data;
+using static Language;
 using UnityEngine;
 
 /// <summary>

@@ -180,7 +180,7 @@ public class WorldLocationMarchBlock : DialogControl
 
         // Our own resource location keeps the block visible even with no staying march. The values
         // then keep whatever was set last.
-        if(Game.KingdomManager.IsMyResourceLocation(location, Data.CityId))
+        if(Core.Game.KingdomManager.IsMyResourceLocation(location, Data.CityId))
         {
             Visible = true;
         }

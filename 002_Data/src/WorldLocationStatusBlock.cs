@@ -78,7 +78,7 @@ public class WorldLocationStatusBlock : DialogControl
 
             if (myMarch != null)
             {
-                if (Game.KingdomManager.IsMyResourceLocation(location, Data.CityId))
+                if (Core.Game.KingdomManager.IsMyResourceLocation(location, Data.CityId))
                 {
                     Text = Language.Locations_Dialog.YourForcesAreInLocation;
                 }
@@ -129,7 +129,7 @@ public class WorldLocationStatusBlock : DialogControl
 
         var location = Data.WorldLocation;
 
-        if (Game.User.Alliance != null)
+        if (Core.Game.User.Alliance != null)
         {
             if (location.Data.User.Alliance == null)
             {
@@ -137,7 +137,7 @@ public class WorldLocationStatusBlock : DialogControl
             }
             else
             {
-                isMyAllianceMember = Game.User.Alliance.Id == location.Data.User.Alliance.Id;
+                isMyAllianceMember = Core.Game.User.Alliance.Id == location.Data.User.Alliance.Id;
             } 
         }
         else

@@ -51,7 +51,7 @@ public class WorldMyInfoBlock : WorldUserInfoBlock
             DignityCaption = Language.Locations_Dialog.Title;
             // DignityId indexes both the title names and the dignity dictionary.
             DignityName = string.Format("[u]{0}[-]", Language.PlaceOfPower_Title_Dialog.Titles_Name[Data.WorldLocation.Data.DignityId].Value);
-            SetImage(DignityImageProperty, Game.Dictionary.Dignities[Data.WorldLocation.Data.DignityId].Image);
+            SetImage(DignityImageProperty, Core.Game.Dictionary.Dignities[Data.WorldLocation.Data.DignityId].Image);
         }
         else
         {

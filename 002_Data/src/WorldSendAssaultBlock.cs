@@ -2,7 +2,6 @@ using System;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 using Data;
-using HeroState = Braredex.Vikings.Server.API.Dictionary.HeroState;
 
 /// <summary>
 /// The send block for assault marches, limiting the troop count by both the city's march limit and
@@ -133,7 +132,7 @@ class WorldSendAssaultBlock : WorldSendBlock
             // exists to count down.
             var index = Data.Get<int>("startTime");
             
-            AssaultStartTime = Helper.SecondsToString(Game.Dictionary.AssaultTimers[index], " ");
+            AssaultStartTime = Helper.SecondsToString(Core.Game.Dictionary.AssaultTimers[index], " ");
         }
     }
 
@@ -146,8 +145,8 @@ class WorldSendAssaultBlock : WorldSendBlock
     {
         var addition = 0.0f;
         addition = DataHelper.GetBuildingBonus(DictionaryInfo.BuildingType.MilitaryBlock, DictionaryInfo.BuildingBonusType.AssaultMaxUnits,
-               Game.User.CurrentCity.Id);
-        var count = DataHelper.GetMaxMarchUnit(Game.User.CurrentCityId);
+               Core.Game.User.CurrentCity.Id);
+        var count = DataHelper.GetMaxMarchUnit(Core.Game.User.CurrentCityId);
 
         if (Data.Get<MarchType>("marchType") == MarchType.Assault)
         {

@@ -1,5 +1,6 @@
 using Data;
 using EZData;
+using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 using System;
@@ -228,11 +229,11 @@ class WorldSendAssaultPanel : WorldSendUnitsPanel
 			Int32 time = 0;
 			if (_sendHero)
 			{
-				time = DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, Core.Game.User.GetCity(Data.CityId).Hero, _location.Data.Type);
+				time = DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, Core.Game.User.GetCity(Data.CityId).Hero, _location.Data.Type, false);
 			}
 			else
 			{
-				time = DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, null, _location.Data.Type);
+				time = DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, null, _location.Data.Type, false);
 			}
 
 			// Red when the march would arrive after the assault's remaining time, otherwise the

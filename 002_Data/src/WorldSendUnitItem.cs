@@ -233,7 +233,7 @@ public class WorldSendUnitItem : DynamicControl
     /// </summary>
     private void UpdateCount()
     {
-        Count = Unit.Count.FormatNumberWithSeparator(0, ",");
+        Count = Helper.FormatNumberWithSeparator(Unit.Count, 0, ",");
         // One step more than the unit count lets the slider reach every value from zero to the
         // count inclusive.
         StepsValue = Unit.Count + 1;
@@ -249,7 +249,7 @@ public class WorldSendUnitItem : DynamicControl
             _isUpdateByInput = false;
         }
 
-        SelectedUnitsText = (SelectedUnitsNumber == 0) ? string.Empty : SelectedUnitsNumber.FormatNumberWithSeparator(0, ",");
+        SelectedUnitsText = (SelectedUnitsNumber == 0) ? string.Empty : Helper.FormatNumberWithSeparator(SelectedUnitsNumber, 0, ",");
         // Only the change since the last update is sent, so listeners can sum deltas into a total.
         int deltaCount = SelectedUnitsNumber - SelectedCount;
         SelectedCount = SelectedUnitsNumber;

@@ -537,7 +537,7 @@ public class WorldSendUnitsPanel : CaptionPanel
 		int maxCapacity = GetMaxMarchUnit(Data.CityId);
 		if (_info.LastCount > maxCapacity)
 		{
-			PanelManager.OpenAlertDialog(Language.Message.Attention, String.Format(Language.Message.Warnings[(UInt32)UserWarning.MaxMarchUnit], Helper.FormatNumberWithSeparator(maxCapacity, 0, ",")), PanelManager.Back, Language.Common.Close);
+			PanelManager.OpenAlertDialog(Language.Message.Attention, String.Format(Language.Message.Warnings[(int)UserWarning.MaxMarchUnit], Helper.FormatNumberWithSeparator(maxCapacity, 0, ",")), PanelManager.Back, Language.Common.Close);
 			return false;
 		}
 

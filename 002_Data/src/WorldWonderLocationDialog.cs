@@ -1,4 +1,5 @@
 using Data;
+using static Language;
 
 /// <summary>
 /// Dialog for a wonder location; the bookmark button is shown only inside the player's own kingdom.

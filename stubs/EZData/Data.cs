@@ -27,6 +27,13 @@ namespace EZData
 
         internal abstract object ObjectValue { get; }
 
+        public void SetValue(object value)
+        {
+            SetObjectValue(value);
+        }
+
+        internal abstract void SetObjectValue(object value);
+
         protected void RaiseChange()
         {
             if (OnChange != null)
@@ -61,6 +68,11 @@ namespace EZData
         internal override object ObjectValue
         {
             get { return _value; }
+        }
+
+        internal override void SetObjectValue(object value)
+        {
+            SetValue((T)value);
         }
     }
 

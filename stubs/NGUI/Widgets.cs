@@ -35,6 +35,18 @@ public abstract class UIRect : MonoBehaviour
         get { return GetComponentInParent<UIRoot>(); }
     }
 
+    /// <summary>
+    /// The rect on the nearest parent object, null if there is none.
+    /// </summary>
+    public UIRect parent
+    {
+        get
+        {
+            Transform t = cachedTransform.parent;
+            return t != null ? t.GetComponentInParent<UIRect>() : null;
+        }
+    }
+
     public virtual void ResetAnchors()
     {
         mAnchorsCached = true;

@@ -285,9 +285,8 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (need != null && (object)go.GetComponent(need) == null)
-                        AddComponent(go, need);
+                if ((object)go.GetComponent(req.m_Type0) == null)
+                    AddComponent(go, req.m_Type0);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(go, c);

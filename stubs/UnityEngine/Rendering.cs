@@ -24,7 +24,7 @@ namespace UnityEngine
         public TransparencySortMode transparencySortMode { get; set; }
         public float fieldOfView { get; set; } = 60f;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        internal float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
@@ -73,7 +73,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
         public Material sharedMaterial { get; set; }
-        public Material[] materials { get; set; } = new Material[0];
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public bool isVisible { get { return false; } }
@@ -106,7 +105,6 @@ namespace UnityEngine
     public enum TransparencySortMode
     {
         Default = 0,
-        Perspective = 1,
         Orthographic = 2
     }
 
@@ -185,9 +183,6 @@ namespace UnityEngine
             m_Distance = d;
         }
 
-        public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-        public float distance { get { return m_Distance; } set { m_Distance = value; } }
-
         public bool Raycast(Ray ray, out float enter)
         {
             float vdot = Vector3.Dot(ray.direction, m_Normal);
@@ -206,20 +201,11 @@ namespace UnityEngine
     {
         public Collider collider { get { return null; } }
         public Rigidbody rigidbody { get { return null; } }
-        public Transform transform { get { return null; } }
-        public Vector3 point { get; set; }
-        public float distance { get; set; }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get { return null; } }
-        public Transform transform { get { return null; } }
-
-        public static implicit operator bool(RaycastHit2D hit)
-        {
-            return false;
-        }
     }
 
     public static class Physics

@@ -8,5 +8,11 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Undefined,
         Joining,
         Attack,
+        // Names the client uses, added after the existing values: an alias shares the value of
+        // the member it names, a new name takes a value after the highest existing one.
+        Complete = 3,
+        Ended = 4,
+        Preparing = Joining,
+        SendToDestination = Attack,
     }
 }

@@ -8,6 +8,10 @@ namespace Braredex.Vikings.Server.API.Dictionary
 		Undefined,
 		Boost,
 		Vip,
-	    Dignity
+	    Dignity,
+	    // Names the client uses, added after the existing values: an alias shares the value of
+	    // the member it names, a new name takes a value after the highest existing one.
+	    Event = 4,
+	    Premium = Vip,
 	}
 }

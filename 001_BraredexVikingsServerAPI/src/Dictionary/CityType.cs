@@ -8,5 +8,12 @@ public enum CityType
 Undefined = 0,
 /// Замок
 Castle = 1,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+All = 2,
+CITY_TYPE_MY_CITY = Castle,
+Home = Castle,
+Normal = Castle,
+Primary = Castle,
 }
 }

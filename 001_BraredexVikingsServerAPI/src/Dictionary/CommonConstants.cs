@@ -161,5 +161,15 @@ WonderDailySilverTax = 29,
 /// </summary>
 [Description("Ежедневное пополнение очков доблести за обладание чудом света")]
 WonderDailyValorBonus = 30,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+AllianceHelpPointsMaxLoyalty = MaxLoyaltyPoints,
+AllianceHelpPointsMaxValor = MaxValorPoints,
+FBReward = FbConnectMoney,
+FacebookConnectReward = FbConnectMoney,
+FacebookLoginKarmaAward = FbConnectMoney,
+Instant_Speedup_Limit = FreeSpeedupSeconds,
+MarchSpeedSupport = SupportMarchSpeed,
+MaxPlayersCountInAlliance = MaxMarchesInAssault,
 }
 }

@@ -15,5 +15,15 @@ League3 = 3,
 League4 = 4,
 League5 = 5,
 League6 = 6,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Discovery = 7,
+My = 8,
+League_1 = League1,
+League_2 = League2,
+League_3 = League3,
+League_4 = League4,
+League_5 = League5,
+League_6 = League6,
 }
 }

@@ -19,5 +19,14 @@ Started = 3,
 Closing = 4,
 /// Ивент закончился, призы выданы
 Deleted = 5,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Completed = 6,
+Finished = 7,
+Hidden = 8,
+Inactive = 9,
+Active = Started,
+Forming = Preview,
+Pending = NotStarted,
 }
 }

@@ -29,5 +29,20 @@ Battle = 4,
 /// Сокровища
 /// </summary>
 Treasure = 5,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Buffs = 6,
+Food = 7,
+Helpers = 8,
+InGame = 9,
+Invite = 10,
+Metals = 11,
+Booster = SpeedUp,
+Material = Treasure,
+MilitaryImperial = Battle,
+None = Undefined,
+Resources = Resource,
+Speedups = SpeedUp,
+Unknown = Undefined,
 }
 }

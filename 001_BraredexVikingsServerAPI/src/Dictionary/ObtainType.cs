@@ -13,5 +13,14 @@ Undefined = 0,
 Resources = 1,
 /// Деньги.
 Money = 2,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+BuyOut = Money,
+Default = Resources,
+Donate = Money,
+Free = Resources,
+GiveOut = Resources,
+Real = Money,
+Virtual = Resources,
 }
 }

@@ -15,5 +15,8 @@ Icon3 = 3,
 Icon4 = 4,
 Icon5 = 5,
 Icon6 = 6,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+None = Undefined,
 }
 }

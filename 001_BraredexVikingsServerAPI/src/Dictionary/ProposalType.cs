@@ -15,5 +15,12 @@ Package = 2,
 Special = 3,
 /// Триггерное предложение.
 Trigger = 4,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Sale = 5,
+Test = 6,
+PackageOffer = Package,
+Simple = Regular,
+SpecialOffer = Special,
 }
 }

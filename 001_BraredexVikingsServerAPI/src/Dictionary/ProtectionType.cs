@@ -19,5 +19,15 @@ Boots = 3,
 Weapon = 4,
 /// Аксессуары
 Accessories = 5,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Gloves = 6,
+Helmet = Head,
+Trinket = Accessories,
+amulet = Accessories,
+arm = Armor,
+foot = Boots,
+head = Head,
+weapon = Weapon,
 }
 }

@@ -17,5 +17,21 @@ Forces = 2,
 Study = 3,
 /// Разведка
 Spy = 4,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Development = 5,
+FastWork = 6,
+Talent = 7,
+Army = Forces,
+Battle = Forces,
+EconomicResearch = Economy,
+Economics = Economy,
+ExplorationResearch = Spy,
+MilitaryResearch = Forces,
+None = Undefined,
+Resource = Economy,
+Science = Study,
+Ship = Spy,
+TrainingResearch = Study,
 }
 }

@@ -15,5 +15,9 @@ Simple = 1,
 Alliance = 2,
 /// Очередное задание, генерируется только vip-пользователям
 Vip = 3,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Regular = Simple,
+VIP = Vip,
 }
 }

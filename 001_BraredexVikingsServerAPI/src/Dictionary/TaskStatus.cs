@@ -17,5 +17,14 @@ Active = 2,
 Completed = 3,
 /// Закрыта. Закончилось время действия.
 Closed = 4,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Available = 5,
+Enqueued = 6,
+Complete = Completed,
+InActive = Inactive,
+InProgress = Active,
+Performed = Completed,
+Started = Active,
 }
 }

@@ -13,5 +13,8 @@ Undefined = 0,
 Attack = 1,
 /// Юниты разведчиков.
 Spy = 2,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Raid = 3,
 }
 }

@@ -46,5 +46,10 @@ Assassin3 = 16,
 Catapult3 = 17,
 /// Альвы
 Spy3 = 18,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Axethrower1 = 19,
+NONE = Undefined,
+None = Undefined,
 }
 }

@@ -17,5 +17,11 @@ Tier2 = 2,
 Tier3 = 3,
 /// Четвертый уровень
 Tier4 = 4,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+FirstTier = Tier1,
+FourthTier = Tier4,
+SecondTier = Tier2,
+ThirdTier = Tier3,
 }
 }

@@ -21,5 +21,12 @@ Killer = 4,
 Siege = 5,
 /// Шпионы.
 Scout = 6,
+// Names the client uses, added after the existing values: an alias shares the value of
+// the member it names, a new name takes a value after the highest existing one.
+Airship = 7,
+Archer = Range,
+Infantry = Melee,
+SPY = Scout,
+Spy = Scout,
 }
 }

@@ -25,7 +25,7 @@ namespace DictionaryInfo
             IconURL = data["icon"].Value;
             SortId = data["sortId"].AsInt;
             Value = data["value"].AsInt;
-            RealMoney = data["price"].AsFloat;
+            RealMoney = data["price"].AsInt;
             LoyaltyPoints = data["loyaltyPoints"].AsInt;
             ValourPoints = data["valourPoints"].AsInt;
             IsUseShop = data["isUseShop"].AsBool;
@@ -56,13 +56,21 @@ namespace DictionaryInfo
         /// <summary>
         /// Price in gold.
         /// </summary>
-        public float RealMoney { get; private set; }
+        public int RealMoney { get; private set; }
 
         public int LoyaltyPoints { get; private set; }
 
         public int ValourPoints { get; private set; }
 
         public bool IsUseShop { get; private set; }
+
+        /// <summary>
+        /// Sold in the clan store catalogue.
+        /// </summary>
+        public bool IsInAllianceCatalog
+        {
+            get { return AccessType == ItemAccessTypes.Alliance; }
+        }
 
         public override string ToString()
         {

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-namespace Game
-{
     public class ArrowHelper5 : MonoBehaviour
     {
         public Transform Arrow;
@@ -60,4 +58,3 @@ namespace Game
             }
         }
     }
-}

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-namespace Game
-{
     class ViewLabel_v2 : MonoBehaviour
     {
         /// <summary>
@@ -90,4 +88,3 @@ namespace Game
             return "level_" + up + _direction + "_" + _level;
         }
     }
-}

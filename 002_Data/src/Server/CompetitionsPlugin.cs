@@ -54,7 +54,7 @@ namespace Server
         /// Asks for a page of a league rating. "f" is the offset and "c" the page size. The league
         /// enum is sent as its integer value, and winners is sent as 1 or 0.
         /// </summary>
-        public void GetRatingInfo(int timerId, CompetitionLeagueType leagueId, int from, int count, bool winners)
+        public void GetRatingInfo(int timerId, CompetitionLeagueType leagueId, int from, int count, bool winners = false)
         {
             this.SendAndWait(RequestBuilder.Build(COMPETITION_GET_RATING_INFO)
                 .AddParam("eid", timerId)

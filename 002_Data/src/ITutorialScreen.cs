@@ -1,0 +1,7 @@
+/// <summary>
+/// A tutorial screen that TutorialScreenManager shows over the game.
+/// </summary>
+public interface ITutorialScreen
+{
+    void Show();
+}
