@@ -4,16 +4,18 @@ using Server;
 using UnityEngine;
 
 /// <summary>
-/// Root of the client. Awake finds (or adds beside itself) the components that the rest of the
-/// code reaches through Core: Parameters, SocketConnection, Game, the GuiManager and PanelManager.
-/// Start builds the ServerController, runs Game.InitStage1 and InitStage2, initializes the GUI and
-/// the views, then Preload. Preload is also how the game restarts: default texts, bundles,
-/// localization, then Game.StartGame, which loads the dictionary and the profile and connects
-/// (balancer login, then the game server, until gam.stt starts the game).
+/// Root of the client. Awake finds (or adds beside itself) what the rest of the code expects in the
+/// scene: Parameters, Game, SocketConnection, the GuiManager, the GUI root (Ngui, the panels root,
+/// PanelManager), ViewSwitcher with the three map views, TutorialManager and an AudioListener.
+/// Start builds the ServerController, initializes the views, runs Game.InitStage1 and InitStage2,
+/// then Preload. Preload is also how the game restarts: default texts, bundles, localization, the
+/// GUI (the first time), then Game.StartGame, which loads the dictionary and the profile and
+/// connects (balancer login, then the game server, until gam.stt starts the game).
 /// </summary>
 public class Core : MonoBehaviour
 {
     private IEnumerator _preloadCoroutine;
+    private bool _isGuiInitialized;
 
     public static Core Instance { get; private set; }
 
@@ -121,6 +123,8 @@ public class Core : MonoBehaviour
         Params = FindOrAdd<Parameters>();
         Log("Core: awake, server {0}:{1}", Params.Ip, Params.Port);
         Game = FindOrAdd<Game>();
+        // The default texts come first: an error from here on is shown with them.
+        LanguageInitializer.InitDefaults();
         // From here on every engine log line is kept (and an exception stops the game).
         SystemLogger = new SystemLogger();
         Socket = FindOrAdd<SocketConnection>();
@@ -130,10 +134,58 @@ public class Core : MonoBehaviour
         {
             GuiManager = gameObject.AddComponent<GuiManagerMobile>();
         }
-        if (!FindObjectOfType<PanelManager>())
+        var ngui = FindObjectOfType<Ngui>();
+        var guiRoot = ngui ? ngui.gameObject : CreateGuiRoot();
+        // PanelManager's Awake finds the panels root by its tag; it scales the GUI root.
+        var panelManager = FindOrAdd<PanelManager>();
+        if (!panelManager.BaseNguiObject)
         {
-            gameObject.AddComponent<PanelManager>();
+            panelManager.BaseNguiObject = guiRoot;
         }
+        if (!ngui)
+        {
+            AddNgui(guiRoot);
+        }
+
+        var viewSwitcher = FindOrAdd<ViewSwitcher>();
+        if (!viewSwitcher.CityView)
+        {
+            viewSwitcher.CityView = AddView<CityView_v2>("CityView");
+            viewSwitcher.WorldView = AddView<KingdomView_v2>("WorldView");
+            viewSwitcher.KingdomsView = AddView<KingdomsView>("KingdomsView");
+        }
+        FindOrAdd<TutorialManager>();
+        // SoundManager plays through the scene's AudioListener.
+        FindOrAdd<AudioListener>();
+    }
+
+    /// <summary>
+    /// The GUI root as a scene holds it, with the panels root (tag "PanelsRoot") under it.
+    /// </summary>
+    private static GameObject CreateGuiRoot()
+    {
+        var root = new GameObject("Ngui");
+        var panelsRoot = new GameObject("PanelsRoot");
+        panelsRoot.tag = "PanelsRoot";
+        panelsRoot.transform.parent = root.transform;
+        return root;
+    }
+
+    /// <summary>
+    /// Ngui with its root data context as View, which must be set before Ngui's Awake, so the root
+    /// is inactive meanwhile.
+    /// </summary>
+    private static void AddNgui(GameObject root)
+    {
+        root.SetActive(false);
+        var ngui = root.AddComponent<Ngui>();
+        ngui.View = root.AddComponent<NguiRootContext>();
+        root.SetActive(true);
+    }
+
+    private static T AddView<T>(string name) where T : MapView
+    {
+        return new GameObject(name).AddComponent<T>();
     }
 
     private void Start()
@@ -149,20 +201,17 @@ public class Core : MonoBehaviour
         Server = new ServerController();
         yield return null;
 
-        Log("Core: 2. Game.InitStage1");
+        // The managers built by InitStage1 subscribe to the views (CityView_v2.Instance).
+        Log("Core: 2. views");
+        ViewSwitcher.Instance.InitViews();
+
+        Log("Core: 3. Game.InitStage1");
         Game.InitStage1();
         yield return null;
 
-        Log("Core: 3. Game.InitStage2");
+        Log("Core: 4. Game.InitStage2");
         yield return StartCoroutine(Game.InitStage2());
         Game.GameStarted += GameStartedHandler;
-
-        Log("Core: 4. GUI");
-        yield return StartCoroutine(GuiManager.InitNGui());
-        if (ViewSwitcher.Instance != null)
-        {
-            ViewSwitcher.Instance.InitViews();
-        }
 
         Preload();
     }
@@ -207,6 +256,15 @@ public class Core : MonoBehaviour
             yield return null;
         }
         GCCollect();
+
+        // The controls read localized texts when they are set up, so the GUI is set up once the
+        // first localization is loaded.
+        if (!_isGuiInitialized)
+        {
+            Log("Core.Preload: GUI");
+            yield return StartCoroutine(GuiManager.InitNGui());
+            _isGuiInitialized = true;
+        }
 
         // StartGame loads the dictionary; its end loads the profile and starts the connections.
         Log("Core.Preload: 4. Game.StartGame");

@@ -6,6 +6,7 @@ using BundleCaching;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Braredex.Vikings.Server.API;
+using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 using UnityEngine;

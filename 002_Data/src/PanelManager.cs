@@ -429,7 +429,7 @@ public class PanelManager : MonoBehaviour
         foreach (var pnl in panelsToCreate)
         {
             var panel = pnl;
-            panel.Create();
+            panel.Create(null);
             Helper.WaitFrame(DefaultControlHideFrameDelay, () => BackInternalPanelCallback(panel));
         }
 
@@ -559,7 +559,7 @@ public class PanelManager : MonoBehaviour
         for (var ind = 0; ind < panelsToCreate.Count; ind++)
         {
             var pnl = panelsToCreate[ind];
-            pnl.Create();
+            pnl.Create(null);
             Helper.WaitFrame(DefaultControlHideFrameDelay, () => BackInternalPanelCallback(pnl));
         }
 
@@ -1659,7 +1659,7 @@ public class PanelManager : MonoBehaviour
     {
         // A missing location or missing location data is replaced by a location built from pt.
         if (location == null || location.Data == null)
-            location = new Data.WorldLocationData(pt);
+            location = new Data.WorldLocationData(pt, null, 0);
 
         // pt is dereferenced here with no check, so callers pass a point.
         var kdata = KingdomHelper.GetKingdom(pt.Z);

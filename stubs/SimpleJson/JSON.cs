@@ -23,8 +23,64 @@ namespace SimpleJson
             }
             catch (JsonException)
             {
-                return null;
+                // The client also writes strings in single quotes ("{'bid':'…'}", "[{'e':'usr.png'}]").
+                if (text.IndexOf('\'') < 0)
+                {
+                    return null;
+                }
+                try
+                {
+                    using (var document = JsonDocument.Parse(DoubleQuoted(text), new JsonDocumentOptions { MaxDepth = 512 }))
+                        return FromElement(document.RootElement);
+                }
+                catch (JsonException)
+                {
+                    return null;
+                }
             }
+        }
+
+        /// <summary>
+        /// The text with its single-quoted strings written in double quotes.
+        /// </summary>
+        static string DoubleQuoted(string text)
+        {
+            var result = new StringBuilder(text.Length);
+            var quote = '\0';
+            for (var i = 0; i < text.Length; i++)
+            {
+                var c = text[i];
+                if (quote == '\0')
+                {
+                    if (c == '"' || c == '\'')
+                    {
+                        quote = c;
+                        c = '"';
+                    }
+                }
+                else if (c == '\\' && i + 1 < text.Length)
+                {
+                    i++;
+                    // An escaped single quote needs no escape inside double quotes.
+                    if (text[i] != '\'')
+                    {
+                        result.Append(c);
+                    }
+                    result.Append(text[i]);
+                    continue;
+                }
+                else if (c == quote)
+                {
+                    quote = '\0';
+                    c = '"';
+                }
+                else if (c == '"')
+                {
+                    result.Append('\\');
+                }
+                result.Append(c);
+            }
+            return result.ToString();
         }
 
         /// <summary>
@@ -243,6 +299,11 @@ namespace SimpleJson
 
         public static implicit operator string(JSONNode node)
         {
+            // An object or an array as a string is its JSON text ("[" + node + "]" when sending).
+            if (node is JSONClass || node is JSONArray)
+            {
+                return node.ToString();
+            }
             return node == null ? null : node.Value;
         }
 

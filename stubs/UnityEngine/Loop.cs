@@ -47,7 +47,7 @@ namespace UnityEngine
             Live.Broadcast("OnApplicationQuit", null);
         }
 
-        /// <summary>Destroys every live object, stops coroutines and invokes, resets Time and the frame count.</summary>
+        /// <summary>Destroys every live object, stops coroutines, resets Time and the frame count.</summary>
         public static void Reset()
         {
             Live.s_MainThread = Environment.CurrentManagedThreadId;
@@ -116,7 +116,7 @@ namespace UnityEngine
         internal bool m_Done;
     }
 
-    /// <summary>Registry of the live scene: game objects, behaviours, coroutines, invokes and deferred destroys.</summary>
+    /// <summary>Registry of the live scene: game objects, behaviours, coroutines and deferred destroys.</summary>
     internal static class Live
     {
         private static readonly List<GameObject> s_GameObjects = new List<GameObject>();
@@ -496,13 +496,13 @@ namespace UnityEngine
                 {
 #pragma warning disable SYSLIB0050
                     if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType))
-#pragma warning restore SYSLIB0050
                         continue;
                     object value = f.GetValue(src);
                     if (value == null || value is ValueType || value is string || value is Object || value is Array || IsList(value))
                         f.SetValue(dst, Remap(value, map));
                     else if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && value.GetType().IsSerializable)
                         f.SetValue(dst, CloneMemberwise(value));
+#pragma warning restore SYSLIB0050
                 }
             }
         }

@@ -1,5 +1,5 @@
 // Engine stand-in (plain stand-in): Debug (to standard output), Application, Screen, SystemInfo, Input (no touches),
-// PlayerPrefs (kept in a file under Application.persistentDataPath) and Random.
+// PlayerPrefs (kept in a file under Application.persistentDataPath), Random, Social (not signed in) and MissingComponentException.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -112,7 +112,7 @@ namespace UnityEngine
         private static bool s_InCallback;
 
         /// <summary>Hands a log line to the registered callback, on the main thread only (as the engine does); a line
-        /// logged by the callback itself is not handed back.</summary>
+        /// logged by the callback itself is not handed back, an exception of the callback is printed, not thrown.</summary>
         internal static void RaiseLog(string condition, string stack, LogType type)
         {
             LogCallback callback = s_LogCallback;
@@ -124,6 +124,10 @@ namespace UnityEngine
             try
             {
                 callback(condition, stack, type);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[exception in log callback] " + e);
             }
             finally
             {

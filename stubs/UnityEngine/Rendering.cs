@@ -1,7 +1,6 @@
-// Engine stand-in (plain stand-in): cameras, renderers, colliders, physics, audio, animation and particles exist as far as
-// callers need and do nothing (queries answer nothing hit; projections map world to screen one to one).
+// Engine stand-in (plain stand-in): cameras, renderers, colliders, physics, audio, animation, particles and the platform
+// bridge exist as far as callers need and do nothing (queries hit nothing; camera projections are plain orthographic).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -68,11 +67,26 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Has a blank shared material until one is set; material is the renderer's own copy of it, made on first use.</summary>
     public class Renderer : Component
     {
+        private Material m_Shared;
+        private Material m_Instance;
+
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
-        public Material sharedMaterial { get; set; }
+
+        public Material sharedMaterial
+        {
+            get { return m_Shared ?? (m_Shared = new Material() { name = "Default-Material" }); }
+            set { m_Shared = value; m_Instance = null; }
+        }
+
+        public Material material
+        {
+            get { return m_Instance ?? (m_Instance = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" }); }
+            set { m_Shared = value; m_Instance = value; }
+        }
+
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public bool isVisible { get { return false; } }

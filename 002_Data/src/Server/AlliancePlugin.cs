@@ -96,7 +96,7 @@ namespace Server
 		/// Every listener is registered here, once per plugin instance. A notification whose key is
 		/// not listed here never reaches any event of this class.
 		/// </summary>
-		public AlliancePlugin(ServerController server) : base(server)
+		public AlliancePlugin(ServerController server)
 		{
 			// The name and tag checks listen on the request action itself. ARS_CHECK_NAME and
 			// ARS_CHECK_TAG hold the same strings, so the reply comes back under the name that was

@@ -1,0 +1,20 @@
+// The engine's part: builds the objects that the first scene would hold. Engine scenes are not written;
+// this holds no more than the root object with its components, and the frame loop runs the rest.
+using UnityEngine;
+
+public static class Scene
+{
+    /// <summary>
+    /// The root object: the Parameters set to the given server, then Core, whose Awake finds or adds
+    /// what it needs beside it and whose Start runs the client's start.
+    /// </summary>
+    public static GameObject Build(string ip, int port)
+    {
+        var root = new GameObject("Core");
+        var parameters = root.AddComponent<Parameters>();
+        parameters.Ip = ip;
+        parameters.Port = port;
+        root.AddComponent<Core>();
+        return root;
+    }
+}
