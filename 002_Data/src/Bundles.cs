@@ -133,7 +133,10 @@ public static class Bundles
 
         private void Deliver<T>(Action<T> callback, T asset, string path) where T : Object
         {
-            Core.LogVerbose("Bundles.{0}: loaded '{1}'", _name, path);
+            if (asset != null)
+            {
+                Core.LogVerbose("Bundles.{0}: loaded '{1}'", _name, path);
+            }
             if (callback != null)
             {
                 callback(asset);

@@ -780,7 +780,9 @@ public class CityView_v2 : MapView
 	private void CreateCityMap(GameObject go, Sprite sprite = null)
 	{
 		
-		cityEffects = Instantiate(PoolManager.Instance.GetResource<GameObject>("Effects/CityEffects/CityEffects")) as GameObject;
+		// The pool may not hold the effects yet; the city is then shown without them.
+		var effects = PoolManager.Instance.GetResource<GameObject>("Effects/CityEffects/CityEffects");
+		cityEffects = effects ? Instantiate(effects) as GameObject : null;
 		if (cityEffects != null)
 		{
 			cityEffects.AddComponent<ParticleSystemHelper>().Init(false);

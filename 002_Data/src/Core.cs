@@ -266,6 +266,13 @@ public class Core : MonoBehaviour
             _isGuiInitialized = true;
         }
 
+        // In the engine the pool's resources load while the bundles download; the city view takes
+        // its effects and cells from the pool, so the game starts once the last of them is there.
+        while (!PoolManager.Instance.GetResource<GameObject>("GUI/Dynamics/Controls/GameItemBonusItem"))
+        {
+            yield return null;
+        }
+
         // StartGame loads the dictionary; its end loads the profile and starts the connections.
         Log("Core.Preload: 4. Game.StartGame");
         yield return StartCoroutine(Game.StartGame());

@@ -5,11 +5,21 @@ using UnityEngine;
 public static class Scene
 {
     /// <summary>
-    /// The root object: the Parameters set to the given server, then Core, whose Awake finds or adds
-    /// what it needs beside it and whose Start runs the client's start.
+    /// The scene's objects: the offers' scene that the common panel finds by name, then the root
+    /// object: the Parameters set to the given server, then Core, whose Awake finds or adds what it
+    /// needs beside it and whose Start runs the client's start.
     /// </summary>
     public static GameObject Build(string ip, int port)
     {
+        var fishka = new GameObject("FishkaScene");
+        foreach (var name in new[] { "TriggerOffer", "SpecialOffer", "PackageOffer" })
+        {
+            new GameObject(name).transform.parent = fishka.transform;
+        }
+        var chest = new GameObject("Chest");
+        chest.transform.parent = fishka.transform;
+        chest.AddComponent<Animator>();
+
         var root = new GameObject("Core");
         var parameters = root.AddComponent<Parameters>();
         parameters.Ip = ip;

@@ -1,9 +1,10 @@
-// Engine stand-in (plain stand-in): Resources (files under the program's Resources/ folder; a missing prefab or
-// texture is a blank placeholder), async loads, WWW over file:// and http (HttpClient), asset bundles and Caching.
+// Engine stand-in (plain stand-in): Resources (files under the program's Resources/ folder; a prefab is built from
+// its plain view "<path>.prefab.json" where one ships, else, like a missing texture, a blank placeholder), async loads, WWW over file:// and http (HttpClient), asset bundles and Caching.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -73,7 +74,11 @@ namespace UnityEngine
         {
             string name = Path.GetFileName(path);
             if (type == typeof(GameObject))
-                return new GameObject(name, true);
+            {
+                // A prefab's plain view, where the program ships one: its objects and their components by type name.
+                string view = Path.Combine(Root, path + ".prefab.json");
+                return File.Exists(view) ? BuildView(JsonDocument.Parse(File.ReadAllText(view)).RootElement, name, null) : new GameObject(name, true);
+            }
             if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object))
                 return new Texture2D(2, 2) { name = name };
             if (type == typeof(Sprite))
@@ -85,6 +90,31 @@ namespace UnityEngine
             if (type == typeof(Font))
                 return new Font { name = name };
             return null;
+        }
+
+        /// <summary>{"components": ["UIPanel", …], "children": {"content": {…}, …}}; every part may be left out.</summary>
+        private static GameObject BuildView(JsonElement view, string name, Transform parent)
+        {
+            GameObject go = new GameObject(name, true);
+            go.transform.parent = parent;
+            if (view.TryGetProperty("components", out JsonElement components))
+                foreach (JsonElement component in components.EnumerateArray())
+                    go.AddComponent(FindType(component.GetString()));
+            if (view.TryGetProperty("children", out JsonElement children))
+                foreach (JsonProperty child in children.EnumerateObject())
+                    BuildView(child.Value, child.Name, go.transform);
+            return go;
+        }
+
+        private static Type FindType(string name)
+        {
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type type = assembly.GetType(name);
+                if (type != null)
+                    return type;
+            }
+            throw new InvalidOperationException("No component type " + name);
         }
 
         /// <summary>The files of the folder Resources/path; a sprite sheet that has no folder is three blank sprites "name_0".."name_2".</summary>
