@@ -4,14 +4,16 @@
 /// </summary>
 public enum CommandWaitingType
 {
-    None,
-    Unknown,
-    Default,
-    Request,
-    Begin,
     Start,
-    Waiting,
     Stop,
-    End,
-    Error
+    Error,
+    // The listeners' names of the state that BasePlugin sends as Start (the command sent, its answer
+    // awaited) and of the answered state that it sends as Stop.
+    None = Start,
+    Unknown = Start,
+    Default = Start,
+    Request = Start,
+    Begin = Start,
+    Waiting = Start,
+    End = Stop,
 }

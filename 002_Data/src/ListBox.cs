@@ -383,7 +383,7 @@ public class ListBox : DynamicControl
     
     private void UpdateScrollBarSize()
     {
-        if (!_scrollBar)
+        if (!_scrollBar || !UIWidget)
             return;
 
         _scrollBar.SetHeight(UIWidget.height);

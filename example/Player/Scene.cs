@@ -1,16 +1,32 @@
 // The engine's part: builds the objects that the first scene would hold. Engine scenes are not written;
-// this holds no more than the root object with its components, and the frame loop runs the rest.
+// this holds no more than the objects the code finds in it (cameras, map input, the offers' scene) and the
+// root object with its components, and the frame loop runs the rest.
 using UnityEngine;
 
 public static class Scene
 {
     /// <summary>
-    /// The scene's objects: the offers' scene that the common panel finds by name, then the root
-    /// object: the Parameters set to the given server, then Core, whose Awake finds or adds what it
-    /// needs beside it and whose Start runs the client's start.
+    /// The scene's objects: the map camera (CameraHelper on a rig, its target camera tagged
+    /// "MainCamera" under it), the map input, the GUI camera (tag "NGUICamera", found by Ngui's
+    /// Awake), the offers' scene that the common panel finds by name, then the root object: the
+    /// Parameters set to the given server, then Core, whose Awake finds or adds what it needs beside
+    /// it and whose Start runs the client's start.
     /// </summary>
     public static GameObject Build(string ip, int port)
     {
+        var rig = new GameObject("CameraRig");
+        var mainCamera = new GameObject("Main Camera");
+        mainCamera.tag = "MainCamera";
+        mainCamera.transform.parent = rig.transform;
+        rig.AddComponent<CameraHelper>().TargetCamera = mainCamera.AddComponent<Camera>();
+        rig.AddComponent<InputController_v2>();
+
+        var guiCamera = new GameObject("GuiCamera");
+        guiCamera.tag = "NGUICamera";
+        guiCamera.AddComponent<Camera>();
+        guiCamera.AddComponent<UIOrthoCamera>();
+        guiCamera.AddComponent<UICamera>();
+
         var fishka = new GameObject("FishkaScene");
         foreach (var name in new[] { "TriggerOffer", "SpecialOffer", "PackageOffer" })
         {

@@ -1,5 +1,6 @@
 // Plain stand-in for the game's server: buildings, the building queue (blq) and the destroy queue (drq)
 // (client's BuildingPlugin). Costs and times are the flat ones of StartData.
+using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -9,6 +10,15 @@ namespace GameServer
     {
         private const string Build = "build";
         private const string Destroy = "destroy";
+        private const string Builder = "builder";
+
+        /// <summary>
+        /// Item id of the dictionary's second builder (ItemType.FreeWorker) and its boost
+        /// (BoostType.ConstructQuantityIncrease), which lets two building jobs run at once.
+        /// </summary>
+        private const int BuilderItem = 50;
+        private const int BuilderBoost = 35;
+        private const int BuilderSeconds = 86400;
 
         public static void Register(Server s)
         {
@@ -26,6 +36,13 @@ namespace GameServer
                         events.Add(UserState.Event("drq.add", "drq", job.ToJson(now)));
                 }
             });
+            s.StateWriters.Add((u, now, events) =>
+            {
+                var builder = u.Jobs.Find(j => j.Kind == Builder);
+                if (builder != null)
+                    events.Add(BoostEvent("bst.add", builder, now));
+            });
+            s.Completions[Builder] = (u, job, events) => events.Add(BoostEvent("bst.del", job, DateTime.UtcNow));
             s.Completions[Build] = CompleteBuild;
             s.Completions[Destroy] = CompleteDestroy;
             s.On("act.bda", Add);
@@ -41,17 +58,59 @@ namespace GameServer
 
         private static Dictionary<int, int> Cost(int level)
         {
-            return new Dictionary<int, int> { [1] = StartData.BuildingCostPerLevel * level, [2] = StartData.BuildingCostPerLevel * level };
+            int factor = (int)System.Math.Pow(3, level - 1);
+            return new Dictionary<int, int> { [1] = StartData.BuildingWoodCost * factor, [2] = StartData.BuildingStoneCost * factor };
         }
 
         /// <summary>
-        /// One building job at a time (UserWarning.ConstructQueueEmpty, 1002); the price in money when
+        /// The price of a speed-up: the money price when "m" is set (the item "iid" is then bought, not
+        /// used), else one of the item "iid".
+        /// </summary>
+        public static bool PaySpeedUp(Context c)
+        {
+            return c.Flag("m") ? UserHandlers.PayMoney(c, StartData.MoneyPrice) : ItemHandlers.Use(c, c.Int("iid"));
+        }
+
+        private static JsonObject BoostEvent(string e, Job job, DateTime now)
+        {
+            var bst = job.ToJson(now);
+            bst["v"] = 1;
+            bst["iid"] = BuilderItem;
+            return new JsonObject { ["e"] = e, ["bst"] = new JsonArray(bst) };
+        }
+
+        /// <summary>
+        /// After an item is used (act.itu): the second builder item starts (or renews) the builder boost.
+        /// </summary>
+        public static void ItemUsed(Context c, int itemId)
+        {
+            if (itemId != BuilderItem)
+                return;
+            var old = c.User.Jobs.Find(j => j.Kind == Builder);
+            if (old != null)
+                c.User.Jobs.Remove(old);
+            var job = c.User.AddJob(Builder, BuilderSeconds, new Dictionary<int, int>());
+            job.Fields = new JsonObject { ["bid"] = BuilderBoost };
+            c.Events.Add(BoostEvent(old != null ? "bst.upd" : "bst.add", job, job.Start));
+        }
+
+        /// <summary>
+        /// Building and destroy jobs at once: one, two with the second builder.
+        /// </summary>
+        private static bool Busy(UserState u)
+        {
+            int builders = u.CountJobs(Builder) > 0 ? 2 : 1;
+            return u.CountJobs(Build) + u.CountJobs(Destroy) >= builders;
+        }
+
+        /// <summary>
+        /// A free builder (UserWarning.ConstructQueueEmpty, 1002); the price in money when
         /// "oid" is ObtainType.Money (2), else in resources (UserWarning.ResourceNotEnough, 1006).
         /// </summary>
         private static bool Pay(Context c, int level, out Dictionary<int, int> paid)
         {
             paid = new Dictionary<int, int>();
-            if (c.User.CountJobs(Build) + c.User.CountJobs(Destroy) > 0)
+            if (Busy(c.User))
             {
                 c.Error(1002);
                 return false;
@@ -162,9 +221,7 @@ namespace GameServer
             var job = Find(c, Build, "ckk");
             if (job == null)
                 return;
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
-                return;
-            if (!ItemHandlers.Use(c, c.Int("iid")))
+            if (!BuildingHandlers.PaySpeedUp(c))
                 return;
             c.User.Complete(c.Server, job, c.Events);
             c.Events.Add(UserState.Event(c.Command, "blq", job.ToJson(job.End)));
@@ -189,7 +246,7 @@ namespace GameServer
                 c.Error(206);
                 return;
             }
-            if (c.User.CountJobs(Build) + c.User.CountJobs(Destroy) > 0)
+            if (Busy(c.User))
             {
                 c.Error(1029);
                 return;
@@ -234,9 +291,7 @@ namespace GameServer
             var job = Find(c, Destroy, "dkk");
             if (job == null)
                 return;
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
-                return;
-            if (!ItemHandlers.Use(c, c.Int("iid")))
+            if (!BuildingHandlers.PaySpeedUp(c))
                 return;
             c.User.Complete(c.Server, job, c.Events);
         }

@@ -41,9 +41,25 @@ namespace GameServer
             return new JsonObject { ["e"] = "cty.csi", ["cid"] = UserState.CityId, ["csi"] = u.SkinId };
         }
 
+        /// <summary>
+        /// The dictionary's city rename (12) and city move (9) items and their money prices.
+        /// </summary>
+        private const int RenameItem = 12;
+        private const int RenamePrice = 50;
+        private const int MoveItem = 9;
+        private const int MovePrice = 100;
+
+        /// <summary>
+        /// Paid with money when "m" is set, else with one of the item.
+        /// </summary>
+        private static bool PayItem(Context c, int item, int price)
+        {
+            return c.Flag("m") ? UserHandlers.PayMoney(c, price) : ItemHandlers.Use(c, item);
+        }
+
         private static void Rename(Context c)
         {
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+            if (!PayItem(c, RenameItem, RenamePrice))
                 return;
             c.User.CityName = c.Str("n") ?? c.User.CityName;
             c.Events.Add(Name(c.User));
@@ -51,11 +67,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// act.ctp (with "m") and act.ctk (with "kid") both move the city to lx, ly.
+        /// act.ctp (paid with money or the city move item) and act.ctk (the newcomer's move to the kingdom
+        /// "kid", free) both move the city to lx, ly.
         /// </summary>
         private static void Relocate(Context c)
         {
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+            if (c.Request["kid"] == null && !PayItem(c, MoveItem, MovePrice))
                 return;
             c.User.X = c.Int("lx");
             c.User.Y = c.Int("ly");

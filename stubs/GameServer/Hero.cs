@@ -1,12 +1,25 @@
 // Plain stand-in for the game's server: the city's hero (client's HeroPlugin). The hero goes in "her":
 // { "hid", "n" name, "l" level, "xp", "fp" free skill points, "sid" skin, "sx" sex, "st" state
-// (HeroStateType), "skl" [ { "sid" skill id, "l" level } ] }, next to "cid".
+// (HeroStateType), "skl" [ { "k" skill id, "v" level } ], "arm" the worn armours (Forge.cs) }, next to "cid".
 using System.Text.Json.Nodes;
 
 namespace GameServer
 {
     internal static class HeroHandlers
     {
+        /// <summary>
+        /// Item ids of the dictionary: hero experience (value 100), skills reset, hero rename, hero skin.
+        /// </summary>
+        private const int XpItem = 2;
+        private const int ResetItem = 4;
+        private const int RenameItem = 11;
+        private const int SkinItem = 13;
+
+        /// <summary>
+        /// Money price of the rename and skin items when bought with the action ("m").
+        /// </summary>
+        private const int ItemMoneyPrice = 50;
+
         public static void Register(Server s)
         {
             s.StateWriters.Add((u, now, events) => events.Add(Event("her.add", u)));
@@ -14,25 +27,38 @@ namespace GameServer
             s.On("act.hru", UpgradeSkill);
             s.On("act.hrs", UpdateSkin);
             s.On("act.hrr", ResetSkills);
+            s.On("act.gaa2", AddArmor);
+            s.On("act.gar2", RemoveArmor);
         }
 
-        private static JsonObject Event(string e, UserState u)
+        public static JsonObject Event(string e, UserState u)
         {
             var h = u.Hero;
             var skills = new JsonArray();
             foreach (var p in h.Skills)
-                skills.Add(new JsonObject { ["sid"] = p.Key, ["l"] = p.Value });
+                skills.Add(new JsonObject { ["k"] = p.Key, ["v"] = p.Value });
+            var arm = new JsonArray();
+            foreach (var a in ForgeHandlers.Get(u).Worn.Values)
+                arm.Add(a.ToJson());
             var her = new JsonObject
             {
                 ["hid"] = 1, ["n"] = h.Name, ["l"] = h.Level, ["xp"] = h.Xp, ["fp"] = h.FreePoints, ["sid"] = h.SkinId,
-                ["sx"] = h.Sex, ["st"] = h.State, ["skl"] = skills
+                ["sx"] = h.Sex, ["st"] = h.State, ["skl"] = skills, ["arm"] = arm
             };
             return new JsonObject { ["e"] = e, ["cid"] = UserState.CityId, ["her"] = her };
         }
 
+        /// <summary>
+        /// Takes the item price in money when "m" is set, else one of the item.
+        /// </summary>
+        private static bool PayWithItem(Context c, int itemId)
+        {
+            return c.Flag("m") ? UserHandlers.PayMoney(c, ItemMoneyPrice) : ItemHandlers.Use(c, itemId);
+        }
+
         private static void Rename(Context c)
         {
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+            if (!PayWithItem(c, RenameItem))
                 return;
             c.User.Hero.Name = c.Str("n") ?? c.User.Hero.Name;
             c.Events.Add(Event("her.prf", c.User));
@@ -54,12 +80,12 @@ namespace GameServer
             h.Skills.TryGetValue(c.Int("sid"), out level);
             h.Skills[c.Int("sid")] = level + 1;
             h.FreePoints--;
-            c.Events.Add(Event("her.lvl", c.User));
+            c.Events.Add(Event("her.prf", c.User));
         }
 
         private static void UpdateSkin(Context c)
         {
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+            if (!PayWithItem(c, SkinItem))
                 return;
             c.User.Hero.SkinId = c.Int("sid");
             c.User.Hero.Sex = c.Int("hid");
@@ -68,12 +94,74 @@ namespace GameServer
 
         private static void ResetSkills(Context c)
         {
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+            if (c.Flag("m") ? !UserHandlers.PayMoney(c, StartData.MoneyPrice) : !ItemHandlers.Use(c, ResetItem))
                 return;
             var h = c.User.Hero;
             foreach (var level in h.Skills.Values)
                 h.FreePoints += level;
             h.Skills.Clear();
+            c.Events.Add(Event("her.prf", c.User));
+        }
+
+        /// <summary>
+        /// The hero puts on stored armour "akk" in slot "sid"; what the slot held goes back to the store.
+        /// UserError.ObtainNotFound (104) for an armour not in store.
+        /// </summary>
+        private static void AddArmor(Context c)
+        {
+            var f = ForgeHandlers.Get(c.User);
+            Armor armor;
+            if (!f.Armors.TryGetValue(c.Int("akk"), out armor))
+            {
+                c.Error(104);
+                return;
+            }
+            f.Armors.Remove(armor.Key);
+            c.Send("arm.del")["arm"] = new JsonArray(armor.ToJson());
+            Armor old;
+            if (f.Worn.TryGetValue(c.Int("sid"), out old))
+                Store(c, f, old);
+            armor.Slot = c.Int("sid");
+            f.Worn[armor.Slot] = armor;
+            c.Events.Add(Event("her.arm", c.User));
+        }
+
+        private static void RemoveArmor(Context c)
+        {
+            var f = ForgeHandlers.Get(c.User);
+            Armor armor;
+            if (!f.Worn.TryGetValue(c.Int("sid"), out armor))
+            {
+                c.Error(104);
+                return;
+            }
+            f.Worn.Remove(armor.Slot);
+            Store(c, f, armor);
+            c.Events.Add(Event("her.arm", c.User));
+        }
+
+        private static void Store(Context c, ForgeState f, Armor armor)
+        {
+            armor.Slot = 0;
+            f.Armors[armor.Key] = armor;
+            c.Send("arm.add")["arm"] = new JsonArray(armor.ToJson());
+        }
+
+        /// <summary>
+        /// Called after an item is used: the hero experience item gives 100 xp; a level is reached at
+        /// 100 * level * level xp (the dictionary's heroLevels) and brings one free skill point.
+        /// </summary>
+        public static void ItemUsed(Context c, int itemId)
+        {
+            if (itemId != XpItem)
+                return;
+            var h = c.User.Hero;
+            h.Xp += 100;
+            while (h.Xp >= 100 * h.Level * h.Level)
+            {
+                h.Level++;
+                h.FreePoints++;
+            }
             c.Events.Add(Event("her.lvl", c.User));
         }
     }

@@ -1,5 +1,6 @@
 // Plain stand-in for the game's server: the user's items, { "iid": item id, "c": count } in "itm" (client's
-// ItemPlugin). Using an item only takes it away; its effect is no part of this stand-in.
+// ItemPlugin). Using an item takes it away and gives its effect (Shop.cs).
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -16,7 +17,15 @@ namespace GameServer
                 events.Add(new JsonObject { ["e"] = "itm.add", ["itm"] = list });
             });
             s.On("act.itb", Buy);
-            s.On("act.itu", c => Use(c, c.Int("iid")));
+            s.On("act.itu", c =>
+            {
+                if (!Use(c, c.Int("iid")))
+                    return;
+                HeroHandlers.ItemUsed(c, c.Int("iid"));
+                ResearchHandlers.ItemUsed(c, c.Int("iid"));
+                BuildingHandlers.ItemUsed(c, c.Int("iid"));
+                ShopHandlers.Apply(c, c.Int("iid"));
+            });
         }
 
         private static JsonObject Item(int id, int count)
@@ -25,13 +34,23 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One more of "iid" for the money price.
+        /// Money price of each item, as the "price" of the client's dictionary; others cost StartData.MoneyPrice.
+        /// </summary>
+        private static readonly Dictionary<int, int> Prices = new Dictionary<int, int>
+        {
+            { 2, 10 }, { 9, 100 }, { 10, 50 }, { 11, 50 }, { 12, 50 }, { 22, 20 }, { 24, 5 }, { 25, 5 }, { 26, 5 }, { 27, 5 },
+            { 100, 1 }, { 101, 3 }, { 102, 30 }, { 103, 40 }, { 50, 50 }, { 51, 50 }, { 14, 50 }, { 39, 50 }, { 110, 15 }, { 120, 50 }, { 121, 25 }
+        };
+
+        /// <summary>
+        /// One more of "iid" for its money price.
         /// </summary>
         private static void Buy(Context c)
         {
-            if (!UserHandlers.PayMoney(c, StartData.MoneyPrice))
-                return;
             int id = c.Int("iid");
+            int price;
+            if (!UserHandlers.PayMoney(c, Prices.TryGetValue(id, out price) ? price : StartData.MoneyPrice))
+                return;
             int have;
             c.User.Items.TryGetValue(id, out have);
             c.User.Items[id] = have + 1;

@@ -1,5 +1,6 @@
-// Plain stand-in for the game's server: the world map requests (client's KingdomPlugin). The world holds
-// nothing: every sector asked for comes back empty.
+// Plain stand-in for the game's server: the world map requests (client's KingdomPlugin). Locations come
+// from the shared World: the users' cities, a few resource locations and the wonder.
+using System;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -8,29 +9,102 @@ namespace GameServer
     {
         public static void Register(Server s)
         {
+            // The kingdom list comes with the user's state: the world map reads it before asking anything.
+            s.StateWriters.Add((u, now, events) => events.Add(KingdomList(s)));
             s.On("act.kns", Sectors);
-            s.On("act.ksl", c => c.Send("wld.lcn")["cs"] = new JsonArray());
+            s.On("act.klc", Locations);
+            s.On("act.ksl", Search);
+            s.On("act.knd", Kingdoms);
+            // The client's UnitPlugin.Unhide sends the same name with its units in "unt".
+            s.On("act.wld", c =>
+            {
+                if (c.Array("unt") != null)
+                    UnitHandlers.Unhide(c);
+                else
+                    Kingdoms(c);
+            });
             // Sent without waiting for an answer of the same name.
             s.NoEcho.Add("act.ksl");
             s.NoEcho.Add("act.klc");
         }
 
+        private static JsonArray List(System.Collections.Generic.List<JsonObject> items)
+        {
+            var list = new JsonArray();
+            foreach (var o in items)
+                list.Add(o);
+            return list;
+        }
+
         /// <summary>
-        /// One empty "wld.upd" per sector of "sec" ([ { "x", "y" } ]) in kingdom "kid".
+        /// One "wld.upd" per sector of "sec" ([ { "x", "y" } ]) in kingdom "kid": the locations of its 4 columns
+        /// and 8 rows.
         /// </summary>
         private static void Sectors(Context c)
         {
             var list = c.Array("sec");
             if (list == null)
                 return;
+            int kid = c.Int("kid");
             foreach (var node in list)
             {
+                int sx = Context.ToInt(node["x"]), sy = Context.ToInt(node["y"]);
                 var o = c.Send("wld.upd");
-                o["sx"] = Context.ToInt(node["x"]);
-                o["sy"] = Context.ToInt(node["y"]);
-                o["kid"] = c.Int("kid");
-                o["cs"] = new JsonArray();
+                o["sx"] = sx;
+                o["sy"] = sy;
+                o["kid"] = kid;
+                o["cs"] = List(c.Server.World.In(c.Server, kid, sx * 4, sx * 4 + 3, sy * 8, sy * 8 + 7));
             }
+        }
+
+        /// <summary>
+        /// "knd.upd" with the locations in x1..x2, y1..y2 of kingdom "kid".
+        /// </summary>
+        private static void Locations(Context c)
+        {
+            int kid = c.Int("kid"), x1 = c.Int("x1"), x2 = c.Int("x2"), y1 = c.Int("y1"), y2 = c.Int("y2");
+            var o = c.Send("knd.upd");
+            o["kid"] = kid;
+            o["x1"] = x1;
+            o["x2"] = x2;
+            o["y1"] = y1;
+            o["y2"] = y2;
+            o["cs"] = List(c.Server.World.In(c.Server, kid, x1, x2, y1, y2));
+        }
+
+        /// <summary>
+        /// "wld.lcn" with the locations of type "lid" whose level is from "i" to "a" (no upper bound when 0),
+        /// other users' cities only.
+        /// </summary>
+        private static void Search(Context c)
+        {
+            int type = c.Int("lid"), min = c.Int("i"), max = c.Int("a");
+            var found = c.Server.World.Find(c.Server, o =>
+            {
+                int level = Context.ToInt(o["lv"]);
+                var usr = o["usr"] as JsonObject;
+                return Context.ToInt(o["lid"]) == type && level >= min && (max == 0 || level <= max)
+                    && !(type == 3 && usr != null && Context.ToInt(usr["uid"]) == c.User.Id);
+            });
+            c.Send("wld.lcn")["cs"] = List(found);
+        }
+
+        /// <summary>
+        /// "wld.knd": the one kingdom of the stand-in.
+        /// </summary>
+        private static void Kingdoms(Context c)
+        {
+            c.Events.Add(KingdomList(c.Server));
+        }
+
+        private static JsonObject KingdomList(Server s)
+        {
+            var kingdom = new JsonObject
+            {
+                ["kid"] = World.Kingdom, ["x"] = 0, ["y"] = 0, ["n"] = "Midgard", ["sid"] = 1, ["wid"] = 1,
+                ["cts"] = s.AllUsers().Count, ["r"] = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds
+            };
+            return new JsonObject { ["e"] = "wld.knd", ["knd"] = new JsonArray(kingdom) };
         }
     }
 }

@@ -1,6 +1,10 @@
 // Plain stand-in for the game's server: research levels (rsc) and the research queue (rsq) (client's
-// ResearchPlugin). Entries are { "rid": ResearchType, "l": level }, queue entries add "ekk", "t", "s".
+// ResearchPlugin). Entries are { "rid": ResearchType, "l": level }, queue entries add "ekk", "t", "s". The
+// second researcher item (ItemType.FreeResearcher) gives the boost ExploreQuantityIncrease (bst), which
+// lets two researches run at once.
+using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -8,6 +12,18 @@ namespace GameServer
     internal static class ResearchHandlers
     {
         private const string Research = "research";
+
+        /// <summary>
+        /// Item id of the dictionary's second researcher and BoostType.ExploreQuantityIncrease.
+        /// </summary>
+        private const int ResearcherItem = 51;
+        private const int ResearcherBoost = 36;
+        private const int ResearcherSeconds = 86400;
+
+        /// <summary>
+        /// When each user's second researcher ends.
+        /// </summary>
+        private static readonly ConditionalWeakTable<UserState, object> Researchers = new ConditionalWeakTable<UserState, object>();
 
         public static void Register(Server s)
         {
@@ -23,6 +39,9 @@ namespace GameServer
                     if (job.Kind == Research)
                         events.Add(new JsonObject { ["e"] = "rsq.add", ["rsq"] = new JsonArray(job.ToJson(now)) });
                 }
+                object end;
+                if (Researchers.TryGetValue(u, out end) && (DateTime)end > now)
+                    events.Add(Boost((DateTime)end, now));
             });
             s.Completions[Research] = CompleteResearch;
             s.On("act.rsa", Learn);
@@ -32,13 +51,34 @@ namespace GameServer
             s.On("act.rsm", Complete);
         }
 
+        private static JsonObject Boost(DateTime end, DateTime now)
+        {
+            var bst = new JsonObject { ["bid"] = ResearcherBoost, ["v"] = 1, ["iid"] = ResearcherItem, ["t"] = (end - now).TotalSeconds, ["s"] = ResearcherSeconds };
+            return new JsonObject { ["e"] = "bst.add", ["bst"] = new JsonArray(bst) };
+        }
+
         /// <summary>
-        /// The next level of "rid": at once for money ("oid" 2), else paid in food and metal and queued;
-        /// one research at a time (UserWarning.ExploreQueueEmpty, 1003).
+        /// Called after an item is used: the second researcher item starts the boost.
+        /// </summary>
+        public static void ItemUsed(Context c, int itemId)
+        {
+            if (itemId != ResearcherItem)
+                return;
+            var now = DateTime.UtcNow;
+            Researchers.AddOrUpdate(c.User, now.AddSeconds(ResearcherSeconds));
+            c.Events.Add(Boost(now.AddSeconds(ResearcherSeconds), now));
+        }
+
+        /// <summary>
+        /// The next level of "rid": at once for money ("oid" 2), else paid in wood and food (the dictionary's
+        /// 200 and 100 per level) and queued; one research at a time, two with the second researcher
+        /// (UserWarning.ExploreQueueEmpty, 1003).
         /// </summary>
         private static void Learn(Context c)
         {
-            if (c.User.CountJobs(Research) > 0)
+            object end;
+            int researchers = Researchers.TryGetValue(c.User, out end) && (DateTime)end > DateTime.UtcNow ? 2 : 1;
+            if (c.User.CountJobs(Research) >= researchers)
             {
                 c.Error(1003);
                 return;
@@ -55,7 +95,7 @@ namespace GameServer
                 c.Events.Add(Levels(id, level));
                 return;
             }
-            var cost = new Dictionary<int, int> { [4] = StartData.ResearchCostPerLevel * level, [3] = StartData.ResearchCostPerLevel * level };
+            var cost = new Dictionary<int, int> { [1] = 2 * StartData.ResearchCostPerLevel * level, [4] = StartData.ResearchCostPerLevel * level };
             if (!c.User.CanPay(cost))
             {
                 c.Error(1006);
@@ -84,9 +124,7 @@ namespace GameServer
             var job = c.User.FindJob(Research, c.Int("ekk"));
             if (job == null)
                 return;
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
-                return;
-            if (!ItemHandlers.Use(c, c.Int("iid")))
+            if (c.Flag("m") ? !UserHandlers.PayMoney(c, StartData.MoneyPrice) : !ItemHandlers.Use(c, c.Int("iid")))
                 return;
             c.User.Complete(c.Server, job, c.Events);
             c.Send(c.Command)["rsq"] = new JsonArray(job.ToJson(job.End));

@@ -55,14 +55,31 @@ namespace GameServer
             CityHandlers.Register(this);
             BuildingHandlers.Register(this);
             UnitHandlers.Register(this);
+            RecoveryHandlers.Register(this);
+            DailyBonusHandlers.Register(this);
             ResearchHandlers.Register(this);
             HeroHandlers.Register(this);
+            ForgeHandlers.Register(this);
             ItemHandlers.Register(this);
             QuestHandlers.Register(this);
+            ShopHandlers.Register(this);
+            TaskHandlers.Register(this);
+            CompetitionHandlers.Register(this);
+            SocialHandlers.Register(this);
             MailHandlers.Register(this);
             ChatHandlers.Register(this);
             KingdomHandlers.Register(this);
+            AllianceHandlers.Register(this);
+            MarchHandlers.Register(this);
+            AssaultHandlers.Register(this);
+            EnemyHandlers.Register(this);
+            RateUsHandlers.Register(this);
         }
+
+        /// <summary>
+        /// The world map shared by all users: locations, marches between them.
+        /// </summary>
+        internal readonly World World = new World();
 
         /// <summary>
         /// The port listened on, after Start.
@@ -134,6 +151,27 @@ namespace GameServer
                 UserState user;
                 return Users.TryGetValue(id, out user) ? user : null;
             }
+        }
+
+        /// <summary>
+        /// Sends events to every game connection of the user (other users' marches reaching them).
+        /// </summary>
+        internal void Push(int userId, List<JsonObject> events)
+        {
+            List<Connection> open;
+            lock (_lock)
+                open = _connections.FindAll(c => c.User != null && c.User.Id == userId);
+            foreach (var connection in open)
+                connection.Send(1, events);
+        }
+
+        /// <summary>
+        /// Every user known so far.
+        /// </summary>
+        internal List<UserState> AllUsers()
+        {
+            lock (_lock)
+                return new List<UserState>(Users.Values);
         }
 
         internal void Remove(Connection connection)

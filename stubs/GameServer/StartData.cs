@@ -19,13 +19,15 @@ namespace GameServer
             new[] { 3, 2000, 500, 20000 },
             new[] { 4, 5000, 1200, 20000 },
             new[] { 5, 1000, 300, 20000 },
+            new[] { 6, 1000, 0, 20000 },
         };
 
         /// <summary>
         /// { building id, placement id, level }; the keys (bkk) are 1, 2, 3… in this order. As in the
         /// client's dictionary (002_Data/Resources/bundles/dictionary), a building's id is its BuildingType:
         /// castle 1 on placement 1, wood 2, stone 3, metal 4 and food 5 on resource placements 10-13,
-        /// barracks 8 on inner placement 20.
+        /// barracks 8 on inner placement 20; academy 9, forge 13 and warriors' palace 18 on inner placements 23-25;
+        /// the command centre 16 (marches) on 22, the watchtower 6 on 2; the hospital 12 on 21.
         /// </summary>
         public static readonly int[][] Buildings =
         {
@@ -35,6 +37,12 @@ namespace GameServer
             new[] { 4, 12, 1 },
             new[] { 5, 13, 1 },
             new[] { 8, 20, 1 },
+            new[] { 9, 23, 1 },
+            new[] { 13, 24, 1 },
+            new[] { 18, 25, 1 },
+            new[] { 16, 22, 1 },
+            new[] { 6, 2, 1 },
+            new[] { 12, 21, 1 },
         };
 
         /// <summary>
@@ -47,25 +55,38 @@ namespace GameServer
         };
 
         /// <summary>
-        /// { item id, count }: the dictionary's hero experience (2) and city move (9) items.
+        /// { item id, count }: the dictionary's hero experience (2), city move (9), second researcher (51)
+        /// and second builder (50) items, two 1-minute speed-ups (100), a march speed-up (130)
+        /// a hero skills reset (4), a day of VIP status (120) and 1000 VIP points (121).
         /// </summary>
         public static readonly int[][] Items =
         {
             new[] { 2, 3 },
             new[] { 9, 1 },
+            new[] { 51, 1 },
+            new[] { 50, 1 },
+            new[] { 100, 2 },
+            new[] { 130, 1 },
+            new[] { 4, 1 },
+            new[] { 120, 1 },
+            new[] { 121, 1 },
         };
 
         /// <summary>
-        /// Price of one level (wood and stone each) and seconds per level of a building.
+        /// Price of a building's level 1 in wood and in stone, three times more each level after, as the
+        /// dictionary's buildings have it; seconds per level of a building.
         /// </summary>
-        public const int BuildingCostPerLevel = 100;
+        public const int BuildingWoodCost = 100;
+        public const int BuildingStoneCost = 50;
         public const int BuildingSecondsPerLevel = 10;
 
         /// <summary>
-        /// Price of one unit (food and wood each) and seconds per unit in training.
+        /// Price of one unit in food and in metal and seconds per unit in training, as the dictionary's
+        /// units have them.
         /// </summary>
-        public const int UnitCost = 10;
-        public const double UnitSeconds = 1;
+        public const int UnitFoodCost = 30;
+        public const int UnitMetalCost = 20;
+        public const double UnitSeconds = 20;
 
         /// <summary>
         /// Price of one level (food and metal each) and seconds per level of a research.

@@ -1,5 +1,6 @@
 // Plain stand-in for the game's server: the city's units, the training queue (utq) and the hidden units
-// (wll) (client's UnitPlugin). Units are { "uid": UnitId, "c": count }, queue entries add "tkk", "t", "s".
+// (wll) (client's UnitPlugin). Units are { "uid": UnitId, "c": count }, queue entries add "qkk" (the queue key
+// that the commands send as "tkk"), "t", "s".
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -28,7 +29,7 @@ namespace GameServer
             s.On("act.utd", DeleteQueue);
             s.On("act.und", Remove);
             s.On("act.wla", c => Move(c, c.User.Units, c.User.HiddenUnits, "unt", "wll"));
-            s.On("act.wld", c => Move(c, c.User.HiddenUnits, c.User.Units, "wll", "unt"));
+            s.On("act.wld", Unhide);
         }
 
         private static JsonObject[] List(Dictionary<int, int> units)
@@ -40,7 +41,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// "c" units of "uid": at once for money ("oid" 2), else paid in food and wood and trained in a
+        /// "c" units of "uid": at once for money ("oid" 2), else paid in food and metal and trained in a
         /// queue entry that ends after UnitSeconds per unit.
         /// </summary>
         private static void Buy(Context c)
@@ -54,7 +55,7 @@ namespace GameServer
                 Add(c.User, id, count, c.Events);
                 return;
             }
-            var cost = new Dictionary<int, int> { [4] = StartData.UnitCost * count, [1] = StartData.UnitCost * count };
+            var cost = new Dictionary<int, int> { [4] = StartData.UnitFoodCost * count, [3] = StartData.UnitMetalCost * count };
             if (!c.User.CanPay(cost))
             {
                 c.Error(1006);
@@ -62,7 +63,7 @@ namespace GameServer
             }
             c.User.Pay(cost, c.Events);
             var job = c.User.AddJob(Train, StartData.UnitSeconds * count, cost);
-            job.Fields = new JsonObject { ["tkk"] = job.Key, ["uid"] = id, ["c"] = count };
+            job.Fields = new JsonObject { ["qkk"] = job.Key, ["uid"] = id, ["c"] = count };
             c.Events.Add(UserState.Event("utq.add", "utq", job.ToJson(job.Start)));
         }
 
@@ -85,9 +86,7 @@ namespace GameServer
             var job = c.User.FindJob(Train, c.Int("tkk"));
             if (job == null)
                 return;
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
-                return;
-            if (!ItemHandlers.Use(c, c.Int("iid")))
+            if (!BuildingHandlers.PaySpeedUp(c))
                 return;
             c.User.Complete(c.Server, job, c.Events);
             c.Events.Add(UserState.Event(c.Command, "utq", job.ToJson(job.End)));
@@ -117,6 +116,15 @@ namespace GameServer
                 return;
             }
             Set(c, c.User.Units, id, have - c.Int("c"), "unt");
+        }
+
+        /// <summary>
+        /// act.wld with "unt": the hidden units back to the city. KingdomPlugin's kingdom list has the same
+        /// name (Kingdom.cs tells the two apart).
+        /// </summary>
+        public static void Unhide(Context c)
+        {
+            Move(c, c.User.HiddenUnits, c.User.Units, "wll", "unt");
         }
 
         /// <summary>

@@ -61,13 +61,24 @@ namespace GameServer
             return new JsonObject { ["e"] = e, ["bkm"] = new JsonArray(b.DeepClone()) };
         }
 
+        /// <summary>
+        /// The user of the bookmarked location with its location: a city's owner, else only the location.
+        /// </summary>
+        private static JsonObject BookmarkOwner(Context c)
+        {
+            var at = c.Server.World.At(c.Server, c.Int("x"), c.Int("y"), c.Int("kid"));
+            var owner = at["usr"] as JsonObject;
+            if (owner != null && Context.ToInt(at["lid"]) == 3)
+                return (JsonObject)owner.DeepClone();
+            return new JsonObject { ["lcn"] = at };
+        }
+
         private static void AddBookmark(Context c)
         {
             var b = new JsonObject
             {
                 ["bkk"] = c.User.NextKey(), ["bt"] = c.Int("bt"), ["kid"] = c.Int("kid"), ["n"] = c.Str("n") ?? string.Empty,
-                ["m"] = c.Str("m") ?? string.Empty,
-                ["usr"] = new JsonObject { ["lcn"] = new JsonObject { ["lx"] = c.Int("x"), ["ly"] = c.Int("y"), ["kid"] = c.Int("kid") } }
+                ["m"] = c.Str("m") ?? string.Empty, ["usr"] = BookmarkOwner(c)
             };
             c.User.Bookmarks[(int)b["bkk"]] = b;
             c.Events.Add(Bookmark("bkm.add", b));

@@ -135,6 +135,8 @@ namespace GameServer
         {
             var now = DateTime.UtcNow;
             var user = new UserState { Id = id, LoginId = loginId, Name = "Viking" + id };
+            // Each city on its own cell of the world map, two cells apart.
+            user.X += 2 * (id - 1);
             foreach (var r in StartData.Resources)
                 user.Resources[r[0]] = new Resource { Id = r[0], Value = r[1], Gain = r[2] / 3600.0, Capacity = r[3], At = now };
             int key = 1;

@@ -1,6 +1,6 @@
 // Sign-in service stand-in (plain stand-in): the Facebook SDK's `FB`, `FBResult` and `Facebook.HttpMethod`.
-// The player is never logged in: Init succeeds, a login or Graph call comes back at once through the
-// caller's callback as cancelled/failed. No network.
+// The player is never logged in: Init succeeds, a login or Graph call comes back through the caller's
+// callback as cancelled/failed on the next frame, as the SDK answers after the call returns. No network.
 using System;
 
 public static class FB
@@ -32,7 +32,7 @@ public static class FB
     public static void Login(string scope, Action<FBResult> callback)
     {
         if (callback != null)
-            callback(new FBResult(string.Empty, "cancelled"));
+            Later(() => callback(new FBResult(string.Empty, "cancelled")));
     }
 
     public static void Logout()
@@ -42,7 +42,29 @@ public static class FB
     public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback)
     {
         if (callback != null)
-            callback(new FBResult(string.Empty, "not logged in"));
+            Later(() => callback(new FBResult(string.Empty, "not logged in")));
+    }
+
+    /// <summary>
+    /// Runs the answer in the next frame's Update.
+    /// </summary>
+    private static void Later(Action answer)
+    {
+        new UnityEngine.GameObject("FB.Answer").AddComponent<Answer>().Pending = answer;
+    }
+
+    private sealed class Answer : UnityEngine.MonoBehaviour
+    {
+        public Action Pending;
+
+        private void Update()
+        {
+            var answer = Pending;
+            Pending = null;
+            UnityEngine.Object.Destroy(gameObject);
+            if (answer != null)
+                answer();
+        }
     }
 }
 

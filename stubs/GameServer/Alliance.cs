@@ -1,0 +1,1247 @@
+// Plain stand-in for the game's server: alliances (client's AlliancePlugin). Alliances, members, requests,
+// wall, help requests, dignities, wonder defenders and the alliance market live in memory. Two alliances
+// and three other users are made on first use: "Northmen" [NRD] (closed, led by Bjorn), "Ravens" [RVN]
+// (open, led by Astrid, who holds a help request and a wonder defender, and invites each new user), and
+// Erik, in no alliance, who asks to join each alliance made.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    internal class AllianceState
+    {
+        public int Id;
+        public string Name;
+        public string Tag;
+        public string Description = string.Empty;
+        public string Language = "en";
+        public string Gerb = "0;0;0;0";
+        public int Status = 1;
+        /// <summary>
+        /// Member id -> role (AllianceMemberRoleType: 1 leader, 2..5 ranks 4..1).
+        /// </summary>
+        public readonly Dictionary<int, int> Roles = new Dictionary<int, int>();
+        public readonly List<JsonObject> Wall = new List<JsonObject>();
+        public readonly List<JsonObject> BattleMail = new List<JsonObject>();
+        /// <summary>
+        /// Item id -> count in the alliance market.
+        /// </summary>
+        public readonly Dictionary<int, int> Items = new Dictionary<int, int>();
+        public readonly List<JsonObject> History = new List<JsonObject>();
+        public int HelpRequested;
+        public int HelpConfirmed;
+    }
+
+    /// <summary>
+    /// A request to join: from user to alliance (FromUser) or an invitation from alliance to user.
+    /// </summary>
+    internal class AllianceRequest
+    {
+        public int Key;
+        public int AllianceId;
+        public int UserId;
+        public bool FromUser;
+        public long Date;
+    }
+
+    internal class HelpRequest
+    {
+        public int Id;
+        public int UserId;
+        public int Type;
+        public int ProcessKey;
+        public int BuildingId;
+        public int ResearchId;
+        public int Level;
+        public int Helpers;
+        public readonly HashSet<int> HelpedBy = new HashSet<int>();
+    }
+
+    internal class AllianceHandlers
+    {
+        /// <summary>
+        /// Money to found an alliance (the dictionary's common 7, AllianceCreatePrice).
+        /// </summary>
+        private const int CreatePrice = 500;
+        private const int MaxMembers = 50;
+        private const int MaxHelpers = 5;
+        /// <summary>
+        /// Loyalty and valour points given for each request helped.
+        /// </summary>
+        private const int HelpPoints = 100;
+        /// <summary>
+        /// Money price of renaming the alliance or changing its crest (the dictionary's items 14 and 39).
+        /// </summary>
+        private const int ChangePrice = 50;
+        /// <summary>
+        /// Item id -> { loyalty price, valour price }, as in the client's dictionary.
+        /// </summary>
+        private static readonly Dictionary<int, int> MarketPrices = new Dictionary<int, int>
+        {
+            [2] = 100, [9] = 1000, [10] = 500, [11] = 500, [12] = 500, [22] = 200, [24] = 50, [25] = 50, [26] = 50,
+            [27] = 50, [100] = 10, [101] = 30, [102] = 300, [103] = 400, [14] = 500, [39] = 500, [40] = 50
+        };
+        /// <summary>
+        /// Dignity ids of the dictionary.
+        /// </summary>
+        private static readonly int[] DignityIds = { 1, 2 };
+
+        private readonly Server _server;
+        private readonly Dictionary<int, AllianceState> _alliances = new Dictionary<int, AllianceState>();
+        private readonly Dictionary<int, AllianceState> _memberOf = new Dictionary<int, AllianceState>();
+        private readonly List<AllianceRequest> _requests = new List<AllianceRequest>();
+        private readonly List<HelpRequest> _help = new List<HelpRequest>();
+        private readonly Dictionary<int, int> _valour = new Dictionary<int, int>();
+        /// <summary>
+        /// User id -> help points earned (the same for loyalty and valour).
+        /// </summary>
+        private readonly Dictionary<int, int> _earned = new Dictionary<int, int>();
+        private readonly HashSet<int> _invited = new HashSet<int>();
+        /// <summary>
+        /// Dignity id -> user id holding it.
+        /// </summary>
+        private readonly Dictionary<int, int> _dignities = new Dictionary<int, int>();
+        private readonly Dictionary<string, int> _defenders = new Dictionary<string, int>();
+        private int _nextId = 1;
+        private int _nextKey = 1;
+        private UserState _erik;
+
+        private AllianceHandlers(Server server)
+        {
+            _server = server;
+        }
+
+        public static void Register(Server s)
+        {
+            var a = new AllianceHandlers(s);
+            s.StateWriters.Add(a.WriteState);
+            a.On("act.all", a.List);
+            a.On("act.als", a.Search);
+            a.On("act.acn", c => c.Send("act.acn")["c"] = a.FindByName(c.Str("n")) == null);
+            a.On("act.act", c => c.Send("act.act")["c"] = a.FindByTag(c.Str("t")) == null);
+            a.On("act.acr", a.Create);
+            a.On("act.arm", a.Delete);
+            a.On("act.ain", a.Info);
+            a.On("act.acs", a.ChangeStatus);
+            a.On("act.rba", a.AllianceRequests);
+            a.On("act.rta", a.UserRequests);
+            a.On("act.asr", a.SendRequest);
+            a.On("act.ran", c => a.CloseRequest(c, true, false));
+            a.On("act.arc", a.AcceptMember);
+            a.On("act.ard", c => a.CloseRequest(c, false, true));
+            a.On("act.alv", a.Leave);
+            a.On("act.aru", a.Invite);
+            a.On("act.arn", c => a.CloseRequest(c, false, false));
+            a.On("act.rac", a.ConfirmInvitation);
+            a.On("act.rbc", c => a.CloseRequest(c, true, true));
+            a.On("act.afa", a.RemoveMember);
+            a.On("act.ars", a.ChangeRole);
+            a.On("act.ald", a.ChangeLeader);
+            a.On("act.wll", a.WallList);
+            a.On("act.wad", a.WallAdd);
+            a.On("act.wrm", a.WallRemove);
+            a.On("act.alm", a.MessageToAll);
+            a.On("act.ara", a.ChangeNameAndTag);
+            a.On("act.ads", c => a.Change(c, al => al.Description = c.Str("d") ?? string.Empty));
+            a.On("act.agb", a.ChangeGerb);
+            a.On("act.aba", a.ReadBattleMail);
+            a.On("act.brm", a.RemoveBattleMail);
+            a.On("act.abc", a.BattleMailCount);
+            a.On("act.ast", a.Statistics);
+            a.On("act.hre", c => a.AskHelp(c, 2, "research", "ekk"));
+            a.On("act.hrc", c => a.AskHelp(c, 1, "build", "ckk"));
+            a.On("act.hrh", a.GiveHelp);
+            a.On("act.dga", c => a.Dignities(c, "dga.add", false));
+            a.On("act.dgu", c => a.Dignities(c, "dgu.add", true));
+            a.On("act.sdg", a.SetDignity);
+            a.On("act.wst", a.WonderState);
+            a.On("act.wdf", a.WonderDefenders);
+            a.On("act.rnw", a.RemoveDefender);
+            a.On("act.bic", a.Order);
+            a.On("act.bis", a.Buy);
+            a.On("act.shl", a.ShopHistory);
+            // Sent without waiting for an answer of the same name.
+            s.NoEcho.Add("act.asr");
+        }
+
+        /// <summary>
+        /// Registers a handler that runs under this area's lock, after the seed is made.
+        /// </summary>
+        private void On(string command, Handler handler)
+        {
+            _server.On(command, c =>
+            {
+                lock (this)
+                {
+                    Seed(c.User);
+                    handler(c);
+                }
+            });
+        }
+
+        private void Seed(UserState me)
+        {
+            if (_erik == null)
+            {
+                var bjorn = NewUser("alliance.bjorn", "Bjorn");
+                var astrid = NewUser("alliance.astrid", "Astrid");
+                _erik = NewUser("alliance.erik", "Erik");
+                var northmen = NewAlliance("Northmen", "NRD", bjorn);
+                northmen.Status = 2;
+                var ravens = NewAlliance("Ravens", "RVN", astrid);
+                ravens.Wall.Add(WallMessage(astrid, "Skal!"));
+                // An attack of Astrid's on Bjorn that she won (MessageType.BattleAttack, BattleMailType.BattleAttack,
+                // BattleResultType.Won).
+                ravens.BattleMail.Add(new JsonObject
+                {
+                    ["mkk"] = _nextKey++, ["gid"] = 1, ["tid"] = 4, ["u"] = true, ["tm"] = Now(), ["usr"] = UserJson(astrid),
+                    ["bid"] = 1, ["rid"] = 1, ["lcn"] = UserJson(bjorn)["lcn"].DeepClone(),
+                    ["atc"] = new JsonObject { ["usr"] = UserJson(astrid) }, ["def"] = new JsonObject { ["usr"] = UserJson(bjorn) }
+                });
+                _help.Add(new HelpRequest { Id = _nextKey++, UserId = astrid.Id, Type = 1, ProcessKey = 1, BuildingId = 2, Level = 2 });
+                ravens.HelpRequested++;
+                _defenders["r1"] = astrid.Id;
+            }
+            if (me != null && _invited.Add(me.Id))
+                _requests.Add(new AllianceRequest { Key = _nextKey++, AllianceId = FindByTag("RVN").Id, UserId = me.Id, Date = Now() });
+        }
+
+        private UserState NewUser(string login, string name)
+        {
+            var u = _server.GetOrCreateUser(login);
+            u.Name = name;
+            _invited.Add(u.Id);
+            return u;
+        }
+
+        private AllianceState NewAlliance(string name, string tag, UserState leader)
+        {
+            var al = new AllianceState { Id = _nextId++, Name = name, Tag = tag };
+            _alliances[al.Id] = al;
+            Join(al, leader, 1);
+            return al;
+        }
+
+        private void Join(AllianceState al, UserState u, int role)
+        {
+            al.Roles[u.Id] = role;
+            _memberOf[u.Id] = al;
+            _requests.RemoveAll(r => r.UserId == u.Id);
+        }
+
+        private static long Now()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        private AllianceState FindByName(string name)
+        {
+            foreach (var al in _alliances.Values)
+            {
+                if (string.Equals(al.Name, (name ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase))
+                    return al;
+            }
+            return null;
+        }
+
+        private AllianceState FindByTag(string tag)
+        {
+            foreach (var al in _alliances.Values)
+            {
+                if (string.Equals(al.Tag, (tag ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase))
+                    return al;
+            }
+            return null;
+        }
+
+        private AllianceState Of(UserState u)
+        {
+            AllianceState al;
+            return _memberOf.TryGetValue(u.Id, out al) ? al : null;
+        }
+
+        private int Role(UserState u)
+        {
+            var al = Of(u);
+            return al == null ? 0 : al.Roles[u.Id];
+        }
+
+        /// <summary>
+        /// The user's alliance; UserError.AllianceMember (136) when none.
+        /// </summary>
+        private AllianceState Mine(Context c)
+        {
+            var al = Of(c.User);
+            if (al == null)
+                c.Error(136);
+            return al;
+        }
+
+        /// <summary>
+        /// The user's alliance when the user leads it (or is a deputy, rank 4, with 'deputy'); else
+        /// AllianceMember (136) or UserAllianceRole (143).
+        /// </summary>
+        private AllianceState Led(Context c, bool deputy)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return null;
+            int role = al.Roles[c.User.Id];
+            if (role == 1 || (deputy && role == 2))
+                return al;
+            c.Error(143);
+            return null;
+        }
+
+        private JsonObject UserJson(UserState u)
+        {
+            var o = (JsonObject)u.ProfileEvent()["usr"].DeepClone();
+            var al = Of(u);
+            if (al != null)
+                o["aln"] = new JsonObject { ["aid"] = al.Id, ["n"] = al.Name, ["tg"] = al.Tag, ["g"] = al.Gerb };
+            return o;
+        }
+
+        private JsonObject MemberJson(AllianceState al, int userId)
+        {
+            return new JsonObject { ["usr"] = UserJson(_server.FindUser(userId)), ["r"] = al.Roles[userId] };
+        }
+
+        private JsonArray Members(AllianceState al)
+        {
+            var list = new JsonArray();
+            foreach (var id in al.Roles.Keys)
+                list.Add(MemberJson(al, id));
+            return list;
+        }
+
+        private JsonObject AllianceJson(AllianceState al, UserState viewer, bool members)
+        {
+            int leader = 0, power = 0, role;
+            foreach (var p in al.Roles)
+            {
+                if (p.Value == 1)
+                    leader = p.Key;
+                power += _server.FindUser(p.Key).Power;
+            }
+            var o = new JsonObject
+            {
+                ["aid"] = al.Id, ["n"] = al.Name, ["tg"] = al.Tag, ["d"] = al.Description, ["lng"] = al.Language, ["g"] = al.Gerb,
+                ["ld"] = UserJson(_server.FindUser(leader)), ["mr"] = al.Roles.TryGetValue(viewer.Id, out role) ? role : 0,
+                ["st"] = al.Status, ["mc"] = al.Roles.Count, ["mm"] = MaxMembers, ["pwr"] = power, ["rp"] = al.Id
+            };
+            if (members)
+                o["mmb"] = Members(al);
+            return o;
+        }
+
+        private JsonObject WallMessage(UserState u, string text)
+        {
+            return new JsonObject { ["wkk"] = _nextKey++, ["m"] = text, ["dt"] = Now(), ["uid"] = u.Id };
+        }
+
+        private JsonObject WallJson(JsonObject m)
+        {
+            var o = (JsonObject)m.DeepClone();
+            o["usr"] = UserJson(_server.FindUser((int)m["uid"]));
+            return o;
+        }
+
+        private JsonObject HelpJson(HelpRequest h)
+        {
+            return new JsonObject
+            {
+                ["hid"] = h.Id, ["tp"] = h.Type, ["usr"] = UserJson(_server.FindUser(h.UserId)), ["pk"] = h.ProcessKey,
+                ["bid"] = h.BuildingId, ["rt"] = h.ResearchId, ["l"] = h.Level, ["hc"] = h.Helpers, ["mh"] = MaxHelpers,
+                ["t"] = 3600, ["s"] = 3600
+            };
+        }
+
+        /// <summary>
+        /// The events of the user's alliance: alliance, members, market, points and the others' help
+        /// requests; aln.rmv when the user is in none.
+        /// </summary>
+        private void AllianceEvents(UserState u, List<JsonObject> events, bool joined)
+        {
+            var al = Of(u);
+            if (al == null)
+            {
+                if (!joined)
+                    events.Add(new JsonObject { ["e"] = "aln.rmv" });
+                return;
+            }
+            events.Add(new JsonObject { ["e"] = "aln.add", ["aln"] = AllianceJson(al, u, true) });
+            events.Add(new JsonObject { ["e"] = "mmb.add", ["mmb"] = Members(al) });
+            var items = new JsonArray();
+            foreach (var p in al.Items)
+                items.Add(new JsonObject { ["iid"] = p.Key, ["c"] = p.Value });
+            events.Add(new JsonObject { ["e"] = "sit.upd", ["itm"] = items });
+            events.Add(new JsonObject { ["e"] = "shc.upd", ["c"] = al.History.Count });
+            events.Add(new JsonObject { ["e"] = "aln.vpn", ["vpn"] = Valour(u) });
+            var help = new JsonArray();
+            foreach (var h in _help)
+            {
+                if (h.UserId != u.Id && Of(_server.FindUser(h.UserId)) == al && !h.HelpedBy.Contains(u.Id))
+                    help.Add(HelpJson(h));
+            }
+            events.Add(new JsonObject { ["e"] = "hur.add", ["hur"] = help });
+            events.Add(PointsEvent(u));
+        }
+
+        /// <summary>
+        /// The help points earned (cpn.upd), counted over a day.
+        /// </summary>
+        private JsonObject PointsEvent(UserState u)
+        {
+            int earned;
+            _earned.TryGetValue(u.Id, out earned);
+            return new JsonObject { ["e"] = "cpn.upd", ["lp"] = earned, ["vp"] = earned, ["t"] = 86400, ["s"] = 86400 };
+        }
+
+        private int Valour(UserState u)
+        {
+            int v;
+            return _valour.TryGetValue(u.Id, out v) ? v : 0;
+        }
+
+        private void WriteState(UserState u, DateTime now, List<JsonObject> events)
+        {
+            lock (this)
+            {
+                if (Of(u) != null)
+                    AllianceEvents(u, events, true);
+            }
+        }
+
+        /// <summary>
+        /// The user's short request list (ral.upd): alliances asked (tp 1) and alliances inviting (tp 2).
+        /// </summary>
+        private JsonObject ShortRequests(UserState u)
+        {
+            var sent = new JsonArray();
+            var got = new JsonArray();
+            foreach (var r in _requests)
+            {
+                if (r.UserId == u.Id)
+                    (r.FromUser ? sent : got).Add(r.AllianceId);
+            }
+            var list = new JsonArray
+            {
+                new JsonObject { ["tp"] = 1, ["als"] = sent },
+                new JsonObject { ["tp"] = 2, ["als"] = got }
+            };
+            return new JsonObject { ["e"] = "ral.upd", ["rqs"] = list };
+        }
+
+        /// <summary>
+        /// A request as its side sees it: tp 1 for the side that sent it, 2 for the side that got it;
+        /// "usr" is the other side: the user for the alliance, the alliance's leader (with "aln") for
+        /// the user.
+        /// </summary>
+        private JsonObject RequestJson(AllianceRequest r, bool userSide)
+        {
+            var al = _alliances[r.AllianceId];
+            int other = r.UserId;
+            if (userSide)
+            {
+                foreach (var p in al.Roles)
+                {
+                    if (p.Value == 1)
+                        other = p.Key;
+                }
+            }
+            return new JsonObject
+            {
+                ["rk"] = r.Key, ["tp"] = r.FromUser == userSide ? 1 : 2, ["usr"] = UserJson(_server.FindUser(other)),
+                ["aln"] = AllianceJson(_alliances[r.AllianceId], _server.FindUser(r.UserId), false), ["dt"] = r.Date
+            };
+        }
+
+        private void SendAlliances(Context c, List<AllianceState> list, int total)
+        {
+            var o = c.Send("aln.lst");
+            o["ac"] = total;
+            var als = new JsonArray();
+            foreach (var al in list)
+                als.Add(AllianceJson(al, c.User, false));
+            o["als"] = als;
+        }
+
+        private void List(Context c)
+        {
+            var all = new List<AllianceState>(_alliances.Values);
+            int from = Math.Min(Math.Max(0, c.Int("f")), all.Count);
+            SendAlliances(c, all.GetRange(from, Math.Min(Math.Max(0, c.Int("c")), all.Count - from)), all.Count);
+        }
+
+        private void Search(Context c)
+        {
+            var text = (c.Str("m") ?? string.Empty).ToLowerInvariant();
+            var found = new List<AllianceState>();
+            foreach (var al in _alliances.Values)
+            {
+                if (al.Name.ToLowerInvariant().Contains(text) || al.Tag.ToLowerInvariant().Contains(text))
+                    found.Add(al);
+            }
+            SendAlliances(c, found, found.Count);
+        }
+
+        /// <summary>
+        /// Founds an alliance led by the user for the money price. A name or tag in use is
+        /// CommonError.Parameters (4).
+        /// </summary>
+        private void Create(Context c)
+        {
+            if (Of(c.User) != null)
+            {
+                c.Error(138);
+                return;
+            }
+            var name = (c.Str("n") ?? string.Empty).Trim();
+            var tag = (c.Str("t") ?? string.Empty).Trim();
+            if (name.Length == 0 || tag.Length == 0 || FindByName(name) != null || FindByTag(tag) != null)
+            {
+                c.Error(4);
+                return;
+            }
+            if (!UserHandlers.PayMoney(c, CreatePrice))
+                return;
+            var al = NewAlliance(name, tag, c.User);
+            al.Gerb = c.Str("g") ?? al.Gerb;
+            al.Description = c.Str("d") ?? string.Empty;
+            al.Language = c.Str("l") ?? al.Language;
+            if (Of(_erik) == null)
+                _requests.Add(new AllianceRequest { Key = _nextKey++, AllianceId = al.Id, UserId = _erik.Id, FromUser = true, Date = Now() });
+            AllianceEvents(c.User, c.Events, true);
+            c.Events.Add(ShortRequests(c.User));
+        }
+
+        /// <summary>
+        /// The leader disbands the alliance: every member leaves it.
+        /// </summary>
+        private void Delete(Context c)
+        {
+            var al = Led(c, false);
+            if (al == null)
+                return;
+            foreach (var id in al.Roles.Keys)
+                _memberOf.Remove(id);
+            _alliances.Remove(al.Id);
+            _requests.RemoveAll(r => r.AllianceId == al.Id);
+            c.Send("aln.rmv");
+        }
+
+        private void Info(Context c)
+        {
+            AllianceState al;
+            if (!_alliances.TryGetValue(c.Int("aid"), out al))
+            {
+                c.Error(4);
+                return;
+            }
+            c.Send("aln.inf")["aln"] = AllianceJson(al, c.User, true);
+        }
+
+        private void Change(Context c, Action<AllianceState> change)
+        {
+            var al = Led(c, true);
+            if (al == null)
+                return;
+            change(al);
+            c.Send("aln.upd")["aln"] = AllianceJson(al, c.User, false);
+        }
+
+        private void ChangeStatus(Context c)
+        {
+            int status = c.Int("sid");
+            if (status < 1 || status > 3)
+            {
+                c.Error(4);
+                return;
+            }
+            Change(c, al => al.Status = status);
+        }
+
+        /// <summary>
+        /// Renames, paid as Pay says; a name or tag another alliance holds is
+        /// CommonError.Parameters (4).
+        /// </summary>
+        private void ChangeNameAndTag(Context c)
+        {
+            var name = (c.Str("n") ?? string.Empty).Trim();
+            var tag = (c.Str("t") ?? string.Empty).Trim();
+            var mine = Of(c.User);
+            var byName = FindByName(name);
+            var byTag = FindByTag(tag);
+            if (name.Length == 0 || tag.Length == 0 || (byName != null && byName != mine) || (byTag != null && byTag != mine))
+            {
+                c.Error(4);
+                return;
+            }
+            if (Led(c, true) == null || !Pay(c, 14))
+                return;
+            Change(c, al =>
+            {
+                al.Name = name;
+                al.Tag = tag;
+            });
+        }
+
+        /// <summary>
+        /// Pays a change: the money price when "m" is 1, else one of the item (ItemNotEnough, 107).
+        /// </summary>
+        private static bool Pay(Context c, int itemId)
+        {
+            if (c.Flag("m"))
+                return UserHandlers.PayMoney(c, ChangePrice);
+            int have;
+            if (!c.User.Items.TryGetValue(itemId, out have) || have == 0)
+            {
+                c.Error(107);
+                return false;
+            }
+            c.User.Items[itemId] = have - 1;
+            c.Send("itm.upd")["itm"] = new JsonArray(new JsonObject { ["iid"] = itemId, ["c"] = have - 1 });
+            return true;
+        }
+
+        private void ChangeGerb(Context c)
+        {
+            if (Led(c, true) == null || !Pay(c, 39))
+                return;
+            Change(c, al => al.Gerb = c.Str("g") ?? al.Gerb);
+        }
+
+        private void AllianceRequests(Context c)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return;
+            var list = new JsonArray();
+            foreach (var r in _requests)
+            {
+                if (r.AllianceId == al.Id)
+                    list.Add(RequestJson(r, false));
+            }
+            c.Send("rqa.add")["rqs"] = list;
+        }
+
+        private void UserRequests(Context c)
+        {
+            var list = new JsonArray();
+            foreach (var r in _requests)
+            {
+                if (r.UserId == c.User.Id)
+                    list.Add(RequestJson(r, true));
+            }
+            c.Send("rqu.add")["rqs"] = list;
+        }
+
+        /// <summary>
+        /// Asks to join "aid": an open alliance takes the user at once, a closed one keeps the request.
+        /// </summary>
+        private void SendRequest(Context c)
+        {
+            AllianceState al;
+            if (!_alliances.TryGetValue(c.Int("aid"), out al) || al.Status == 3)
+            {
+                c.Error(4);
+                return;
+            }
+            if (Of(c.User) != null)
+            {
+                c.Error(138);
+                return;
+            }
+            if (_requests.Exists(r => r.UserId == c.User.Id && r.AllianceId == al.Id))
+            {
+                c.Error(142);
+                return;
+            }
+            if (al.Status == 1)
+            {
+                Join(al, c.User, 5);
+                AllianceEvents(c.User, c.Events, true);
+            }
+            else
+            {
+                _requests.Add(new AllianceRequest { Key = _nextKey++, AllianceId = al.Id, UserId = c.User.Id, FromUser = true, Date = Now() });
+            }
+            c.Events.Add(ShortRequests(c.User));
+        }
+
+        /// <summary>
+        /// Finds the request "mkk" the user may act on: on the user's side (their own request or an
+        /// invitation to them) or on the alliance's side (the leader's or a deputy's), of the given
+        /// direction. Else CommonError.Parameters (4).
+        /// </summary>
+        private AllianceRequest FindRequest(Context c, bool userSide, bool fromUser)
+        {
+            int key = c.Int("mkk");
+            var r = _requests.Find(x => x.Key == key && x.FromUser == fromUser);
+            var al = Of(c.User);
+            if (r != null && (userSide ? r.UserId == c.User.Id
+                : al != null && r.AllianceId == al.Id && (al.Roles[c.User.Id] == 1 || al.Roles[c.User.Id] == 2)))
+                return r;
+            c.Error(4);
+            return null;
+        }
+
+        /// <summary>
+        /// Cancels or declines a request without a join; the user's side hears ral.upd and rta.rmv, the
+        /// alliance's side rba.rmv.
+        /// </summary>
+        private void CloseRequest(Context c, bool userSide, bool fromUser)
+        {
+            var r = FindRequest(c, userSide, fromUser);
+            if (r == null)
+                return;
+            _requests.Remove(r);
+            var key = new JsonArray(new JsonObject { ["rk"] = r.Key });
+            if (userSide)
+            {
+                c.Events.Add(ShortRequests(c.User));
+                c.Send("rta.rmv")["rqs"] = key;
+            }
+            else
+            {
+                c.Send("rba.rmv")["rqs"] = key;
+            }
+        }
+
+        private void AcceptMember(Context c)
+        {
+            var r = FindRequest(c, false, true);
+            if (r == null)
+                return;
+            var al = _alliances[r.AllianceId];
+            var user = _server.FindUser(r.UserId);
+            _requests.Remove(r);
+            c.Send("rba.rmv")["rqs"] = new JsonArray(new JsonObject { ["rk"] = r.Key });
+            if (Of(user) != null)
+            {
+                c.Error(138);
+                return;
+            }
+            Join(al, user, 5);
+            c.Send("mmb.add")["mmb"] = Members(al);
+        }
+
+        private void ConfirmInvitation(Context c)
+        {
+            var r = FindRequest(c, true, false);
+            if (r == null)
+                return;
+            if (Of(c.User) != null)
+            {
+                c.Error(138);
+                return;
+            }
+            Join(_alliances[r.AllianceId], c.User, 5);
+            AllianceEvents(c.User, c.Events, true);
+            c.Events.Add(ShortRequests(c.User));
+            c.Send("rta.rmv")["rqs"] = new JsonArray(new JsonObject { ["rk"] = r.Key });
+        }
+
+        /// <summary>
+        /// Invites "uid"; UserNotFound (101), UserAllianceMember (138) or UserAlredySendRequest (142).
+        /// </summary>
+        private void Invite(Context c)
+        {
+            var al = Led(c, true);
+            if (al == null)
+                return;
+            var user = _server.FindUser(c.Int("uid"));
+            if (user == null)
+            {
+                c.Error(101);
+                return;
+            }
+            if (Of(user) != null)
+            {
+                c.Error(138);
+                return;
+            }
+            if (_requests.Exists(r => r.UserId == user.Id && r.AllianceId == al.Id))
+            {
+                c.Error(142);
+                return;
+            }
+            _requests.Add(new AllianceRequest { Key = _nextKey++, AllianceId = al.Id, UserId = user.Id, Date = Now() });
+        }
+
+        /// <summary>
+        /// A leader with other members must hand over leadership first (UserAllianceRole, 143).
+        /// </summary>
+        private void Leave(Context c)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return;
+            if (al.Roles[c.User.Id] == 1 && al.Roles.Count > 1)
+            {
+                c.Error(143);
+                return;
+            }
+            al.Roles.Remove(c.User.Id);
+            _memberOf.Remove(c.User.Id);
+            if (al.Roles.Count == 0)
+                _alliances.Remove(al.Id);
+            c.Send("aln.rmv");
+        }
+
+        private int Member(Context c, AllianceState al)
+        {
+            int id = c.Int("uid");
+            if (!al.Roles.ContainsKey(id) || id == c.User.Id)
+            {
+                c.Error(136);
+                return 0;
+            }
+            return id;
+        }
+
+        /// <summary>
+        /// The leader or a deputy expels a member of lower rank.
+        /// </summary>
+        private void RemoveMember(Context c)
+        {
+            var al = Led(c, true);
+            if (al == null)
+                return;
+            int id = Member(c, al);
+            if (id == 0)
+                return;
+            if (al.Roles[id] <= al.Roles[c.User.Id])
+            {
+                c.Error(143);
+                return;
+            }
+            var gone = UserJson(_server.FindUser(id));
+            al.Roles.Remove(id);
+            _memberOf.Remove(id);
+            c.Send("mmb.del")["usr"] = gone;
+        }
+
+        private void ChangeRole(Context c)
+        {
+            var al = Led(c, false);
+            if (al == null)
+                return;
+            int id = Member(c, al);
+            if (id == 0)
+                return;
+            int role = c.Int("rid");
+            if (role < 2 || role > 5)
+            {
+                c.Error(143);
+                return;
+            }
+            al.Roles[id] = role;
+            c.Send("mmb.upd")["mmb"] = new JsonArray(MemberJson(al, id));
+        }
+
+        /// <summary>
+        /// Hands leadership to a member; the old leader becomes a deputy (rank 4).
+        /// </summary>
+        private void ChangeLeader(Context c)
+        {
+            var al = Led(c, false);
+            if (al == null)
+                return;
+            int id = Member(c, al);
+            if (id == 0)
+                return;
+            al.Roles[id] = 1;
+            al.Roles[c.User.Id] = 2;
+            c.Send("mmb.upd")["mmb"] = new JsonArray(MemberJson(al, id), MemberJson(al, c.User.Id));
+            c.Send("aln.upd")["aln"] = AllianceJson(al, c.User, false);
+        }
+
+        /// <summary>
+        /// The wall of alliance "aid": anyone reads and writes it.
+        /// </summary>
+        private AllianceState Wall(Context c)
+        {
+            AllianceState al;
+            if (_alliances.TryGetValue(c.Int("aid"), out al))
+                return al;
+            c.Error(4);
+            return null;
+        }
+
+        private void WallList(Context c)
+        {
+            var al = Wall(c);
+            if (al == null)
+                return;
+            var list = new JsonArray();
+            foreach (var m in al.Wall)
+                list.Add(WallJson(m));
+            c.Send("wll.add")["wms"] = list;
+        }
+
+        private void WallAdd(Context c)
+        {
+            var text = c.Str("m") ?? string.Empty;
+            var al = Wall(c);
+            if (al == null)
+                return;
+            if (text.Trim().Length == 0)
+            {
+                c.Error(4);
+                return;
+            }
+            var m = WallMessage(c.User, text);
+            al.Wall.Add(m);
+            c.Send("wll.add")["wms"] = new JsonArray(WallJson(m));
+        }
+
+        /// <summary>
+        /// Removes the messages of "mkk": one's own, or any for the wall's leader or a deputy.
+        /// </summary>
+        private void WallRemove(Context c)
+        {
+            var al = Wall(c);
+            if (al == null)
+                return;
+            var removed = new JsonArray();
+            int role;
+            if (!al.Roles.TryGetValue(c.User.Id, out role))
+                role = 0;
+            foreach (var node in c.Array("mkk") ?? new JsonArray())
+            {
+                int key = Context.ToInt(node);
+                var m = al.Wall.Find(x => Context.ToInt(x["wkk"]) == key);
+                if (m != null && ((role == 1 || role == 2) || (int)m["uid"] == c.User.Id))
+                {
+                    al.Wall.Remove(m);
+                    removed.Add(new JsonObject { ["wkk"] = key });
+                }
+            }
+            if (removed.Count == 0)
+            {
+                c.Error(4);
+                return;
+            }
+            c.Send("wll.rmv")["wms"] = removed;
+        }
+
+        /// <summary>
+        /// A mail from the leader or a deputy to all members: taken, then answered by its echo.
+        /// </summary>
+        private void MessageToAll(Context c)
+        {
+            if (Led(c, true) == null)
+                return;
+            if ((c.Str("m") ?? string.Empty).Trim().Length == 0)
+                c.Error(4);
+        }
+
+        private void ReadBattleMail(Context c)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return;
+            int from = Math.Min(Math.Max(0, c.Int("f")), al.BattleMail.Count);
+            var list = new JsonArray();
+            foreach (var m in al.BattleMail.GetRange(from, Math.Min(Math.Max(0, c.Int("c")), al.BattleMail.Count - from)))
+                list.Add(m.DeepClone());
+            c.Send("bat.add")["mal"] = list;
+        }
+
+        private void RemoveBattleMail(Context c)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return;
+            var m = al.BattleMail.Find(x => Context.ToInt(x["mkk"]) == c.Int("mkk"));
+            if (m == null)
+            {
+                c.Error(4);
+                return;
+            }
+            al.BattleMail.Remove(m);
+            c.Send("bat.rmv")["mal"] = new JsonArray(m.DeepClone());
+            c.Send("bat.cnt")["cnt"] = al.BattleMail.Count;
+        }
+
+        private void BattleMailCount(Context c)
+        {
+            var al = Mine(c);
+            if (al != null)
+                c.Send("bat.cnt")["cnt"] = al.BattleMail.Count;
+        }
+
+        /// <summary>
+        /// The alliance's counts (AllianceStatisticsType): help requested and given, members' power.
+        /// </summary>
+        private void Statistics(Context c)
+        {
+            AllianceState al;
+            if (!_alliances.TryGetValue(c.Int("aid"), out al))
+            {
+                c.Error(4);
+                return;
+            }
+            int power = 0;
+            foreach (var id in al.Roles.Keys)
+                power += _server.FindUser(id).Power;
+            c.Send("aln.sts")["sts"] = new JsonArray
+            {
+                new JsonObject { ["k"] = 1, ["v"] = al.HelpRequested },
+                new JsonObject { ["k"] = 2, ["v"] = al.HelpConfirmed },
+                new JsonObject { ["k"] = 16, ["v"] = power }
+            };
+        }
+
+        /// <summary>
+        /// Asks the alliance's help with the user's running job of the kind (its key under 'keyName');
+        /// HelpRequestWrong (145) when there is no such job or help was asked already.
+        /// </summary>
+        private void AskHelp(Context c, int type, string kind, string keyName)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return;
+            var job = c.User.FindJob(kind, c.Int(keyName));
+            if (job == null || _help.Exists(h => h.UserId == c.User.Id && h.ProcessKey == job.Key))
+            {
+                c.Error(145);
+                return;
+            }
+            var help = new HelpRequest
+            {
+                Id = _nextKey++, UserId = c.User.Id, Type = type, ProcessKey = job.Key, BuildingId = job.Int("bid"),
+                ResearchId = job.Int("rid"), Level = job.Int("l")
+            };
+            _help.Add(help);
+            al.HelpRequested++;
+            c.Send("hrq.add")["hrq"] = new JsonArray(HelpJson(help));
+        }
+
+        /// <summary>
+        /// Helps the requests of "k" (other members', not helped yet) and gives loyalty and valour
+        /// points for each; HelpRequestWrong (145) when none can be helped.
+        /// </summary>
+        private void GiveHelp(Context c)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return;
+            var done = new JsonArray();
+            foreach (var node in c.Array("k") ?? new JsonArray())
+            {
+                int id = Context.ToInt(node);
+                var h = _help.Find(x => x.Id == id);
+                if (h == null || h.UserId == c.User.Id || Of(_server.FindUser(h.UserId)) != al || !h.HelpedBy.Add(c.User.Id))
+                    continue;
+                h.Helpers++;
+                al.HelpConfirmed++;
+                if (h.Helpers >= MaxHelpers)
+                    _help.Remove(h);
+                done.Add(new JsonObject { ["hid"] = id });
+            }
+            if (done.Count == 0)
+            {
+                c.Error(145);
+                return;
+            }
+            c.User.LoyaltyPoints += HelpPoints * done.Count;
+            _valour[c.User.Id] = Valour(c.User) + HelpPoints * done.Count;
+            int earned;
+            _earned.TryGetValue(c.User.Id, out earned);
+            _earned[c.User.Id] = earned + HelpPoints * done.Count;
+            c.Send("hur.del")["ids"] = done;
+            c.Events.Add(PointsEvent(c.User));
+            c.Send("usr.lpn")["lpn"] = c.User.LoyaltyPoints;
+            c.Send("aln.vpn")["vpn"] = Valour(c.User);
+        }
+
+        private JsonObject DignityJson(int id)
+        {
+            var o = new JsonObject { ["did"] = id, ["pkk"] = 0, ["st"] = 0, ["t"] = 0, ["S"] = 0 };
+            int holder;
+            if (_dignities.TryGetValue(id, out holder))
+            {
+                long end = Now() + 86400;
+                o["pkk"] = 1;
+                o["st"] = end;
+                o["t"] = 86400;
+                o["S"] = 86400;
+                o["usr"] = UserJson(_server.FindUser(holder));
+            }
+            return o;
+        }
+
+        private void Dignities(Context c, string e, bool unusedOnly)
+        {
+            var list = new JsonArray();
+            foreach (var id in DignityIds)
+            {
+                if (!unusedOnly || !_dignities.ContainsKey(id))
+                    list.Add(DignityJson(id));
+            }
+            c.Send(e)["dgn"] = list;
+        }
+
+        /// <summary>
+        /// Gives dignity "did" to user "uid": DignityNotFound (165), DignityExists (164) when it or the
+        /// user holds one already. The holder hears dgn.add.
+        /// </summary>
+        private void SetDignity(Context c)
+        {
+            int id = c.Int("did");
+            var user = _server.FindUser(c.Int("uid"));
+            if (Array.IndexOf(DignityIds, id) < 0 || user == null)
+            {
+                c.Error(165);
+                return;
+            }
+            if (_dignities.ContainsKey(id) || _dignities.ContainsValue(user.Id))
+            {
+                c.Error(164);
+                return;
+            }
+            _dignities[id] = user.Id;
+            if (user == c.User)
+            {
+                var o = DignityJson(id);
+                o["e"] = "dgn.add";
+                c.Events.Add(o);
+            }
+            Dignities(c, "dgu.add", true);
+        }
+
+        /// <summary>
+        /// The kingdom's wonder: held (WonderLocationState 2) by the Ravens.
+        /// </summary>
+        private void WonderState(Context c)
+        {
+            var o = c.Send("wns.upd");
+            o["sid"] = 2;
+            o["sts"] = 0;
+            o["aid"] = FindByTag("RVN") != null ? FindByTag("RVN").Id : 0;
+        }
+
+        private void WonderDefenders(Context c)
+        {
+            var list = new JsonArray();
+            foreach (var p in _defenders)
+            {
+                list.Add(new JsonObject
+                {
+                    ["rid"] = p.Key, ["dkk"] = list.Count + 1, ["usr"] = UserJson(_server.FindUser(p.Value)),
+                    ["unt"] = new JsonArray(UserState.UnitJson(1, 10))
+                });
+            }
+            var o = c.Send("wnd.def");
+            o["cid"] = 0;
+            o["def"] = list;
+            o["dfl"] = new JsonObject { ["rid"] = string.Empty, ["unt"] = new JsonArray() };
+        }
+
+        /// <summary>
+        /// Sends a defender home: its owner or a member of the wonder's alliance may.
+        /// </summary>
+        private void RemoveDefender(Context c)
+        {
+            int owner;
+            var id = c.Str("rid") ?? string.Empty;
+            if (!_defenders.TryGetValue(id, out owner) || (owner != c.User.Id && Of(c.User) != FindByTag("RVN")))
+            {
+                c.Error(4);
+                return;
+            }
+            _defenders.Remove(id);
+            c.Send("wnd.upd");
+        }
+
+        private static JsonObject ItemsEvent(int id, int count)
+        {
+            return new JsonObject { ["e"] = "sit.upd", ["itm"] = new JsonArray(new JsonObject { ["iid"] = id, ["c"] = count }) };
+        }
+
+        private void AddHistory(Context c, AllianceState al, int action, int id, int count, int price)
+        {
+            var h = new JsonObject
+            {
+                ["a"] = action, ["iid"] = id, ["c"] = count, ["p"] = price, ["usr"] = UserJson(c.User), ["dt"] = Now()
+            };
+            al.History.Add(h);
+            c.Send("shi.add")["hst"] = new JsonArray(h.DeepClone());
+            c.Send("shc.upd")["c"] = al.History.Count;
+        }
+
+        /// <summary>
+        /// Orders "c" of item "iid" into the alliance's market for the user's valour points (action 1).
+        /// </summary>
+        private void Order(Context c)
+        {
+            var al = Mine(c);
+            int price, count = c.Int("c");
+            if (al == null)
+                return;
+            if (!MarketPrices.TryGetValue(c.Int("iid"), out price) || count <= 0)
+            {
+                c.Error(106);
+                return;
+            }
+            if (Valour(c.User) < price * count)
+            {
+                c.Error(4);
+                return;
+            }
+            int id = c.Int("iid"), have;
+            _valour[c.User.Id] = Valour(c.User) - price * count;
+            al.Items[id] = (al.Items.TryGetValue(id, out have) ? have : 0) + count;
+            c.Send("aln.vpn")["vpn"] = Valour(c.User);
+            c.Events.Add(ItemsEvent(id, al.Items[id]));
+            AddHistory(c, al, 1, id, count, price * count);
+        }
+
+        /// <summary>
+        /// Buys "c" of item "iid" from the alliance's market for loyalty points (action 2): ItemNotEnough
+        /// (107), LoyaltyPointsNotEnough (151).
+        /// </summary>
+        private void Buy(Context c)
+        {
+            var al = Mine(c);
+            int price, have, count = c.Int("c"), id = c.Int("iid");
+            if (al == null)
+                return;
+            if (!MarketPrices.TryGetValue(id, out price) || count <= 0 || !al.Items.TryGetValue(id, out have) || have < count)
+            {
+                c.Error(107);
+                return;
+            }
+            if (c.User.LoyaltyPoints < price * count)
+            {
+                c.Error(151);
+                return;
+            }
+            c.User.LoyaltyPoints -= price * count;
+            al.Items[id] = have - count;
+            int mine;
+            c.User.Items[id] = (c.User.Items.TryGetValue(id, out mine) ? mine : 0) + count;
+            c.Send("usr.lpn")["lpn"] = c.User.LoyaltyPoints;
+            c.Events.Add(ItemsEvent(id, al.Items[id]));
+            c.Send("itm.upd")["itm"] = new JsonArray(new JsonObject { ["iid"] = id, ["c"] = c.User.Items[id] });
+            AddHistory(c, al, 2, id, count, price * count);
+        }
+
+        private void ShopHistory(Context c)
+        {
+            var al = Mine(c);
+            if (al == null)
+                return;
+            int from = Math.Min(Math.Max(0, c.Int("f")), al.History.Count);
+            var list = new JsonArray();
+            foreach (var h in al.History.GetRange(from, Math.Min(Math.Max(0, c.Int("c")), al.History.Count - from)))
+                list.Add(h.DeepClone());
+            c.Send("shi.add")["hst"] = list;
+            c.Send("shc.upd")["c"] = al.History.Count;
+        }
+    }
+}

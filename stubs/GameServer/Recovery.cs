@@ -1,0 +1,205 @@
+// Plain stand-in for the game's server: the wounded units of the hospital (lzr) and their recovery queue
+// (lrr) (client's RecoveryPlugin). Wounded are { "uid": UnitId, "c": count }; a queue entry is { "lkk",
+// "unt": [wounded healed], "t", "s" }. Healed units go back to the city's units (unt).
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    internal static class RecoveryHandlers
+    {
+        private const string Recover = "recover";
+
+        /// <summary>
+        /// Wounded a fresh user starts with: { unit id, count } (5 Warrior1).
+        /// </summary>
+        private static readonly int[][] StartWounded = { new[] { 1, 5 } };
+
+        /// <summary>
+        /// Price of healing one unit in food, as the dictionary's "lazaretCosts"; seconds per unit.
+        /// </summary>
+        private const int FoodPerUnit = 10;
+        private const double SecondsPerUnit = 1;
+
+        private static readonly ConditionalWeakTable<UserState, Dictionary<int, int>> Wounded = new ConditionalWeakTable<UserState, Dictionary<int, int>>();
+
+        private static Dictionary<int, int> Of(UserState u)
+        {
+            return Wounded.GetValue(u, _ =>
+            {
+                var d = new Dictionary<int, int>();
+                foreach (var w in StartWounded)
+                    d[w[0]] = w[1];
+                return d;
+            });
+        }
+
+        public static void Register(Server s)
+        {
+            s.StateWriters.Add((u, now, events) =>
+            {
+                var list = new List<JsonObject>();
+                foreach (var p in Of(u))
+                    list.Add(UserState.UnitJson(p.Key, p.Value));
+                if (list.Count > 0)
+                    events.Add(UserState.Event("lzr.add", "unt", list.ToArray()));
+                foreach (var job in u.Jobs)
+                {
+                    if (job.Kind == Recover)
+                        events.Add(UserState.Event("lrr.add", "lrr", job.ToJson(now)));
+                }
+            });
+            s.Completions[Recover] = CompleteRecover;
+            s.On("act.lzr", Heal);
+            s.On("act.lzs", SpeedUp);
+            s.On("act.lzn", Cancel);
+            s.On("act.lzd", Dismiss);
+        }
+
+        /// <summary>
+        /// Sets a wounded count and adds lzr.upd, or lzr.del when none are left.
+        /// </summary>
+        private static void SetWounded(UserState u, int id, int count, List<JsonObject> events)
+        {
+            var wounded = Of(u);
+            if (count > 0)
+            {
+                wounded[id] = count;
+                events.Add(UserState.Event("lzr.upd", "unt", UserState.UnitJson(id, count)));
+            }
+            else
+            {
+                wounded.Remove(id);
+                events.Add(UserState.Event("lzr.del", "unt", UserState.UnitJson(id, 0)));
+            }
+        }
+
+        private static void AddUnits(UserState u, JsonArray units, List<JsonObject> events)
+        {
+            foreach (var node in units)
+            {
+                int id = Context.ToInt(node["uid"]);
+                int have;
+                u.Units.TryGetValue(id, out have);
+                u.Units[id] = have + Context.ToInt(node["c"]);
+                events.Add(UserState.Event("unt.upd", "unt", UserState.UnitJson(id, u.Units[id])));
+            }
+        }
+
+        /// <summary>
+        /// Heals the wounded listed in "unt" (CityError.UnitNotEnough, 232, for more than there are): at once
+        /// for money ("oid" 2), else paid in food (UserWarning.ResourceNotEnough, 1006) and healed in a queue
+        /// entry. One recovery at a time (UserWarning.ConstructQueueEmpty, 1002).
+        /// </summary>
+        private static void Heal(Context c)
+        {
+            var list = c.Array("unt");
+            var wounded = Of(c.User);
+            int total = 0;
+            foreach (var node in list)
+            {
+                int have;
+                wounded.TryGetValue(Context.ToInt(node["uid"]), out have);
+                if (have < Context.ToInt(node["c"]))
+                {
+                    c.Error(232);
+                    return;
+                }
+                total += Context.ToInt(node["c"]);
+            }
+            if (c.User.CountJobs(Recover) > 0)
+            {
+                c.Error(1002);
+                return;
+            }
+            var cost = new Dictionary<int, int>();
+            if (c.Int("oid") == 2)
+            {
+                if (!UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                    return;
+            }
+            else
+            {
+                cost[4] = FoodPerUnit * total;
+                if (!c.User.CanPay(cost))
+                {
+                    c.Error(1006);
+                    return;
+                }
+                c.User.Pay(cost, c.Events);
+            }
+            var units = new JsonArray();
+            foreach (var node in list)
+            {
+                int id = Context.ToInt(node["uid"]);
+                SetWounded(c.User, id, wounded[id] - Context.ToInt(node["c"]), c.Events);
+                units.Add(UserState.UnitJson(id, Context.ToInt(node["c"])));
+            }
+            if (c.Int("oid") == 2)
+            {
+                AddUnits(c.User, units, c.Events);
+                return;
+            }
+            var job = c.User.AddJob(Recover, SecondsPerUnit * total, cost);
+            job.Fields = new JsonObject { ["lkk"] = job.Key, ["unt"] = units };
+            c.Events.Add(UserState.Event("lrr.add", "lrr", job.ToJson(job.Start)));
+        }
+
+        private static void CompleteRecover(UserState u, Job job, List<JsonObject> events)
+        {
+            AddUnits(u, (JsonArray)job.Fields["unt"], events);
+            events.Add(UserState.Event("lrr.del", "lrr", job.ToJson(job.End)));
+        }
+
+        /// <summary>
+        /// Finishes the recovery at once, for the money price when "m" is set or for the item "iid"; the echo
+        /// carries the queue entry.
+        /// </summary>
+        private static void SpeedUp(Context c)
+        {
+            var job = c.User.FindJob(Recover, c.Int("lkk"));
+            if (job == null)
+                return;
+            if (!BuildingHandlers.PaySpeedUp(c))
+                return;
+            c.User.Complete(c.Server, job, c.Events);
+            c.Events.Add(UserState.Event(c.Command, "lrr", job.ToJson(job.End)));
+        }
+
+        /// <summary>
+        /// Ends the recovery: its units are wounded again and its price is given back.
+        /// </summary>
+        private static void Cancel(Context c)
+        {
+            var job = c.User.FindJob(Recover, c.Int("lkk"));
+            if (job == null)
+                return;
+            c.User.Jobs.Remove(job);
+            c.User.Pay(job.Paid, c.Events, -1);
+            foreach (var node in (JsonArray)job.Fields["unt"])
+            {
+                int id = Context.ToInt(node["uid"]);
+                int have;
+                Of(c.User).TryGetValue(id, out have);
+                SetWounded(c.User, id, have + Context.ToInt(node["c"]), c.Events);
+            }
+            c.Events.Add(UserState.Event("lrr.del", "lrr", job.ToJson(DateTime.UtcNow)));
+        }
+
+        /// <summary>
+        /// Dismisses every wounded unit of "uid" (CityError.UnitNotEnough, 232, when there is none).
+        /// </summary>
+        private static void Dismiss(Context c)
+        {
+            int id = c.Int("uid");
+            if (!Of(c.User).ContainsKey(id))
+            {
+                c.Error(232);
+                return;
+            }
+            SetWounded(c.User, id, 0, c.Events);
+        }
+    }
+}

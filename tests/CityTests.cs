@@ -1,0 +1,401 @@
+using System;
+using System.Linq;
+using Braredex.Vikings.Server.API.Dictionary;
+using Xunit;
+
+/// <summary>
+/// The city's jobs from the program's start: buildings, builders, the city's name and place, units,
+/// hospital, the city's screens and the daily bonus.
+/// </summary>
+public class CityTests
+{
+    private static CityData City
+    {
+        get { return Core.Game.User.CurrentCity; }
+    }
+
+    /// <summary>
+    /// The first control of type T under the control, depth first.
+    /// </summary>
+    private static T Find<T>(DynamicControl control) where T : DynamicControl
+    {
+        if (control == null)
+            return null;
+        if (control is T)
+            return (T)control;
+        for (int i = 0; control.GetChild(i) != null; i++)
+        {
+            var found = Find<T>(control.GetChild(i));
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Runs frames until a panel of type T is the active, opened panel, and returns it.
+    /// </summary>
+    private static T Opened<T>(Action open) where T : DynamicPanel
+    {
+        open();
+        return Opened<T>();
+    }
+
+    /// <summary>
+    /// Runs frames until a panel of a type that is not public (by its name) is the active, opened panel.
+    /// </summary>
+    private static DynamicPanel Opened(string typeName)
+    {
+        Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel != null && PanelManager.Instance.ActivePanel.GetType().Name == typeName
+            && !PanelManager.Instance.IsPanelOpening, 10), typeName + " did not open, active: " + PanelManager.Instance.ActivePanel);
+        return PanelManager.Instance.ActivePanel;
+    }
+
+    private static T Opened<T>() where T : DynamicPanel
+    {
+        Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, 10),
+            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
+        return (T)PanelManager.Instance.ActivePanel;
+    }
+
+    private static bool Wait(Func<bool> condition, double seconds = 10)
+    {
+        return Start.Until(condition, seconds);
+    }
+
+    private static void Game(Action body)
+    {
+        var server = Start.Game(90);
+        try
+        {
+            // The city's view is built from the buildings a little after the start; a building added
+            // before that would be added to it twice.
+            bool loaded = false;
+            CityView_v2.Instance.CityLoaded += () => loaded = true;
+            Assert.True(Wait(() => loaded, 30));
+            body();
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    private static Data.BuildingData BuildingAt(int placementId)
+    {
+        return City.Buildings.Values.FirstOrDefault(b => b.PlacementId == placementId);
+    }
+
+    [Fact]
+    public void BuildANewBuildingOnAFreePlace()
+    {
+        Game(() =>
+        {
+            var sawmill = Core.Game.Dictionary.Buildings[2];
+            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            PanelManager.OpenBuildingPanel(City.Id, 14, sawmill);
+            var panel = Opened<BuildingPanel>();
+            var block = Find<BuildingImproveBlock>(panel);
+            Assert.True(block.Visible);
+            Assert.Equal(Language.Common.Build, block.ImproveButtonText);
+
+            block.ImproveClick();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
+            var building = BuildingAt(14);
+            Assert.Equal(2, building.Id);
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 100, wood - 90);
+
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 0, 20));
+            Assert.Equal(1, BuildingAt(14).Level);
+        });
+    }
+
+    /// <summary>
+    /// Opens the building's panel as a click on it in the city does and returns the block of type T.
+    /// </summary>
+    private static T OpenBuilding<T>(int buildingId) where T : DynamicControl
+    {
+        var data = City.Buildings.Values.First(b => b.Id == buildingId);
+        PanelManager.OpenBuildingPanel(data);
+        var block = Find<T>(Opened<BuildingPanel>());
+        Assert.NotNull(block);
+        return block;
+    }
+
+    private static int Level(int buildingId)
+    {
+        return City.Buildings.Values.First(b => b.Id == buildingId).Level;
+    }
+
+    [Fact]
+    public void UpgradeABuildingThenSpeedItUpCompleteItForFreeOrCancelIt()
+    {
+        Game(() =>
+        {
+            // The castle to level 2: the price shown is taken, then the free completion ends it.
+            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            var improve = OpenBuilding<BuildingImproveBlock>(1);
+            Assert.Equal(string.Format(Language.BuildingInfo.CostOfImprove, 2), improve.ImproveText);
+            improve.ImproveClick();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 300, wood - 290);
+            var progress = Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel);
+            Assert.True(Wait(() => progress.Visible && progress.FreeBoostEnabled));
+            progress.FreeBoostClick();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 0 && Level(1) == 2));
+            PanelManager.CloseAll();
+
+            // The sawmill to level 2, cancelled through the progress block's dialog: the price comes back.
+            wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            OpenBuilding<BuildingImproveBlock>(2).ImproveClick();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
+            Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel).CancelClick();
+            Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 0));
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 5, wood + 10);
+            Assert.Equal(1, Level(2));
+            PanelManager.CloseAll();
+
+            // Again, sped up for gold in the speed-up panel.
+            int money = Core.Game.User.Money;
+            OpenBuilding<BuildingImproveBlock>(2).ImproveClick();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
+            Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel).BoostClick();
+            Find<ResourceItem>(Opened<BuildingSpeedupPanel>()).BuyAndUse();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 0 && Level(2) == 2));
+            Assert.True(Core.Game.User.Money < money);
+        });
+    }
+
+    [Fact]
+    public void DisassembleABuildingThenCancelOrCompleteIt()
+    {
+        Game(() =>
+        {
+            OpenBuilding<BuildingRemoveBlock>(5).RemoveBuilding();
+            Find<DeleteBuildingDisassembleBlock>(Opened<DeleteBuildingDialog>()).ApplyClick();
+            Assert.True(Wait(() => City.DestroyQueue.Count == 1));
+            PanelManager.CloseAll();
+
+            var progress = OpenBuilding<BuildingProgressBlock>(5);
+            Assert.True(Wait(() => progress.Visible));
+            Assert.Equal(Language.BuildingInfo.BuildingsRemovalInProgress, progress.Title);
+            progress.CancelClick();
+            Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
+            Assert.True(Wait(() => City.DestroyQueue.Count == 0));
+            Assert.NotNull(BuildingAt(13));
+            PanelManager.CloseAll();
+
+            // Completed for free.
+            OpenBuilding<BuildingRemoveBlock>(5).RemoveBuilding();
+            Find<DeleteBuildingDisassembleBlock>(Opened<DeleteBuildingDialog>()).ApplyClick();
+            Assert.True(Wait(() => City.DestroyQueue.Count == 1));
+            PanelManager.CloseAll();
+            progress = OpenBuilding<BuildingProgressBlock>(5);
+            Assert.True(Wait(() => progress.Visible && progress.FreeBoostEnabled));
+            progress.FreeBoostClick();
+            Assert.True(Wait(() => City.DestroyQueue.Count == 0 && BuildingAt(13) == null));
+            PanelManager.CloseAll();
+
+            // Sped up with a speed-up item: one item less.
+            OpenBuilding<BuildingRemoveBlock>(4).RemoveBuilding();
+            Find<DeleteBuildingDisassembleBlock>(Opened<DeleteBuildingDialog>()).ApplyClick();
+            Assert.True(Wait(() => City.DestroyQueue.Count == 1));
+            PanelManager.CloseAll();
+            OpenBuilding<BuildingProgressBlock>(4).BoostClick();
+            Find<ResourceItem>(Opened<BuildingSpeedupPanel>()).Use();
+            Assert.True(Wait(() => City.DestroyQueue.Count == 0 && BuildingAt(12) == null));
+            Assert.Equal(1, DataHelper.GetUserItem(100).Count);
+        });
+    }
+
+    [Fact]
+    public void RequirementsAndPricesAreShownAndTooFewResourcesOrAnUnmetRequirementAreRefused()
+    {
+        Game(() =>
+        {
+            // The sawmill's level 2 needs the castle at level 2: no offer to improve, the requirement shown.
+            var panel = Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[2]));
+            Assert.False(Find<BuildingImproveBlock>(panel).Visible);
+            var requirements = Find<BuildingRequirementsBlock>(panel);
+            Assert.True(requirements.Visible);
+            Assert.Equal(string.Format(Language.BuildingInfo.RequirementImprove, 2), requirements.RequirementsText);
+            PanelManager.CloseAll();
+
+            // The castle's level 2 costs 300 wood and 150 stone; with 10 wood the resources shop opens instead.
+            var improve = OpenBuilding<BuildingImproveBlock>(1);
+            Assert.Contains("300", improve.WoodPrice);
+            Assert.Contains("150", improve.StonePrice);
+            DataHelper.GetResource(ResourceType.Wood).Value = 10;
+            improve.ImproveClick();
+            Opened<ResourcesShopPanel>();
+            Start.Run(1);
+            Assert.Empty(City.BuildingsQueue);
+        });
+    }
+
+    [Fact]
+    public void HireASecondBuilder()
+    {
+        Game(() =>
+        {
+            // One builder: while the castle is improved, removing the farm opens the busy dialog.
+            OpenBuilding<BuildingImproveBlock>(1).ImproveClick();
+            Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
+            PanelManager.CloseAll();
+            OpenBuilding<BuildingRemoveBlock>(5).RemoveBuilding();
+            Find<DeleteBuildingDisassembleBlock>(Opened<DeleteBuildingDialog>()).ApplyClick();
+            Assert.NotNull(Find<BuildingIsInProcessContainer>(Opened<BuildingIsInProcessDialog>()));
+            Assert.Empty(City.DestroyQueue);
+            PanelManager.CloseAll();
+
+            // The hire offer's click: the second builder item used from the hire panel.
+            new HireSecondBuilderBlock().OnHireClick();
+            Find<ResourceItem>(Opened<HireSecondBuilderPanel>()).Use();
+            Assert.True(Wait(() => Core.Game.User.Boosts.ContainsKey(BoostType.P35_ExtendedMegaBuildTimeBoost)));
+            Assert.Null(DataHelper.GetUserItem(50));
+            PanelManager.CloseAll();
+
+            OpenBuilding<BuildingRemoveBlock>(5).RemoveBuilding();
+            Find<DeleteBuildingDisassembleBlock>(Opened<DeleteBuildingDialog>()).ApplyClick();
+            Assert.True(Wait(() => City.DestroyQueue.Count == 1 && City.BuildingsQueue.Count == 1));
+        });
+    }
+
+    [Fact]
+    public void RenameTheCityFromTheCastlesProfile()
+    {
+        Game(() =>
+        {
+            var town = Find<TownInfoBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[1], 1)));
+            Assert.Equal("Asgard", town.TownName);
+            town.ChangeNameClick();
+            var block = Find<ChangeTownNameBlock>(Opened("ChangeTownNamePanel"));
+
+            // An empty name (spaces only) is refused with the dialog asking for a name; nothing is sent.
+            block.TownNameInput = "   ";
+            block.BuyAndUse();
+            Assert.Contains(Language.Message.EnterNewNameOfCity, Find<AlertContentElements>(Opened<AlertDialog>()).InformationText);
+            PanelManager.Back();
+            Start.Run(0.5);
+            Assert.Equal("Asgard", City.Name);
+
+            // For gold: the name in the city, the profile and the castle's block; the item's price taken.
+            int money = Core.Game.User.Money;
+            block.TownNameInput = "  Hall  of   Odin ";
+            block.BuyAndUse();
+            Assert.True(Wait(() => City.Name == "Hall of Odin"));
+            Assert.Equal("Hall of Odin", town.TownName);
+            Assert.Equal(money - DataHelper.GetItemInfo(ItemType.RenameCity).RealMoney, Core.Game.User.Money);
+        });
+    }
+
+    [Fact]
+    public void MoveTheCityForGoldOrToAnotherKingdom()
+    {
+        Game(() =>
+        {
+            int money = Core.Game.User.Money;
+            Core.Server.City.ReplaceCity(City.Id, 130, 250, true);
+            Assert.True(Wait(() => City.Point.X == 130 && City.Point.Y == 250));
+            Assert.Equal(money - 100, Core.Game.User.Money);
+
+            Core.Server.City.ReplaceKingdomCity(City.Id, 10, 20, 2);
+            Assert.True(Wait(() => City.Point.X == 10 && City.KingdomId == 2));
+        });
+    }
+
+    private static int Units(UnitId id)
+    {
+        var unit = DataHelper.GetUnitById(id, City.Id);
+        return unit != null ? unit.Count : 0;
+    }
+
+    /// <summary>
+    /// The barracks' forces tab, then the unit's card clicked: the unit panel with training and dismissal.
+    /// </summary>
+    private static DynamicPanel OpenUnit(UnitId id)
+    {
+        var list = Find<BarrackUnitListContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[6], 1)));
+        // One card per unit of the dictionary, in its order.
+        var item = FindAll<BarrackUnitListItem>(list)[Core.Game.Dictionary.Units.Keys.ToList().IndexOf(id)];
+        item.ItemClick();
+        return Opened<UnitPanel>();
+    }
+
+    private static System.Collections.Generic.List<T> FindAll<T>(DynamicControl control) where T : DynamicControl
+    {
+        var result = new System.Collections.Generic.List<T>();
+        if (control is T)
+            result.Add((T)control);
+        for (int i = 0; control.GetChild(i) != null; i++)
+            result.AddRange(FindAll<T>(control.GetChild(i)));
+        return result;
+    }
+
+    [Fact]
+    public void TrainUnitsThenSpeedUpOrCancelTheQueueAndDismissUnits()
+    {
+        Game(() =>
+        {
+            // 5 warriors for food and metal: 30 and 20 each, as the block shows.
+            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            var train = Find<BarrackTrainBlock>(OpenUnit(UnitId.Warrior1));
+            train.SelectedUnitsNumber = 5;
+            Start.Run(0.2);
+            Assert.Contains("150", train.FoodPrice);
+            Assert.Contains("100", train.MetalPrice);
+            train.ImproveClick();
+            Assert.True(Wait(() => City.UnitsQueue.Count == 1));
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 150, food - 140);
+            Assert.False(Find<BarrackMessageBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[6], 2))).Visible);
+
+            // Removing the barracks while they train opens the barrack-full dialog.
+            PanelManager.CloseAll();
+            Find<BuildingRemoveBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[6]))).RemoveBuilding();
+            Opened<BarrackFullDialog>();
+            PanelManager.CloseAll();
+
+            // Cancelled from the unit's progress block: the price comes back.
+            var progress = Find<UnitProgressBlock>(OpenUnit(UnitId.Warrior1));
+            progress.CancelClick();
+            Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
+            Assert.True(Wait(() => City.UnitsQueue.Count == 0));
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 5, food + 10);
+            Assert.Equal(20, Units(UnitId.Warrior1));
+            PanelManager.CloseAll();
+
+            // Trained again and sped up for gold: 25 warriors.
+            train = Find<BarrackTrainBlock>(OpenUnit(UnitId.Warrior1));
+            train.SelectedUnitsNumber = 5;
+            train.ImproveClick();
+            Assert.True(Wait(() => City.UnitsQueue.Count == 1));
+            PanelManager.CloseAll();
+            Find<UnitProgressBlock>(OpenUnit(UnitId.Warrior1)).BoostClick();
+            Find<ResourceItem>(Opened<UnitTrainingSpeedupPanel>()).BuyAndUse();
+            Assert.True(Wait(() => City.UnitsQueue.Count == 0 && Units(UnitId.Warrior1) == 25));
+            PanelManager.CloseAll();
+
+            // 3 dismissed through the confirmation dialog.
+            var remove = Find<BarrackRemoveUnitBlock>(OpenUnit(UnitId.Warrior1));
+            remove.SelectedUnitsNumber = 3;
+            remove.ImproveClick();
+            Find<BarrackRemoveControl>(Opened<BarrackRemoveDialog>()).SpeedUpClick();
+            Assert.True(Wait(() => Units(UnitId.Warrior1) == 22));
+        });
+    }
+
+    [Fact]
+    public void HideUnitsAndShowThemAgain()
+    {
+        Game(() =>
+        {
+            Core.Server.Unit.Hide(City.Id, new System.Collections.Generic.Dictionary<UnitId, int> { { UnitId.Archer1, 4 } });
+            Assert.True(Wait(() => Units(UnitId.Archer1) == 6 && City.HidedUnits.ContainsKey(UnitId.Archer1)));
+            Assert.Equal(4, City.HidedUnits[UnitId.Archer1].Count);
+
+            Core.Server.Unit.Unhide(City.Id, new System.Collections.Generic.Dictionary<UnitId, int> { { UnitId.Archer1, 4 } });
+            Assert.True(Wait(() => Units(UnitId.Archer1) == 10 && !City.HidedUnits.ContainsKey(UnitId.Archer1)));
+        });
+    }
+}

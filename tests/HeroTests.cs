@@ -1,0 +1,442 @@
+using System;
+using System.Linq;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
+using Xunit;
+
+/// <summary>
+/// Part hero: research, hero and forge, from the program's start through the panels' actions.
+/// </summary>
+public class HeroTests
+{
+    /// <summary>
+    /// Starts the game, runs the test and stops the server.
+    /// </summary>
+    private static void Play(Action test)
+    {
+        var server = Start.Game(60);
+        try
+        {
+            test();
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    /// <summary>
+    /// The first control of type T in the tree under root (root included).
+    /// </summary>
+    private static T Find<T>(DynamicControl root) where T : DynamicControl
+    {
+        if (root is T found)
+            return found;
+        for (int i = 0; root.GetChild(i) != null; i++)
+        {
+            var t = Find<T>(root.GetChild(i));
+            if (t != null)
+                return t;
+        }
+        return null;
+    }
+
+    private static string Dump(DynamicControl c, string indent = "")
+    {
+        var sb = new System.Text.StringBuilder(indent + c.GetType().Name + "\n");
+        for (int i = 0; c.GetChild(i) != null; i++)
+            sb.Append(Dump(c.GetChild(i), indent + "  "));
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// Runs frames until a panel of type T is the active one and returns the first T control in it.
+    /// </summary>
+    private static T Open<T>() where T : DynamicControl
+    {
+        T control = null;
+        Assert.True(Start.Until(() => !PanelManager.Instance.IsPanelOpening && PanelManager.Instance.ActivePanel != null && (control = Find<T>(PanelManager.Instance.ActivePanel)) != null, 5), typeof(T).Name + " not shown in " + (PanelManager.Instance.ActivePanel == null ? "none" : Dump(PanelManager.Instance.ActivePanel)));
+        return control;
+    }
+
+    /// <summary>
+    /// The research screen of the academy, opened on one research as the panel manager opens it.
+    /// </summary>
+    private static ResearchImproveBlock OpenResearch(ResearchType type)
+    {
+        PanelManager.OpenResearches(Core.Game.User.CurrentCityId, type);
+        return Open<ResearchImproveBlock>();
+    }
+
+    private static bool Waits(Func<bool> condition)
+    {
+        return Start.Until(condition, 5);
+    }
+
+    [Fact]
+    public void LearnResearchForResourcesThenCompleteItAndTheNextLevelWaitsForTheAcademy()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            var block = OpenResearch(ResearchType.Construction);
+            Assert.True(block.CanImprove);
+            Assert.Equal(Language.Common.Explore, block.ImproveButtonText);
+
+            block.ImproveClick();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 1));
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 200, wood - 195);
+            var progress = Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel);
+            Assert.True(progress.Visible);
+            Assert.False(block.Visible);
+
+            // Under the free speed-up time the progress block offers the free finish.
+            Assert.True(Waits(() => progress.FreeBoostEnabled));
+            progress.FreeBoostClick();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 0));
+            Assert.Equal(1, DataHelper.GetUserResearchLevel(ResearchType.Construction));
+            Assert.False(progress.Visible);
+            // Level 2 needs an academy of level 2: the improve block stays hidden, the requirements show.
+            Assert.False(block.Visible);
+            Assert.True(Find<ResearchRequirementBlock>(PanelManager.Instance.ActivePanel).Visible);
+        });
+    }
+
+    [Fact]
+    public void LearnResearchForMoneyThenUpgradeItAndSpeedItUpWithAnItem()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            var block = OpenResearch(ResearchType.Wood);
+            block.DonateImproveClick();
+            Assert.True(Waits(() => DataHelper.GetUserResearchLevel(ResearchType.Wood) == 1));
+            Assert.Equal(990, user.Money);
+            Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), block.ImproveText);
+
+            block.ImproveClick();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 1));
+            Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel).BoostClick();
+            var item = Open<ResourceItem>();
+            Assert.IsType<ResearchSpeedupPanel>(PanelManager.Instance.ActivePanel);
+            Assert.Equal(100, item.Item.Id);
+            item.Use();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 0));
+            Assert.Equal(2, DataHelper.GetUserResearchLevel(ResearchType.Wood));
+            Assert.Equal(1, user.Items[100].Count);
+        });
+    }
+
+    [Fact]
+    public void CancelResearchGivesTheResourcesBack()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            OpenResearch(ResearchType.Food).ImproveClick();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 1));
+            Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel).CancelClick();
+            Open<AlertContentElements>().YesClick();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 0));
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food, food + 5);
+            Assert.Equal(0, DataHelper.GetUserResearchLevel(ResearchType.Food));
+        });
+    }
+
+    [Fact]
+    public void SecondResearcherLetsASecondResearchStart()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            OpenResearch(ResearchType.Construction).ImproveClick();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 1));
+
+            // A second start is refused while one runs: the "in progress" alert, nothing sent.
+            OpenResearch(ResearchType.Food).ImproveClick();
+            Open<AlertContentElements>();
+            Start.Run(0.5);
+            Assert.Single(user.ResearchQueue);
+            PanelManager.Back();
+
+            // The hire block's button opens the second researcher's items; using the item starts its boost.
+            new HireSecondResearcherBlock().OnHireClick();
+            Assert.True(Waits(() => PanelManager.Instance.ActivePanel is HireSecondResearcherPanel));
+            Open<ResourceItem>().Use();
+            Assert.True(Waits(() => user.Boosts.ContainsKey(BoostType.ResearchFasterAndMoreProgress)));
+            Assert.False(user.Items.ContainsKey(51));
+
+            OpenResearch(ResearchType.Food).ImproveClick();
+            Assert.True(Waits(() => user.ResearchQueue.Count == 2));
+        });
+    }
+
+    [Fact]
+    public void ResearchForMoneyRefusedWithTooLittleMoney()
+    {
+        Play(() =>
+        {
+            // The client opens the "not enough gold" dialog and sends nothing.
+            Core.Game.User.Money = 5;
+            OpenResearch(ResearchType.Wood).DonateImproveClick();
+            Assert.True(Waits(() => PanelManager.Instance.ActivePanel is AlertDialog));
+            Start.Run(0.5);
+            Assert.Equal(0, DataHelper.GetUserResearchLevel(ResearchType.Wood));
+            Assert.Empty(Core.Game.User.ResearchQueue);
+        });
+    }
+
+    [Fact]
+    public void RenameHeroBuyingTheItem()
+    {
+        Play(() =>
+        {
+            var hero = Core.Game.User.CurrentCity.Hero;
+            PanelManager.ShowHeroChangeName(Core.Game.User.CurrentCityId);
+            var content = Open<RenameHeroContent>();
+            Assert.Equal("Hero", Input(content).value);
+
+            Input(content).value = "  Ragnar   Lod ";
+            content.BuyAndUse();
+            Assert.True(Waits(() => hero.Name == "Ragnar Lod"));
+            Assert.Equal(950, Core.Game.User.Money);
+        });
+    }
+
+    private static UIInputEx Input(RenameHeroContent content)
+    {
+        return content.UIWidget.transform.Find("TopContent/HeroNameInput").GetComponent<UIInputEx>();
+    }
+
+    [Fact]
+    public void RenameHeroRefusesABadNameAndUsingAnItemNotOwned()
+    {
+        Play(() =>
+        {
+            var hero = Core.Game.User.CurrentCity.Hero;
+            int error = 0;
+            Core.Server.Error.Error += e => error = e;
+            PanelManager.ShowHeroChangeName(Core.Game.User.CurrentCityId);
+            var content = Open<RenameHeroContent>();
+            // Too short: the client's alert, nothing sent.
+            Input(content).value = "Ra";
+            content.Use();
+            Open<AlertContentElements>();
+            PanelManager.Back();
+            // No rename item owned: the server refuses it (UserError.ItemNotEnough).
+            Input(content).value = "Ragnar";
+            content.Use();
+            Assert.True(Waits(() => error == 107));
+            Assert.Equal("Hero", hero.Name);
+        });
+    }
+
+    [Fact]
+    public void LearnHeroSkillForAPointThenResetTheSkills()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            var hero = user.CurrentCity.Hero;
+            PanelManager.Instance.OpenPanel(typeof(HeroSkillDetailsPanel), new PanelData { CityId = user.CurrentCityId, SkillId = 1 });
+            var block = Open<HeroSkillImproveBlock>();
+            Assert.True(block.CanLearn);
+            Assert.Equal("1", block.PointsPriceText);
+
+            block.ImproveClick();
+            Assert.True(Waits(() => user.CurrentCity.Hero.Skills.ContainsKey(1)));
+            Assert.Equal(1, user.CurrentCity.Hero.Skills[1]);
+            Assert.Equal(0, user.CurrentCity.Hero.FreePoints);
+            Assert.False(block.CanLearn);
+            Assert.Equal("0", block.PointsPriceText);
+
+            // The skills reset item's confirmation (item shop) sends this; the server takes the item.
+            Core.Server.Hero.ResetSkills(user.CurrentCityId, false);
+            Assert.True(Waits(() => user.CurrentCity.Hero.FreePoints == 1));
+            Assert.Empty(user.CurrentCity.Hero.Skills);
+            Assert.False(user.Items.ContainsKey(4));
+        });
+    }
+
+    [Fact]
+    public void HeroSkillWithAnUnmetRequirementCannotBeLearned()
+    {
+        Play(() =>
+        {
+            // Skill 7 needs skill 1 at level 1.
+            PanelManager.Instance.OpenPanel(typeof(HeroSkillDetailsPanel), new PanelData { CityId = Core.Game.User.CurrentCityId, SkillId = 7 });
+            Assert.False(Open<HeroSkillImproveBlock>().CanLearn);
+        });
+    }
+
+    [Fact]
+    public void ChangeHeroSkinForMoney()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            PanelManager.ShowHeroChangeView(user.CurrentCityId);
+            var content = Open<ChangeSkinContent>();
+            Assert.Equal(2, content.Skins.Count);
+            content.Skins.GetItem(1).Click();
+            content.BuyAndUseClick();
+            Assert.True(Waits(() => user.CurrentCity.Hero.SkinId == 2));
+            Assert.Equal(950, user.Money);
+        });
+    }
+
+    [Fact]
+    public void PutOnAndTakeOffAnArmour()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int key = Assert.Single(user.Armor).Key;
+            PanelManager.ShowHeroInventory(user.CurrentCityId, ProtectionType.Head, 1);
+            var block = Open<HeroInventoryItemsBlock>();
+            Assert.Equal(1, block.Items.Count);
+            Assert.False(block.SelectedItem.IsWeared);
+
+            block.PutOnClick();
+            Assert.True(Waits(() => user.CurrentCity.Hero.Armors.Count == 1));
+            Assert.Empty(user.Armor);
+            Assert.Equal(key, user.CurrentCity.Hero.Armors[0].Key);
+            Assert.True(Waits(() => block.Items.Count == 1 && block.Items.GetItem(0).IsWeared));
+
+            block.PullOffClick();
+            Assert.True(Waits(() => user.CurrentCity.Hero.Armors.Count == 0));
+            Assert.True(user.Armor.ContainsKey(key));
+        });
+    }
+
+    [Fact]
+    public void HeroExperienceItemRaisesTheHerosLevel()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int levels = 0;
+            Core.Game.HeroManager.HeroLevelChanged += level => levels = level;
+            PanelManager.ShowHeroXpItems();
+            var item = Open<ResourceItem>();
+            Assert.Equal(2, item.Item.Id);
+            item.Use();
+            Assert.True(Waits(() => user.CurrentCity.Hero.Level == 2));
+            Assert.Equal(2, levels);
+            Assert.Equal(100, user.CurrentCity.Hero.Xp);
+            Assert.Equal(2, user.CurrentCity.Hero.FreePoints);
+            Assert.Equal(2, user.Items[2].Count);
+        });
+    }
+
+    [Fact]
+    public void CombineFourMaterialsIntoOneOfTheNextClass()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            Assert.True(Core.Game.CraftManager.CraftMaterial(MaterialType.Material1, MaterialClassType.Quality2, 2));
+            Assert.True(Waits(() => user.Materials[MaterialType.Material1].Classes.ContainsKey(MaterialClassType.Quality2)));
+            Assert.Equal(2, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality2]);
+            Assert.False(user.Materials[MaterialType.Material1].Classes.ContainsKey(MaterialClassType.Quality1));
+        });
+    }
+
+    [Fact]
+    public void CombiningIsRefusedForTheLowestClassOrTooFewMaterials()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            Assert.False(Core.Game.CraftManager.CraftMaterial(MaterialType.Material2, MaterialClassType.Quality1, 1));
+            // Four of class 1 make one of class 2; two need eight.
+            Assert.False(Core.Game.CraftManager.CraftMaterial(MaterialType.Material2, MaterialClassType.Quality2, 2));
+            Start.Run(0.5);
+            Assert.Equal(4, user.Materials[MaterialType.Material2].Classes[MaterialClassType.Quality1]);
+        });
+    }
+
+    private static SimpleJson.JSONArray Materials(MaterialType type, MaterialClassType cls, int count)
+    {
+        var m = new SimpleJson.JSONClass();
+        m["mid"] = ((int)type).ToString();
+        m["clid"] = ((int)cls).ToString();
+        m["c"] = count.ToString();
+        var list = new SimpleJson.JSONArray();
+        list.Add(m);
+        return list;
+    }
+
+    [Fact]
+    public void CraftAnArmourThenSpeedItUpWithAnItem()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int gold = DataHelper.GetResourceCount(ResourceType.Gold);
+            Assert.True(Core.Game.CraftManager.CraftArmor(1, 0, ObtainType.Virtual, Materials(MaterialType.Material1, MaterialClassType.Quality1, 2)));
+            Assert.True(Waits(() => user.CraftQueue.Count == 1));
+            Assert.Equal(gold - 500, DataHelper.GetResourceCount(ResourceType.Gold));
+            Assert.Equal(6, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+
+            int key = user.CraftQueue.Keys.First();
+            PanelManager.ShowCraftSpeedup(key);
+            var item = Open<ResourceItem>();
+            Assert.IsType<CraftSpeedupPanel>(PanelManager.Instance.ActivePanel);
+            item.Use();
+            Assert.True(Waits(() => user.CraftQueue.Count == 0));
+            Assert.Contains(user.Armor.Values, a => a.Id == 1);
+        });
+    }
+
+    [Fact]
+    public void CancelACraftGivesGoldAndMaterialsBackAndCompleteFinishesOne()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int gold = DataHelper.GetResourceCount(ResourceType.Gold);
+            Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Virtual, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
+            Assert.True(Waits(() => user.CraftQueue.Count == 1));
+            Core.Server.Craft.CancelCraft(user.CurrentCityId, user.CraftQueue.Keys.First());
+            Assert.True(Waits(() => user.CraftQueue.Count == 0));
+            Assert.Equal(gold, DataHelper.GetResourceCount(ResourceType.Gold));
+            Assert.Equal(4, user.Materials[MaterialType.Material2].Classes[MaterialClassType.Quality1]);
+
+            Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Virtual, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
+            Assert.True(Waits(() => user.CraftQueue.Count == 1));
+            Core.Server.Craft.CompleteCraft(user.CurrentCityId, user.CraftQueue.Keys.First());
+            Assert.True(Waits(() => user.CraftQueue.Count == 0));
+            Assert.Equal(2, user.Armor.Count);
+        });
+    }
+
+    [Fact]
+    public void DestroyAnArmourInStoreAndOneTheHeroWears()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int key = user.Armor.Keys.First();
+            PanelManager.ShowDestroyArmor(key);
+            Open<AlertContentElements>().YesClick();
+            Assert.True(Waits(() => user.Armor.Count == 0));
+            Assert.Equal(9, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+
+            // A worn armour is dismantled from the hero's inventory, through its slot.
+            Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Donate, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
+            Assert.True(Waits(() => user.Armor.Count == 1));
+            PanelManager.ShowHeroInventory(user.CurrentCityId, ProtectionType.Head, 1);
+            var block = Open<HeroInventoryItemsBlock>();
+            block.PutOnClick();
+            Assert.True(Waits(() => user.CurrentCity.Hero.Armors.Count == 1));
+            block.DestroyClick();
+            Open<AlertContentElements>().YesClick();
+            Assert.True(Waits(() => user.CurrentCity.Hero.Armors.Count == 0));
+            Assert.Empty(user.Armor);
+            Assert.Equal(10, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+        });
+    }
+}

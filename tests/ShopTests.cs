@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
+using Xunit;
+
+/// <summary>
+/// Part shop: item shop, boosts, bank, VIP and roulette, from the program's start through the panels'
+/// actions.
+/// </summary>
+public class ShopTests
+{
+    /// <summary>
+    /// Starts the game, runs the test and stops the server.
+    /// </summary>
+    private static void Play(Action test)
+    {
+        var server = Start.Game();
+        try
+        {
+            test();
+        }
+        finally
+        {
+            PanelManager.CloseAll();
+            server.Stop();
+        }
+    }
+
+    /// <summary>
+    /// Every control of type T in the tree under root (root included) that matches.
+    /// </summary>
+    private static void FindAll<T>(DynamicControl root, Func<T, bool> match, List<T> found) where T : DynamicControl
+    {
+        if (root is T t && match(t))
+            found.Add(t);
+        for (int i = 0; root.GetChild(i) != null; i++)
+            FindAll(root.GetChild(i), match, found);
+    }
+
+    /// <summary>
+    /// Runs frames until the active panel is open and holds a T that matches, and returns the first one.
+    /// </summary>
+    private static T Open<T>(Func<T, bool> match = null) where T : DynamicControl
+    {
+        var found = new List<T>();
+        Assert.True(Start.Until(() =>
+        {
+            found.Clear();
+            if (PanelManager.Instance.ActivePanel != null && !PanelManager.Instance.IsPanelOpening)
+                FindAll(PanelManager.Instance.ActivePanel, match ?? (c => true), found);
+            return found.Count > 0;
+        }, 5), typeof(T).Name + " not shown");
+        return found[0];
+    }
+
+    private static int ItemCount(int id)
+    {
+        var item = DataHelper.GetUserItem(id);
+        return item != null ? item.Count : 0;
+    }
+
+    [Fact]
+    public void BuyingAnItemInTheShopTakesItsPriceAndAddsItToTheCard()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            PanelManager.OpenItemShop(ItemType.ResourceFood, 1);
+            var card = Open<ShopItem>(c => c.Item != null && c.Item.Id == 24);
+            Assert.Equal(0, card.Count);
+            Assert.Equal("5", card.Price);
+
+            card.Buy();
+            Assert.True(Start.Until(() => ItemCount(24) == 1, 5));
+            Assert.Equal(995, user.Money);
+            Assert.True(Start.Until(() => card.Count == 1, 2));
+            Assert.True(card.UseButtonVisible);
+        });
+    }
+
+    /// <summary>
+    /// Records the commands that wait for an answer, as BasePlugin tells its listeners: "act.itb:Start",
+    /// "act.itb:Stop", "act.itu:Error:107".
+    /// </summary>
+    private static List<string> Record()
+    {
+        var log = new List<string>();
+        Server.BasePlugin.Waiting += (command, type, error) => log.Add(command + ":" + type + (error != 0 ? ":" + error : ""));
+        return log;
+    }
+
+    [Fact]
+    public void BuyAndUseOfAResourceItemAddsTheResourceAndLeavesNoItem()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            PanelManager.OpenItemShop(ItemType.ResourceFood, 1);
+            var card = Open<ShopItem>(c => c.Item != null && c.Item.Id == 24);
+
+            card.BuyAndUse();
+            Assert.True(Start.Until(() => DataHelper.GetResourceCount(ResourceType.Food) >= food + 1000, 5));
+            Assert.Equal(995, user.Money);
+            Assert.Equal(0, ItemCount(24));
+            Assert.False(BuyableItem.WaitingForUse);
+            Assert.Equal(0, card.Count);
+            Assert.False(card.UseButtonVisible);
+        });
+    }
+
+    [Fact]
+    public void ABoostItemBoughtAndUsedInTheBoostShopStartsTheBoostOnItsTimer()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            PanelManager.OpenBoostPanel();
+            var name = Language.Boosts.BoostsName[(int)BoostType.MarchUnitsQuantity].Value;
+            var boost = Open<BoostItem>(b => b.Name == (string.IsNullOrEmpty(name) ? BoostType.MarchUnitsQuantity.ToString() : name));
+            Assert.False(boost.IsActive);
+
+            boost.OpenItemShop();
+            var card = Open<BuyableItem>(c => c.Item != null && c.Item.Id == 110);
+            card.BuyAndUse();
+            Assert.True(Start.Until(() => user.Boosts.ContainsKey(BoostType.MarchUnitsQuantity), 5));
+            var data = user.Boosts[BoostType.MarchUnitsQuantity];
+            Assert.Equal(20, data.Value);
+            Assert.Equal(110, data.BoostItemId);
+            Assert.InRange(data.RemainingTime, 3500, 3600);
+            Assert.Equal(985, user.Money);
+
+            // The shop's list is filled again with the active boost on top; back on the boost list, the boost is active.
+            var active = Open<ActiveBoostItem>();
+            Assert.EndsWith("description 11", active.Description);
+            Assert.False(string.IsNullOrEmpty(active.RemainingTime));
+            PanelManager.Back();
+            Assert.True(Open<BoostItem>(b => b.Name == boost.Name).IsActive);
+        });
+    }
+
+    [Fact]
+    public void TheBankShowsTheOffersAndABuyThroughTheUnpaidBillingGivesNothing()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            var log = Record();
+
+            // Opened and closed without a choice: the deposit trigger, then the window's close statistics.
+            PanelManager.OpenBank();
+            Open<BankOffer>();
+            Assert.Equal(2, user.Proposals.Count);
+            PanelManager.Back();
+            Assert.True(Start.Until(() => log.Contains("bit.dbw:Stop"), 5));
+            Assert.Contains("bit.ddt:Stop", log);
+
+            PanelManager.OpenBank();
+            var offer = Open<BankOffer>(o => o.MoneyValue == "100");
+            offer.BuyBtnClick();
+            Assert.True(Start.Until(() => log.Contains("bit.dst2:Stop"), 5));
+            Assert.False(InAppBilling.instance.IsProcessing);
+            Assert.Equal("0.99", BankOffer.LastOfferPrice);
+            Start.Run(1);
+            Assert.Equal(1000, user.Money);
+            Assert.Equal(2, log.FindAll(l => l == "bit.dbw:Stop").Count);
+            Assert.DoesNotContain(log, l => l.StartsWith("act.gpp"));
+        });
+    }
+
+    [Fact]
+    public void VipItemsUsedAddPointsAndActivateTheStatus()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            Assert.Equal(VipStatusType.InActive, user.VipStatus);
+            Ngui.gui.UpPanel.OpenVipStatusPanel();
+            var status = Open<VipStatusBlock>();
+            Assert.False(status.IsActive);
+
+            Open<VipLevelsBlock>().OnPointsClick();
+            var points = Open<VipItem>(i => i.Item != null && i.Item.Id == 121);
+            Assert.True(points.UseButtonVisible);
+            points.Use();
+            Assert.True(Start.Until(() => user.VipPoints == 1000, 5));
+            Assert.Equal(1, user.VipStatusData.Id);
+            Assert.Equal(0, ItemCount(121));
+            PanelManager.Back();
+
+            Open<VipStatusBlock>().OnActivateClick();
+            Open<VipItem>(i => i.Item != null && i.Item.Id == 120).Use();
+            Assert.True(Start.Until(() => user.VipStatus == VipStatusType.Active, 5));
+            Assert.InRange(user.VipStatusData.RemainingTime, 86000, 86400);
+            Assert.Equal(VipStatusType.Active, user.VipStatus);
+            status = Open<VipStatusBlock>();
+            Assert.True(Start.Until(() => status.IsActive, 5));
+            Assert.Contains("1", status.BonusCaptionText);
+            Assert.False(string.IsNullOrEmpty(status.TimerText));
+        });
+    }
+
+    [Fact]
+    public void TheRouletteSpendsAFreeTryAndShowsTheAward()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            PanelManager.OpenRoulette();
+            var roulette = Open<RouletteCardMixerBlock3D>();
+            Assert.True(roulette.UseEnabled);
+            Assert.EndsWith(" 1", roulette.TriesText);
+
+            roulette.UseClick();
+            Assert.True(Start.Until(() => user.Roulette.AwardId == 1, 5));
+            Assert.Equal(0, user.Roulette.FreeTries);
+            Assert.Equal(1005, user.Money);
+            Assert.Equal(1, ItemCount(24));
+            roulette.CardClick();
+            Assert.True(roulette.AwardVisible);
+            Assert.False(string.IsNullOrEmpty(roulette.AwardTitle));
+
+            roulette.TakeClick();
+            Assert.False(roulette.AwardVisible);
+            Assert.False(roulette.UseEnabled);
+            Assert.EndsWith(" 0", roulette.TriesText);
+        });
+    }
+
+    [Fact]
+    public void ASkinAppliedThroughTheItemPluginChangesTheCitySkin()
+    {
+        Play(() =>
+        {
+            var city = Core.Game.User.CurrentCity;
+            Core.Server.Item.ApplySkin(city.Id, 3);
+            Assert.True(Start.Until(() => city.SkinId == 3, 5));
+        });
+    }
+
+    [Fact]
+    public void TooLittleGoldOrNoFreeTryIsRefused()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            var log = Record();
+            PanelManager.OpenItemShop(ItemType.ResourceFood, 1);
+            var card = Open<ShopItem>(c => c.Item != null && c.Item.Id == 24);
+
+            // The shop checks the gold first and sends nothing: the alert to go to the bank opens.
+            user.Money = 3;
+            card.Buy();
+            Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
+            Assert.Empty(log);
+            user.Money = 1000;
+
+            // The roulette without free tries is not spun.
+            PanelManager.CloseAll();
+            user.Roulette.Update(new Data.RouletteData(SimpleJson.JSON.Parse("{\"rlt\":{\"sid\":1,\"ft\":0}}")));
+            PanelManager.OpenRoulette();
+            var roulette = Open<RouletteCardMixerBlock3D>();
+            Assert.False(roulette.UseEnabled);
+            roulette.UseClick();
+            Start.Run(0.5);
+            Assert.DoesNotContain(log, l => l.StartsWith("act.rlt"));
+        });
+    }
+}

@@ -1,0 +1,372 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Braredex.Vikings.Server.API;
+using Xunit;
+
+/// <summary>
+/// Chat, contacts, blacklist, profile, social sign-in and settings from the program's start. The game
+/// server stand-in holds one other player, Sigrid (id 1001), whose greeting is in the public chat room.
+/// </summary>
+public class SocialTests
+{
+    private const int Sigrid = 1001;
+
+    private static List<T> All<T>(DynamicControl control) where T : DynamicControl
+    {
+        var list = new List<T>();
+        if (control is T)
+            list.Add((T)control);
+        for (int i = 0; control != null && control.GetChild(i) != null; i++)
+            list.AddRange(All<T>(control.GetChild(i)));
+        return list;
+    }
+
+    private static bool Wait(Func<bool> condition, double seconds = 10)
+    {
+        return Start.Until(condition, seconds);
+    }
+
+    private static T Opened<T>() where T : DynamicPanel
+    {
+        Assert.True(Wait(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening),
+            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
+        return (T)PanelManager.Instance.ActivePanel;
+    }
+
+    private static T Shown<T>() where T : DynamicControl
+    {
+        T control = null;
+        Assert.True(Wait(() => (control = All<T>(PanelManager.Instance.ActivePanel).FirstOrDefault()) != null), typeof(T).Name + " not shown");
+        return control;
+    }
+
+    private static string Alert()
+    {
+        return Opened<AlertDialog>().Data.Get<string>("text");
+    }
+
+    private static void Yes()
+    {
+        Opened<AlertDialog>();
+        Shown<AlertContentElements>().YesClick();
+    }
+
+    private static void Game(Action body)
+    {
+        var server = Start.Game();
+        try
+        {
+            body();
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    /// <summary>
+    /// Opens Sigrid's card from her chat message, as the message's name click does, and waits for her
+    /// statistic; returns its block.
+    /// </summary>
+    private static ChatPlayerInformationBlock OpenSigridFromChat()
+    {
+        var message = Core.Game.ChatManager.GetMessages(ChatRoomType.Global).First(m => m.UserId == Sigrid);
+        var data = new PanelData();
+        data.Set("ChatData", message);
+        PanelManager.Instance.OpenPanel(typeof(ChatPlayerDialog), data);
+        Opened<ChatPlayerDialog>();
+        var block = Shown<ChatPlayerInformationBlock>();
+        Assert.Equal("Sigrid", block.PlayerName);
+        Start.Run(0.5);
+        return block;
+    }
+
+    [Fact]
+    public void ChatMessagesArriveAreSentAndOpenAPlayersCard()
+    {
+        Game(() =>
+        {
+            var chat = Core.Game.ChatManager;
+            Assert.Contains(chat.GetMessages(ChatRoomType.Global), m => m.UserId == Sigrid && m.FirstName == "Sigrid");
+
+            // Sent as the chat input's send button sends it (ChatPlugin.SendMessage), and back in the room.
+            Core.Server.Chat.SendMessage("Skal!", ChatRoomType.Global);
+            Assert.True(Wait(() => chat.GetMessages(ChatRoomType.Global).Any(m => m.UserId == Core.Game.User.Id && m.Message == "Skal!")));
+            Assert.Equal(2, chat.GetMessages(ChatRoomType.Global).Count);
+
+            OpenSigridFromChat();
+        });
+    }
+
+    [Fact]
+    public void ContactsAddedEditedListedAndDeleted()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            // Added with a comment from her player info, opened from her chat card.
+            OpenSigridFromChat().OpenPlayerInfo();
+            Opened<EnemyPlayerPanel>();
+            Shown<StatsContactBlock>().AddContactClick();
+            Opened<AddContactDialog>();
+            var comment = Shown<AddContactUserCommentControl>();
+            comment.CommentText = "neighbour";
+            comment.SaveClick();
+            Assert.True(Wait(() => user.Contacts.ContainsKey(Sigrid)));
+            Assert.Equal("neighbour", user.Contacts[Sigrid].Description);
+
+            // Listed on the mail panel's contacts tab.
+            PanelManager.OpenMails();
+            var panel = Opened<MailPanel>();
+            All<TabControl>(panel).First().SetSelectedIndex(3);
+            var row = All<ContactsItem>(panel).Single();
+            Assert.Equal("Sigrid", row.UserName);
+            Assert.Equal("neighbour", row.Comment);
+
+            // Edited from the contact's info dialog.
+            row.MoreBtnClick();
+            Opened<UserInfoDialog>();
+            var edit = Shown<BlacklisrUserCommentControl>();
+            edit.CommentText = "friend";
+            edit.SaveClick();
+            Assert.True(Wait(() => user.Contacts[Sigrid].Description == "friend"));
+
+            // Deleted: the checked rows, after the question.
+            Assert.True(Wait(() => PanelManager.Instance.ActivePanel is MailPanel));
+            row = All<ContactsItem>(panel).Single();
+            row.CheckClick();
+            All<ContactsBottomControl>(panel).Single().UnblockClick();
+            Yes();
+            Assert.True(Wait(() => !user.Contacts.ContainsKey(Sigrid)));
+            Assert.Empty(All<ContactsItem>(panel));
+        });
+    }
+
+    [Fact]
+    public void BlacklistAddedFromChatEditedListedAndRemoved()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            var card = OpenSigridFromChat();
+            card.AddToBlackList();
+            Opened<AddBlacklistUserDialog>();
+            var comment = Shown<AddBlacklistUserCommentControl>();
+            comment.CommentText = "spams";
+            comment.SaveClick();
+            Assert.True(Wait(() => user.BlacklistUsers.ContainsKey(Sigrid)));
+            Assert.Equal("spams", user.BlacklistUsers[Sigrid].Description);
+
+            PanelManager.CloseAll();
+            PanelManager.OpenBlackList();
+            var panel = Opened<BlackListPanel>();
+            var row = All<BlackListItemControl>(panel).Single();
+            Assert.Equal("spams", row.Comment);
+
+            row.MoreBtnClick();
+            Opened<UserInfoDialog>();
+            var edit = Shown<BlacklisrUserCommentControl>();
+            edit.CommentText = "spams a lot";
+            edit.SaveClick();
+            Assert.True(Wait(() => user.BlacklistUsers[Sigrid].Description == "spams a lot"));
+
+            Opened<BlackListPanel>();
+            All<BlackListItemControl>(panel).Single().CheckClick();
+            Shown<BlackListBottomControl>().UnblockClick();
+            Yes();
+            Assert.True(Wait(() => !user.BlacklistUsers.ContainsKey(Sigrid)));
+        });
+    }
+
+    /// <summary>
+    /// Opens the internal panel type as the profile's buttons do and returns its block of the internal
+    /// type; such blocks are driven by name (Set, Call), as their buttons call them.
+    /// </summary>
+    private static DynamicControl OpenInternal(string panel, string block)
+    {
+        var assembly = typeof(ChangePlayerNameBlockOld).Assembly;
+        PanelManager.Instance.OpenPanel(assembly.GetType(panel), new PanelData());
+        var type = assembly.GetType(block);
+        DynamicControl control = null;
+        Assert.True(Wait(() => !PanelManager.Instance.IsPanelOpening
+            && (control = All<DynamicControl>(PanelManager.Instance.ActivePanel).FirstOrDefault(c => c.GetType() == type)) != null));
+        return control;
+    }
+
+    private static void Set(DynamicControl control, string property, object value)
+    {
+        control.GetType().GetProperty(property).SetValue(control, value);
+    }
+
+    private static void Call(DynamicControl control, string method, params object[] args)
+    {
+        control.GetType().GetMethod(method).Invoke(control, args);
+    }
+
+    private static Action<string> OpenChangeName()
+    {
+        var block = OpenInternal("ChangePlayerNamePanel", "ChangePlayerNameBlock");
+        return name =>
+        {
+            Set(block, "PlayerNameInput", name);
+            Call(block, "Use");
+        };
+    }
+
+    [Fact]
+    public void PlayersNameAndAvatarChanged()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            var use = OpenChangeName();
+            use("  Ragnar   Lodbrok ");
+            Assert.True(Wait(() => user.Name == "Ragnar Lodbrok"));
+            PanelManager.CloseAll();
+
+            var avatars = OpenInternal("ChangePlayerAvatarPanel", "ChangePlayerAvatarBlock");
+            Call(avatars, "AvatarClick", 3);
+            Call(avatars, "Use");
+            Assert.True(Wait(() => user.Avatar == "GUI/Avatars/avatar_3"));
+        });
+    }
+
+    [Fact]
+    public void BadNamesAreRefusedBeforeAnythingIsSent()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            var name = user.Name;
+            var use = OpenChangeName();
+
+            use(name);
+            Assert.Equal(Language.Message.YouHaventMadeAnyChangesToNameOfPlayer, Alert());
+            PanelManager.Back();
+
+            use("   ");
+            Assert.Equal(Language.Message.YouHaveToEnterNewNameOfPlayer, Alert());
+            PanelManager.Back();
+
+            use("Bo");
+            Assert.Equal(Language.Message.YouHaveToEnterAtLeast3Symbols, Alert());
+            Start.Run(0.5);
+            Assert.Equal(name, user.Name);
+        });
+    }
+
+    [Fact]
+    public void ProfileDeletedStartsAgainAsANewPlayer()
+    {
+        Game(() =>
+        {
+            int id = Core.Game.User.Id;
+            PanelManager.DeleteUserProfile(1);
+            Shown<DeleteProfileBlock_2>().ClickDeleteProfile();
+            Assert.True(Wait(() => Core.Game.User != null && Core.Game.IsStarted && Core.Game.User.Id != id, 30));
+            Start.Run(2);
+            Assert.True(Core.Game.IsStarted);
+            Assert.Equal("Viking" + Core.Game.User.Id, Core.Game.User.Name);
+        });
+    }
+
+    [Fact]
+    public void FacebookConnectReportsNotSignedIn()
+    {
+        Game(() =>
+        {
+            // The connect button asks the sign-in service, which reports not signed in: the failure alert.
+            PanelManager.OpenFacebookDialog();
+            Opened<FBConnectPanel>();
+            Shown<FBNotConnectedContent>().ConnectBtnClick();
+            Assert.Equal(Language.Message.FailedConnectionToFacebook, Alert());
+            Assert.False(FB.IsLoggedIn);
+            Assert.False(Ngui.gui.Waiting.SignVisible);
+        });
+    }
+
+    [Fact]
+    public void AcquaintanceScreenSetsNameAndAvatar()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            PanelManager.LetGetAcquainted();
+            Opened<LetGetAcquaintedDialog>();
+            var content = Shown<LetGetAcquaintedContent>();
+            Assert.Equal(user.Name, content.PlayerNameInput);
+
+            // Its Facebook button meets the same not-signed-in answer.
+            content.FBClick();
+            Assert.StartsWith(Language.Message.FailedConnectionToFacebook, Alert());
+            PanelManager.Back();
+
+            content.PlayerNameInput = "Freydis";
+            content.IconClick(2);
+            content.SaveClick();
+            Assert.True(Wait(() => user.Name == "Freydis" && user.Avatar != null && user.Avatar.EndsWith("_2")));
+        });
+    }
+
+    [Fact]
+    public void MeetAPlayerScreenRefusesABlankNameAndMissingItems()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            var name = user.Name;
+            var block = OpenInternal("MeetPlayerPanel", "MeetPlayerBlock");
+
+            Set(block, "PlayerNameInput", "  ");
+            Call(block, "SaveBtnClick");
+            Assert.Equal(Language.Message.YouHaveToEnterNewNameOfPlayer, Alert());
+            PanelManager.Back();
+
+            // A fresh player owns neither the rename nor the avatar item.
+            Set(block, "PlayerNameInput", "Ivar");
+            Call(block, "SaveBtnClick");
+            Assert.NotEqual(Language.Message.YouHaveToEnterNewNameOfPlayer, Alert());
+            Start.Run(0.5);
+            Assert.Equal(name, user.Name);
+        });
+    }
+
+    [Fact]
+    public void SoundAndMusicSwitchedInSettings()
+    {
+        Game(() =>
+        {
+            PanelManager.ShowSettings();
+            Opened<SettingsPanel>();
+            var settings = Shown<SettingsControl>();
+            bool sound = SoundManager.IsSoundOn, music = SoundManager.IsMusicOn;
+            settings.ClickSound();
+            settings.ClickMusic();
+            Assert.Equal(!sound, SoundManager.IsSoundOn);
+            Assert.Equal(!music, SoundManager.IsMusicOn);
+            Assert.Equal(!sound, settings.IsSoundOn);
+        });
+    }
+
+    [Fact]
+    public void APlayerAlreadyInContactsOrBlacklistIsRefused()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            Core.Server.Contacts.AddContact(Sigrid, "Sigrid", "first", string.Empty);
+            Assert.True(Wait(() => user.Contacts.ContainsKey(Sigrid)));
+            Core.Server.Contacts.AddContact(Sigrid, "Sigrid", "again", string.Empty);
+            Assert.Equal((string)Language.Message.Warnings[44], Alert());
+            Assert.Equal("first", user.Contacts[Sigrid].Description);
+            PanelManager.Back();
+
+            Core.Server.BlackList.AddBlackuser(Sigrid, "Sigrid", "first", string.Empty);
+            Assert.True(Wait(() => user.BlacklistUsers.ContainsKey(Sigrid)));
+            Core.Server.BlackList.AddBlackuser(Sigrid, "Sigrid", "again", string.Empty);
+            Assert.Equal((string)Language.Message.Warnings[47], Alert());
+            Assert.Equal("first", user.BlacklistUsers[Sigrid].Description);
+        });
+    }
+}

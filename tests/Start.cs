@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The engine's state (live objects, frame loop, Core's statics) is global: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Shared set-up of the tests that run the program: the game server stand-in in-process, the
+/// example player's scene, and frames run until a condition holds.
+/// </summary>
+public static class Start
+{
+    /// <summary>
+    /// Resets the engine, starts a game server on a free port and the scene pointed at it, with its
+    /// preferences in a fresh folder, and runs frames until the game has started (gam.stt). The
+    /// city goes on loading behind the load screen (see Shown). The caller stops the returned server.
+    /// </summary>
+    public static GameServer.Server Game(double seconds = 20)
+    {
+        // The current panel control is static and outlives the scene; the engine's reset destroys
+        // the rest. (ConnectionErrorDialog.IsExist is static too: a test that opens that dialog
+        // closes it, or every later error is silenced.)
+        FrameLoop.Reset();
+        PanelControl.CurrentPanel = null;
+        // A fresh folder for the preferences and the profile (PlayerPrefs reads again when the
+        // folder changes); the earlier tests' folders of this process are removed.
+        var folder = Path.Combine(Path.GetTempPath(), "client-data-tests-" + Environment.ProcessId);
+        if (Directory.Exists(folder))
+        {
+            Directory.Delete(folder, true);
+        }
+        Environment.SetEnvironmentVariable("CLIENT_DATA_PATH", Path.Combine(folder, Guid.NewGuid().ToString("N")));
+        var server = new GameServer.Server();
+        Scene.Build("127.0.0.1", server.Start(0));
+        if (!Until(() => Core.Game != null && Core.Game.IsStarted, seconds))
+        {
+            server.Stop();
+            throw new TimeoutException("the game did not start in " + seconds + " s");
+        }
+        return server;
+    }
+
+    /// <summary>
+    /// Runs frames until the city is loaded and the main screen shows (the load screen hidden).
+    /// </summary>
+    public static bool Shown(double seconds = 10)
+    {
+        return Until(() => !Ngui.gui.LoadScreenPanel.Visible, seconds);
+    }
+
+    /// <summary>
+    /// Runs frames (with short sleeps, so the socket's callbacks arrive) until the condition holds
+    /// or the time is up; returns whether it holds.
+    /// </summary>
+    public static bool Until(Func<bool> condition, double seconds)
+    {
+        var end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!condition())
+        {
+            if (DateTime.UtcNow > end)
+            {
+                return false;
+            }
+            FrameLoop.Step();
+            Thread.Sleep(10);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Runs frames for the given time.
+    /// </summary>
+    public static void Run(double seconds)
+    {
+        Until(() => false, seconds);
+    }
+}

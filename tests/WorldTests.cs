@@ -1,0 +1,593 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
+using Xunit;
+
+/// <summary>
+/// The world's jobs from the program's start: the kingdom map, marches, bookmarks, assaults, wonders and
+/// other players.
+/// </summary>
+public class WorldTests
+{
+    private static readonly Point MyCity = new Point(120, 240, 1);
+    private static readonly Point Wood = new Point(121, 244, 1);
+    private static readonly Point EnemyCity = new Point(122, 240, 1);
+    private static readonly Point Wonder = new Point(256, 512, 1);
+
+    private static CityData City
+    {
+        get { return Core.Game.User.CurrentCity; }
+    }
+
+    /// <summary>
+    /// The first control of type T under the control, depth first.
+    /// </summary>
+    private static T Find<T>(DynamicControl control) where T : DynamicControl
+    {
+        if (control == null)
+            return null;
+        if (control is T)
+            return (T)control;
+        for (int i = 0; control.GetChild(i) != null; i++)
+        {
+            var found = Find<T>(control.GetChild(i));
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
+    private static T Opened<T>() where T : DynamicPanel
+    {
+        Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, 10),
+            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
+        return (T)PanelManager.Instance.ActivePanel;
+    }
+
+    private static bool Wait(Func<bool> condition, double seconds = 10)
+    {
+        return Start.Until(condition, seconds);
+    }
+
+    /// <summary>
+    /// Runs frames until a control of type T shows under the active panel, and returns it.
+    /// </summary>
+    private static T Shown<T>() where T : DynamicControl
+    {
+        T control = null;
+        Assert.True(Wait(() => (control = Find<T>(PanelManager.Instance.ActivePanel)) != null), typeof(T).Name + " not shown");
+        return control;
+    }
+
+    /// <summary>
+    /// Every control of type T under the control, depth first.
+    /// </summary>
+    private static List<T> All<T>(DynamicControl control) where T : DynamicControl
+    {
+        var list = new List<T>();
+        if (control is T)
+            list.Add((T)control);
+        for (int i = 0; control != null && control.GetChild(i) != null; i++)
+            list.AddRange(All<T>(control.GetChild(i)));
+        return list;
+    }
+
+    /// <summary>
+    /// The text of the alert dialog that opens next.
+    /// </summary>
+    private static string Alert()
+    {
+        return Opened<AlertDialog>().Data.Get<string>("text");
+    }
+
+    private static int Units()
+    {
+        int count = 0;
+        foreach (var u in City.Units.Values)
+            count += u.Count;
+        return count;
+    }
+
+    /// <summary>
+    /// Sends a march of every unit at the point as the location dialog's button and the send panel do,
+    /// without the hero; returns the march once the server has it on its way.
+    /// </summary>
+    private static Data.MarchData SendMarch(Point target, Action<WorldLocationDialog> click)
+    {
+        Core.Game.KingdomManager.LocationClicked(target);
+        click(Opened<WorldLocationDialog>());
+        var send = Find<WorldSendBlock>(Opened<WorldSendUnitsPanel>());
+        send.ChooseAllClick();
+        send.SendClick();
+        // Without the hero the panel asks whether to send him: no.
+        Wait(() => City.March.Count == 1 || PanelManager.Instance.ActivePanel is AlertDialog);
+        if (PanelManager.Instance.ActivePanel is AlertDialog)
+            Shown<AlertContentElements>().NoClick();
+        Assert.True(Wait(() => City.March.Count == 1), "the march did not start");
+        return System.Linq.Enumerable.First(City.March.Values);
+    }
+
+    /// <summary>
+    /// The error id the server answers the command sent by the action with, as the plugins' wait sees it.
+    /// </summary>
+    private static int ErrorOf(Action send)
+    {
+        int error = 0;
+        Parameter3Handler<string, CommandWaitingType, int> handler = (command, type, code) =>
+        {
+            if (type == CommandWaitingType.Error)
+                error = code;
+        };
+        Server.BasePlugin.Waiting += handler;
+        try
+        {
+            send();
+            Assert.True(Wait(() => error != 0), "no error came");
+        }
+        finally
+        {
+            Server.BasePlugin.Waiting -= handler;
+        }
+        return error;
+    }
+
+    private static void Game(Action<GameServer.Server> body)
+    {
+        var server = Start.Game();
+        try
+        {
+            body(server);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    /// <summary>
+    /// The sector of the city (4 columns, 8 rows) asked for as the world map asks for the sectors it shows.
+    /// </summary>
+    private static void LoadSector()
+    {
+        Core.Game.KingdomManager.RequestKingdomSectorsFromServer(new List<Point> { new Point(30, 30, 1) });
+        Assert.True(Wait(() => Core.Game.User.WorldLocations.ContainsKey(MyCity)), "the sector did not come");
+        // The map's configs, as the world view preloads them before it shows a kingdom.
+        Core.Game.StartCoroutine(KingdomHelper.PreloadResources());
+        Assert.True(Wait(() => KingdomHelper.preloadedConfigs.ContainsKey(KingdomHelper.CONFIGS_PREFIX + "1")));
+    }
+
+    /// <summary>
+    /// A second player on the game server stand-in, over its own socket: logs in as the client does
+    /// (scl.atn, then usr.atn), sends commands and reads the events pushed to it.
+    /// </summary>
+    private sealed class OtherPlayer : IDisposable
+    {
+        private readonly TcpClient _client;
+        private readonly NetworkStream _stream;
+        public readonly List<JsonObject> Events = new List<JsonObject>();
+        public int Id;
+
+        public OtherPlayer(int port, string login)
+        {
+            _client = new TcpClient("127.0.0.1", port);
+            _stream = _client.GetStream();
+            var balancer = Send(new JsonObject { ["e"] = "scl.atn", ["lid"] = login }, "scl.atn");
+            Id = (int)balancer["uid"];
+            Send(new JsonObject { ["e"] = "usr.atn", ["uid"] = Id, ["tn"] = (string)balancer["tn"] }, "gam.stt");
+        }
+
+        /// <summary>
+        /// Sends the command and reads until the event named 'until' comes; returns it.
+        /// </summary>
+        public JsonObject Send(JsonObject command, string until)
+        {
+            var payload = Encoding.UTF8.GetBytes(new JsonArray(command).ToJsonString());
+            var frame = new byte[5 + payload.Length];
+            frame[0] = 1;
+            frame[1] = (byte)(payload.Length >> 24);
+            frame[2] = (byte)(payload.Length >> 16);
+            frame[3] = (byte)(payload.Length >> 8);
+            frame[4] = (byte)payload.Length;
+            Buffer.BlockCopy(payload, 0, frame, 5, payload.Length);
+            _stream.Write(frame, 0, frame.Length);
+            return Read(until);
+        }
+
+        /// <summary>
+        /// Reads frames until an event named e comes (or one already read), within 10 s.
+        /// </summary>
+        public JsonObject Read(string e)
+        {
+            _client.ReceiveTimeout = 10000;
+            while (true)
+            {
+                var found = Events.Find(o => (string)o["e"] == e || (string)o["e"] == "act.err");
+                if (found != null)
+                {
+                    Events.Remove(found);
+                    return found;
+                }
+                var header = ReadBytes(5);
+                int length = (header[1] << 24) | (header[2] << 16) | (header[3] << 8) | header[4];
+                foreach (var node in JsonNode.Parse(Encoding.UTF8.GetString(ReadBytes(length))).AsArray())
+                    Events.Add(node.AsObject());
+            }
+        }
+
+        private byte[] ReadBytes(int count)
+        {
+            var buffer = new byte[count];
+            for (int read = 0; read < count;)
+            {
+                int n = _stream.Read(buffer, read, count - read);
+                if (n <= 0)
+                    throw new IOException("closed");
+                read += n;
+            }
+            return buffer;
+        }
+
+        public void Dispose()
+        {
+            _client.Close();
+        }
+    }
+
+    [Fact]
+    public void WorldMapShowsTheLocationsOfTheVisibleSectorsAndTheirInfo()
+    {
+        Game(server =>
+        {
+            LoadSector();
+            Assert.True(Wait(() => Core.Game.User.WorldLocations.ContainsKey(Wood)));
+            Assert.Equal(LocationType.Wood, Core.Game.User.WorldLocations[Wood].Data.Type);
+            // The kingdom list came with the user's state; watching the sectors is answered.
+            Assert.Equal("Midgard", Core.Game.KingdomManager.KingdomsById[1].Name);
+            Core.Game.KingdomManager.SubscribeSectors(new List<Point> { new Point(30, 30, 1) });
+            Assert.True(Wait(() => !Server.BasePlugin.IsWaitCommand));
+
+            Core.Game.KingdomManager.LocationClicked(Wood);
+            var dialog = Opened<WorldLocationDialog>();
+            var info = Find<WorldLocationInfoBlock>(dialog);
+            Assert.Equal(1, info.Level);
+            Assert.Equal((string)Language.Locations_Dialog.WoodAmount, info.ResourcesText);
+        });
+    }
+
+    [Fact]
+    public void AttackAnotherPlayerSeenInHisWatchTowerThenCancelAndSpeedUpTheReturn()
+    {
+        Game(server =>
+        {
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                LoadSector();
+                int units = Units();
+                var march = SendMarch(EnemyCity, d => Find<WorldEnemyUserButtonBlock>(d).LeftClick());
+                Assert.Equal(MarchType.Attack, march.Type);
+                Assert.Equal(MarchDirection.Outbound, march.Direction);
+                Assert.Equal(units, march.UnitCount);
+                Assert.Equal(EnemyCity, march.Location.Point);
+                Assert.True(Wait(() => Units() == 0));
+
+                // The attacked player's watch tower gets the march.
+                var seen = enemy.Read("min.add");
+                Assert.Equal(Core.Game.User.Id, (int)seen["min"][0]["usr"]["uid"]);
+
+                // The command centre's marches tab lists it.
+                PanelManager.OpenMarchPanel();
+                Opened<BuildingPanel>();
+                var tab = Shown<CommandCenterMarchesContent>();
+                Assert.True(Wait(() => All<CommandCenterMarchItem>(tab).Count == 1));
+
+                // Cancelled for money from the cancel dialog: it turns back and the watch tower loses it.
+                int money = Core.Game.User.Money;
+                MarchManager.CancelMarch(march);
+                Opened<MarchCancelDialog>();
+                Shown<MarchCancelCancelBlock>().BuyAndUse();
+                Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.Return));
+                Assert.True(Core.Game.User.Money < money);
+                Assert.Equal(march.Key.ToString(), (string)enemy.Read("min.del")["mid"]);
+
+                // Sped up with the march speed-up item: the troops are home at once.
+                PanelManager.ShowMarchSpeedup(City.Id, march.Key);
+                Opened<MarchSpeedupPanel>();
+                Shown<ResourceItem>().Use();
+                Assert.True(Wait(() => City.March.Count == 0 && Units() == units));
+                Assert.False(Core.Game.User.Items.ContainsKey(130));
+            }
+        });
+    }
+
+    [Fact]
+    public void GatherOnAResourceLocationAndReturnTheTroops()
+    {
+        Game(server =>
+        {
+            LoadSector();
+            var march = SendMarch(Wood, d => Find<WorldGrabButtonBlock>(d).ButtonClick());
+            Assert.Equal(MarchDirection.Outbound, march.Direction);
+
+            // Sped up to the location: the troops gather there and the location shows them.
+            Core.Server.March.Speedup(City.Id, march.Key, 0, true);
+            Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.AttackIndependentMercenary));
+            Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User != null));
+            Assert.Equal(Core.Game.User.Id, Core.Game.User.WorldLocations[Wood].Data.User.Id);
+
+            // Returned from the cancel dialog's return block.
+            MarchManager.CancelMarch(City.March[march.Key]);
+            Opened<MarchCancelDialog>();
+            var block = Shown<MarchCancelReturnBlock>();
+            Assert.True(block.Visible);
+            block.Click();
+            Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.Return));
+            Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User == null));
+        });
+    }
+
+    [Fact]
+    public void MarchRulesRefuseNoUnitsAndWrongDirections()
+    {
+        Game(server =>
+        {
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                LoadSector();
+                // No unit chosen: the send panel refuses before asking the server.
+                Core.Game.KingdomManager.LocationClicked(EnemyCity);
+                Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>()).LeftClick();
+                var send = Find<WorldSendBlock>(Opened<WorldSendUnitsPanel>());
+                send.SendClick();
+                Opened<AlertDialog>();
+                Shown<AlertContentElements>().NoClick();
+                Assert.Equal(string.Format(Language.Message.YouHaveToChooseAtLeast1Warrior), Alert());
+                Assert.Empty(City.March);
+
+                // The server refuses more units than the city has, and a return of a march on its way out.
+                Assert.Equal(1014, ErrorOf(() => Core.Server.March.Send(City.Id, MarchType.Attack, EnemyCity,
+                    new Dictionary<UnitId, int> { { UnitId.Warrior1, 1000 } }, false, false)));
+                Assert.Empty(City.March);
+                // The other player's attack shows in this player's watch tower.
+                List<Data.EnemyMarchData> coming = null;
+                Core.Game.MarchManager.EnemyMarchesChanged += (type, list) => coming = list;
+                var sent = enemy.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = 1, ["x"] = 120, ["y"] = 240,
+                    ["h"] = "false", ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 1 }) }, "mrq.add");
+                int key = (int)sent["mrq"][0]["mkk"];
+                Assert.True(Wait(() => coming != null && coming.Count == 1));
+                Assert.Equal(enemy.Id, coming[0].User.Id);
+                Assert.Equal(MyCity.X, coming[0].EndPoint.X);
+                Assert.Equal(1013, (int)enemy.Send(new JsonObject { ["e"] = "act.mrr", ["cid"] = 1, ["mkk"] = key }, "act.err")["eid"]);
+                Assert.Equal(1016, (int)enemy.Send(new JsonObject { ["e"] = "act.mrc", ["cid"] = 1, ["mkk"] = key + 1000, ["m"] = "false" }, "act.err")["eid"]);
+            }
+        });
+    }
+
+    [Fact]
+    public void ReinforceAndSupportAnotherPlayerWhoSendsTheReinforcementBack()
+    {
+        Game(server =>
+        {
+            using (var friend = new OtherPlayer(server.Port, "friend"))
+            {
+                LoadSector();
+                int units = Units();
+                Core.Server.March.Send(City.Id, MarchType.Reinforce, EnemyCity, new Dictionary<UnitId, int> { { UnitId.Warrior1, 5 } }, false, false);
+                Assert.True(Wait(() => City.March.Count == 1));
+                var march = System.Linq.Enumerable.First(City.March.Values);
+                Core.Server.March.Speedup(City.Id, march.Key, 0, true);
+
+                // Arrived: it stays there, the friend gets it as a reinforcement, this city as a defence.
+                Assert.True(Wait(() => City.DefenceMarch.Count == 1));
+                Assert.Equal(MarchDirection.Reinforce, City.March[march.Key].Direction);
+                var rnf = friend.Read("rnf.add");
+                Assert.Equal(5, (int)rnf["rnf"][0]["unt"][0]["c"]);
+
+                // The friend sends it back: the defence ends and the march returns.
+                friend.Send(new JsonObject { ["e"] = "act.rnr", ["cid"] = 1, ["rkk"] = march.Key }, "act.rnr");
+                Assert.True(Wait(() => City.DefenceMarch.Count == 0 && City.March[march.Key].Direction == MarchDirection.Return));
+
+                // Resources sent as support reach the friend's city.
+                int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+                Core.Server.March.SendSupport(City.Id, EnemyCity, new Dictionary<ResourceType, int> { { ResourceType.Wood, 500 } });
+                Assert.True(Wait(() => City.March.Count == 2));
+                Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 500, wood - 490);
+
+                // Too many resources are refused.
+                Assert.Equal(1006, ErrorOf(() => Core.Server.March.SendSupport(City.Id, EnemyCity,
+                    new Dictionary<ResourceType, int> { { ResourceType.Wood, 1000000 } })));
+            }
+        });
+    }
+
+    [Fact]
+    public void BookmarksAreAddedEditedFilteredAndRemoved()
+    {
+        Game(server =>
+        {
+            LoadSector();
+            var wood = Core.Game.User.WorldLocations[Wood];
+            PanelManager.ShowWorldLocationEditBookmarkDialog(wood);
+            Opened<WorldLocationEditBookmarkDialog>();
+            var edit = Shown<LocationEditBookmarkBlock>();
+            edit.CommentInput = "wood here";
+            edit.SelectGreen();
+            edit.SaveClick();
+            Assert.True(Wait(() => Core.Game.User.Bookmarks.Count == 1));
+            var bookmark = System.Linq.Enumerable.First(Core.Game.User.Bookmarks.Values);
+            Assert.Equal(BookmarkTypes.TYPE_GREEN, bookmark.Type);
+            Assert.Equal(Wood, bookmark.Point);
+
+            // The bookmarks panel lists it (every colour shown at first); unticking green hides it.
+            PanelManager.OpenBookmarksPanel(false);
+            Opened<BookmarksPanel>();
+            var item = Shown<BookmarkItem>();
+            Assert.Equal("wood here", item.Title);
+            Assert.Equal("[u]x: 121, y: 244[/u]", item.Position);
+            var filters = Shown<BookmarksFiltersPanel>();
+            filters.FilterClickedRed();
+            Assert.NotNull(Find<BookmarkItem>(PanelManager.Instance.ActivePanel));
+            filters.FilterClickedGreen();
+            Assert.True(Wait(() => Find<BookmarkItem>(PanelManager.Instance.ActivePanel) == null));
+            filters.FilterClickedGreen();
+            item = Shown<BookmarkItem>();
+
+            // Edited from the list: red with a new comment.
+            item.EditBtnClick();
+            Opened<WorldLocationEditBookmarkDialog>();
+            edit = Shown<LocationEditBookmarkBlock>();
+            edit.CommentInput = "wood, red";
+            edit.SelectRed();
+            edit.SaveClick();
+            Assert.True(Wait(() => System.Linq.Enumerable.First(Core.Game.User.Bookmarks.Values).Type == BookmarkTypes.TYPE_RED));
+
+            // Removed after the question.
+            PanelManager.OpenBookmarksPanel(false);
+            Opened<BookmarksPanel>();
+            Shown<BookmarkItem>().RemoveBtnClick();
+            Opened<AlertDialog>();
+            Shown<AlertContentElements>().YesClick();
+            Assert.True(Wait(() => Core.Game.User.Bookmarks.Count == 0));
+        });
+    }
+
+    [Fact]
+    public void EnemyPlayersInfoAndStatisticsFromHisCityAndTheSentinelSearch()
+    {
+        Game(server =>
+        {
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                LoadSector();
+                Core.Game.KingdomManager.LocationClicked(EnemyCity);
+                var info = Find<WorldUserInfoBlock>(Opened<WorldLocationDialog>());
+                Assert.Equal("Viking" + enemy.Id, info.Name);
+                info.DetailBtnClick();
+                var panel = Opened<EnemyPlayerPanel>();
+                var statistic = panel.Data.Get<Data.UserStatistic>("user");
+                Assert.Equal(enemy.Id, statistic.User.Id);
+                Assert.Equal(1, statistic.Ratings[RatingType.Power].Place);
+                Assert.Equal("Asgard", Shown<StatsMainBlock>().City);
+
+                // An unknown player is refused.
+                Assert.Equal(1032, (int)enemy.Send(new JsonObject { ["e"] = "act.stt", ["uid"] = 999 }, "act.err")["eid"]);
+            }
+        });
+    }
+
+    [Fact]
+    public void WonderShowsItsStateAndTheSentinelFindsOtherCities()
+    {
+        Game(server =>
+        {
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                LoadSector();
+                // The wonder's sector, and its location asked for as the wonder screens ask for it.
+                Core.Game.KingdomManager.RequestKingdomSectorsFromServer(new List<Point> { new Point(64, 64, 1) });
+                Assert.True(Wait(() => Core.Game.User.WorldLocations.ContainsKey(Wonder)));
+                Data.LocationData wonder = null;
+                Core.Game.KingdomManager.GetWonderLocationData(1, l => wonder = l);
+                Assert.True(Wait(() => wonder != null));
+                Assert.Equal(LocationType.WorldWonder, wonder.Type);
+
+                Core.Game.KingdomManager.LocationClicked(Wonder);
+                Opened<WorldWonderLocationDialog>();
+                var status = Shown<WonderStatusControl>();
+                Assert.True(Wait(() => status.Status == "[24160b]" + Language.Locations_Dialog.Open + "[-]"));
+                PanelManager.CloseAll();
+
+                // The watchtower's navigator lists the other player's city (levels 1-3).
+                PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Watchtower), 1);
+                Opened<BuildingPanel>();
+                Shown<SentinelContent>();
+                var item = Shown<SentinelItem>();
+                Assert.Equal("1", item.LevelText);
+            }
+        });
+    }
+
+    [Fact]
+    public void AssaultsAreCreatedListedOpenedJoinedExtendedReducedAndCancelled()
+    {
+        Game(server =>
+        {
+            using (var target = new OtherPlayer(server.Port, "target"))
+            using (var ally = new OtherPlayer(server.Port, "ally"))
+            {
+                LoadSector();
+                var parties = new List<AssaultPartyData>();
+                string deleted = null;
+                Core.Game.AssaultManager.AssaultPartyAdd += parties.AddRange;
+                Core.Game.AssaultManager.AssaultDelete += id => deleted = id;
+                AssaultData updated = null;
+                Core.Game.AssaultManager.AssaultUpdate += a => updated = a;
+
+                Core.Server.Assault.CreateAssault(City.Id, EnemyCity, new Dictionary<UnitId, int> { { UnitId.Warrior1, 5 } }, false, 0);
+                Assert.True(Wait(() => City.Assault.Count == 1 && City.March.Count == 1));
+                var assault = System.Linq.Enumerable.First(City.Assault.Values);
+                Assert.Equal(target.Id, assault.UserDestination.Id);
+                Assert.Equal(AssaultStatus.Preparing, assault.Status);
+                Assert.Equal(1, assault.CurrentMarches);
+                Assert.Equal(MarchType.AssaultCreator, System.Linq.Enumerable.First(City.March.Values).Type);
+                // One assault of one's own at a time.
+                Assert.Equal(1079, ErrorOf(() => Core.Server.Assault.CreateAssault(City.Id, EnemyCity,
+                    new Dictionary<UnitId, int> { { UnitId.Warrior1, 1 } }, false, 0)));
+
+                // Another player joins; the attacked one and a second join are refused.
+                var join = new JsonObject { ["e"] = "act.aaj", ["aid"] = assault.Id, ["cid"] = 1, ["h"] = "false",
+                    ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 2 }) };
+                ally.Send((JsonObject)join.DeepClone(), "ass.upd");
+                Assert.Equal(1013, (int)ally.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
+                Assert.Equal(1013, (int)target.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
+                Assert.True(Wait(() => City.Assault[assault.Id].CurrentMarches == 2));
+
+                // Opened: both parties (the join was told to the creator as it came).
+                Assert.True(Wait(() => parties.Count == 1));
+                parties.Clear();
+                Core.Server.Assault.AssaultOpen(assault.Id);
+                Assert.True(Wait(() => parties.Count == 2));
+
+                // One more place for money.
+                int money = Core.Game.User.Money;
+                Core.Server.Assault.AssaultExtend(assault.Id, true);
+                Assert.True(Wait(() => City.Assault[assault.Id].MaxMarches == 3));
+                Assert.True(Core.Game.User.Money < money);
+
+                // The member is sent away.
+                Core.Server.Assault.RemoveMember(City.Id, assault.Id, ally.Id);
+                Assert.True(Wait(() => City.Assault[assault.Id].CurrentMarches == 1));
+                Assert.Contains(ally.Id, updated.RemoveUsersId);
+                ally.Read("ass.del");
+
+                // Listed, then cancelled: the creator's troops turn back.
+                City.Assault.Clear();
+                Core.Game.AssaultManager.RequestAssaultList();
+                Assert.True(Wait(() => City.Assault.Count == 1));
+                Core.Server.Assault.CancelAssault(assault.Id, City.Id);
+                Assert.True(Wait(() => deleted == assault.Id));
+                Assert.True(Wait(() => System.Linq.Enumerable.First(City.March.Values).Direction == MarchDirection.Return));
+            }
+        });
+    }
+
+    [Fact]
+    public void AssaultNeedsAMilitaryBlockAndAnAlliance()
+    {
+        Game(server =>
+        {
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                LoadSector();
+                Core.Game.KingdomManager.LocationClicked(EnemyCity);
+                Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>()).CenterClick();
+                Opened<AssaultRequirementsDialog>();
+                Assert.Empty(City.Assault);
+            }
+        });
+    }
+}
