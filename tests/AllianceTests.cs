@@ -80,10 +80,12 @@ public class AllianceTests
         }
         finally
         {
+            // The awaited command is shared by every plugin (static): a test that ends before its
+            // answer would hold the next test's commands back. The client clears it on a lost
+            // connection (Game.CleanupData); done here at once.
+            if (Core.Server != null && Core.Server.Game != null)
+                Core.Server.Game.Cleanup();
             server.Stop();
-            // Frames until the client has seen the disconnect and cleared its awaited command,
-            // which is shared by every plugin.
-            Start.Until(() => !Core.Game.IsStarted, 5);
         }
     }
 
@@ -655,7 +657,7 @@ public class AllianceTests
     }
 
     [Fact]
-    public void AskForConstructionHelpAndHelpOthers()
+    public void AskForConstructionAndResearchHelpAndHelpOthers()
     {
         Game(() =>
         {
@@ -668,6 +670,14 @@ public class AllianceTests
             Core.Server.Alliance.RequestConstructHelp(queue.CityId, queue.QueueKey);
             Assert.True(Wait(() => Me.UserHelpRequests.Count == 1), "help not asked");
             Assert.True(Me.ContainsUserHelpRequest(Braredex.Vikings.Server.API.Dictionary.HelpType.Construct, queue.QueueKey));
+
+            Core.Server.Research.Learn(Braredex.Vikings.Server.API.Dictionary.ResearchType.Wood, Braredex.Vikings.Server.API.Dictionary.ObtainType.Resources);
+            Assert.True(Wait(() => Me.ResearchQueue.Count == 1), "no research");
+            var research = Me.ResearchQueue.Values.Single();
+            // As the research's progress item asks for help.
+            Core.Server.Alliance.RequestResearchHelp(research.QueueKey);
+            Assert.True(Wait(() => Me.UserHelpRequests.Count == 2), "research help not asked");
+            Assert.True(Me.ContainsUserHelpRequest(Braredex.Vikings.Server.API.Dictionary.HelpType.Explore, research.QueueKey));
 
             Block(3);
             var help = Opened<AllianceHelpPanel>();

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
 
@@ -277,6 +278,16 @@ public class CityTests
             block.BuyAndUse();
             Assert.Contains(Language.Message.EnterNewNameOfCity, Find<AlertContentElements>(Opened<AlertDialog>()).InformationText);
             PanelManager.Back();
+
+            // Too short, or unchanged: refused the same way.
+            block.TownNameInput = "Ab";
+            block.BuyAndUse();
+            Assert.Contains(Language.Message.YouHaveToEnterAtLeast3Symbols, Find<AlertContentElements>(Opened<AlertDialog>()).InformationText);
+            PanelManager.Back();
+            block.TownNameInput = "Asgard";
+            block.BuyAndUse();
+            Assert.Contains(Language.Message.YouHaventMadeAnyChangesToNameOfCity, Find<AlertContentElements>(Opened<AlertDialog>()).InformationText);
+            PanelManager.Back();
             Start.Run(0.5);
             Assert.Equal("Asgard", City.Name);
 
@@ -396,6 +407,116 @@ public class CityTests
 
             Core.Server.Unit.Unhide(City.Id, new System.Collections.Generic.Dictionary<UnitId, int> { { UnitId.Archer1, 4 } });
             Assert.True(Wait(() => Units(UnitId.Archer1) == 10 && !City.HidedUnits.ContainsKey(UnitId.Archer1)));
+        });
+    }
+
+    private static int Wounded(UnitId id)
+    {
+        int count;
+        return Core.Game.User.RecoveryUnits.TryGetValue(id, out count) ? count : 0;
+    }
+
+    [Fact]
+    public void RecoverWoundedInTheHospitalThenSpeedUpCancelOrDismiss()
+    {
+        Game(() =>
+        {
+            // 3 of the 5 wounded warriors, for 10 food each.
+            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            var hospital = City.Buildings.Values.First(b => b.Id == 12);
+            var content = Find<HospitalContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(hospital, 1)));
+            Assert.Equal(5, Wounded(UnitId.Warrior1));
+            Find<HospitalUnitItem>(content).SelectedUnitsNumber = 3;
+            content.RecoverClick();
+            Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 1));
+            Assert.Equal(2, Wounded(UnitId.Warrior1));
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 30, food - 20);
+
+            // Sped up for gold: the 3 are back among the units.
+            var progress = Find<ProgressBlock>(content);
+            Assert.True(Wait(() => progress.Visible));
+            progress.BoostClick();
+            Find<ResourceItem>(Opened<HospitalSpeedupPanel>()).BuyAndUse();
+            Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 0 && Units(UnitId.Warrior1) == 23));
+            PanelManager.CloseAll();
+
+            // The other 2, cancelled: wounded again.
+            content = Find<HospitalContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(hospital, 1)));
+            Find<HospitalUnitItem>(content).SelectedUnitsNumber = 2;
+            content.RecoverClick();
+            Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 1 && Wounded(UnitId.Warrior1) == 0));
+            progress = Find<ProgressBlock>(content);
+            Assert.True(Wait(() => progress.Visible));
+            progress.CancelClick();
+            Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
+            Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 0 && Wounded(UnitId.Warrior1) == 2));
+
+            // Dismissed.
+            Core.Server.Recovery.RemoveUnit(City.Id, UnitId.Warrior1);
+            Assert.True(Wait(() => Wounded(UnitId.Warrior1) == 0));
+        });
+    }
+
+    [Fact]
+    public void TakeTheDailyBonusFromTheChest()
+    {
+        Game(() =>
+        {
+            // The chest is ready: a click opens its panel with the prize, the dictionary's award 1.
+            Assert.True(Wait(() => Core.Game.DailyBonusManager.DailyBonus != null));
+            int money = Core.Game.User.Money;
+            Ngui.gui.Common.ChestClick();
+            var chest = Find<ChestBlock>(Opened<ChestPanel>());
+            Assert.True(chest.PrizeEnabled);
+            Assert.Equal(1, chest.PrizeState);
+
+            // Taken: the item and the gold, and the next bonus a day later.
+            chest.GetPrizeClick();
+            Assert.True(Wait(() => Core.Game.User.Money == money + 5));
+            Assert.Equal(1, DataHelper.GetUserItem(24).Count);
+            Assert.True(Wait(() => Core.Game.DailyBonusManager.DailyBonus.RemainingTime > 3600));
+
+            // Not ready yet: the chest's panel shows the time left, the prize can't be taken.
+            Ngui.gui.Common.ChestClick();
+            chest = Find<ChestBlock>(Opened<ChestPanel>());
+            Assert.False(chest.PrizeEnabled);
+            Assert.Equal(2, chest.PrizeState);
+        });
+    }
+
+    [Fact]
+    public void TheCastlesStatisticsShowTheCitysProductionAndStorage()
+    {
+        Game(() =>
+        {
+            // Production per hour of each resource, once the user's statistics have come.
+            var statistics = Find<TownStatisticsContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[1], 2)));
+            Assert.True(Wait(() => FindAll<TownResourceStatisticsItem>(statistics).Count == 5));
+            var wood = FindAll<TownResourceStatisticsItem>(statistics)[1];
+            Assert.Equal(string.Format(Language.Stronghold_Dialog.NumberPerHour, "1,000"), wood.Count);
+
+            // The wood's page: production, stock and storage capacity.
+            wood.Click();
+            var rows = FindAll<DetailTownStatisticsItem>(statistics);
+            Func<string, string> value = caption => rows.First(r => r.ItemCaption == caption).ItemValue;
+            Assert.Equal("1,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
+            Assert.Equal("20,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.Capacity));
+            Assert.Equal(Helper.FormatNumberWithSeparator(DataHelper.GetResource(ResourceType.Wood).Value, 0, ","),
+                value(Language.Stronghold_Statistics_AnyResourse_Screen.InStock));
+        });
+    }
+
+    [Fact]
+    public void TheServerRefusesTrainingBeyondTheResourcesWithAWarning()
+    {
+        Game(() =>
+        {
+            // 1000 warriors cost 30,000 food: UserWarning.ResourceNotEnough, shown as its warning text.
+            Core.Server.Unit.Buy(City.Id, UnitId.Warrior1, 1000, ObtainType.Virtual);
+            var alert = Find<AlertContentElements>(Opened<AlertDialog>());
+            Assert.Contains((string)Language.Message.Warnings[(int)UserWarning.ResourceNotEnough - 1000], alert.InformationText);
+            Assert.Empty(City.UnitsQueue);
+            Assert.True(Core.Game.IsStarted);
         });
     }
 }

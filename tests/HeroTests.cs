@@ -400,13 +400,17 @@ public class HeroTests
             int gold = DataHelper.GetResourceCount(ResourceType.Gold);
             Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Virtual, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
             Assert.True(Waits(() => user.CraftQueue.Count == 1));
-            Core.Server.Craft.CancelCraft(user.CurrentCityId, user.CraftQueue.Keys.First());
+            // The forge's items tab shows the craft in progress under its category.
+            PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Forge, user.CurrentCityId), 2);
+            Open<CraftItemsCategoryProgress>().CancelClick();
+            Open<AlertContentElements>().YesClick();
             Assert.True(Waits(() => user.CraftQueue.Count == 0));
             Assert.Equal(gold, DataHelper.GetResourceCount(ResourceType.Gold));
             Assert.Equal(4, user.Materials[MaterialType.Material2].Classes[MaterialClassType.Quality1]);
 
             Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Virtual, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
             Assert.True(Waits(() => user.CraftQueue.Count == 1));
+            // As the progress's free finish (FreeBoostClick) sends it.
             Core.Server.Craft.CompleteCraft(user.CurrentCityId, user.CraftQueue.Keys.First());
             Assert.True(Waits(() => user.CraftQueue.Count == 0));
             Assert.Equal(2, user.Armor.Count);
@@ -437,6 +441,23 @@ public class HeroTests
             Assert.True(Waits(() => user.CurrentCity.Hero.Armors.Count == 0));
             Assert.Empty(user.Armor);
             Assert.Equal(10, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+        });
+    }
+
+    [Fact]
+    public void CraftingRefusedForAnUnknownArmourOrWithoutItsMaterials()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            int error = 0;
+            Core.Server.Error.Error += e => error = e;
+            Assert.False(Core.Game.CraftManager.CraftArmor(99, 0, ObtainType.Virtual, Materials(MaterialType.Material1, MaterialClassType.Quality1, 1)));
+            // More materials than owned: the server refuses (UserError.MaterialNotFound), nothing is taken.
+            Assert.True(Core.Game.CraftManager.CraftArmor(1, 0, ObtainType.Virtual, Materials(MaterialType.Material1, MaterialClassType.Quality1, 20)));
+            Assert.True(Waits(() => error == 134));
+            Assert.Empty(user.CraftQueue);
+            Assert.Equal(8, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
         });
     }
 }

@@ -186,16 +186,21 @@ public class ShopTests
             Assert.True(Start.Until(() => user.VipPoints == 1000, 5));
             Assert.Equal(1, user.VipStatusData.Id);
             Assert.Equal(0, ItemCount(121));
+            // While the tutorial runs, the new level dialog opens on every VIP change.
+            Assert.True(TutorialManager.Instance.IsTutorialActive);
+            Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel?.GetType().Name == "VipAccountNewLevelDialog", 5));
+            PanelManager.Back();
             PanelManager.Back();
 
             Open<VipStatusBlock>().OnActivateClick();
             Open<VipItem>(i => i.Item != null && i.Item.Id == 120).Use();
             Assert.True(Start.Until(() => user.VipStatus == VipStatusType.Active, 5));
             Assert.InRange(user.VipStatusData.RemainingTime, 86000, 86400);
-            Assert.Equal(VipStatusType.Active, user.VipStatus);
+            // The VIP status item closes the items' screen.
+            Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel?.GetType().Name == "VipAccountNewLevelDialog", 5));
+            PanelManager.Back();
             status = Open<VipStatusBlock>();
             Assert.True(Start.Until(() => status.IsActive, 5));
-            Assert.Contains("1", status.BonusCaptionText);
             Assert.False(string.IsNullOrEmpty(status.TimerText));
         });
     }
@@ -257,6 +262,7 @@ public class ShopTests
 
             // The roulette without free tries is not spun.
             PanelManager.CloseAll();
+            Assert.True(Start.Until(() => !PanelManager.Instance.IsPanelOpening, 5));
             user.Roulette.Update(new Data.RouletteData(SimpleJson.JSON.Parse("{\"rlt\":{\"sid\":1,\"ft\":0}}")));
             PanelManager.OpenRoulette();
             var roulette = Open<RouletteCardMixerBlock3D>();

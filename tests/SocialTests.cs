@@ -220,9 +220,13 @@ public class SocialTests
         Game(() =>
         {
             var user = Core.Game.User;
+            Core.Server.Chat.SendMessage("Skal!", ChatRoomType.Global);
+            Assert.True(Wait(() => Core.Game.ChatManager.GetMessages(ChatRoomType.Global).Any(m => m.UserId == user.Id)));
             var use = OpenChangeName();
             use("  Ragnar   Lodbrok ");
             Assert.True(Wait(() => user.Name == "Ragnar Lodbrok"));
+            // The chat shows the new name on the player's messages.
+            Assert.True(Wait(() => Core.Game.ChatManager.GetMessages(ChatRoomType.Global).Single(m => m.UserId == user.Id).FirstName == "Ragnar Lodbrok"));
             PanelManager.CloseAll();
 
             var avatars = OpenInternal("ChangePlayerAvatarPanel", "ChangePlayerAvatarBlock");

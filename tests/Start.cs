@@ -20,11 +20,16 @@ public static class Start
     /// </summary>
     public static GameServer.Server Game(double seconds = 20)
     {
-        // The current panel control is static and outlives the scene; the engine's reset destroys
-        // the rest. (ConnectionErrorDialog.IsExist is static too: a test that opens that dialog
-        // closes it, or every later error is silenced.)
+        // The engine's reset destroys the scene; three statics of the client outlive it: the command
+        // left waiting for its reply (it would hold every later command), the current panel control,
+        // and the error dialog's flag (left set, it would silence every later error).
+        if (Core.Server != null)
+        {
+            Core.Server.Game.Cleanup();
+        }
         FrameLoop.Reset();
         PanelControl.CurrentPanel = null;
+        typeof(ConnectionErrorDialog).GetProperty("IsExist").SetValue(null, false);
         // A fresh folder for the preferences and the profile (PlayerPrefs reads again when the
         // folder changes); the earlier tests' folders of this process are removed.
         var folder = Path.Combine(Path.GetTempPath(), "client-data-tests-" + Environment.ProcessId);

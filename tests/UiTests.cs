@@ -14,7 +14,7 @@ public class UiTests
 {
     private static void Game(Action<GameServer.Server> body)
     {
-        var server = Start.Game(90);
+        var server = Start.Game(60);
         try
         {
             body(server);
@@ -43,22 +43,28 @@ public class UiTests
             Assert.Equal(Helper.ConvertIntNumberToString(DataHelper.GetResourceCount(ResourceType.Wood, 0)), Strip(resources.Wood));
             Assert.Equal(Helper.ConvertIntNumberToString(user.Money), resources.Donate);
 
-            // The server pushes pwr.upd and rss.upd on its own: ServerController dispatches each message
-            // to the listeners its plugins registered for that code (UserPlugin, CityPlugin), whose events
-            // reach the managers, User and then the panels.
-            int pushedPower = -1;
-            int pushedCity = -1;
-            Core.Server.User.PowerChanged += (v, qp) => pushedPower = v;
-            Core.Server.City.CityResourceChanged += data => pushedCity = user.CurrentCityId;
+            // The server pushes pwr.upd and rss.upd on its own. ServerController dispatches each message by
+            // its code to the listeners registered for that code, in the order they were added: first the
+            // plugin's own (UserPlugin for pwr.upd, CityPlugin for rss.upd), then the one added here. The
+            // plugins turn the messages into their events, which reach the managers, User and the panels.
+            var dispatched = new List<string>();
+            Core.Server.AddServerEventListener("pwr.upd", data => dispatched.Add("pwr.upd " + data.GetInt("v") + ", user's power " + user.Power));
+            Core.Server.AddServerEventListener("rss.upd", data => dispatched.Add("rss.upd city " + data.GetInt("cid")));
+            int pluginPower = -1;
+            int pluginWood = -1;
+            Core.Server.User.PowerChanged += (v, qp) => pluginPower = v;
+            Core.Server.City.CityResourceChanged += data => pluginWood = (int)data.Resources[ResourceType.Wood].Value;
             int wood = DataHelper.GetResourceCount(ResourceType.Wood, 0);
             Pushes.Power(server, user.Id, 12345);
             Pushes.Resource(server, user.Id, (int)ResourceType.Wood, 100000);
 
-            Assert.True(Wait(() => up.PlayerRatingValue == "12,345"), "power shown: " + up.PlayerRatingValue);
-            Assert.Equal(12345, pushedPower);
+            Assert.True(Wait(() => dispatched.Count == 2));
+            Assert.Equal(new[] { "pwr.upd 12345, user's power 12345", "rss.upd city " + user.CurrentCityId }, dispatched);
+            Assert.Equal(12345, pluginPower);
+            Assert.True(pluginWood >= wood + 100000);
             Assert.Equal(12345, user.Power);
-            Assert.True(Wait(() => DataHelper.GetResourceCount(ResourceType.Wood, 0) >= wood + 100000));
-            Assert.Equal(user.CurrentCityId, pushedCity);
+            Assert.Equal("12,345", up.PlayerRatingValue);
+            Assert.True(DataHelper.GetResourceCount(ResourceType.Wood, 0) >= wood + 100000);
             Assert.Equal(Helper.ConvertIntNumberToString(DataHelper.GetResourceCount(ResourceType.Wood, 0)), Strip(resources.Wood));
         });
     }
@@ -81,19 +87,11 @@ public class UiTests
             {
                 typeof(HelpBrowserPanel), typeof(HelpPanel), typeof(SettingsPanel), typeof(BuildingPanel), typeof(BuildingPanel),
                 typeof(BuildingPanel), typeof(BuildingPanel), typeof(BuildingPanel), typeof(BlackListPanel), typeof(BookmarksPanel),
-                typeof(FBConnectPanel), null, typeof(TasksPanel), typeof(AboutGamePanel), typeof(GoogleSignInPanel)
+                typeof(FBConnectPanel), typeof(BuildingPanel), typeof(TasksPanel), typeof(AboutGamePanel), typeof(GoogleSignInPanel)
             };
             for (int id = 0; id < panels.Length; id++)
             {
                 FindAll<MainMenuBlockItem>(PanelManager.Instance.ActivePanel)[id].ClickHandler();
-                if (panels[id] == null)
-                {
-                    // The navigator is the watchtower's panel: the city has none, so nothing opens.
-                    Start.Run(0.3);
-                    Assert.Same(menu, PanelManager.Instance.ActivePanel);
-                    Assert.Equal(1, PanelManager.Instance.PanelCount);
-                    continue;
-                }
                 Assert.True(Wait(() => PanelManager.Instance.ActivePanel.GetType() == panels[id] && !PanelManager.Instance.IsPanelOpening),
                     "tile " + id + " opened " + PanelManager.Instance.ActivePanel);
                 Assert.Equal(2, PanelManager.Instance.PanelCount);
@@ -136,11 +134,19 @@ public class UiTests
             Assert.True(Wait(() => bar.alpha == 1f));
             Assert.True(scroll.ScrollAbsolutePosition > 0);
 
-            // Dragging far past either end stops at that end.
-            list.OnDrag(new UnityEngine.Vector2(0, 100000));
-            Assert.True(Wait(() => scroll.ScrollAbsolutePosition == scroll.MaxScrollAbsolutePosition));
-            list.OnDrag(new UnityEngine.Vector2(0, -100000));
-            Assert.True(Wait(() => scroll.ScrollAbsolutePosition == 0));
+            // Dragging on past either end stops at that end.
+            for (int i = 0; i < 20; i++)
+            {
+                list.OnDrag(new UnityEngine.Vector2(0, 100));
+                Start.Run(0.05);
+            }
+            Assert.True(Wait(() => scroll.ScrollAbsolutePosition == scroll.MaxScrollAbsolutePosition), scroll.ScrollAbsolutePosition + " of " + scroll.MaxScrollAbsolutePosition);
+            for (int i = 0; i < 20; i++)
+            {
+                list.OnDrag(new UnityEngine.Vector2(0, -100));
+                Start.Run(0.05);
+            }
+            Assert.True(Wait(() => scroll.ScrollAbsolutePosition == 0), scroll.ScrollAbsolutePosition + " of " + scroll.MaxScrollAbsolutePosition);
         });
     }
 
@@ -232,6 +238,28 @@ public class UiTests
             Assert.False(waiting.Visible);
             Assert.Equal(new[] { 4 }, Pushes.Ratings(server, user.Id));
             Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+        });
+    }
+
+    [Fact]
+    public void CommandSentWhileAnotherWaitsGoesOutAfterTheReply()
+    {
+        Game(server =>
+        {
+            var waits = new List<string>();
+            BasePlugin.Waiting += (command, type, error) => waits.Add(command + " " + type);
+            Pushes.RateUsRequest(server, Core.Game.User.Id, 3);
+            var content = Find<RateUsContent>(Opened<RateUsDialog>());
+            content.StarClick(5);
+            content.RateClick();
+            // A second awaited command queues behind the first and is sent once its reply is in.
+            Core.Server.BlackList.AddBlackuser(1001, "Sigrid", string.Empty, string.Empty);
+            Assert.Equal("act.rtu", BasePlugin.WaitingCommand);
+
+            Assert.True(Wait(() => Core.Game.User.BlacklistUsers.ContainsKey(1001) && !BasePlugin.IsWaitCommand));
+            Assert.Equal(new[] { "act.rtu Start", "act.rtu Stop", "act.bla Start", "act.bla Stop" }, waits);
+            Assert.False(Ngui.gui.Waiting.Visible);
+            Assert.Equal(new[] { 5 }, Pushes.Ratings(server, Core.Game.User.Id));
         });
     }
 

@@ -1,8 +1,9 @@
 // Plain stand-in for the game's server: alliances (client's AlliancePlugin). Alliances, members, requests,
 // wall, help requests, dignities, wonder defenders and the alliance market live in memory. Two alliances
 // and three other users are made on first use: "Northmen" [NRD] (closed, led by Bjorn), "Ravens" [RVN]
-// (open, led by Astrid, who holds a help request and a wonder defender, and invites each new user), and
-// Erik, in no alliance, who asks to join each alliance made.
+// (open, led by Astrid, who holds a help request, a battle mail and the wonder's defender, and invites each
+// new user), and Erik, in no alliance, who asks to join each alliance made. Errors are act.err with the
+// client's UserError / CommonError ids.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -71,7 +72,8 @@ namespace GameServer
         /// </summary>
         private const int HelpPoints = 100;
         /// <summary>
-        /// Money price of renaming the alliance or changing its crest (the dictionary's items 14 and 39).
+        /// Money price of renaming the alliance or changing its crest (the dictionary's items 14 and 39,
+        /// either of which is taken instead when "m" is 0).
         /// </summary>
         private const int ChangePrice = 50;
         /// <summary>
@@ -127,14 +129,14 @@ namespace GameServer
             a.On("act.rba", a.AllianceRequests);
             a.On("act.rta", a.UserRequests);
             a.On("act.asr", a.SendRequest);
-            a.On("act.ran", c => a.CloseRequest(c, true, false));
+            a.On("act.ran", c => a.CloseRequest(c, true, true));
             a.On("act.arc", a.AcceptMember);
             a.On("act.ard", c => a.CloseRequest(c, false, true));
             a.On("act.alv", a.Leave);
             a.On("act.aru", a.Invite);
             a.On("act.arn", c => a.CloseRequest(c, false, false));
             a.On("act.rac", a.ConfirmInvitation);
-            a.On("act.rbc", c => a.CloseRequest(c, true, true));
+            a.On("act.rbc", c => a.CloseRequest(c, true, false));
             a.On("act.afa", a.RemoveMember);
             a.On("act.ars", a.ChangeRole);
             a.On("act.ald", a.ChangeLeader);
@@ -261,11 +263,6 @@ namespace GameServer
             return _memberOf.TryGetValue(u.Id, out al) ? al : null;
         }
 
-        private int Role(UserState u)
-        {
-            var al = Of(u);
-            return al == null ? 0 : al.Roles[u.Id];
-        }
 
         /// <summary>
         /// The user's alliance; UserError.AllianceMember (136) when none.

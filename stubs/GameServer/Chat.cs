@@ -1,6 +1,7 @@
 // Plain stand-in for the game's server: chat (client's ChatPlugin). The server keeps the last messages of
 // the public room (ChatRoomType.Public, 1), starting with a greeting from the neighbour, and sends them to
-// a user who logs in. A message is added to its room's history and sent back to its sender.
+// a user who logs in. A message is added to its room's history and sent back to its sender; a user's
+// change of name is told with cht.upd.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -42,6 +43,28 @@ namespace GameServer
                 }
                 c.Events.Add(o);
             });
+        }
+
+        /// <summary>
+        /// After a change of name: the user's messages in the history take it, and cht.upd tells the client.
+        /// </summary>
+        public static void Renamed(Context c)
+        {
+            List<JsonObject> history;
+            if (Histories.TryGetValue(c.Server, out history))
+            {
+                lock (history)
+                {
+                    foreach (var o in history)
+                    {
+                        if (Context.ToInt(o["uid"]) == c.User.Id)
+                            o["fn"] = c.User.Name;
+                    }
+                }
+            }
+            var e = c.Send("cht.upd");
+            e["uid"] = c.User.Id;
+            e["fn"] = c.User.Name;
         }
 
         private static JsonObject Message(UserState u, int room, string text)

@@ -49,10 +49,18 @@ namespace GameServer
                 ["t"] = Math.Max(0, (end - now).TotalSeconds), ["s"] = CompetitionSeconds,
                 ["cap"] = new JsonArray(new JsonObject { ["l"] = "en", ["t"] = "Solo competition" }),
                 ["dsc"] = new JsonArray(new JsonObject { ["l"] = "en", ["t"] = "Collect points" }),
-                ["pnt"] = new JsonArray(new JsonObject { ["pid"] = 1, ["v"] = 100, ["prs"] = new JsonArray(new JsonObject { ["pid"] = 2, ["v"] = 10 }) }),
+                ["pnt"] = new JsonArray(CheckPoint(1, 100), CheckPoint(2, 500), CheckPoint(3, 1000)),
                 ["rul"] = new JsonArray(new JsonObject { ["rid"] = 1, ["v"] = 1 }),
                 ["win"] = new JsonArray(new JsonObject { ["f"] = 1, ["to"] = 1, ["prs"] = new JsonArray(new JsonObject { ["pid"] = 2, ["v"] = 100 }) })
             };
+        }
+
+        /// <summary>
+        /// A check point of the competition (the client shows three, 1 to 3): points to reach and its money.
+        /// </summary>
+        private static JsonObject CheckPoint(int id, int points)
+        {
+            return new JsonObject { ["pid"] = id, ["v"] = points, ["prs"] = new JsonArray(new JsonObject { ["pid"] = 2, ["v"] = id * 10 }) };
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace GameServer
         public static void Register(Server s)
         {
             s.StateWriters.Add((u, now, events) => events.Add(Counters("mlc.add", s, u)));
-            s.On("act.mls", c => Send(c));
+            s.On("act.mls", Send);
             s.On("act.mpi", List);
             s.On("act.mpl", LoadDialog);
             s.On("act.mps", LoadUserDialog);
@@ -52,14 +52,12 @@ namespace GameServer
 
         public static MailBox Box(Server s, UserState u)
         {
-            MailBox box;
-            if (!Boxes.TryGetValue(u, out box))
+            return Boxes.GetValue(u, owner =>
             {
-                box = new MailBox();
-                Boxes.Add(u, box);
-                Seed(s, u, box);
-            }
-            return box;
+                var box = new MailBox();
+                Seed(s, owner, box);
+                return box;
+            });
         }
 
         private static JsonObject Party(UserState u, int units)

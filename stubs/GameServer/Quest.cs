@@ -1,15 +1,30 @@
-// Plain stand-in for the game's server: closed quests, "qsd" [ { "qid" } ] (client's QuestPlugin). Which
-// quests are complete is no part of this stand-in: a quest closes when the client asks.
+// Plain stand-in for the game's server: completed quests "qsc" and closed quests "qsd" [ { "qid" } ] (client's
+// QuestPlugin), and the quests' statistics (bit.qps), only taken note of. Which quests are complete is no
+// part of this stand-in: the first quest (1) is reported complete at login so that its award can be
+// taken; any quest closes when the client asks, and the first quest's close gives its presents.
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
 namespace GameServer
 {
     internal static class QuestHandlers
     {
+        /// <summary>
+        /// Quest reported complete while it is not closed.
+        /// </summary>
+        public const int CompleteQuest = 1;
+
+        /// <summary>
+        /// Its presents, as in the client's dictionary: 500 of resource 1 (the experience is left out).
+        /// </summary>
+        private static readonly Dictionary<int, int> CompleteQuestPresents = new Dictionary<int, int> { { 1, 500 } };
+
         public static void Register(Server s)
         {
             s.StateWriters.Add((u, now, events) =>
             {
+                if (!u.ClosedQuests.Contains(CompleteQuest))
+                    events.Add(new JsonObject { ["e"] = "qsc.add", ["qsc"] = new JsonArray(new JsonObject { ["qid"] = CompleteQuest }) });
                 if (u.ClosedQuests.Count == 0)
                     return;
                 var list = new JsonArray();
@@ -19,11 +34,14 @@ namespace GameServer
             });
             s.On("act.qsc", Close);
             s.On("act.cqs", Close);
+            s.On("bit.qps", c => { });
         }
 
         private static void Close(Context c)
         {
             int id = c.Int("qid");
+            if (id == CompleteQuest && !c.User.ClosedQuests.Contains(id))
+                c.User.Pay(CompleteQuestPresents, c.Events, -1);
             c.User.ClosedQuests.Add(id);
             c.Send("qsc.del")["qsc"] = new JsonArray(new JsonObject { ["qid"] = id });
             c.Send("qsd.add")["qsd"] = new JsonArray(new JsonObject { ["qid"] = id });

@@ -1,6 +1,7 @@
 // Plain stand-in for the game's server: the wounded units of the hospital (lzr) and their recovery queue
 // (lrr) (client's RecoveryPlugin). Wounded are { "uid": UnitId, "c": count }; a queue entry is { "lkk",
-// "unt": [wounded healed], "t", "s" }. Healed units go back to the city's units (unt).
+// "unt": [wounded healed], "t", "s" }. Healed units go back to the city's units (unt). A city heals one group
+// at a time, and its queue key is the city's id: the client looks the entry up by either.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -18,10 +19,10 @@ namespace GameServer
         private static readonly int[][] StartWounded = { new[] { 1, 5 } };
 
         /// <summary>
-        /// Price of healing one unit in food, as the dictionary's "lazaretCosts"; seconds per unit.
+        /// Price of healing one unit in food and seconds per unit, as the dictionary's "lazaretCosts".
         /// </summary>
         private const int FoodPerUnit = 10;
-        private const double SecondsPerUnit = 1;
+        private const double SecondsPerUnit = 5;
 
         private static readonly ConditionalWeakTable<UserState, Dictionary<int, int>> Wounded = new ConditionalWeakTable<UserState, Dictionary<int, int>>();
 
@@ -143,7 +144,7 @@ namespace GameServer
                 return;
             }
             var job = c.User.AddJob(Recover, SecondsPerUnit * total, cost);
-            job.Fields = new JsonObject { ["lkk"] = job.Key, ["unt"] = units };
+            job.Fields = new JsonObject { ["lkk"] = UserState.CityId, ["unt"] = units };
             c.Events.Add(UserState.Event("lrr.add", "lrr", job.ToJson(job.Start)));
         }
 
@@ -159,7 +160,7 @@ namespace GameServer
         /// </summary>
         private static void SpeedUp(Context c)
         {
-            var job = c.User.FindJob(Recover, c.Int("lkk"));
+            var job = c.User.Jobs.Find(j => j.Kind == Recover && j.Int("lkk") == c.Int("lkk"));
             if (job == null)
                 return;
             if (!BuildingHandlers.PaySpeedUp(c))
@@ -169,15 +170,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Ends the recovery: its units are wounded again and its price is given back.
+        /// Ends the recovery: its units are wounded again; the price is not given back (the client's dialog
+        /// warns so).
         /// </summary>
         private static void Cancel(Context c)
         {
-            var job = c.User.FindJob(Recover, c.Int("lkk"));
+            var job = c.User.Jobs.Find(j => j.Kind == Recover && j.Int("lkk") == c.Int("lkk"));
             if (job == null)
                 return;
             c.User.Jobs.Remove(job);
-            c.User.Pay(job.Paid, c.Events, -1);
             foreach (var node in (JsonArray)job.Fields["unt"])
             {
                 int id = Context.ToInt(node["uid"]);

@@ -46,6 +46,7 @@ namespace GameServer
                 return;
             c.User.Name = c.Str("fn") ?? c.User.Name;
             c.Events.Add(c.User.ProfileEvent());
+            ChatHandlers.Renamed(c);
         }
 
         private static void ChangeAvatar(Context c)
