@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// Part shop: item shop, boosts, bank, VIP and roulette, from the program's start through the panels'
@@ -9,50 +10,6 @@ using Xunit;
 /// </summary>
 public class ShopTests
 {
-    /// <summary>
-    /// Starts the game, runs the test and stops the server.
-    /// </summary>
-    private static void Play(Action test)
-    {
-        var server = Start.Game();
-        try
-        {
-            test();
-        }
-        finally
-        {
-            PanelManager.CloseAll();
-            server.Stop();
-        }
-    }
-
-    /// <summary>
-    /// Every control of type T in the tree under root (root included) that matches.
-    /// </summary>
-    private static void FindAll<T>(DynamicControl root, Func<T, bool> match, List<T> found) where T : DynamicControl
-    {
-        if (root is T t && match(t))
-            found.Add(t);
-        for (int i = 0; root.GetChild(i) != null; i++)
-            FindAll(root.GetChild(i), match, found);
-    }
-
-    /// <summary>
-    /// Runs frames until the active panel is open and holds a T that matches, and returns the first one.
-    /// </summary>
-    private static T Open<T>(Func<T, bool> match = null) where T : DynamicControl
-    {
-        var found = new List<T>();
-        Assert.True(Start.Until(() =>
-        {
-            found.Clear();
-            if (PanelManager.Instance.ActivePanel != null && !PanelManager.Instance.IsPanelOpening)
-                FindAll(PanelManager.Instance.ActivePanel, match ?? (c => true), found);
-            return found.Count > 0;
-        }, 5), typeof(T).Name + " not shown");
-        return found[0];
-    }
-
     private static int ItemCount(int id)
     {
         var item = DataHelper.GetUserItem(id);

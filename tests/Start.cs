@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -81,5 +82,49 @@ public static class Start
     public static void Run(double seconds)
     {
         Until(() => false, seconds);
+    }
+
+    /// <summary>
+    /// Starts the game, runs the test and stops the server.
+    /// </summary>
+    public static void Play(Action test)
+    {
+        var server = Start.Game();
+        try
+        {
+            test();
+        }
+        finally
+        {
+            PanelManager.CloseAll();
+            server.Stop();
+        }
+    }
+
+    /// <summary>
+    /// Every control of type T in the tree under root (root included) that matches.
+    /// </summary>
+    public static void FindAll<T>(DynamicControl root, Func<T, bool> match, List<T> found) where T : DynamicControl
+    {
+        if (root is T t && match(t))
+            found.Add(t);
+        for (int i = 0; root.GetChild(i) != null; i++)
+            FindAll(root.GetChild(i), match, found);
+    }
+
+    /// <summary>
+    /// Runs frames until the active panel is open and holds a T that matches, and returns the first one.
+    /// </summary>
+    public static T Open<T>(Func<T, bool> match = null) where T : DynamicControl
+    {
+        var found = new List<T>();
+        Assert.True(Start.Until(() =>
+        {
+            found.Clear();
+            if (PanelManager.Instance.ActivePanel != null && !PanelManager.Instance.IsPanelOpening)
+                FindAll(PanelManager.Instance.ActivePanel, match ?? (c => true), found);
+            return found.Count > 0;
+        }, 5), typeof(T).Name + " not shown");
+        return found[0];
     }
 }
