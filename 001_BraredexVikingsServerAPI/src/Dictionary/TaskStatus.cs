@@ -19,8 +19,8 @@ Completed = 3,
 Closed = 4,
 // Names the client uses, added after the existing values: an alias shares the value of
 // the member it names, a new name takes a value after the highest existing one.
-Available = 5,
-Enqueued = 6,
+Available = Inactive,
+Enqueued = Active,
 Complete = Completed,
 InActive = Inactive,
 InProgress = Active,
