@@ -1,98 +1,13 @@
-using EZData;
 using static Language;
 
 /// <summary>
-/// "Show more" row for mail lists, switching between a button text and a loading text through
-/// IsWaiting.
+/// "Show more" row for mail lists: the clan lists' row with the mail's button text.
 /// </summary>
-public class MailLoadMore : DynamicControl
+public class MailLoadMore : AllianceLoadMoreControl
 {
-	private readonly Property<bool> _privateIsWaitingProperty = new Property<bool>();
-
-	private readonly Property<string> _privateShowMoreTextProperty = new Property<string>();
-
-	private readonly Property<string> _privateLoadingTextProperty = new Property<string>();
-
-	public Property<bool> IsWaitingProperty
-	{
-		get
-		{
-			return _privateIsWaitingProperty;
-		}
-	}
-
-	public bool IsWaiting
-	{
-		get
-		{
-			return IsWaitingProperty.GetValue();
-		}
-		set
-		{
-			IsWaitingProperty.SetValue(value);
-		}
-	}
-
-	public Property<string> ShowMoreTextProperty
-	{
-		get
-		{
-			return _privateShowMoreTextProperty;
-		}
-	}
-
-	public string ShowMoreText
-	{
-		get
-		{
-			return ShowMoreTextProperty.GetValue();
-		}
-		set
-		{
-			ShowMoreTextProperty.SetValue(value);
-		}
-	}
-
-	public Property<string> LoadingTextProperty
-	{
-		get
-		{
-			return _privateLoadingTextProperty;
-		}
-	}
-
-	public string LoadingText
-	{
-		get
-		{
-			return LoadingTextProperty.GetValue();
-		}
-		set
-		{
-			LoadingTextProperty.SetValue(value);
-		}
-	}
-
-	public event EmptyHandler Clicked;
-
-	public MailLoadMore()
-		: base("Mail/Common/LoadMoreBlock")
-	{
-	}
-
-	public void Click()
-	{
-		// Does nothing when no one subscribed.
-		if (this.Clicked != null)
-		{
-			this.Clicked();
-		}
-	}
-
 	protected override void CreateControls()
 	{
 		base.CreateControls();
 		ShowMoreText = Mail_Dialog.ShowFullList;
-		LoadingText = Mail_Dialog.LoadingMessages;
 	}
 }
