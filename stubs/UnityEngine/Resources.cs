@@ -92,18 +92,92 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>{"components": ["UIPanel", …], "children": {"content": {…}, …}}; every part may be left out.</summary>
+        /// <summary>{"components": ["UIPanel", …], "fields": {"UIPanel.depth": 2, "Control.m_Label": "@content/label", …},
+        /// "children": {"content": {…}, …}}; every part may be left out. A field's value is set as the prefab's editor
+        /// sets it: a plain value, or "@path" for the object at that path below the view's root ("@" the root itself),
+        /// given to the field as the GameObject, its Transform or its component of the field's type; a list takes many.</summary>
         private static GameObject BuildView(JsonElement view, string name, Transform parent)
+        {
+            List<KeyValuePair<GameObject, JsonElement>> fields = new List<KeyValuePair<GameObject, JsonElement>>();
+            GameObject root = BuildView(view, name, parent, fields);
+            foreach (KeyValuePair<GameObject, JsonElement> pair in fields)
+            {
+                foreach (JsonProperty field in pair.Value.EnumerateObject())
+                {
+                    int dot = field.Name.LastIndexOf('.');
+                    string typeName = field.Name.Substring(0, dot), member = field.Name.Substring(dot + 1);
+                    Component target = Array.Find(pair.Key.GetComponents<Component>(), c => c.GetType().Name == typeName || c.GetType().FullName == typeName)
+                        ?? throw new InvalidOperationException("No component " + typeName + " on " + pair.Key.name);
+                    SetMember(target, member, field.Value, root);
+                }
+            }
+            return root;
+        }
+
+        private static GameObject BuildView(JsonElement view, string name, Transform parent, List<KeyValuePair<GameObject, JsonElement>> fields)
         {
             GameObject go = new GameObject(name, true);
             go.transform.parent = parent;
             if (view.TryGetProperty("components", out JsonElement components))
                 foreach (JsonElement component in components.EnumerateArray())
                     go.AddComponent(FindType(component.GetString()));
+            if (view.TryGetProperty("fields", out JsonElement values))
+                fields.Add(new KeyValuePair<GameObject, JsonElement>(go, values));
             if (view.TryGetProperty("children", out JsonElement children))
                 foreach (JsonProperty child in children.EnumerateObject())
-                    BuildView(child.Value, child.Name, go.transform);
+                    BuildView(child.Value, child.Name, go.transform, fields);
             return go;
+        }
+
+        private const System.Reflection.BindingFlags Members = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+        private static readonly JsonSerializerOptions s_Values = new JsonSerializerOptions { IncludeFields = true, Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } };
+
+        private static void SetMember(Component target, string member, JsonElement value, GameObject root)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                System.Reflection.FieldInfo field = t.GetField(member, Members | System.Reflection.BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    field.SetValue(target, ViewValue(value, field.FieldType, root));
+                    return;
+                }
+                System.Reflection.PropertyInfo property = t.GetProperty(member, Members | System.Reflection.BindingFlags.DeclaredOnly);
+                if (property != null && property.CanWrite)
+                {
+                    property.SetValue(target, ViewValue(value, property.PropertyType, root));
+                    return;
+                }
+            }
+            throw new InvalidOperationException("No field " + member + " on " + target.GetType().Name);
+        }
+
+        private static object ViewValue(JsonElement value, Type type, GameObject root)
+        {
+            if (value.ValueKind == JsonValueKind.Array && type != typeof(string))
+            {
+                bool isArray = type.IsArray;
+                Type item = isArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(item));
+                foreach (JsonElement element in value.EnumerateArray())
+                    list.Add(ViewValue(element, item, root));
+                if (!isArray)
+                    return list;
+                Array array = Array.CreateInstance(item, list.Count);
+                list.CopyTo(array, 0);
+                return array;
+            }
+            if (value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type) && value.GetString().StartsWith("@"))
+            {
+                string path = value.GetString().Substring(1);
+                Transform at = path.Length == 0 ? root.transform : root.transform.Find(path);
+                if ((object)at == null)
+                    throw new InvalidOperationException("No object " + path + " in " + root.name);
+                if (type == typeof(GameObject))
+                    return at.gameObject;
+                return at.GetComponent(type) ?? throw new InvalidOperationException("No " + type.Name + " on " + path);
+            }
+            return JsonSerializer.Deserialize(value.GetRawText(), type, s_Values);
         }
 
         private static Type FindType(string name)
