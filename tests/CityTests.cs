@@ -268,7 +268,9 @@ public class CityTests
     {
         Game(() =>
         {
-            var town = Find<TownInfoBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[1], 1)));
+            var panel = Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[1], 1));
+            TownInfoBlock town = null;
+            Assert.True(Wait(() => (town = Find<TownInfoBlock>(panel)) != null));
             Assert.Equal("Asgard", town.TownName);
             town.ChangeNameClick();
             var block = Find<ChangeTownNameBlock>(Opened("ChangeTownNamePanel"));
@@ -301,18 +303,57 @@ public class CityTests
         });
     }
 
+    /// <summary>
+    /// An empty place of the world map clicked: the location dialog with its block for moving the city there.
+    /// </summary>
+    private static WorldCityEmptyDescriptionBlock MoveBlock(Point place)
+    {
+        PanelManager.CloseAll();
+        Core.Game.KingdomManager.LocationClicked(place);
+        var block = Find<WorldCityEmptyDescriptionBlock>(Opened<WorldLocationDialog>());
+        Assert.NotNull(block);
+        return block;
+    }
+
     [Fact]
-    public void MoveTheCityForGoldOrToAnotherKingdom()
+    public void MoveTheCityToAnEmptyPlaceOfTheWorldMap()
     {
         Game(() =>
         {
-            int money = Core.Game.User.Money;
-            Core.Server.City.ReplaceCity(City.Id, 130, 250, true);
-            Assert.True(Wait(() => City.Point.X == 130 && City.Point.Y == 250));
-            Assert.Equal(money - 100, Core.Game.User.Money);
+            // The map's configs, as the world view preloads them before it shows a kingdom.
+            Core.Game.StartCoroutine(KingdomHelper.PreloadResources());
+            Assert.True(Wait(() => KingdomHelper.preloadedConfigs.ContainsKey(KingdomHelper.CONFIGS_PREFIX + "1")));
 
-            Core.Server.City.ReplaceKingdomCity(City.Id, 10, 20, 2);
-            Assert.True(Wait(() => City.Point.X == 10 && City.KingdomId == 2));
+            // The newcomer's move item comes first: the move into the kingdom of the place.
+            var block = MoveBlock(new Point(130, 250, 1));
+            Assert.Equal(Language.ItemsOfResourseReplenishment_Dialog.PlayerHas + " x1", block.Count);
+            block.Use();
+            Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
+            Assert.True(Wait(() => City.Point.X == 130 && City.Point.Y == 250 && City.KingdomId == 1));
+            Assert.Null(DataHelper.GetUserItem(ItemType.CityMovingNoobie));
+
+            // Then the city move item.
+            block = MoveBlock(new Point(132, 252, 1));
+            Assert.True(block.hasItem);
+            block.Use();
+            Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
+            Assert.True(Wait(() => City.Point.X == 132 && City.Point.Y == 252));
+            Assert.Null(DataHelper.GetUserItem(ItemType.CityMoving));
+
+            // Without items, for gold: too little gold is refused with the way to the bank, enough is taken.
+            block = MoveBlock(new Point(134, 254, 1));
+            Assert.False(block.hasItem);
+            int money = Core.Game.User.Money;
+            Core.Game.User.Money = 50;
+            block.BuyAndUse();
+            Assert.Contains(Language.Message.ImpossibleToPerformActionNotEnoughGoldGoToBankToBuyGold,
+                Find<AlertContentElements>(Opened<AlertDialog>()).InformationText);
+            PanelManager.Back();
+            Core.Game.User.Money = money;
+            block.BuyAndUse();
+            Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
+            Assert.True(Wait(() => City.Point.X == 134 && City.Point.Y == 254));
+            Assert.Equal(money - DataHelper.GetItemInfo(ItemType.CityMoving).RealMoney, Core.Game.User.Money);
         });
     }
 
@@ -332,6 +373,14 @@ public class CityTests
         var item = FindAll<BarrackUnitListItem>(list)[Core.Game.Dictionary.Units.Keys.ToList().IndexOf(id)];
         item.ItemClick();
         return Opened<UnitPanel>();
+    }
+
+    /// <summary>
+    /// The no-food message of the barracks' forces tab.
+    /// </summary>
+    private static BarrackNoFoodMessageBlock NoFoodMessage()
+    {
+        return Find<BarrackNoFoodMessageBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[6], 1)));
     }
 
     private static System.Collections.Generic.List<T> FindAll<T>(DynamicControl control) where T : DynamicControl
@@ -387,15 +436,28 @@ public class CityTests
             Assert.True(Wait(() => City.UnitsQueue.Count == 0 && Units(UnitId.Warrior1) == 25));
             PanelManager.CloseAll();
 
-            // 3 dismissed through the confirmation dialog.
+            // 35 units eat 1,260 food an hour, more than the farm's 1,200: the forces tab warns of it.
+            var noFood = NoFoodMessage();
+            Assert.True(Wait(() => noFood.Visible));
+            Assert.Equal(Language.Barracks_Dialog.NotEnoughFood, noFood.Text);
+            Assert.Equal(1260, DataHelper.GetResource(ResourceType.Food).UnitsGainHour);
+            PanelManager.CloseAll();
+
+            // 3 dismissed through the confirmation dialog: 32 eat less than the farm makes, no warning.
             var remove = Find<BarrackRemoveUnitBlock>(OpenUnit(UnitId.Warrior1));
             remove.SelectedUnitsNumber = 3;
             remove.ImproveClick();
             Find<BarrackRemoveControl>(Opened<BarrackRemoveDialog>()).SpeedUpClick();
             Assert.True(Wait(() => Units(UnitId.Warrior1) == 22));
+            PanelManager.CloseAll();
+            noFood = NoFoodMessage();
+            Assert.True(Wait(() => !noFood.Visible));
         });
     }
 
+    /// <summary>
+    /// No control of the client calls UnitPlugin.Hide or Unhide: the plugin's calls, as the units manager hears them.
+    /// </summary>
     [Fact]
     public void HideUnitsAndShowThemAgain()
     {
@@ -451,7 +513,7 @@ public class CityTests
             Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
             Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 0 && Wounded(UnitId.Warrior1) == 2));
 
-            // Dismissed.
+            // Dismissed (no control calls RecoveryPlugin.RemoveUnit: the plugin's call).
             Core.Server.Recovery.RemoveUnit(City.Id, UnitId.Warrior1);
             Assert.True(Wait(() => Wounded(UnitId.Warrior1) == 0));
         });
@@ -503,6 +565,14 @@ public class CityTests
             Assert.Equal("20,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.Capacity));
             Assert.Equal(Helper.FormatNumberWithSeparator(DataHelper.GetResource(ResourceType.Wood).Value, 0, ","),
                 value(Language.Stronghold_Statistics_AnyResourse_Screen.InStock));
+
+            // Back to the list, then the food's page: the farm's 1,200 an hour, less the 1,080 the 30 units eat.
+            Assert.True(statistics.Back());
+            FindAll<TownResourceStatisticsItem>(statistics)[0].Click();
+            rows = FindAll<DetailTownStatisticsItem>(statistics);
+            Assert.Equal("1,200", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
+            Assert.Equal("[ff0000]-1,080[-]", value(Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy));
+            Assert.Equal("120", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourIncludingConsumption));
         });
     }
 

@@ -154,15 +154,15 @@ public class HeroTests
             OpenResearch(ResearchType.Construction).ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 1));
 
-            // A second start is refused while one runs: the "in progress" alert, nothing sent.
+            // A second start while one runs is held: the "in progress" dialog offers the second researcher.
             OpenResearch(ResearchType.Food).ImproveClick();
-            Open<AlertContentElements>();
+            var hire = Open<HireSecondResearcherBlock>();
+            Assert.IsType<ResearchIsInProcessDialog>(PanelManager.Instance.ActivePanel);
             Start.Run(0.5);
             Assert.Single(user.ResearchQueue);
-            PanelManager.Back();
 
-            // The hire block's button opens the second researcher's items; using the item starts its boost.
-            new HireSecondResearcherBlock().OnHireClick();
+            // Its hire button opens the second researcher's items; using the item starts its boost.
+            hire.OnHireClick();
             Assert.True(Waits(() => PanelManager.Instance.ActivePanel is HireSecondResearcherPanel));
             Open<ResourceItem>().Use();
             Assert.True(Waits(() => user.Boosts.ContainsKey(BoostType.ResearchFasterAndMoreProgress)));
@@ -170,6 +170,11 @@ public class HeroTests
 
             OpenResearch(ResearchType.Food).ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 2));
+            // Two researchers at work: a third start is held again.
+            OpenResearch(ResearchType.Wood).ImproveClick();
+            Open<HireSecondResearcherBlock>();
+            Start.Run(0.5);
+            Assert.Equal(2, user.ResearchQueue.Count);
         });
     }
 
@@ -252,8 +257,10 @@ public class HeroTests
             Assert.False(block.CanLearn);
             Assert.Equal("0", block.PointsPriceText);
 
-            // The skills reset item's confirmation (item shop) sends this; the server takes the item.
-            Core.Server.Hero.ResetSkills(user.CurrentCityId, false);
+            // The skills reset item, used from the item shop, asks first; the server takes the item.
+            PanelManager.OpenItemShop(ItemType.HeroSkillsReset);
+            Start.Open<BaseItem>(c => c.Item != null && c.Item.Id == 4).Use();
+            Open<AlertContentElements>().YesClick();
             Assert.True(Waits(() => user.CurrentCity.Hero.FreePoints == 1));
             Assert.Empty(user.CurrentCity.Hero.Skills);
             Assert.False(user.Items.ContainsKey(4));
@@ -331,16 +338,40 @@ public class HeroTests
         });
     }
 
+    /// <summary>
+    /// The tile of a material on the forge's materials (combine) tab, found by its coloured name.
+    /// </summary>
+    private static MaterialTile Tile(MaterialType type, string colour)
+    {
+        return Start.Open<MaterialTile>(t => t.Name == colour + Language.Materials.Name[(int)type] + colour);
+    }
+
     [Fact]
     public void CombineFourMaterialsIntoOneOfTheNextClass()
     {
         Play(() =>
         {
             var user = Core.Game.User;
-            Assert.True(Core.Game.CraftManager.CraftMaterial(MaterialType.Material1, MaterialClassType.Quality2, 2));
+            PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Forge, user.CurrentCityId), 1);
+            var block = Open<CombinationBlock>();
+            Tile(MaterialType.Material1, "[7d7d7d]").MaterialClick();
+            Assert.True(block.CombineEnabled);
+            Assert.Equal("x4", block.InputMaterialCountText);
+
+            block.CombineClick();
             Assert.True(Waits(() => user.Materials[MaterialType.Material1].Classes.ContainsKey(MaterialClassType.Quality2)));
-            Assert.Equal(2, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality2]);
-            Assert.False(user.Materials[MaterialType.Material1].Classes.ContainsKey(MaterialClassType.Quality1));
+            Assert.Equal(1, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality2]);
+            Assert.Equal(4, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+            Assert.False(block.CombineEnabled);
+            Assert.Equal("[FFF5BB]" + Language.Materials.Name[(int)MaterialType.Material1] + "[FFF5BB] [ffffff](" + Language.Forge_Dialog.Material_Types[2] + ")[ffffff]", block.ResultText);
+
+            // One of the new class is too few to combine: the block offers the materials' info instead.
+            Tile(MaterialType.Material1, "[ffffff]").MaterialClick();
+            Assert.Equal(Language.Forge_Dialog.NotEnoughMaterialsBuySome, block.ErrorText);
+            block.CombineClick();
+            Assert.True(Waits(() => PanelManager.Instance.ActivePanel is MaterialInfoPanel));
+            Start.Run(0.5);
+            Assert.Equal(1, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality2]);
         });
     }
 
@@ -376,13 +407,24 @@ public class HeroTests
         {
             var user = Core.Game.User;
             int gold = DataHelper.GetResourceCount(ResourceType.Gold);
-            Assert.True(Core.Game.CraftManager.CraftArmor(1, 0, ObtainType.Virtual, Materials(MaterialType.Material1, MaterialClassType.Quality1, 2)));
+            // The forge's craft screen of the sword fills its material slot with the best class owned.
+            PanelManager.OpenCraftArmorPanel(Core.Game.Dictionary.Armors[1]);
+            var block = Open<CraftArmorImproveBlock>();
+            var slots = Find<CraftArmorSelectMaterialBlock>(PanelManager.Instance.ActivePanel);
+            Assert.Equal(MaterialClassType.Quality1, slots.EnabledMaterials[MaterialSlot.One].ClassType);
+            Assert.False(slots.EnabledMaterials[MaterialSlot.There].Enabled);
+            block.ImproveClick();
             Assert.True(Waits(() => user.CraftQueue.Count == 1));
             Assert.Equal(gold - 500, DataHelper.GetResourceCount(ResourceType.Gold));
-            Assert.Equal(6, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+            // Each listed craft material counts one (DictionaryInfo.MaterialSimplePrice): one Material1 taken.
+            Assert.Equal(7, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
 
-            int key = user.CraftQueue.Keys.First();
-            PanelManager.ShowCraftSpeedup(key);
+            Assert.NotNull(Find<CraftProgressLayer>(PanelManager.Instance.ActivePanel));
+
+            // One craft at a time: a second craft asks to speed up the running one instead, and its "yes"
+            // opens the speed-up items.
+            block.ImproveClick();
+            Open<AlertContentElements>().YesClick();
             var item = Open<ResourceItem>();
             Assert.IsType<CraftSpeedupPanel>(PanelManager.Instance.ActivePanel);
             item.Use();
@@ -410,8 +452,10 @@ public class HeroTests
 
             Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Virtual, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
             Assert.True(Waits(() => user.CraftQueue.Count == 1));
-            // As the progress's free finish (FreeBoostClick) sends it.
-            Core.Server.Craft.CompleteCraft(user.CurrentCityId, user.CraftQueue.Keys.First());
+            // Under the free speed-up time the category's progress offers the free finish.
+            var progress = Open<CraftItemsCategoryProgress>();
+            Assert.True(Waits(() => progress.FreeBoostEnabled));
+            progress.FreeBoostClick();
             Assert.True(Waits(() => user.CraftQueue.Count == 0));
             Assert.Equal(2, user.Armor.Count);
         });

@@ -67,7 +67,9 @@ public class QuestTests
             Core.Server.Task.Activate(1, TaskClass.Simple);
             Assert.True(Start.Until(() => user.Tasks[1].Status == TaskStatus.Active, 5));
 
-            Core.Server.Task.Activate(2, TaskClass.Simple);
+            PanelManager.OpenTasksPanel();
+            // The second task's block, beside the running one: its activation is refused.
+            Open<TaskBlock>(b => b.Title == (string)Language.Tasks.Title[2]).ActivateTaskBtnClick();
             Assert.True(Start.Until(() => log.Contains("act.tsa:Error:1034"), 5));
             Assert.Equal(TaskStatus.Inactive, user.Tasks[2].Status);
             Assert.True(Core.Game.IsStarted);
@@ -91,16 +93,50 @@ public class QuestTests
             Assert.Equal(CompetitionStatus.Started, user.Competitions[1].CompetitionStatus);
             Assert.InRange(user.Competitions[1].RemainingTime, 1, 86400);
 
-            var ratings = new List<CompetitionData>();
-            Core.Server.Competitions.EventRating += ratings.Add;
-            Core.Server.Competitions.GetRatingInfo(1, CompetitionLeagueType.League1, 0, 10);
-            Assert.True(Start.Until(() => ratings.Count > 0, 5));
-            Assert.Single(ratings[0].Members);
-            Assert.Equal(user.Name, ratings[0].Members[0].User.Name);
+            // Its rating tab: the league's members, the user first.
+            Open<TabControl>().GetTabButton(1).Click();
+            var row = Open<CompetitionRatingItemsList>();
+            Assert.Equal(user.Name, row.Nickname);
+            Assert.Equal("1", row.PlaceValue);
+            Assert.Equal("0", row.Rating);
 
             var log = Record();
             Core.Server.Competitions.GetOpenInfo(7);
             Assert.True(Start.Until(() => log.Contains("act.evo:Error:1069"), 5));
+        });
+    }
+
+    [Fact]
+    public void TheCastlesWarAndPowerStatisticsShowTheUsersFigures()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            PanelManager.OpenBuildingPanel(user.CurrentCity.Buildings[1], 2);
+            // The user's statistics as the server counts them: the units trained, no battles (no ratio).
+            Open<TownWarStatisticsItem>().Click();
+            var rows = new List<DetailTownStatisticsItem>();
+            Assert.True(Start.Until(() =>
+            {
+                rows.Clear();
+                FindAll(PanelManager.Instance.ActivePanel, (DetailTownStatisticsItem r) => true, rows);
+                return rows.Count > 0;
+            }, 5));
+            Func<string, string> value = caption => rows.Find(r => r.ItemCaption == caption).ItemValue;
+            int units = 0;
+            foreach (var n in user.CurrentCity.Units.Values)
+                units += n.Count;
+            Assert.Equal(Helper.FormatNumberWithSeparator(units, 0, ","), value(Language.Stronghold_Statistics_Common_Screen.TrainedWarriors));
+            Assert.Equal("0", value(Language.Stronghold_Statistics_Common_Screen.Wins));
+            Assert.Equal("-", value(Language.Stronghold_Statistics_Common_Screen.RatioWinsDefeats));
+
+            // Back to the list, then the power's page, counted from the user's city.
+            var content = Open<TownStatisticsContent>();
+            Assert.True(content.Back());
+            Open<TownOtherStatisticsItem>().Click();
+            rows.Clear();
+            FindAll(PanelManager.Instance.ActivePanel, (DetailTownStatisticsItem r) => true, rows);
+            Assert.Equal(Helper.FormatNumberWithSeparator(user.QuestPower, 0, ","), value(Language.Stronghold_Statistics_Power_Screen.Quests));
         });
     }
 
@@ -120,6 +156,43 @@ public class QuestTests
     }
 
     [Fact]
+    public void AnAchievementWonWhileNotSignedInOffersTheSignInAndKeepsItsDialog()
+    {
+        var server = Start.Game();
+        try
+        {
+            Assert.True(Start.Shown());
+            var user = Core.Game.User;
+            // Progress short of won, not signed in: nothing is shown.
+            GameServer.Pushes.Achievement(server, user.Id, 1, "first", 50, 0);
+            Start.Run(1);
+            Assert.Null(PanelManager.Instance.ActivePanel);
+
+            // Won: the dialog that offers to sign in, with its texts.
+            GameServer.Pushes.Achievement(server, user.Id, 1, "first", 100, 50);
+            Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel != null && !PanelManager.Instance.IsPanelOpening, 5));
+            var dialog = PanelManager.Instance.ActivePanel;
+            Assert.Equal("AchievementUnlockedButNotSigned", dialog.GetType().Name);
+            var content = new List<DynamicControl>();
+            FindAll(dialog, (DynamicControl c) => c.GetType().Name == "AchievementUnlockedContent", content);
+            var type = content[0].GetType();
+            Assert.Equal((string)Language.GooglePlay_Dialog.ConnectToGP_Text, type.GetProperty("GoogleInfoLabel").GetValue(content[0]));
+            Assert.Equal((string)Language.GooglePlay_Dialog.ConnectBtn, type.GetProperty("ConnectBtnLabel").GetValue(content[0]));
+
+            // Connect: the sign-in stand-in says not signed in, so the dialog stays and no sign-in is kept.
+            type.GetMethod("ConnectBtnClick").Invoke(content[0], null);
+            Start.Run(0.5);
+            Assert.Same(dialog, PanelManager.Instance.ActivePanel);
+            Assert.Equal(string.Empty, UnityEngine.PlayerPrefs.GetString("GoogleSignIn"));
+        }
+        finally
+        {
+            PanelManager.CloseAll();
+            server.Stop();
+        }
+    }
+
+    [Fact]
     public void ACompletedQuestIsListedWithItsAwardAndClosedForIt()
     {
         Play(() =>
@@ -132,10 +205,79 @@ public class QuestTests
             PanelManager.OpenQuestList();
             var item = Open<QuestListItem>(i => i.Quest.Id == 1 && i.ShowAwardButton);
 
+            // Listed under its headings: done, recommended, then by category.
+            var headings = new List<QuestListCategory>();
+            FindAll(PanelManager.Instance.ActivePanel, (QuestListCategory c) => true, headings);
+            Assert.Equal((string)Language.Quests_Dialog.Done, headings[0].Text);
+            Assert.Equal((string)Language.Quests_Dialog.Recommended, headings[1].Text);
+
             item.AwardClick();
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(1) == QuestStatus.Closed, 5));
             Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood + 500, wood + 600);
             Assert.DoesNotContain(user.Quests.Completed, q => q.Id == 1);
+
+            // Another quest opened from the list: its details, and the click's statistics sent.
+            var log = Record();
+            Assert.True(Start.Until(() => !Helper.IsWaitCoroutine("QuestListPanel.QuestManagerOnChanged"), 5));
+            Open<QuestListItem>(i => i.Quest.Id == 2).QuestClick();
+            var details = Open<QuestDescriptionBlock>();
+            Assert.Equal(Helper.LocalizedToNGUIString((string)Language.Quests.Quests_Description[2]), details.Description);
+            Assert.Contains("bit.qps:Stop", log);
+        });
+    }
+
+    /// <summary>
+    /// A finger's tap on the tutorial's overlay, over the object it points at: the overlay hands it on.
+    /// </summary>
+    private static void Tap()
+    {
+        var blocker = Ngui.gui.InputBlockerPanel;
+        var at = TutorialHelper.GetViewportPosFromWidget(blocker.TargetObject.GetComponent<UIWidget>());
+        UnityEngine.Input.touches = new[] { new UnityEngine.Touch { position = new UnityEngine.Vector2(at.x * UnityEngine.Screen.width, at.y * UnityEngine.Screen.height) } };
+        blocker.ScrollBlocker.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+        UnityEngine.Input.touches = new UnityEngine.Touch[0];
+    }
+
+    [Fact]
+    public void TheTutorialLeadsToTheFirstAwardAndOnToTheNextStage()
+    {
+        Play(() =>
+        {
+            var user = Core.Game.User;
+            var blocker = Ngui.gui.InputBlockerPanel;
+            // The first stage (quest 1 completed): the spot on the left panel's quest button.
+            Assert.True(Start.Until(() => blocker.TargetObject != null, 10));
+            Assert.True(TutorialManager.Instance.IsTutorialActive);
+            Assert.Same(Ngui.gui.LeftPanel.QuestButtonGameObject, blocker.TargetObject);
+            Assert.True(blocker.SpotVisible && blocker.ArrowVisible && !blocker.TutorialDialogVisible);
+
+            Tap();
+            var item = Open<QuestListItem>(i => i.Quest.Id == 1);
+            Assert.True(Start.Until(() => blocker.TargetObject == item.AwardButtonGameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => user.Quests.GetQuestStatus(1) == QuestStatus.Closed, 5));
+            // Then its dialog, typed out, with its continue button.
+            Assert.True(blocker.TutorialDialogVisible && !blocker.SpotVisible);
+            var text = blocker.NextButtonGameObject.transform.parent.Find("Description").GetComponent<UILabel>();
+            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N2_23CompleteRecommendedQuests, 5));
+            Assert.Equal((string)Language.Common.GoOn, blocker.NextButtonGameObject.GetComponentInChildren<UILabel>().text);
+
+            // Continue: the next stage (the lumber mill's quest 2) points at its quest in the list.
+            blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+            var next = Open<QuestListItem>(i => i.Quest.Id == 2);
+            Assert.True(Start.Until(() => blocker.TargetObject == next.UIWidget.gameObject, 5));
+            Assert.True(blocker.SpotVisible && !blocker.TutorialDialogVisible);
+            Assert.True(TutorialManager.Instance.IsTutorialActive);
+
+            // Its details, then their take-quest button: the panels close and the spot goes to a free placement.
+            PanelManager.Instance.PanelOpened += p => Console.WriteLine("DBG opened " + p.GetType().Name + " target=" + blocker.TargetObject);
+            PanelManager.Instance.PanelClosed += p => Console.WriteLine("DBG closed " + p.GetType().Name + " target=" + blocker.TargetObject);
+            Tap();
+            var award = Open<QuestAwardBlock>();
+            Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject == award.TakeQuestButtonGameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<CellView>() != null, 5));
+            Console.WriteLine("DBG " + blocker.TargetObject.name);
         });
     }
 

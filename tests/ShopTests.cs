@@ -17,7 +17,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void BuyingAnItemInTheShopTakesItsPriceAndAddsItToTheCard()
+    public void AnItemBoughtInTheShopIsOnItsCardAndUsedFromIt()
     {
         Play(() =>
         {
@@ -32,6 +32,13 @@ public class ShopTests
             Assert.Equal(995, user.Money);
             Assert.True(Start.Until(() => card.Count == 1, 2));
             Assert.True(card.UseButtonVisible);
+
+            // Used from its card: the food is added and the item is gone.
+            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            card.Use();
+            Assert.True(Start.Until(() => ItemCount(24) == 0, 5));
+            Assert.True(Start.Until(() => DataHelper.GetResourceCount(ResourceType.Food) >= food + 1000, 5));
+            Assert.True(Start.Until(() => card.Count == 0, 2));
         });
     }
 
@@ -227,6 +234,112 @@ public class ShopTests
             roulette.UseClick();
             Start.Run(0.5);
             Assert.DoesNotContain(log, l => l.StartsWith("act.rlt"));
+        });
+    }
+
+    /// <summary>
+    /// Joins the Ravens, who invite each new user, from the alliance panel's requests tab.
+    /// </summary>
+    private static void JoinRavens()
+    {
+        PanelManager.Instance.OpenPanel(typeof(AlliancePanel));
+        Open<TabControl>().SetSelectedIndex(2, true);
+        Open<AllianceRequestItemControl>().AcceptBtnClick();
+        Assert.True(Start.Until(() => Core.Game.User.Alliance != null && Core.Game.User.AllianceMembers != null, 5));
+        PanelManager.CloseAll();
+        Assert.True(Start.Until(() => !PanelManager.Instance.IsPanelOpening, 5));
+    }
+
+    /// <summary>
+    /// Builds the market on the free inner placement for gold, from its building panel, and returns it.
+    /// </summary>
+    private static Data.BuildingData BuildMarket()
+    {
+        Assert.True(Start.Shown());
+        var city = Core.Game.User.CurrentCity;
+        PanelManager.OpenBuildingPanel(city.Id, 26, Core.Game.Dictionary.Buildings[(int)DictionaryInfo.BuildingType.Market]);
+        Open<BuildingImproveBlock>().DonateImproveClick();
+        Data.BuildingData market = null;
+        Assert.True(Start.Until(() => (market = DataHelper.GetBuildingsByType(DictionaryInfo.BuildingType.Market, city.Id).Find(b => b.Level == 1)) != null, 5));
+        Assert.True(Start.Until(() => !PanelManager.Instance.IsPanelOpening, 5));
+        return market;
+    }
+
+    [Fact]
+    public void TheMarketSendsResourcesToAClanMember()
+    {
+        Play(() =>
+        {
+            var city = Core.Game.User.CurrentCity;
+            var market = BuildMarket();
+            JoinRavens();
+            int food = DataHelper.GetResourceCount(ResourceType.Food);
+
+            // The market's second tab lists the clan's members; a row's button opens the sending screen.
+            PanelManager.OpenBuildingPanel(market, 1);
+            var member = Open<AllianceMemberBlock>(m => m.Visible && m.MemberData != null);
+            Assert.Equal("Astrid", member.Name);
+            member.ControlClick();
+            var row = Open<SendResourceItem>(i => i.Name == Language.Common.Food);
+            Assert.Equal(1000, row.MaxNumber);
+            row.SelectedNumber = 500;
+            var send = Open<SendResourceBlock>();
+            Assert.Equal("Astrid", send.PlayerName);
+            Assert.Equal(("500", "150", "350"), (send.Selected, send.Tax, send.Total));
+
+            send.OnSendClickHandler();
+            Assert.True(Start.Until(() => city.March.Count == 1, 5));
+            Assert.Equal(Braredex.Vikings.Server.API.MarchType.Support, new List<Data.MarchData>(city.March.Values)[0].Type);
+            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 500, food - 490);
+        });
+    }
+
+    [Fact]
+    public void TheMarketAsksForAClanAndForResourcesWithinItsLimit()
+    {
+        Play(() =>
+        {
+            var city = Core.Game.User.CurrentCity;
+            var market = BuildMarket();
+
+            // Without a clan the tab only tells to join one.
+            PanelManager.OpenBuildingPanel(market, 1);
+            Open<MessageBlock>(m => m.Text == Language.Market_Dialog.TransferOfResourcesIsOnlyBetweenOneClanParticipantsCurrentlyYouArentInClanButYouCanCreateYourOwnOrJoinExisting);
+            var members = new List<AllianceMemberBlock>();
+            FindAll(PanelManager.Instance.ActivePanel, m => true, members);
+            Assert.Empty(members);
+            PanelManager.CloseAll();
+            Assert.True(Start.Until(() => !PanelManager.Instance.IsPanelOpening, 5));
+            JoinRavens();
+
+            // The search hides the members whose name doesn't hold the text.
+            PanelManager.OpenBuildingPanel(market, 1);
+            var astrid = Open<AllianceMemberBlock>(m => m.Visible && m.MemberData != null);
+            var search = Open<SearchBlock>();
+            search.Text = "zzz";
+            search.SearchClickHandler();
+            Assert.False(astrid.Visible);
+            Assert.True(Open<MessageBlock>(m => m.Text == Language.Market_Dialog.ForChosenCriteriaNotFoundAnyClanMember).Visible);
+            search.Text = "AST";
+            search.SearchClickHandler();
+            Assert.True(astrid.Visible);
+
+            // Nothing chosen: an alert, nothing sent.
+            astrid.ControlClick();
+            var send = Open<SendResourceBlock>();
+            send.OnSendClickHandler();
+            Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
+            Assert.Equal(Language.Message.ChooseResourcesThatYouWantToSend, PanelManager.Instance.ActivePanel.Data.Get<string>("text"));
+            PanelManager.Back();
+
+            // Beyond the market's limit (1000) the other rows give way.
+            var food = Open<SendResourceItem>(i => i.Name == Language.Common.Food);
+            food.SelectedNumber = 900;
+            Open<SendResourceItem>(i => i.Name == Language.Common.Wood).SelectedNumber = 300;
+            Assert.Equal(700, food.SelectedNumber);
+            Assert.Equal(("1,000", "300", "700"), (send.Selected, send.Tax, send.Total));
+            Start.Run(0.5);
+            Assert.Empty(city.March);
         });
     }
 }

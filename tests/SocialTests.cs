@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
 
 /// <summary>
@@ -66,15 +67,38 @@ public class SocialTests
     }
 
     /// <summary>
-    /// Opens Sigrid's card from her chat message, as the message's name click does, and waits for her
-    /// statistic; returns its block.
+    /// The main screen's two-line chat preview.
     /// </summary>
-    private static ChatPlayerInformationBlock OpenSigridFromChat()
+    private static ChatMiniPanel Preview
     {
-        var message = Core.Game.ChatManager.GetMessages(ChatRoomType.Global).First(m => m.UserId == Sigrid);
-        var data = new PanelData();
-        data.Set("ChatData", message);
-        PanelManager.Instance.OpenPanel(typeof(ChatPlayerDialog), data);
+        get { return UnityEngine.Object.FindObjectOfType<ChatMiniPanel>(); }
+    }
+
+    /// <summary>
+    /// Opens the chat panel from the main screen's chat preview.
+    /// </summary>
+    private static ChatPanel OpenChat()
+    {
+        Preview.OpenChatClicked();
+        return Opened<ChatPanel>();
+    }
+
+    /// <summary>
+    /// The message rows of the chat panel's tab of type T.
+    /// </summary>
+    private static List<BaseMessage> Rows<T>(ChatPanel chat) where T : BaseChatTab
+    {
+        return All<BaseMessage>(All<T>(chat).Single());
+    }
+
+    /// <summary>
+    /// Opens Sigrid's card from her message row in the chat panel, as the row's name click does, and
+    /// waits for her statistic; returns its block.
+    /// </summary>
+    private static ChatPlayerInformationBlock OpenSigridFromChat(ChatPanel chat = null)
+    {
+        chat = chat ?? OpenChat();
+        Rows<CommonChatTab>(chat).Single(r => r.Name.StartsWith("Sigrid")).NameClick();
         Opened<ChatPlayerDialog>();
         var block = Shown<ChatPlayerInformationBlock>();
         Assert.Equal("Sigrid", block.PlayerName);
@@ -83,19 +107,79 @@ public class SocialTests
     }
 
     [Fact]
-    public void ChatMessagesArriveAreSentAndOpenAPlayersCard()
+    public void ChatRoomsShowMessagesSendThemAndOpenAPlayersCard()
     {
         Game(() =>
         {
-            var chat = Core.Game.ChatManager;
-            Assert.Contains(chat.GetMessages(ChatRoomType.Global), m => m.UserId == Sigrid && m.FirstName == "Sigrid");
+            var manager = Core.Game.ChatManager;
+            // The main screen's preview shows the last message, Sigrid's greeting.
+            Assert.True(Wait(() => Preview.Message2Label.text.EndsWith("Hail, vikings of the kingdom![-]")));
+            Assert.Contains("Sigrid", Preview.Message2Label.text);
+            Assert.Equal(string.Empty, Preview.Message1Label.text);
+            var chat = OpenChat();
+            // The common room shows Sigrid's greeting; the alliance room, without an alliance, its warning.
+            var greeting = Rows<CommonChatTab>(chat).Single();
+            Assert.Equal("Sigrid: ", greeting.Name);
+            Assert.EndsWith("Hail, vikings of the kingdom!", greeting.Message);
+            All<ScrollableTabControl>(chat).Single().SetSelectedIndex(1);
+            Assert.Equal(ChatRoomType.Alliance, manager.SelectedChat);
+            Assert.Empty(All<ChatInputFieldControl>(All<AllianceChatTab>(chat).Single()));
+            All<ScrollableTabControl>(chat).Single().SetSelectedIndex(0);
+            Assert.Equal(ChatRoomType.Global, manager.SelectedChat);
 
-            // Sent as the chat input's send button sends it (ChatPlugin.SendMessage), and back in the room.
-            Core.Server.Chat.SendMessage("Skal!", ChatRoomType.Global);
-            Assert.True(Wait(() => chat.GetMessages(ChatRoomType.Global).Any(m => m.UserId == Core.Game.User.Id && m.Message == "Skal!")));
-            Assert.Equal(2, chat.GetMessages(ChatRoomType.Global).Count);
+            // Her card, opened from her name, copies her name into the input; sent, it arrives as a row.
+            var card = OpenSigridFromChat(chat);
+            card.CopyName();
+            Assert.Same(chat, Opened<ChatPanel>());
+            var input = All<ChatInputFieldControl>(chat).Single();
+            Assert.Equal("Sigrid ", input.CurrentText);
+            input.CurrentText += "skal!";
+            input.SendClicked();
+            Assert.Equal(string.Empty, input.CurrentText);
+            Assert.True(Wait(() => Rows<CommonChatTab>(chat).Count == 2));
+            Assert.EndsWith("Sigrid skal!", Rows<CommonChatTab>(chat).Last().Message);
+            Assert.Equal(Core.Game.User.Name + ": ", Rows<CommonChatTab>(chat).Last().Name);
+            Assert.Contains(manager.GetMessages(ChatRoomType.Global), m => m.UserId == Core.Game.User.Id);
+            Assert.True(Wait(() => Preview.Message2Label.text.EndsWith("Sigrid skal![-]")));
+            Assert.EndsWith("Hail, vikings of the kingdom![-]", Preview.Message1Label.text);
 
-            OpenSigridFromChat();
+            // Blank text is not sent.
+            input.CurrentText = "   ";
+            input.SendClicked();
+            Start.Run(0.5);
+            Assert.Equal(2, manager.GetMessages(ChatRoomType.Global).Count);
+        });
+    }
+
+    [Fact]
+    public void AllianceChatRoomFollowsTheAllianceAndShowsItsMessages()
+    {
+        Game(() =>
+        {
+            var user = Core.Game.User;
+            var chat = OpenChat();
+            var tab = All<AllianceChatTab>(chat).Single();
+            All<ScrollableTabControl>(chat).Single().SetSelectedIndex(1);
+            Assert.Empty(All<ChatInputFieldControl>(tab));
+
+            // Founded while the chat is open, the alliance's room takes its header and input.
+            Core.Server.Alliance.CreateAlliance("Sea Wolves", "SWF", "0;0;0;0", "We sail", "en");
+            Assert.True(Wait(() => user.Alliance != null && user.AllianceMembers != null), "no alliance");
+            var input = All<ChatInputFieldControl>(tab).Single();
+            Assert.Equal("Sea Wolves", All<ChatAllianceHeader>(tab).Single().Name);
+
+            input.CurrentText = "To the longships!";
+            input.SendClicked();
+            Assert.True(Wait(() => Rows<AllianceChatTab>(chat).Count == 1));
+            var row = Rows<AllianceChatTab>(chat).Single();
+            Assert.EndsWith("To the longships!", row.Message);
+            // The founder's row bears the leader's rank badge.
+            Assert.True(row.RankEnabled);
+            Assert.Equal("number5", row.RankSprite);
+            Assert.Single(Core.Game.ChatManager.GetMessages(ChatRoomType.Alliance));
+            Assert.Single(Rows<CommonChatTab>(chat));
+            // The preview follows the room chosen in the panel.
+            Assert.True(Wait(() => Preview.Message2Label.text.EndsWith("To the longships![-]")));
         });
     }
 
@@ -116,6 +200,15 @@ public class SocialTests
             Assert.True(Wait(() => user.Contacts.ContainsKey(Sigrid)));
             Assert.Equal("neighbour", user.Contacts[Sigrid].Description);
 
+            // Deleted from her player info, after the question, and added again.
+            var stats = Shown<StatsContactBlock>();
+            Assert.True(Wait(() => stats.IsAddedContact));
+            stats.RemoveContactClick();
+            Yes();
+            Assert.True(Wait(() => !user.Contacts.ContainsKey(Sigrid) && !stats.IsAddedContact));
+            Core.Server.Contacts.AddContact(Sigrid, "Sigrid", "neighbour", string.Empty);
+            Assert.True(Wait(() => user.Contacts.ContainsKey(Sigrid)));
+
             // Listed on the mail panel's contacts tab.
             PanelManager.OpenMails();
             var panel = Opened<MailPanel>();
@@ -132,7 +225,7 @@ public class SocialTests
             edit.SaveClick();
             Assert.True(Wait(() => user.Contacts[Sigrid].Description == "friend"));
 
-            // Deleted: the checked rows, after the question.
+            // Deleted from the list: the checked rows, after the question.
             Assert.True(Wait(() => PanelManager.Instance.ActivePanel is MailPanel));
             row = All<ContactsItem>(panel).Single();
             row.CheckClick();
@@ -314,7 +407,7 @@ public class SocialTests
     }
 
     [Fact]
-    public void MeetAPlayerScreenRefusesABlankNameAndMissingItems()
+    public void MeetAPlayerScreenSetsNameAndAvatarWithItsItemsAndRefusesABlankName()
     {
         Game(() =>
         {
@@ -333,6 +426,17 @@ public class SocialTests
             Assert.NotEqual(Language.Message.YouHaveToEnterNewNameOfPlayer, Alert());
             Start.Run(0.5);
             Assert.Equal(name, user.Name);
+            PanelManager.CloseAll();
+
+            // With both items (the rename 10 and the avatar 43), both are saved.
+            Core.Server.Item.BuyItem(10);
+            Core.Server.Item.BuyItem(43);
+            Assert.True(Wait(() => DataHelper.GetUserItem(ItemType.NamePlayerChange) != null && DataHelper.GetUserItem(ItemType.AvatarIconChange) != null));
+            block = OpenInternal("MeetPlayerPanel", "MeetPlayerBlock");
+            Set(block, "PlayerNameInput", "Ivar");
+            block.GetType().GetMethod("AvatarClick").Invoke(block, new object[] { 2 });
+            Call(block, "SaveBtnClick");
+            Assert.True(Wait(() => user.Name == "Ivar" && user.Avatar == "GUI/Avatars/avatar_2"));
         });
     }
 

@@ -138,6 +138,7 @@ public class WorldTests
 
     private static void Game(Action<GameServer.Server> body)
     {
+        Console.SetOut(new StreamWriter("/tmp/world-log-" + Environment.ProcessId + ".txt") { AutoFlush = true }); // TEMP
         var server = Start.Game();
         try
         {
@@ -256,6 +257,40 @@ public class WorldTests
             var info = Find<WorldLocationInfoBlock>(dialog);
             Assert.Equal(1, info.Level);
             Assert.Equal((string)Language.Locations_Dialog.WoodAmount, info.ResourcesText);
+        });
+    }
+
+    [Fact]
+    public void GoToCoordinatesShowsThePointOnTheWorldMap()
+    {
+        Game(server =>
+        {
+            Assert.True(Start.Shown());
+            LoadSector();
+            // A march on its way, so the world view draws it when it shows.
+            Core.Server.March.Send(City.Id, MarchType.Attack, Wood, new Dictionary<UnitId, int> { { UnitId.Warrior1, 1 } }, false, false);
+            Assert.True(Wait(() => City.March.Count == 1));
+            // The world map from the bottom bar, at the city, then the up bar's go-to button.
+            Ngui.gui.BottomPanel.CityWorldBtnClicked();
+            Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomView_v2 && !ViewSwitcher.Instance.IsSwitching
+                && KingdomView_v2.Instance.CurrentKingdomId == 1, 20), "the world map did not show");
+            Assert.Equal(MyCity, KingdomView_v2.Instance.TargetLocationPoint);
+            Ngui.gui.UpPanel.ShowGoToPositionDialog();
+            Opened<GoToPositionDialog>();
+            var block = Shown<GoToPositionBlock>();
+            // Not a number: refused with an alert, the dialog stays.
+            block.XInput = "x";
+            block.YInput = "244";
+            block.GoClick();
+            Assert.Equal((string)Language.Bookmarks_Dialog.EnteredWrongCoordinates, Alert());
+            PanelManager.Back();
+            block = Shown<GoToPositionBlock>();
+            block.XInput = " 121";
+            block.YInput = "244 ";
+            block.GoClick();
+            Assert.True(Wait(() => Wood.Equals(KingdomView_v2.Instance.TargetLocationPoint)), "the map did not move");
+            Assert.Equal(0, PanelManager.Instance.PanelCount);
+            Start.Run(1);
         });
     }
 
@@ -512,65 +547,185 @@ public class WorldTests
     }
 
     [Fact]
-    public void AssaultsAreCreatedListedOpenedJoinedExtendedReducedAndCancelled()
+    public void TheKingGivesATitleFromTheCityAndTheWondersTitlesTabShowsIt()
+    {
+        Game(server =>
+        {
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                LoadSector();
+                // The leader of an alliance, while the kingdom's wonder is held, gives titles.
+                Core.Server.Alliance.CreateAlliance("Sea Wolves", "SWF", "1_1_1", "We sail", "en");
+                Assert.True(Wait(() => Core.Game.User.Alliance != null));
+                Core.Game.KingdomManager.LocationClicked(EnemyCity);
+                var buttons = Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>());
+                Assert.True(Wait(() => buttons.DignityButtonEnabled), "the title button stays disabled");
+                buttons.DignityClick();
+                Opened<DignitySelectPanel>();
+                Assert.True(Wait(() => All<DignityListItem>(PanelManager.Instance.ActivePanel).Count == 2));
+                var title = All<DignityListItem>(PanelManager.Instance.ActivePanel)[0];
+                Assert.Equal((string)Language.PlaceOfPower_Title_Dialog.Titles_Name[1].Value, title.Title);
+                title.DetailsClick();
+                Opened<AlertDialog>();
+                Shown<AlertContentElements>().YesClick();
+                Assert.True(Wait(() => PanelManager.Instance.ActivePanel is WorldLocationDialog && !Server.BasePlugin.IsWaitCommand));
+
+                // The wonder's titles tab, opened from the city's info block, shows the holder.
+                Find<WorldUserInfoBlock>(PanelManager.Instance.ActivePanel).DignityClick();
+                Opened<WorldWonderPanel>();
+                List<DignityListItem> rows = null;
+                Assert.True(Wait(() => (rows = All<DignityListItem>(PanelManager.Instance.ActivePanel)).Count == 2 && rows[0].UserVisible));
+                Assert.Contains("Viking" + enemy.Id, rows[0].AssignedToText);
+                Assert.Contains((string)Language.PlaceOfPower_Title_Dialog.TitleNotGiven, rows[1].AssignedToText);
+            }
+        });
+    }
+
+    /// <summary>
+    /// The alert's yes, once the question shows.
+    /// </summary>
+    private static void Yes()
+    {
+        Opened<AlertDialog>();
+        Shown<AlertContentElements>().YesClick();
+    }
+
+    /// <summary>
+    /// Chooses every unit in the open send panel and sends them, without the hero.
+    /// </summary>
+    private static void SendAll()
+    {
+        var send = Find<WorldSendBlock>(PanelManager.Instance.ActivePanel);
+        send.ChooseAllClick();
+        send.SendClick();
+        // Without the hero the panel asks whether to send him: no.
+        Wait(() => PanelManager.Instance.ActivePanel.GetType().Name != "WorldSendAssaultPanel");
+        if (PanelManager.Instance.ActivePanel is AlertDialog)
+            Shown<AlertContentElements>().NoClick();
+    }
+
+    /// <summary>
+    /// The assault screens' classes are internal to the client: they are reached by name.
+    /// </summary>
+    private static DynamicControl OpenedNamed(string type)
+    {
+        Assert.True(Wait(() => PanelManager.Instance.ActivePanel != null && PanelManager.Instance.ActivePanel.GetType().Name == type
+            && !PanelManager.Instance.IsPanelOpening), type + " did not open, active: " + PanelManager.Instance.ActivePanel);
+        return PanelManager.Instance.ActivePanel;
+    }
+
+    private static List<DynamicControl> AllNamed(string type)
+    {
+        var list = All<DynamicControl>(PanelManager.Instance.ActivePanel);
+        list.RemoveAll(c => c.GetType().Name != type);
+        return list;
+    }
+
+    private static object Call(object target, string member)
+    {
+        var method = target.GetType().GetMethod(member, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+        if (method != null)
+            return method.Invoke(target, null);
+        return target.GetType().GetProperty(member).GetValue(target);
+    }
+
+    private static List<AssaultPartyListItem> Rows(int count)
+    {
+        List<AssaultPartyListItem> rows = null;
+        Assert.True(Wait(() => PanelManager.Instance.ActivePanel != null && PanelManager.Instance.ActivePanel.GetType().Name == "AssaultDetailsPanel" && !PanelManager.Instance.IsPanelOpening
+            && (rows = All<AssaultPartyListItem>(PanelManager.Instance.ActivePanel)).Count == count), "the assault shows no " + count + " rows");
+        return rows;
+    }
+
+    [Fact]
+    public void AssaultsAreCreatedListedOpenedJoinedExtendedReducedAndCancelledFromTheirScreens()
     {
         Game(server =>
         {
             using (var target = new OtherPlayer(server.Port, "target"))
             using (var ally = new OtherPlayer(server.Port, "ally"))
             {
+                // The target is in an alliance; this player leads one and has a military block (built once the
+                // city shows).
+                Assert.True(Start.Shown());
+                target.Send(new JsonObject { ["e"] = "act.acr", ["n"] = "Jomsvikings", ["t"] = "JMS", ["g"] = "1_1_1", ["d"] = "", ["l"] = "en" }, "act.acr");
+                Core.Server.Alliance.CreateAlliance("Sea Wolves", "SWF", "1_1_1", "We sail", "en");
+                Assert.True(Wait(() => Core.Game.User.Alliance != null && !Server.BasePlugin.IsWaitCommand));
+                Core.Server.Building.Build(City.Id, (int)DictionaryInfo.BuildingType.MilitaryBlock, 26, 0, ObtainType.Money);
+                Assert.True(Wait(() => DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.MilitaryBlock, City.Id) != null));
                 LoadSector();
-                var parties = new List<AssaultPartyData>();
-                string deleted = null;
-                Core.Game.AssaultManager.AssaultPartyAdd += parties.AddRange;
-                Core.Game.AssaultManager.AssaultDelete += id => deleted = id;
-                AssaultData updated = null;
-                Core.Game.AssaultManager.AssaultUpdate += a => updated = a;
 
-                Core.Server.Assault.CreateAssault(City.Id, EnemyCity, new Dictionary<UnitId, int> { { UnitId.Warrior1, 5 } }, false, 0);
-                Assert.True(Wait(() => City.Assault.Count == 1 && City.March.Count == 1));
-                var assault = System.Linq.Enumerable.First(City.Assault.Values);
+                // Created from the city's onslaught button, with the first timer: its details open.
+                Core.Game.KingdomManager.LocationClicked(EnemyCity);
+                Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>()).CenterClick();
+                OpenedNamed("SelectAssaultStartTimePanel");
+                var timers = AllNamed("AssaultStartTimeItem");
+                Assert.Equal(3, timers.Count);
+                Call(timers[0], "ClickTile");
+                Assert.True((bool)Call(timers[0], "IsActive") && !(bool)Call(timers[1], "IsActive"));
+                Call(AllNamed("SelectAssaultStartTimeContent")[0], "AssaultClick");
+                OpenedNamed("WorldSendAssaultPanel");
+                SendAll();
+                var rows = Rows(3);
+                var assault = System.Linq.Enumerable.Single(City.Assault.Values);
                 Assert.Equal(target.Id, assault.UserDestination.Id);
                 Assert.Equal(AssaultStatus.Preparing, assault.Status);
-                Assert.Equal(1, assault.CurrentMarches);
-                Assert.Equal(MarchType.AssaultCreator, System.Linq.Enumerable.First(City.March.Values).Type);
-                // One assault of one's own at a time.
-                Assert.Equal(1079, ErrorOf(() => Core.Server.Assault.CreateAssault(City.Id, EnemyCity,
-                    new Dictionary<UnitId, int> { { UnitId.Warrior1, 1 } }, false, 0)));
+                Assert.Equal(0, assault.TimeId);
+                Assert.Equal(MarchType.AssaultCreator, System.Linq.Enumerable.Single(City.March.Values).Type);
+                Assert.True(rows[0].PlaceFilled);
+                Assert.Equal(Core.Game.User.Name, rows[0].PlayerName);
+                Assert.False(rows[1].PlaceFilled);
+                Assert.Equal(0, Units());
 
-                // Another player joins; the attacked one and a second join are refused.
+                // Another player joins; a second join and the attacked player's are refused.
                 var join = new JsonObject { ["e"] = "act.aaj", ["aid"] = assault.Id, ["cid"] = 1, ["h"] = "false",
                     ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 2 }) };
                 ally.Send((JsonObject)join.DeepClone(), "ass.upd");
                 Assert.Equal(1013, (int)ally.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
                 Assert.Equal(1013, (int)target.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
-                Assert.True(Wait(() => City.Assault[assault.Id].CurrentMarches == 2));
+                rows = Rows(3);
+                Assert.True(Wait(() => (rows = Rows(3))[1].PlaceFilled));
+                Assert.Equal("Viking" + ally.Id, rows[1].PlayerName);
 
-                // Opened: both parties (the join was told to the creator as it came).
-                Assert.True(Wait(() => parties.Count == 1));
-                parties.Clear();
-                Core.Server.Assault.AssaultOpen(assault.Id);
-                Assert.True(Wait(() => parties.Count == 2));
-
-                // One more place for money.
+                // One more place for money, from the locked row.
                 int money = Core.Game.User.Money;
-                Core.Server.Assault.AssaultExtend(assault.Id, true);
+                rows[2].ButtonClick();
+                Opened<UnlockAssaultSlotDialog>();
+                Shown<UnlockAssaultSlotContent>().BuyAndUse();
                 Assert.True(Wait(() => City.Assault[assault.Id].MaxMarches == 3));
                 Assert.True(Core.Game.User.Money < money);
+                rows = Rows(4);
 
-                // The member is sent away.
-                Core.Server.Assault.RemoveMember(City.Id, assault.Id, ally.Id);
+                // The member is sent away from his opened row.
+                rows[1].Click();
+                Find<AssaultPartyRemoveMember>(rows[1]).RemoveClick();
+                Yes();
                 Assert.True(Wait(() => City.Assault[assault.Id].CurrentMarches == 1));
-                Assert.Contains(ally.Id, updated.RemoveUsersId);
                 ally.Read("ass.del");
 
-                // Listed, then cancelled: the creator's troops turn back.
-                City.Assault.Clear();
-                Core.Game.AssaultManager.RequestAssaultList();
-                Assert.True(Wait(() => City.Assault.Count == 1));
-                Core.Server.Assault.CancelAssault(assault.Id, City.Id);
-                Assert.True(Wait(() => deleted == assault.Id));
-                Assert.True(Wait(() => System.Linq.Enumerable.First(City.March.Values).Direction == MarchDirection.Return));
+                // Cancelled from the top row: the details close and the waiting troops are home.
+                int units = Units();
+                Shown<AssaultDetailsListTopItem>().CancelClick();
+                Yes();
+                Assert.True(Wait(() => PanelManager.Instance.ActivePanel == null || PanelManager.Instance.ActivePanel.GetType().Name != "AssaultDetailsPanel"));
+                Assert.True(Wait(() => City.March.Count == 0 && Units() > units));
+
+                // The other player's assault, listed in the military block and joined from its free row.
+                var other = ally.Send(new JsonObject { ["e"] = "act.aad", ["cid"] = 1, ["x"] = EnemyCity.X, ["y"] = EnemyCity.Y, ["h"] = "false",
+                    ["tid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 2 }) }, "ass.add");
+                PanelManager.CloseAll();
+                PanelManager.OpenAssaultInfo();
+                Opened<BuildingPanel>();
+                var item = Shown<AssaultListItem>();
+                Assert.Equal((string)other["ass"][0]["asid"], item.AssaultId);
+                item.DetailsClick();
+                rows = Rows(3);
+                Assert.Equal("Viking" + ally.Id, rows[0].PlayerName);
+                rows[1].ButtonClick();
+                OpenedNamed("WorldSendAssaultPanel");
+                SendAll();
+                Assert.True(Wait(() => City.March.Count == 1 && City.Assault[item.AssaultId].CurrentMarches == 2));
+                Assert.Equal(MarchType.AssaultJoin, System.Linq.Enumerable.Single(City.March.Values).Type);
             }
         });
     }

@@ -10,8 +10,9 @@ namespace Braredex.Vikings.Server.API
         Custom = 3,
         // Names the client uses, added after the existing values: an alias shares the value of
         // the member it names, a new name takes a value after the highest existing one.
-        Language = 4,
         PublicChatRoom = 5,
+        // The common tab's room: ChatPanel makes the first tab's room type 1.
+        Language = Public,
         Global = Public,
         World = Public,
     }

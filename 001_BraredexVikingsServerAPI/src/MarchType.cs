@@ -17,7 +17,7 @@ namespace Braredex.Vikings.Server.API
 
         // Names the client uses, added after the existing values: an alias shares the value of
         // the member it names, a new name takes a value after the highest existing one.
-        Assault = 9,
+        Assault = AssaultJoin,
         AssaultAttack = 10,
         AssaultAttackForward = 11,
         AssaultSupport = 12,

@@ -183,9 +183,20 @@ public class Core : MonoBehaviour
         root.SetActive(true);
     }
 
+    /// <summary>
+    /// The scene's map view: from its plain view "ViewPrefabs/name" where one ships (with the objects its
+    /// fields point to), else a bare object.
+    /// </summary>
     private static T AddView<T>(string name) where T : MapView
     {
-        return new GameObject(name).AddComponent<T>();
+        var view = Resources.Load<GameObject>("ViewPrefabs/" + name);
+        if (view.GetComponent<T>() == null)
+        {
+            return new GameObject(name).AddComponent<T>();
+        }
+        var go = (GameObject)Instantiate(view);
+        go.name = name;
+        return go.GetComponent<T>();
     }
 
     private void Start()

@@ -796,6 +796,8 @@ public class DataHelper {
         switch (type) {
             case BoostType.ResearchSpeedModifier:
                 return ItemType.ResearchSpeedModifier;
+            case BoostType.ResearchFasterAndMoreProgress:
+                return ItemType.ResearchFasterAndMoreProgress;
             case BoostType.MarchSpeed:
                 return ItemType.DemolitionSpeedModifier;
             case BoostType.MailsDamageMeleeModifier:
@@ -841,6 +843,8 @@ public class DataHelper {
         switch (type) {
             case Braredex.Vikings.Server.API.Dictionary.ItemType.ResearchSpeedModifier:
                 return Braredex.Vikings.Server.API.Dictionary.BoostType.ResearchSpeedModifier;
+            case Braredex.Vikings.Server.API.Dictionary.ItemType.ResearchFasterAndMoreProgress:
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.ResearchFasterAndMoreProgress;
             case Braredex.Vikings.Server.API.Dictionary.ItemType.DemolitionSpeedModifier:
                 return Braredex.Vikings.Server.API.Dictionary.BoostType.MarchSpeed;
             case Braredex.Vikings.Server.API.Dictionary.ItemType.MailsDamageMeleeModifier:

@@ -10,6 +10,6 @@ public class DignitySelectPanel : CaptionPanel {
         var background = AddChild(new BackgroundControl());
         // A 17-unit spacer keeps the list below the caption.
         background.AddChild(new VBorderSpacingControl(17));
-        background.AddChild(new DignityListContent());
+        background.AddChild(new DignityListContent(false));
     }
 }

@@ -41,6 +41,10 @@ public static class Scene
         parameters.Ip = ip;
         parameters.Port = port;
         root.AddComponent<Core>();
+        // The main screen's objects that the code finds through the GUI root's bindings (the tutorial's
+        // overlay, the left panel's quest button), under the GUI root that Core's Awake made.
+        var gui = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Scene/MainGui"));
+        gui.transform.parent = Ngui.Instance.transform;
         return root;
     }
 }

@@ -412,6 +412,24 @@ public class NguiCommandBinding : NguiBinding
 }
 
 /// <summary>
+/// Path names a GameObject property of the context (a control's "…GameObject", "Spot", "Arrow" …
+/// that the view fills): it is given this object.
+/// </summary>
+public class NguiGameObjectBinding : NguiBinding
+{
+    protected override void Bind()
+    {
+        base.Bind();
+        var context = GetContext(Path);
+        var property = context == null ? null : context.FindProperty<GameObject>(Path, this);
+        if (property != null)
+        {
+            property.SetValue(gameObject);
+        }
+    }
+}
+
+/// <summary>
 /// Binds a Collection: one copy of ItemTemplate per item, under this object, each with an
 /// NguiItemDataContext holding its item. Subclasses that override the item events replace this.
 /// </summary>

@@ -109,14 +109,29 @@ namespace GameServer
         private int _nextKey = 1;
         private UserState _erik;
 
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Server, AllianceHandlers> Areas = new System.Runtime.CompilerServices.ConditionalWeakTable<Server, AllianceHandlers>();
+
         private AllianceHandlers(Server server)
         {
             _server = server;
         }
 
+        /// <summary>
+        /// The user's alliance on the server (the chat's alliance room), or null.
+        /// </summary>
+        internal static AllianceState AllianceOf(Server s, UserState u)
+        {
+            AllianceHandlers a;
+            if (!Areas.TryGetValue(s, out a))
+                return null;
+            lock (a)
+                return a.Of(u);
+        }
+
         public static void Register(Server s)
         {
             var a = new AllianceHandlers(s);
+            Areas.Add(s, a);
             s.StateWriters.Add(a.WriteState);
             a.On("act.all", a.List);
             a.On("act.als", a.Search);

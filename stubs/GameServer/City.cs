@@ -47,6 +47,7 @@ namespace GameServer
         private const int RenameItem = 12;
         private const int RenamePrice = 50;
         private const int MoveItem = 9;
+        private const int NewcomerMoveItem = 42;
         private const int MovePrice = 100;
 
         /// <summary>
@@ -68,11 +69,11 @@ namespace GameServer
 
         /// <summary>
         /// act.ctp (paid with money or the city move item) and act.ctk (the newcomer's move to the kingdom
-        /// "kid", free) both move the city to lx, ly.
+        /// "kid", with the newcomer's move item) both move the city to lx, ly.
         /// </summary>
         private static void Relocate(Context c)
         {
-            if (c.Request["kid"] == null && !PayItem(c, MoveItem, MovePrice))
+            if (c.Request["kid"] == null ? !PayItem(c, MoveItem, MovePrice) : !ItemHandlers.Use(c, NewcomerMoveItem))
                 return;
             c.User.X = c.Int("lx");
             c.User.Y = c.Int("ly");

@@ -79,7 +79,7 @@ namespace GameServer
             return new JsonArray(new JsonObject
             {
                 ["pl"] = 1, ["p"] = 0,
-                ["usr"] = new JsonObject { ["uid"] = u.Id, ["fn"] = u.Name, ["ph"] = u.Photo, ["ul"] = u.Level, ["pwr"] = u.Power }
+                ["usr"] = World.UserJson(u)
             });
         }
 

@@ -1,5 +1,6 @@
 // Plain stand-in for the game's server: the rate-us request and answer (client's UserPlugin, usr.rtu / act.rtu),
-// and the changes the server makes on its own and pushes to the user's open game connections (Pushes).
+// and the changes the server makes on its own and pushes to the user's open game connections (Pushes), an
+// achievement's progress among them.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
@@ -97,6 +98,17 @@ namespace GameServer
                 RateUsHandlers.State(u).Pending = reason;
                 s.Push(userId, new List<JsonObject> { new JsonObject { ["e"] = "usr.rtu", ["t"] = reason } });
             }
+        }
+
+        /// <summary>
+        /// Tells the user an achievement's progress: the steps the server counts (100 = won) and those last
+        /// reported to the sign-in service: ach.upd.
+        /// </summary>
+        public static void Achievement(Server s, int userId, int id, string serviceId, int steps, int reported)
+        {
+            var u = s.FindUser(userId);
+            lock (u.Lock)
+                s.Push(userId, new List<JsonObject> { new JsonObject { ["e"] = "ach.upd", ["aid"] = id, ["gid"] = serviceId, ["ss"] = steps, ["cs"] = reported, ["v"] = steps } });
         }
 
         /// <summary>

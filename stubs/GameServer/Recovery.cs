@@ -87,6 +87,7 @@ namespace GameServer
                 u.Units[id] = have + Context.ToInt(node["c"]);
                 events.Add(UserState.Event("unt.upd", "unt", UserState.UnitJson(id, u.Units[id])));
             }
+            events.Add(u.ResourcesEvent(DateTime.UtcNow));
         }
 
         /// <summary>

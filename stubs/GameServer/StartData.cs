@@ -55,7 +55,7 @@ namespace GameServer
         };
 
         /// <summary>
-        /// { item id, count }: the dictionary's hero experience (2), city move (9), second researcher (51)
+        /// { item id, count }: the dictionary's hero experience (2), city move (9), newcomer's move (42), second researcher (51)
         /// and second builder (50) items, two 1-minute speed-ups (100), a march speed-up (130)
         /// a hero skills reset (4), a day of VIP status (120) and 1000 VIP points (121).
         /// </summary>
@@ -63,6 +63,7 @@ namespace GameServer
         {
             new[] { 2, 3 },
             new[] { 9, 1 },
+            new[] { 42, 1 },
             new[] { 51, 1 },
             new[] { 50, 1 },
             new[] { 100, 2 },
@@ -87,6 +88,12 @@ namespace GameServer
         public const int UnitFoodCost = 30;
         public const int UnitMetalCost = 20;
         public const double UnitSeconds = 20;
+
+        /// <summary>
+        /// Food (resource 4) eaten per second by each unit in the city, as the dictionary's units' "upkeep".
+        /// </summary>
+        public const int UpkeepResource = 4;
+        public const double UnitUpkeep = 0.01;
 
         /// <summary>
         /// Price of one level (food and metal each) and seconds per level of a research.

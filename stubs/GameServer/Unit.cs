@@ -1,6 +1,6 @@
 // Plain stand-in for the game's server: the city's units, the training queue (utq) and the hidden units
 // (wll) (client's UnitPlugin). Units are { "uid": UnitId, "c": count }, queue entries add "qkk" (the queue key
-// that the commands send as "tkk"), "t", "s".
+// that the commands send as "tkk"), "t", "s". The units in the city eat food: rss.upd follows each change.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -73,6 +73,7 @@ namespace GameServer
             u.Units.TryGetValue(id, out have);
             u.Units[id] = have + count;
             events.Add(UserState.Event("unt.upd", "unt", UserState.UnitJson(id, have + count)));
+            events.Add(u.ResourcesEvent(System.DateTime.UtcNow));
         }
 
         private static void CompleteTrain(UserState u, Job job, List<JsonObject> events)
@@ -116,6 +117,7 @@ namespace GameServer
                 return;
             }
             Set(c, c.User.Units, id, have - c.Int("c"), "unt");
+            c.Events.Add(c.User.ResourcesEvent(System.DateTime.UtcNow));
         }
 
         /// <summary>
@@ -146,6 +148,7 @@ namespace GameServer
                 Set(c, from, id, have - count, fromEvent);
                 Set(c, to, id, there + count, toEvent);
             }
+            c.Events.Add(c.User.ResourcesEvent(System.DateTime.UtcNow));
         }
 
         /// <summary>

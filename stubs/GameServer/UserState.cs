@@ -14,17 +14,25 @@ namespace GameServer
         /// Gain per second.
         /// </summary>
         public double Gain;
+        /// <summary>
+        /// Eaten per second by the city's units (food only).
+        /// </summary>
+        public double Upkeep;
         public int Capacity;
         public DateTime At;
 
         /// <summary>
-        /// The value now: it grows by Gain up to Capacity from the time it was last set.
+        /// The value now: it grows by Gain less Upkeep up to Capacity from the time it was last set, or falls
+        /// to 0 when the units eat more than that.
         /// </summary>
         public double Current(DateTime now)
         {
+            double gain = Gain - Upkeep;
+            if (gain < 0)
+                return Math.Max(0, Value + gain * (now - At).TotalSeconds);
             if (Value >= Capacity)
                 return Value;
-            return Math.Min(Capacity, Value + Gain * (now - At).TotalSeconds);
+            return Math.Min(Capacity, Value + gain * (now - At).TotalSeconds);
         }
 
         public void Add(double amount, DateTime now)
@@ -232,15 +240,29 @@ namespace GameServer
             events.Add(ResourcesEvent(now));
         }
 
+        /// <summary>
+        /// rss.upd: each resource's value, its net gain "g" and, for food, the units' upkeep "u". The food's
+        /// upkeep is set here from the city's units, so it changes when the client is told.
+        /// </summary>
         public JsonObject ResourcesEvent(DateTime now)
         {
+            Resource food;
+            if (Resources.TryGetValue(StartData.UpkeepResource, out food))
+            {
+                int units = 0;
+                foreach (var count in Units.Values)
+                    units += count;
+                food.Value = food.Current(now);
+                food.At = now;
+                food.Upkeep = units * StartData.UnitUpkeep;
+            }
             var list = new JsonArray();
             foreach (var r in Resources.Values)
             {
                 list.Add(new JsonObject
                 {
-                    ["rid"] = r.Id, ["v"] = Math.Floor(r.Current(now)), ["g"] = r.Gain, ["t"] = r.Gain,
-                    ["r"] = 0, ["b"] = 0, ["w"] = 0, ["u"] = 0, ["c"] = r.Capacity
+                    ["rid"] = r.Id, ["v"] = Math.Floor(r.Current(now)), ["g"] = r.Gain - r.Upkeep, ["t"] = r.Gain,
+                    ["r"] = 0, ["b"] = 0, ["w"] = 0, ["u"] = r.Upkeep, ["c"] = r.Capacity
                 });
             }
             return new JsonObject { ["e"] = "rss.upd", ["cid"] = CityId, ["rss"] = list };

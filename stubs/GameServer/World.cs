@@ -73,7 +73,7 @@ namespace GameServer
             {
                 ["uid"] = u.Id, ["fn"] = u.Name, ["ph"] = u.Photo, ["ul"] = u.Level, ["cl"] = castle != null ? castle.Level : 1,
                 ["pwr"] = u.Power, ["vl"] = 0,
-                // No alliances here: an empty one, as the location screens read its name.
+                // An empty alliance, as the location screens read its name (a map location gets the owner's).
                 ["aln"] = new JsonObject { ["aid"] = 0, ["n"] = string.Empty, ["tg"] = string.Empty },
                 ["lcn"] = new JsonObject
                 {
@@ -117,6 +117,10 @@ namespace GameServer
             foreach (var u in s.AllUsers())
             {
                 var city = CityJson(u);
+                // The owner's alliance, as the location screens show it and the onslaught asks for it.
+                var al = AllianceHandlers.AllianceOf(s, u);
+                if (al != null)
+                    city["usr"]["aln"] = new JsonObject { ["aid"] = al.Id, ["n"] = al.Name, ["tg"] = al.Tag, ["g"] = al.Gerb };
                 if (match(city))
                     result.Add(city);
             }

@@ -165,14 +165,18 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
+    /// <summary>No finger or mouse: no touches unless a test sets them, as a finger on the screen would.</summary>
     public static class Input
     {
-        public static int touchCount { get { return 0; } }
+        public static Touch[] touches { get; set; } = new Touch[0];
+        public static int touchCount { get { return touches.Length; } }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            if (index >= touches.Length)
+                throw new ArgumentException("Index out of bounds.");
+            return touches[index];
         }
 
         public static bool GetMouseButton(int button)

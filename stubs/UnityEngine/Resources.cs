@@ -95,7 +95,8 @@ namespace UnityEngine
         /// <summary>{"components": ["UIPanel", …], "fields": {"UIPanel.depth": 2, "Control.m_Label": "@content/label", …},
         /// "children": {"content": {…}, …}}; every part may be left out. A field's value is set as the prefab's editor
         /// sets it: a plain value, or "@path" for the object at that path below the view's root ("@" the root itself),
-        /// given to the field as the GameObject, its Transform or its component of the field's type; a list takes many.</summary>
+        /// given to the field as the GameObject, its Transform or its component of the field's type, or another asset
+        /// by its resource path (as Resources.Load gives it); a list takes many.</summary>
         private static GameObject BuildView(JsonElement view, string name, Transform parent)
         {
             List<KeyValuePair<GameObject, JsonElement>> fields = new List<KeyValuePair<GameObject, JsonElement>>();
@@ -177,6 +178,8 @@ namespace UnityEngine
                     return at.gameObject;
                 return at.GetComponent(type) ?? throw new InvalidOperationException("No " + type.Name + " on " + path);
             }
+            if (value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type))
+                return Load(value.GetString(), type);  // an asset (a material, another prefab) by its resource path
             return JsonSerializer.Deserialize(value.GetRawText(), type, s_Values);
         }
 
