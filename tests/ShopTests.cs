@@ -5,8 +5,8 @@ using Xunit;
 using static Start;
 
 /// <summary>
-/// Part shop: item shop, boosts, bank, VIP and roulette, from the program's start through the panels'
-/// actions.
+/// Part shop: item shop, boosts, bank, VIP, roulette and the market's resources help, from the program's
+/// start through the panels' actions. The clan store's jobs are tested in AllianceTests.
 /// </summary>
 public class ShopTests
 {
