@@ -5,8 +5,8 @@ using Xunit;
 using static Start;
 
 /// <summary>
-/// Part quests: tasks, competitions, the daily login bonus and the tutorial, from the program's start
-/// through the panels' actions.
+/// Part quests: quests, tasks, competitions, the castle's statistics, the daily login bonus, achievements,
+/// news and the tutorial, from the program's start through the panels' actions.
 /// </summary>
 public class QuestTests
 {
@@ -80,7 +80,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void TheCompetitionShowsItsInfoAndRating()
+    public void TheCompetitionShowsItsInfoAwardsRatingAndMembers()
     {
         Play(() =>
         {
@@ -93,12 +93,29 @@ public class QuestTests
             Assert.Equal(CompetitionStatus.Started, user.Competitions[1].CompetitionStatus);
             Assert.InRange(user.Competitions[1].RemainingTime, 1, 86400);
 
+            // Its awards: the money of each checkpoint.
+            var awards = new List<CompetitionAwardsListItemControl>();
+            Assert.True(Start.Until(() =>
+            {
+                awards.Clear();
+                FindAll(PanelManager.Instance.ActivePanel, (CompetitionAwardsListItemControl a) => true, awards);
+                return awards.Count > 0;
+            }, 5));
+            Assert.Contains(Language.Common.Gold, awards[0].Title);
+            Assert.Equal("[8E0802]+10[-]", awards[0].Count);
+
             // Its rating tab: the league's members, the user first.
             Open<TabControl>().GetTabButton(1).Click();
             var row = Open<CompetitionRatingItemsList>();
             Assert.Equal(user.Name, row.Nickname);
             Assert.Equal("1", row.PlaceValue);
             Assert.Equal("0", row.Rating);
+
+            // The members' points, as the achievements block's details button opens them.
+            var data = new PanelData();
+            data.Set("timerId", 1);
+            PanelManager.Instance.OpenPanel(typeof(CompetitionAllianceMembersPanel), data);
+            Assert.Equal(user.Name, Open<CompetitionAllianceMemberControl>().Nickname);
 
             var log = Record();
             Core.Server.Competitions.GetOpenInfo(7);
@@ -151,6 +168,12 @@ public class QuestTests
             PanelManager.OpenDailyLoginBonusPanel();
             Open<DailyLoginBonusBlock>().Click();
             Assert.True(Start.Until(() => DataHelper.GetResourceCount(ResourceType.Wood) >= wood + 500, 5));
+            Assert.Equal(-1, Core.Game.DailyBonusManager.DailyLoginBonusID);
+
+            // Asked again: refused, the award is given once a day.
+            var log = Record();
+            Core.Server.Game.DailyLognBonusGetAward();
+            Assert.True(Start.Until(() => log.Contains("act.dlo:Error"), 5));
             Assert.Equal(-1, Core.Game.DailyBonusManager.DailyLoginBonusID);
         });
     }
@@ -223,6 +246,10 @@ public class QuestTests
             var details = Open<QuestDescriptionBlock>();
             Assert.Equal(Helper.LocalizedToNGUIString((string)Language.Quests.Quests_Description[2]), details.Description);
             Assert.Contains("bit.qps:Stop", log);
+
+            // The client's own word closes a quest too (as the tutorial's last stages do).
+            Core.Server.Quest.ClientClose(3);
+            Assert.True(Start.Until(() => user.Quests.GetQuestStatus(3) == QuestStatus.Closed, 5));
         });
     }
 
@@ -231,10 +258,14 @@ public class QuestTests
     /// </summary>
     private static void Tap()
     {
-        var blocker = Ngui.gui.InputBlockerPanel;
-        var at = TutorialHelper.GetViewportPosFromWidget(blocker.TargetObject.GetComponent<UIWidget>());
-        UnityEngine.Input.touches = new[] { new UnityEngine.Touch { position = new UnityEngine.Vector2(at.x * UnityEngine.Screen.width, at.y * UnityEngine.Screen.height) } };
-        blocker.ScrollBlocker.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+        var at = TutorialHelper.GetViewportPosFromWidget(Ngui.gui.InputBlockerPanel.TargetObject.GetComponent<UIWidget>());
+        TapAt(new UnityEngine.Vector2(at.x * UnityEngine.Screen.width, at.y * UnityEngine.Screen.height));
+    }
+
+    private static void TapAt(UnityEngine.Vector2 position)
+    {
+        UnityEngine.Input.touches = new[] { new UnityEngine.Touch { position = position } };
+        Ngui.gui.InputBlockerPanel.ScrollBlocker.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
         UnityEngine.Input.touches = new UnityEngine.Touch[0];
     }
 
@@ -250,10 +281,14 @@ public class QuestTests
             Assert.True(TutorialManager.Instance.IsTutorialActive);
             Assert.Same(Ngui.gui.LeftPanel.QuestButtonGameObject, blocker.TargetObject);
             Assert.True(blocker.SpotVisible && blocker.ArrowVisible && !blocker.TutorialDialogVisible);
+            // A tap beside the spot is dropped.
+            TapAt(new UnityEngine.Vector2(1, 1));
+            Start.Run(0.5);
+            Assert.Null(PanelManager.Instance.ActivePanel);
 
             Tap();
             var item = Open<QuestListItem>(i => i.Quest.Id == 1);
-            Assert.True(Start.Until(() => blocker.TargetObject == item.AwardButtonGameObject, 5));
+            Assert.True(Start.Until(() => item.AwardButtonGameObject != null && blocker.TargetObject == item.AwardButtonGameObject, 5));
             Tap();
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(1) == QuestStatus.Closed, 5));
             // Then its dialog, typed out, with its continue button.
@@ -269,15 +304,14 @@ public class QuestTests
             Assert.True(blocker.SpotVisible && !blocker.TutorialDialogVisible);
             Assert.True(TutorialManager.Instance.IsTutorialActive);
 
-            // Its details, then their take-quest button: the panels close and the spot goes to a free placement.
-            PanelManager.Instance.PanelOpened += p => Console.WriteLine("DBG opened " + p.GetType().Name + " target=" + blocker.TargetObject);
-            PanelManager.Instance.PanelClosed += p => Console.WriteLine("DBG closed " + p.GetType().Name + " target=" + blocker.TargetObject);
+            // Its details, then their take-quest button: the quest is taken (its statistics sent) and the panels close.
             Tap();
             var award = Open<QuestAwardBlock>();
             Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject == award.TakeQuestButtonGameObject, 5));
+            var log = Record();
             Tap();
-            Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<CellView>() != null, 5));
-            Console.WriteLine("DBG " + blocker.TargetObject.name);
+            Assert.True(Start.Until(() => log.Contains("bit.qps:Stop"), 5));
+            Assert.Null(PanelManager.Instance.ActivePanel);
         });
     }
 

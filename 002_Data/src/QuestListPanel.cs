@@ -27,6 +27,9 @@ public class QuestListPanel : CaptionPanel
         base.CreateControls();
         IsFlexibleHeight = IsFlexibleWidth = true;
         Caption = Language.Quests_Dialog.Win_Name;
+        // Kept under the quest it opens: the tutorial's next step waits for that quest's panel to close,
+        // and a quest's award goes back to the list.
+        DontCleanPanel = true;
         _scroll = AddChild<Scroll>();
         FillList();
         Core.Game.QuestManager.Changed += QuestManagerOnChanged;
