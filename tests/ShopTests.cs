@@ -42,6 +42,25 @@ public class ShopTests
         });
     }
 
+    [Fact]
+    public void TheMyItemsTabListsTheUsersItemsAndUsesThem()
+    {
+        Play(() =>
+        {
+            PanelManager.OpenItemShop(ItemType.All, -1);
+            var myItems = Open<TabButton>(t => t.Text == Language.Items_Store_Dialog.Tab_MyItems);
+            myItems.Click();
+            Open<ItemShopPanel>().GroupTabClickedHandler(4);
+            var card = Open<InventoryItem>(c => c.Item != null && c.Item.Id == 4);
+            Assert.Equal(1, card.Count);
+            Assert.True(card.UseButtonVisible);
+
+            card.Use();
+            Open<AlertContentElements>().YesClick();
+            Assert.True(Start.Until(() => ItemCount(4) == 0, 5));
+        });
+    }
+
     /// <summary>
     /// Records the commands that wait for an answer, as BasePlugin tells its listeners: "act.itb:Start",
     /// "act.itb:Stop", "act.itu:Error:107".
