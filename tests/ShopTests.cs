@@ -308,7 +308,9 @@ public class ShopTests
 
             send.OnSendClickHandler();
             Assert.True(Start.Until(() => city.March.Count == 1, 5));
-            Assert.Equal(Braredex.Vikings.Server.API.MarchType.Support, new List<Data.MarchData>(city.March.Values)[0].Type);
+            var march = new List<Data.MarchData>(city.March.Values)[0];
+            Assert.Equal(Braredex.Vikings.Server.API.MarchType.Support, march.Type);
+            Assert.Equal(500, march.Resources.Resources[ResourceType.Food]);
             Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 500, food - 490);
         });
     }

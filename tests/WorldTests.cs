@@ -138,7 +138,6 @@ public class WorldTests
 
     private static void Game(Action<GameServer.Server> body)
     {
-        Console.SetOut(new StreamWriter("/tmp/world-log-" + Environment.ProcessId + ".txt") { AutoFlush = true }); // TEMP
         var server = Start.Game();
         try
         {
@@ -266,10 +265,14 @@ public class WorldTests
         Game(server =>
         {
             Assert.True(Start.Shown());
-            LoadSector();
             // A march on its way, so the world view draws it when it shows.
             Core.Server.March.Send(City.Id, MarchType.Attack, Wood, new Dictionary<UnitId, int> { { UnitId.Warrior1, 1 } }, false, false);
             Assert.True(Wait(() => City.March.Count == 1));
+            // The map's layout, preloaded as an earlier visit leaves it (the view's own preload delivers it a frame
+            // after the view reads it, and a missing one stays cached).
+            KingdomHelper.ClearCache();
+            Core.Game.StartCoroutine(KingdomHelper.PreloadResources());
+            Assert.True(Wait(() => KingdomHelper.preloadedConfigs.ContainsKey(KingdomHelper.CONFIGS_PREFIX + "1")));
             // The world map from the bottom bar, at the city, then the up bar's go-to button.
             Ngui.gui.BottomPanel.CityWorldBtnClicked();
             Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomView_v2 && !ViewSwitcher.Instance.IsSwitching
@@ -290,7 +293,15 @@ public class WorldTests
             block.GoClick();
             Assert.True(Wait(() => Wood.Equals(KingdomView_v2.Instance.TargetLocationPoint)), "the map did not move");
             Assert.Equal(0, PanelManager.Instance.PanelCount);
-            Start.Run(1);
+
+            // The map asked for the sectors it shows and draws the march; the wood's cell, clicked, opens its dialog.
+            Assert.True(Wait(() => Core.Game.User.WorldLocations.ContainsKey(Wood)), "the sectors did not come");
+            var view = KingdomView_v2.Instance.MarchesContainer.GetComponentsInChildren<MarchView>();
+            Assert.Equal(Wood, System.Linq.Enumerable.Single(view).marchData.EndPoint);
+            var cell = System.Linq.Enumerable.Single(KingdomView_v2.Instance.ActiveBlocks[new Point(30, 30, 0)].Config, c => c.Index == new UnityEngine.Vector2(1, 4));
+            Assert.Equal(Wood.X, cell.Location.Point.X);
+            cell.Location.OnClick();
+            Assert.Equal(Wood, Opened<WorldLocationDialog>().Data.WorldLocation.Point);
         });
     }
 
@@ -335,6 +346,43 @@ public class WorldTests
                 Shown<ResourceItem>().Use();
                 Assert.True(Wait(() => City.March.Count == 0 && Units() == units));
                 Assert.False(Core.Game.User.Items.ContainsKey(130));
+            }
+        });
+    }
+
+    [Fact]
+    public void ScoutAnotherPlayerWithTheHeroAndSeeTheMarchDetails()
+    {
+        Game(server =>
+        {
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                LoadSector();
+                Core.Server.Unit.Buy(City.Id, UnitId.Spy1, 5, ObtainType.Money);
+                Assert.True(Wait(() => City.Units.ContainsKey(UnitId.Spy1) && !Server.BasePlugin.IsWaitCommand));
+
+                // The spy button: only the scouts are offered; the hero at home goes along.
+                Core.Game.KingdomManager.LocationClicked(EnemyCity);
+                Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>()).RightClick();
+                var panel = Opened<WorldSendUnitsPanel>();
+                var unit = System.Linq.Enumerable.Single(All<WorldSendUnitItem>(panel));
+                Assert.Equal(UnitId.Spy1, unit.Unit.Id);
+                var send = Find<WorldSendBlock>(panel);
+                send.ChooseAllClick();
+                send.SendClick();
+                Assert.True(Wait(() => City.March.Count == 1));
+                var march = System.Linq.Enumerable.Single(City.March.Values);
+                Assert.Equal(MarchType.Spy, march.Type);
+                Assert.Equal(5, march.UnitCount);
+                Assert.True(march.HasHero);
+
+                // Its details from the command centre's list: the march and its army.
+                PanelManager.OpenMarchPanel();
+                Opened<BuildingPanel>();
+                Shown<CommandCenterMarchItem>().DetailsClick();
+                Opened<CommandCenterMarchDetailPanel>();
+                Assert.Equal("icon_70_spy_uspeshnij", Shown<MarchDetailsInfo>().CaptionSprite);
+                Assert.Contains("5", Shown<MarchDetailsArmy>().UnitCount);
             }
         });
     }
@@ -403,7 +451,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void ReinforceAndSupportAnotherPlayerWhoSendsTheReinforcementBack()
+    public void ReinforceAndSupportAnotherPlayerWhoSendsTheReinforcementBackOrItIsCalledBack()
     {
         Game(server =>
         {
@@ -426,10 +474,20 @@ public class WorldTests
                 friend.Send(new JsonObject { ["e"] = "act.rnr", ["cid"] = 1, ["rkk"] = march.Key }, "act.rnr");
                 Assert.True(Wait(() => City.DefenceMarch.Count == 0 && City.March[march.Key].Direction == MarchDirection.Return));
 
+                // A second one is called back by this player: the defence ends, the friend loses it.
+                Core.Server.March.Send(City.Id, MarchType.Reinforce, EnemyCity, new Dictionary<UnitId, int> { { UnitId.Warrior1, 3 } }, false, false);
+                Assert.True(Wait(() => City.March.Count == 2));
+                var second = System.Linq.Enumerable.Single(City.March.Values, m => m.Key != march.Key);
+                Core.Server.March.Speedup(City.Id, second.Key, 0, true);
+                Assert.True(Wait(() => City.DefenceMarch.Count == 1 && !Server.BasePlugin.IsWaitCommand));
+                Core.Server.March.ReturnDefence(City.Id, System.Linq.Enumerable.Single(City.DefenceMarch.Keys));
+                Assert.True(Wait(() => City.DefenceMarch.Count == 0 && City.March[second.Key].Direction == MarchDirection.Return));
+                friend.Read("rnf.del");
+
                 // Resources sent as support reach the friend's city.
                 int wood = DataHelper.GetResourceCount(ResourceType.Wood);
                 Core.Server.March.SendSupport(City.Id, EnemyCity, new Dictionary<ResourceType, int> { { ResourceType.Wood, 500 } });
-                Assert.True(Wait(() => City.March.Count == 2));
+                Assert.True(Wait(() => City.March.Count == 3));
                 Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 500, wood - 490);
 
                 // Too many resources are refused.
@@ -676,6 +734,11 @@ public class WorldTests
                 Assert.Equal(Core.Game.User.Name, rows[0].PlayerName);
                 Assert.False(rows[1].PlaceFilled);
                 Assert.Equal(0, Units());
+                // One assault of one's own at a time: the server's warning shows over the details.
+                Assert.Equal(1079, ErrorOf(() => Core.Server.Assault.CreateAssault(City.Id, EnemyCity,
+                    new Dictionary<UnitId, int> { { UnitId.Warrior1, 1 } }, false, 0)));
+                Assert.Equal((string)Language.Message.Warnings[79], Alert());
+                PanelManager.Back();
 
                 // Another player joins; a second join and the attacked player's are refused.
                 var join = new JsonObject { ["e"] = "act.aaj", ["aid"] = assault.Id, ["cid"] = 1, ["h"] = "false",
@@ -683,7 +746,6 @@ public class WorldTests
                 ally.Send((JsonObject)join.DeepClone(), "ass.upd");
                 Assert.Equal(1013, (int)ally.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
                 Assert.Equal(1013, (int)target.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
-                rows = Rows(3);
                 Assert.True(Wait(() => (rows = Rows(3))[1].PlaceFilled));
                 Assert.Equal("Viking" + ally.Id, rows[1].PlayerName);
 

@@ -239,12 +239,13 @@ namespace GameServer
         /// A new march of the user from its city to x, y; added to the world and told in "mrq.add".
         /// </summary>
         public static March Start(Context c, int type, int x, int y, Dictionary<int, int> units, bool hero,
-            string assaultId = null, int direction = Out, double seconds = MarchSeconds)
+            string assaultId = null, int direction = Out, double seconds = MarchSeconds, Dictionary<int, int> resources = null)
         {
             var m = new March
             {
                 Server = c.Server, Owner = c.User, Type = type, X = x, Y = y, Kid = c.User.KingdomId, Units = units, Hero = hero,
-                Target = World.CityOwner(c.Server, x, y, c.User.KingdomId), AssaultId = assaultId
+                Target = World.CityOwner(c.Server, x, y, c.User.KingdomId), AssaultId = assaultId,
+                Resources = resources ?? new Dictionary<int, int>()
             };
             lock (c.Server.World.Lock)
             {
@@ -309,8 +310,7 @@ namespace GameServer
                 return;
             }
             c.User.Pay(cost, c.Events);
-            var m = Start(c, Support, x, y, new Dictionary<int, int>(), false);
-            m.Resources = cost;
+            Start(c, Support, x, y, new Dictionary<int, int>(), false, resources: cost);
         }
 
         /// <summary>

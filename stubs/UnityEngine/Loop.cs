@@ -532,6 +532,15 @@ namespace UnityEngine
                     copy.Add(Remap(item, map));
                 return copy;
             }
+#pragma warning disable SYSLIB0050
+            if (value != null && !(value is string) && !value.GetType().IsValueType && value.GetType().IsSerializable)
+#pragma warning restore SYSLIB0050
+            {
+                // A serializable class held in a list: copied, its references pointed into the clone.
+                object copy = CloneMemberwise(value);
+                CopyFields(value, copy, map);
+                return copy;
+            }
             return value;
         }
 

@@ -1,10 +1,11 @@
 // Engine stand-in (plain stand-in): cameras, renderers, colliders, physics, audio, animation, particles and the platform
-// bridge exist as far as callers need and do nothing (queries hit nothing; camera projections are plain orthographic).
+// bridge exist as far as callers need and do nothing (queries hit nothing; camera projections are plain orthographic or perspective).
 using System;
 
 namespace UnityEngine
 {
-    /// <summary>Projections are orthographic around the camera's position: orthographicSize is half the screen height in world units.</summary>
+    /// <summary>Projections are orthographic around the camera's position (orthographicSize is half the screen height in world
+    /// units), or for a perspective camera from its position through its fieldOfView.</summary>
     public sealed class Camera : Behaviour
     {
         public static Camera main
@@ -28,6 +29,11 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = transform.InverseTransformPoint(position);
+            if (!orthographic)
+            {
+                float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+                return new Vector3(local.x / (local.z * h * aspect) * 0.5f + 0.5f, local.y / (local.z * h) * 0.5f + 0.5f, local.z);
+            }
             return new Vector3(local.x / (2f * orthographicSize * aspect) + 0.5f, local.y / (2f * orthographicSize) + 0.5f, local.z);
         }
 
@@ -58,6 +64,11 @@ namespace UnityEngine
 
         public Ray ViewportPointToRay(Vector3 position)
         {
+            if (!orthographic)
+            {
+                float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+                return new Ray(transform.position, transform.rotation * new Vector3((position.x - 0.5f) * 2f * h * aspect, (position.y - 0.5f) * 2f * h, 1f));
+            }
             return new Ray(ViewportToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
         }
 

@@ -81,8 +81,8 @@ namespace UnityEngine
             }
             if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object))
                 return new Texture2D(2, 2) { name = name };
-            if (type == typeof(Sprite))
-                return new Sprite { name = name, texture = new Texture2D(2, 2) { name = name } };
+            if (type == typeof(Sprite))  // its bounds those of its 2x2 texture at the engine's default 100 pixels a unit
+                return new Sprite { name = name, texture = new Texture2D(2, 2) { name = name }, bounds = new Bounds(Vector3.zero, new Vector3(0.02f, 0.02f, 0f)) };
             if (type == typeof(Material))
                 return new Material() { name = name };
             if (type == typeof(AudioClip))
@@ -96,7 +96,7 @@ namespace UnityEngine
         /// "children": {"content": {…}, …}}; every part may be left out. A field's value is set as the prefab's editor
         /// sets it: a plain value, or "@path" for the object at that path below the view's root ("@" the root itself),
         /// given to the field as the GameObject, its Transform or its component of the field's type, or another asset
-        /// by its resource path (as Resources.Load gives it); a list takes many.</summary>
+        /// by its resource path (as Resources.Load gives it); a list takes many, a serializable class its fields.</summary>
         private static GameObject BuildView(JsonElement view, string name, Transform parent)
         {
             List<KeyValuePair<GameObject, JsonElement>> fields = new List<KeyValuePair<GameObject, JsonElement>>();
@@ -180,6 +180,17 @@ namespace UnityEngine
             }
             if (value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type))
                 return Load(value.GetString(), type);  // an asset (a material, another prefab) by its resource path
+            if (value.ValueKind == JsonValueKind.Object && type.IsClass && !typeof(Object).IsAssignableFrom(type))
+            {
+                // A serializable class held in the field: each of its members set the same way.
+                object instance = Activator.CreateInstance(type, true);
+                foreach (JsonProperty member in value.EnumerateObject())
+                {
+                    System.Reflection.FieldInfo field = type.GetField(member.Name, Members);
+                    field.SetValue(instance, ViewValue(member.Value, field.FieldType, root));
+                }
+                return instance;
+            }
             return JsonSerializer.Deserialize(value.GetRawText(), type, s_Values);
         }
 
