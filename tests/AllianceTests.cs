@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Braredex.Vikings.Server.API;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// The alliance's jobs from the program's start: list, search, create and delete; info and status;
@@ -17,50 +18,6 @@ public class AllianceTests
     private static User Me
     {
         get { return Core.Game.User; }
-    }
-
-    /// <summary>
-    /// The first control of type T under the control, depth first.
-    /// </summary>
-    private static T Find<T>(DynamicControl control) where T : DynamicControl
-    {
-        if (control == null)
-            return null;
-        if (control is T)
-            return (T)control;
-        for (int i = 0; control.GetChild(i) != null; i++)
-        {
-            var found = Find<T>(control.GetChild(i));
-            if (found != null)
-                return found;
-        }
-        return null;
-    }
-
-    private static bool Wait(Func<bool> condition, double seconds = 10)
-    {
-        return Start.Until(condition, seconds);
-    }
-
-    /// <summary>
-    /// Runs frames until a panel of type T is the active, opened panel, and returns it.
-    /// </summary>
-    private static T Opened<T>() where T : DynamicPanel
-    {
-        Assert.True(Wait(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening),
-            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
-        return (T)PanelManager.Instance.ActivePanel;
-    }
-
-    /// <summary>
-    /// Runs frames until a control of type T shows under the active panel, and returns it.
-    /// </summary>
-    private static T Shown<T>() where T : DynamicControl
-    {
-        T control = null;
-        Assert.True(Wait(() => !PanelManager.Instance.IsPanelOpening && (control = Find<T>(PanelManager.Instance.ActivePanel)) != null),
-            typeof(T).Name + " not shown");
-        return control;
     }
 
     /// <summary>
@@ -87,19 +44,6 @@ public class AllianceTests
                 Core.Server.Game.Cleanup();
             server.Stop();
         }
-    }
-
-    /// <summary>
-    /// Every control of type T under the control, depth first.
-    /// </summary>
-    private static List<T> All<T>(DynamicControl control) where T : DynamicControl
-    {
-        var list = new List<T>();
-        if (control is T)
-            list.Add((T)control);
-        for (int i = 0; control != null && control.GetChild(i) != null; i++)
-            list.AddRange(All<T>(control.GetChild(i)));
-        return list;
     }
 
     /// <summary>

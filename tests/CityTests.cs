@@ -3,6 +3,7 @@ using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// The city's jobs from the program's start: buildings, builders, the city's name and place, units,
@@ -16,30 +17,12 @@ public class CityTests
     }
 
     /// <summary>
-    /// The first control of type T under the control, depth first.
-    /// </summary>
-    private static T Find<T>(DynamicControl control) where T : DynamicControl
-    {
-        if (control == null)
-            return null;
-        if (control is T)
-            return (T)control;
-        for (int i = 0; control.GetChild(i) != null; i++)
-        {
-            var found = Find<T>(control.GetChild(i));
-            if (found != null)
-                return found;
-        }
-        return null;
-    }
-
-    /// <summary>
     /// Runs frames until a panel of type T is the active, opened panel, and returns it.
     /// </summary>
-    private static T Opened<T>(Action open) where T : DynamicPanel
+    private static T Opened<T>(Action open = null) where T : DynamicPanel
     {
-        open();
-        return Opened<T>();
+        open?.Invoke();
+        return Start.Opened<T>();
     }
 
     /// <summary>
@@ -50,18 +33,6 @@ public class CityTests
         Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel != null && PanelManager.Instance.ActivePanel.GetType().Name == typeName
             && !PanelManager.Instance.IsPanelOpening, 10), typeName + " did not open, active: " + PanelManager.Instance.ActivePanel);
         return PanelManager.Instance.ActivePanel;
-    }
-
-    private static T Opened<T>() where T : DynamicPanel
-    {
-        Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, 10),
-            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
-        return (T)PanelManager.Instance.ActivePanel;
-    }
-
-    private static bool Wait(Func<bool> condition, double seconds = 10)
-    {
-        return Start.Until(condition, seconds);
     }
 
     private static void Game(Action body)
@@ -308,6 +279,9 @@ public class CityTests
     /// </summary>
     private static WorldCityEmptyDescriptionBlock MoveBlock(Point place)
     {
+        // The last move's dialog closes itself when the move's command is answered, which may come a frame
+        // after the city's new place: the next place is clicked once that is over, as a player would.
+        Assert.True(Wait(() => !Server.BasePlugin.IsWaitCommand));
         PanelManager.CloseAll();
         Core.Game.KingdomManager.LocationClicked(place);
         var block = Find<WorldCityEmptyDescriptionBlock>(Opened<WorldLocationDialog>());

@@ -3,6 +3,7 @@ using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// Part hero: research, hero and forge, from the program's start through the panels' actions.
@@ -23,22 +24,6 @@ public class HeroTests
         {
             server.Stop();
         }
-    }
-
-    /// <summary>
-    /// The first control of type T in the tree under root (root included).
-    /// </summary>
-    private static T Find<T>(DynamicControl root) where T : DynamicControl
-    {
-        if (root is T found)
-            return found;
-        for (int i = 0; root.GetChild(i) != null; i++)
-        {
-            var t = Find<T>(root.GetChild(i));
-            if (t != null)
-                return t;
-        }
-        return null;
     }
 
     private static string Dump(DynamicControl c, string indent = "")

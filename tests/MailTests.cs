@@ -4,6 +4,7 @@ using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// Mail from the program's start: private dialogs, reports and system mail in the mail panel, against
@@ -12,29 +13,6 @@ using Xunit;
 /// </summary>
 public class MailTests
 {
-    private static IEnumerable<T> All<T>(DynamicControl control) where T : DynamicControl
-    {
-        if (control == null)
-            yield break;
-        if (control is T)
-            yield return (T)control;
-        for (int i = 0; control.GetChild(i) != null; i++)
-        {
-            foreach (var found in All<T>(control.GetChild(i)))
-                yield return found;
-        }
-    }
-
-    private static T Find<T>(DynamicControl control) where T : DynamicControl
-    {
-        return All<T>(control).FirstOrDefault();
-    }
-
-    private static bool Wait(Func<bool> condition, double seconds = 10)
-    {
-        return Start.Until(condition, seconds);
-    }
-
     private static void Game(Action body)
     {
         var server = Start.Game();

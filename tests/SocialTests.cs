@@ -4,6 +4,7 @@ using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// Chat, contacts, blacklist, profile, social sign-in and settings from the program's start. The game
@@ -12,35 +13,6 @@ using Xunit;
 public class SocialTests
 {
     private const int Sigrid = 1001;
-
-    private static List<T> All<T>(DynamicControl control) where T : DynamicControl
-    {
-        var list = new List<T>();
-        if (control is T)
-            list.Add((T)control);
-        for (int i = 0; control != null && control.GetChild(i) != null; i++)
-            list.AddRange(All<T>(control.GetChild(i)));
-        return list;
-    }
-
-    private static bool Wait(Func<bool> condition, double seconds = 10)
-    {
-        return Start.Until(condition, seconds);
-    }
-
-    private static T Opened<T>() where T : DynamicPanel
-    {
-        Assert.True(Wait(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening),
-            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
-        return (T)PanelManager.Instance.ActivePanel;
-    }
-
-    private static T Shown<T>() where T : DynamicControl
-    {
-        T control = null;
-        Assert.True(Wait(() => (control = All<T>(PanelManager.Instance.ActivePanel).FirstOrDefault()) != null), typeof(T).Name + " not shown");
-        return control;
-    }
 
     private static string Alert()
     {

@@ -127,4 +127,50 @@ public static class Start
         }, 5), typeof(T).Name + " not shown");
         return found[0];
     }
+
+    /// <summary>
+    /// Every control of type T in the tree under the control (the control included), depth first.
+    /// </summary>
+    public static List<T> All<T>(DynamicControl control) where T : DynamicControl
+    {
+        var found = new List<T>();
+        if (control != null)
+            FindAll(control, c => true, found);
+        return found;
+    }
+
+    /// <summary>
+    /// The first control of type T in the tree under the control, depth first, or null.
+    /// </summary>
+    public static T Find<T>(DynamicControl control) where T : DynamicControl
+    {
+        var found = All<T>(control);
+        return found.Count > 0 ? found[0] : null;
+    }
+
+    public static bool Wait(Func<bool> condition, double seconds = 10)
+    {
+        return Until(condition, seconds);
+    }
+
+    /// <summary>
+    /// Runs frames until a panel of type T is the active, opened panel, and returns it.
+    /// </summary>
+    public static T Opened<T>() where T : DynamicPanel
+    {
+        Assert.True(Wait(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening),
+            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
+        return (T)PanelManager.Instance.ActivePanel;
+    }
+
+    /// <summary>
+    /// Runs frames until a control of type T shows under the active, opened panel, and returns it.
+    /// </summary>
+    public static T Shown<T>() where T : DynamicControl
+    {
+        T control = null;
+        Assert.True(Wait(() => !PanelManager.Instance.IsPanelOpening && (control = Find<T>(PanelManager.Instance.ActivePanel)) != null),
+            typeof(T).Name + " not shown");
+        return control;
+    }
 }

@@ -4,6 +4,7 @@ using Server;
 using Braredex.Vikings.Server.API.Dictionary;
 using GameServer;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// The UI shell's jobs from the program's start: the main screen's top panel, the main menu and the
@@ -23,11 +24,6 @@ public class UiTests
         {
             server.Stop();
         }
-    }
-
-    private static bool Wait(Func<bool> condition, double seconds = 10)
-    {
-        return Start.Until(condition, seconds);
     }
 
     [Fact]
@@ -78,7 +74,7 @@ public class UiTests
             Ngui.gui.BottomPanel.MoreBtnClicked();
             var menu = Opened<MainMenuPanel>();
             Assert.Equal(Language.BottomPanel.Menu, menu.Caption);
-            var tiles = FindAll<MainMenuBlockItem>(menu);
+            var tiles = All<MainMenuBlockItem>(menu);
             Assert.Equal(15, tiles.Count);
             Assert.Equal(Language.Menu_Dialog.Settings, tiles[2].Label);
 
@@ -91,7 +87,7 @@ public class UiTests
             };
             for (int id = 0; id < panels.Length; id++)
             {
-                FindAll<MainMenuBlockItem>(PanelManager.Instance.ActivePanel)[id].ClickHandler();
+                All<MainMenuBlockItem>(PanelManager.Instance.ActivePanel)[id].ClickHandler();
                 Assert.True(Wait(() => PanelManager.Instance.ActivePanel.GetType() == panels[id] && !PanelManager.Instance.IsPanelOpening),
                     "tile " + id + " opened " + PanelManager.Instance.ActivePanel);
                 Assert.Equal(2, PanelManager.Instance.PanelCount);
@@ -161,7 +157,7 @@ public class UiTests
 
             PanelManager.OpenBlackList();
             var panel = Opened<BlackListPanel>();
-            var rows = FindAll<BlackListItemControl>(panel);
+            var rows = All<BlackListItemControl>(panel);
             Assert.Single(rows);
             Assert.Equal("Sigrid", rows[0].UserName);
             Assert.Equal("noisy", rows[0].Comment);
@@ -187,7 +183,7 @@ public class UiTests
             // Yes runs the given action: the command goes out through BlackListPlugin and the list empties.
             content.YesClick();
             Assert.True(Wait(() => !Core.Game.User.BlacklistUsers.ContainsKey(neighbour)));
-            Assert.True(Wait(() => PanelManager.Instance.ActivePanel == panel && FindAll<BlackListItemControl>(panel).Count == 0));
+            Assert.True(Wait(() => PanelManager.Instance.ActivePanel == panel && All<BlackListItemControl>(panel).Count == 0));
             Assert.NotNull(Find<NoBlock>(panel));
         });
     }
@@ -345,7 +341,7 @@ public class UiTests
             // Settings → change language → the German tile → apply.
             PanelManager.ShowSettings();
             Find<SettingsControl>(Opened<SettingsPanel>()).ChangeLanguageClick();
-            var tiles = FindAll<AllianceLanguageSelectItem>(Opened<LanguageListDialog>());
+            var tiles = All<AllianceLanguageSelectItem>(Opened<LanguageListDialog>());
             Assert.Equal(LanguageInitializer.knownLanguages.Length, tiles.Count);
             tiles.Find(t => t.Language == "de").ClickTile();
             var apply = Find<LanguageApplyContent>(Opened<LanguageApplyDialog>());
@@ -362,7 +358,7 @@ public class UiTests
             bottom.MoreBtnClicked();
             var menu = Opened<MainMenuPanel>();
             Assert.Equal("Menü", menu.Caption);
-            Assert.Equal("Einstellungen", FindAll<MainMenuBlockItem>(menu)[2].Label);
+            Assert.Equal("Einstellungen", All<MainMenuBlockItem>(menu)[2].Label);
         });
     }
 
@@ -374,25 +370,6 @@ public class UiTests
         Assert.True(Wait(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening && PanelManager.Instance.ActivePanel.Visible),
             typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
         return (T)PanelManager.Instance.ActivePanel;
-    }
-
-    /// <summary>
-    /// The first control of type T under the control, depth first.
-    /// </summary>
-    private static T Find<T>(DynamicControl control) where T : DynamicControl
-    {
-        var all = FindAll<T>(control);
-        return all.Count > 0 ? all[0] : null;
-    }
-
-    private static List<T> FindAll<T>(DynamicControl control) where T : DynamicControl
-    {
-        var found = new List<T>();
-        if (control is T)
-            found.Add((T)control);
-        for (int i = 0; control.GetChild(i) != null; i++)
-            found.AddRange(FindAll<T>(control.GetChild(i)));
-        return found;
     }
 
     /// <summary>

@@ -7,6 +7,7 @@ using System.Text.Json.Nodes;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
+using static Start;
 
 /// <summary>
 /// The world's jobs from the program's start: the kingdom map, marches, bookmarks, assaults, wonders and
@@ -22,59 +23,6 @@ public class WorldTests
     private static CityData City
     {
         get { return Core.Game.User.CurrentCity; }
-    }
-
-    /// <summary>
-    /// The first control of type T under the control, depth first.
-    /// </summary>
-    private static T Find<T>(DynamicControl control) where T : DynamicControl
-    {
-        if (control == null)
-            return null;
-        if (control is T)
-            return (T)control;
-        for (int i = 0; control.GetChild(i) != null; i++)
-        {
-            var found = Find<T>(control.GetChild(i));
-            if (found != null)
-                return found;
-        }
-        return null;
-    }
-
-    private static T Opened<T>() where T : DynamicPanel
-    {
-        Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening, 10),
-            typeof(T).Name + " did not open, active: " + PanelManager.Instance.ActivePanel);
-        return (T)PanelManager.Instance.ActivePanel;
-    }
-
-    private static bool Wait(Func<bool> condition, double seconds = 10)
-    {
-        return Start.Until(condition, seconds);
-    }
-
-    /// <summary>
-    /// Runs frames until a control of type T shows under the active panel, and returns it.
-    /// </summary>
-    private static T Shown<T>() where T : DynamicControl
-    {
-        T control = null;
-        Assert.True(Wait(() => (control = Find<T>(PanelManager.Instance.ActivePanel)) != null), typeof(T).Name + " not shown");
-        return control;
-    }
-
-    /// <summary>
-    /// Every control of type T under the control, depth first.
-    /// </summary>
-    private static List<T> All<T>(DynamicControl control) where T : DynamicControl
-    {
-        var list = new List<T>();
-        if (control is T)
-            list.Add((T)control);
-        for (int i = 0; control != null && control.GetChild(i) != null; i++)
-            list.AddRange(All<T>(control.GetChild(i)));
-        return list;
     }
 
     /// <summary>
