@@ -258,7 +258,11 @@ public class QuestTests
     /// </summary>
     private static void Tap()
     {
-        var at = TutorialHelper.GetViewportPosFromWidget(Ngui.gui.InputBlockerPanel.TargetObject.GetComponent<UIWidget>());
+        var target = Ngui.gui.InputBlockerPanel.TargetObject;
+        var widget = target.GetComponent<UIWidget>();
+        // A widget by the GUI camera, an object of the city's map by the map camera.
+        UnityEngine.Vector3 at = widget != null ? (UnityEngine.Vector3)TutorialHelper.GetViewportPosFromWidget(widget)
+            : UnityEngine.Camera.main.WorldToViewportPoint(target.transform.position);
         TapAt(new UnityEngine.Vector2(at.x * UnityEngine.Screen.width, at.y * UnityEngine.Screen.height));
     }
 
@@ -270,7 +274,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void TheTutorialLeadsToTheFirstAwardAndOnToTheNextStage()
+    public void TheTutorialLeadsThroughItsFirstStagesToTheAcademysResearches()
     {
         Play(() =>
         {
@@ -312,6 +316,57 @@ public class QuestTests
             Tap();
             Assert.True(Start.Until(() => log.Contains("bit.qps:Stop"), 5));
             Assert.Null(PanelManager.Instance.ActivePanel);
+
+            // The camera goes to the free resource placement; a tap there opens the buildings' store.
+            Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<CellView>() != null, 10));
+            var cell = blocker.TargetObject.GetComponent<CellView>();
+            // One of the two free ones (14, 15), picked at random.
+            Assert.InRange(cell.PlacementId, 14, 15);
+            Tap();
+            var store = Open<BuildingsStoreItem>(i => i.Building.Type == DictionaryInfo.BuildingType.Wood);
+            Assert.True(Start.Until(() => blocker.TargetObject == store.UIWidget.gameObject, 5));
+            Tap();
+            var improve = Open<BuildingImproveBlock>();
+            Assert.True(Start.Until(() => blocker.TargetObject == improve.ImproveButtonGameObject, 5));
+            Assert.NotNull(blocker.FakeAction);
+            // The tutorial's own build: the lumber mill on the placement, then its building panel.
+            Tap();
+            Assert.True(Start.Until(() => user.CurrentCity.BuildingsQueue.Count == 1, 5));
+            Assert.Equal(DictionaryInfo.BuildingType.Wood, DataHelper.GetBuildingByPlacementId(cell.PlacementId, user.CurrentCity.Id).Building.Type);
+            // Its progress in its panel, and the tutorial's word on the free speed-up.
+            var progress = Open<BuildingProgressBlock>();
+            Assert.True(Start.Until(() => blocker.TutorialDialogVisible, 5));
+            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N3_14SpeedUpLumberConstructionForFree, 5));
+            blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+            Assert.True(Start.Until(() => blocker.TargetObject == progress.FreeBoostGameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => user.CurrentCity.BuildingsQueue.Count == 0, 5));
+
+            // Built, quest 2 is complete: back to the quest button, then its award in the list.
+            Assert.True(Start.Until(() => user.Quests.GetQuestStatus(2) == QuestStatus.Completed, 5));
+            Assert.True(Start.Until(() => blocker.TargetObject == Ngui.gui.LeftPanel.QuestButtonGameObject, 5));
+            Tap();
+            item = Open<QuestListItem>(i => i.Quest.Id == 2);
+            Assert.True(Start.Until(() => item.AwardButtonGameObject != null && blocker.TargetObject == item.AwardButtonGameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => user.Quests.GetQuestStatus(2) == QuestStatus.Closed, 5));
+            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N3_23ComplimentNowThereIsLumber, 5));
+            blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+
+            // The next stage, the academy's research (quest 347): its quest in the list, taken.
+            var research = Open<QuestListItem>(i => i.Quest.Id == 347);
+            Assert.True(Start.Until(() => blocker.TargetObject == research.UIWidget.gameObject, 5));
+            Tap();
+            award = Open<QuestAwardBlock>();
+            Assert.True(Start.Until(() => blocker.TargetObject == award.TakeQuestButtonGameObject, 5));
+            Tap();
+            // The word on researches, then the spot on the academy, whose tap opens its researches.
+            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N4_7AdvantagesOfResearches, 5));
+            blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+            Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<BuildingView>() != null, 10));
+            Assert.Equal(DictionaryInfo.BuildingType.Academy, blocker.TargetObject.GetComponent<BuildingView>().Building.Building.Type);
+            Tap();
+            Open<ResearchClassListItem>();
         });
     }
 

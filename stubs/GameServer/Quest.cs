@@ -1,7 +1,8 @@
 // Plain stand-in for the game's server: completed quests "qsc" and closed quests "qsd" [ { "qid" } ] (client's
 // QuestPlugin), and the quests' statistics (bit.qps), only taken note of. Which quests are complete is no
 // part of this stand-in: the first quest (1) is reported complete at login so that its award can be
-// taken; any quest closes when the client asks, and the first quest's close gives its presents.
+// taken, the tutorial's building quest when its first building is done; any quest closes when the client
+// asks, and the first quest's close gives its presents.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -19,12 +20,21 @@ namespace GameServer
         /// </summary>
         private static readonly Dictionary<int, int> CompleteQuestPresents = new Dictionary<int, int> { { 1, 500 } };
 
+        /// <summary>
+        /// Quest 2 (the tutorial's lumber mill) is complete when a new building 2 reaches level 1.
+        /// </summary>
+        private const int BuildQuest = 2;
+        private const int BuildQuestBuilding = 2;
+
         public static void Register(Server s)
         {
             s.StateWriters.Add((u, now, events) =>
             {
                 if (!u.ClosedQuests.Contains(CompleteQuest))
-                    events.Add(new JsonObject { ["e"] = "qsc.add", ["qsc"] = new JsonArray(new JsonObject { ["qid"] = CompleteQuest }) });
+                    events.Add(Completed(CompleteQuest));
+                foreach (var id in u.CompletedQuests)
+                    if (!u.ClosedQuests.Contains(id))
+                        events.Add(Completed(id));
                 if (u.ClosedQuests.Count == 0)
                     return;
                 var list = new JsonArray();
@@ -32,9 +42,22 @@ namespace GameServer
                     list.Add(new JsonObject { ["qid"] = id });
                 events.Add(new JsonObject { ["e"] = "qsd.add", ["qsd"] = list });
             });
+            // After the building's own completion (BuildingHandlers registers first): "build" is its job kind.
+            var build = s.Completions["build"];
+            s.Completions["build"] = (u, job, events) =>
+            {
+                build(u, job, events);
+                if (job.Int("bid") == BuildQuestBuilding && job.Int("l") == 1 && !u.ClosedQuests.Contains(BuildQuest) && u.CompletedQuests.Add(BuildQuest))
+                    events.Add(Completed(BuildQuest));
+            };
             s.On("act.qsc", Close);
             s.On("act.cqs", Close);
             s.On("bit.qps", c => { });
+        }
+
+        private static JsonObject Completed(int id)
+        {
+            return new JsonObject { ["e"] = "qsc.add", ["qsc"] = new JsonArray(new JsonObject { ["qid"] = id }) };
         }
 
         private static void Close(Context c)

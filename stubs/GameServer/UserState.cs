@@ -130,6 +130,7 @@ namespace GameServer
         public readonly Dictionary<int, int> Research = new Dictionary<int, int>();
         public readonly Dictionary<int, int> Items = new Dictionary<int, int>();
         public readonly HashSet<int> ClosedQuests = new HashSet<int>();
+        public readonly HashSet<int> CompletedQuests = new HashSet<int>();
         public readonly Dictionary<int, JsonObject> Bookmarks = new Dictionary<int, JsonObject>();
         public readonly Hero Hero = new Hero();
 
