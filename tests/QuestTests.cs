@@ -366,7 +366,36 @@ public class QuestTests
             Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<BuildingView>() != null, 10));
             Assert.Equal(DictionaryInfo.BuildingType.Academy, blocker.TargetObject.GetComponent<BuildingView>().Building.Building.Type);
             Tap();
-            Open<ResearchClassListItem>();
+            // The spot on the economy class (FastWork's), whose tap opens its tree at the FastWork research.
+            var economy = Open<ResearchClassListItem>(i => i.Class == ResearchClass.Economy);
+            Assert.True(Start.Until(() => blocker.TargetObject == economy.UIWidget.gameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<ResearchContextBinding>() != null, 5));
+            Assert.Equal(ResearchType.FastWork, blocker.TargetObject.GetComponent<ResearchContextBinding>().ResearchType);
+            // Its details, then their start button: the research is queued.
+            Tap();
+            var improve2 = Open<ResearchImproveBlock>();
+            Assert.True(Start.Until(() => blocker.TargetObject == improve2.ImproveButtonGameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => user.ResearchQueue.Count == 1, 5));
+            // Then its free speed-up in the progress block: the research is learned.
+            var researchProgress = Open<ResearchProgressBlock>();
+            Assert.True(Start.Until(() => blocker.TargetObject == researchProgress.FreeBoostGameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => user.ResearchQueue.Count == 0, 5));
+            Assert.Equal(1, DataHelper.GetUserResearchLevel(ResearchType.FastWork));
+
+            // Quest 347 is complete: the quest button, then its award, which ends the stage.
+            Assert.True(Start.Until(() => user.Quests.GetQuestStatus(347) == QuestStatus.Completed, 5));
+            Assert.True(Start.Until(() => blocker.TargetObject == Ngui.gui.LeftPanel.QuestButtonGameObject, 5));
+            Tap();
+            item = Open<QuestListItem>(i => i.Quest.Id == 347);
+            Assert.True(Start.Until(() => item.AwardButtonGameObject != null && blocker.TargetObject == item.AwardButtonGameObject, 5));
+            Tap();
+            Assert.True(Start.Until(() => user.Quests.GetQuestStatus(347) == QuestStatus.Closed, 5));
+            // The stage is done: the next one (the quarry's quest 3) points at its quest in the list.
+            var quarry = Open<QuestListItem>(i => i.Quest.Id == 3);
+            Assert.True(Start.Until(() => blocker.TargetObject == quarry.UIWidget.gameObject, 5));
         });
     }
 

@@ -1,8 +1,8 @@
 // Plain stand-in for the game's server: completed quests "qsc" and closed quests "qsd" [ { "qid" } ] (client's
 // QuestPlugin), and the quests' statistics (bit.qps), only taken note of. Which quests are complete is no
 // part of this stand-in: the first quest (1) is reported complete at login so that its award can be
-// taken, the tutorial's building quest when its first building is done; any quest closes when the client
-// asks, and the first quest's close gives its presents.
+// taken, the tutorial's building quest when its first building is done, its research quest when FastWork
+// is learned; any quest closes when the client asks, and the first quest's close gives its presents.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -25,6 +25,12 @@ namespace GameServer
         /// </summary>
         private const int BuildQuest = 2;
         private const int BuildQuestBuilding = 2;
+
+        /// <summary>
+        /// Quest 347 (the tutorial's research) is complete when research 85 (FastWork) reaches level 1.
+        /// </summary>
+        private const int ResearchQuest = 347;
+        private const int ResearchQuestResearch = 85;
 
         public static void Register(Server s)
         {
@@ -49,6 +55,14 @@ namespace GameServer
                 build(u, job, events);
                 if (job.Int("bid") == BuildQuestBuilding && job.Int("l") == 1 && !u.ClosedQuests.Contains(BuildQuest) && u.CompletedQuests.Add(BuildQuest))
                     events.Add(Completed(BuildQuest));
+            };
+            // After the research's own completion (ResearchHandlers registers first): "research" is its job kind.
+            var research = s.Completions["research"];
+            s.Completions["research"] = (u, job, events) =>
+            {
+                research(u, job, events);
+                if (job.Int("rid") == ResearchQuestResearch && job.Int("l") == 1 && !u.ClosedQuests.Contains(ResearchQuest) && u.CompletedQuests.Add(ResearchQuest))
+                    events.Add(Completed(ResearchQuest));
             };
             s.On("act.qsc", Close);
             s.On("act.cqs", Close);

@@ -20,7 +20,7 @@ Spy = 4,
 // Names the client uses, added after the existing values: an alias shares the value of
 // the member it names, a new name takes a value after the highest existing one.
 Development = 5,
-FastWork = 6,
+FastWork = Economy,
 Talent = 7,
 Army = Forces,
 Battle = Forces,
