@@ -179,6 +179,33 @@ public class HeroTests
     }
 
     [Fact]
+    public void EachClassOfTheAcademyShowsItsTreeWithANodePerResearchThatOpensIt()
+    {
+        Play(() =>
+        {
+            var academy = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Academy, Core.Game.User.CurrentCityId);
+            foreach (var researchClass in new[] { ResearchClass.Economy, ResearchClass.Forces, ResearchClass.Spy, ResearchClass.Study })
+            {
+                PanelManager.CloseAll();
+                PanelManager.OpenBuildingPanel(academy, 1);
+                Start.Open<ResearchClassListItem>(i => i.Class == researchClass).Click();
+                var nodes = Open<ResearchTreeItem>().UIWidget.GetComponentsInChildren<ResearchContextBinding>();
+                Assert.Equal(DataHelper.GetResearchByClass(researchClass).Select(r => r.Type).OrderBy(t => t), nodes.Select(n => n.ResearchType).OrderBy(t => t));
+                foreach (var node in nodes)
+                    Assert.True(Waits(() => node.Level.text == "0/" + Core.Game.Dictionary.Research[node.ResearchType].MaxLevel));
+                // The first node shows its name; its tap opens its research.
+                foreach (var node in nodes.Take(1))
+                {
+                    Assert.Equal((string)Language.Researches.Name[(int)node.ResearchType], node.Title.text);
+                    node.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+                    Open<ResearchImproveBlock>();
+                    Assert.Equal(node.ResearchType, Find<ResearchItemContent>(PanelManager.Instance.ActivePanel).ResearchType);
+                }
+            }
+        });
+    }
+
+    [Fact]
     public void RenameHeroBuyingTheItem()
     {
         Play(() =>
@@ -260,6 +287,26 @@ public class HeroTests
             // Skill 7 needs skill 1 at level 1.
             PanelManager.Instance.OpenPanel(typeof(HeroSkillDetailsPanel), new PanelData { CityId = Core.Game.User.CurrentCityId, SkillId = 7 });
             Assert.False(Open<HeroSkillImproveBlock>().CanLearn);
+        });
+    }
+
+    [Fact]
+    public void TheHerosSkillsButtonShowsTheTreeWithANodePerSkillThatOpensIt()
+    {
+        Play(() =>
+        {
+            PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.PalaceWarrior, Core.Game.User.CurrentCityId), 1);
+            Open<HeroEquipmentBlock>().SkillsClick();
+            Assert.True(Waits(() => PanelManager.Instance.ActivePanel is HeroSkillsPanel && !PanelManager.Instance.IsPanelOpening));
+            var nodes = Open<SkillTreeItem>().UIWidget.GetComponentsInChildren<SkillContextBinding>();
+            Assert.Equal(Core.Game.Dictionary.HeroSkills.Keys.OrderBy(k => k), nodes.Select(n => n.SkillId).OrderBy(k => k));
+            foreach (var node in nodes)
+                Assert.True(Waits(() => node.Level.text == "[FF0000]0[-][DCA563]/" + Core.Game.Dictionary.HeroSkills[node.SkillId].MaxLevel + "[-]"));
+            Assert.Equal((string)Language.Hero_Skills.Name[7], nodes[1].Caption.text);
+
+            nodes[1].SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+            Assert.True(Waits(() => PanelManager.Instance.ActivePanel is HeroSkillDetailsPanel));
+            Assert.Equal(7, PanelManager.Instance.ActivePanel.Data.SkillId);
         });
     }
 
@@ -452,8 +499,13 @@ public class HeroTests
         Play(() =>
         {
             var user = Core.Game.User;
-            int key = user.Armor.Keys.First();
-            PanelManager.ShowDestroyArmor(key);
+            // The forge's storage, its items tab: an armour's details offer to dismantle it.
+            PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Forge, user.CurrentCityId), 3);
+            Find<TabControl>(Open<StorehouseContent>()).SetSelectedIndex(1, true);
+            Open<StorehouseArmorItem>().Click();
+            var offer = Open<ArmorDestructionOfferBlock>();
+            Assert.Equal(Language.Common.Disassemble, offer.ButtonText);
+            offer.ButtonClick();
             Open<AlertContentElements>().YesClick();
             Assert.True(Waits(() => user.Armor.Count == 0));
             Assert.Equal(9, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
