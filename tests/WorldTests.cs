@@ -540,6 +540,12 @@ public class WorldTests
                 Opened<WorldWonderLocationDialog>();
                 var status = Shown<WonderStatusControl>();
                 Assert.True(Wait(() => status.Status == "[24160b]" + Language.Locations_Dialog.Open + "[-]"));
+                // Its Enter opens the wonder's panel on the info tab.
+                status.EnterClick();
+                Opened<WorldWonderPanel>();
+                var info = Shown<WonderInfoPanelControl>();
+                Assert.Equal(Language.PlaceOfPower_Title_Dialog.PlaceOfPowerMostImportantLocationInCenterOfEachKingdomLeaderOfAClanThatOwnsAPlaceOfPowerItIsKonung, info.Info);
+                Assert.True(Wait(() => info.Status == status.Status));
                 PanelManager.CloseAll();
 
                 // The watchtower's navigator lists the other player's city (levels 1-3).
