@@ -184,6 +184,30 @@ public class AllianceTests
     }
 
     [Fact]
+    public void TheCreateFormsLanguageDialogListsTheLanguagesAndTheAllianceTakesTheOneChosen()
+    {
+        Game(() =>
+        {
+            OpenAlliancePanel();
+            var form = Shown<CreateAllianceMenuControl>();
+            form.SelectLanguage();
+            List<AllianceLanguageSelectItem> items = null;
+            Assert.True(Wait(() => PanelManager.Instance.ActivePanel is AllianceLanguageSelectDialog
+                && (items = All<AllianceLanguageSelectItem>(PanelManager.Instance.ActivePanel)).Count == LanguageInitializer.knownLanguages.Length), "the languages are not listed");
+            items.Single(i => i.Language == "de").ClickTile();
+            Call(All<DynamicControl>(PanelManager.Instance.ActivePanel).Single(c => c.GetType().Name == "AllianceLanguageSelectContent"), "AcceptButtonClick");
+            Assert.Equal(LanguageInitializer.getLanguageName("de"), form.AllyLang);
+
+            form.AllyName = "Sea Wolves";
+            form.AllyTag = "SWF";
+            Start.Run(1.5);
+            form.CreateButtonClick();
+            Assert.True(Wait(() => Me.Alliance != null), "no alliance");
+            Assert.Equal("de", Me.Alliance.Language);
+        });
+    }
+
+    [Fact]
     public void TheCreateFormRefusesAnEmptyOrShortNameAndANameOrTagInUse()
     {
         Game(() =>
