@@ -107,12 +107,14 @@ public class CityTests
             // The castle to level 2: the price shown is taken, then the free completion ends it.
             int wood = DataHelper.GetResourceCount(ResourceType.Wood);
             var improve = OpenBuilding<BuildingImproveBlock>(1);
-            Assert.Equal(string.Format(Language.BuildingInfo.CostOfImprove, 2), improve.ImproveText);
+            Assert.Equal("Cost of improve 2", improve.ImproveText);
             improve.ImproveClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 300, wood - 290);
             var progress = Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel);
             Assert.True(Wait(() => progress.Visible && progress.FreeBoostEnabled));
+            Assert.Equal("Building " + Language.Buildings.Name[1].Value + " is improved up to level 2", progress.Title);
+            Assert.Matches(@"^\d+(h|min|s)( \d+(min|s))?$", progress.TimeLeft);
             progress.FreeBoostClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0 && Level(1) == 2));
             PanelManager.CloseAll();
@@ -191,7 +193,7 @@ public class CityTests
             Assert.False(Find<BuildingImproveBlock>(panel).Visible);
             var requirements = Find<BuildingRequirementsBlock>(panel);
             Assert.True(requirements.Visible);
-            Assert.Equal(string.Format(Language.BuildingInfo.RequirementImprove, 2), requirements.RequirementsText);
+            Assert.Equal("Requirement improve 2", requirements.RequirementsText);
             PanelManager.CloseAll();
 
             // The castle's level 2 costs 300 wood and 150 stone; with 10 wood the resources shop opens instead.
@@ -463,6 +465,7 @@ public class CityTests
             var content = Find<HospitalContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(hospital, 1)));
             Assert.Equal(5, Wounded(UnitId.Warrior1));
             Find<HospitalUnitItem>(content).SelectedUnitsNumber = 3;
+            Assert.Equal("3", content.DonatePrice);
             content.RecoverClick();
             Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 1));
             Assert.Equal(2, Wounded(UnitId.Warrior1));
@@ -529,7 +532,7 @@ public class CityTests
             var statistics = Find<TownStatisticsContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[1], 2)));
             Assert.True(Wait(() => FindAll<TownResourceStatisticsItem>(statistics).Count == 5));
             var wood = FindAll<TownResourceStatisticsItem>(statistics)[1];
-            Assert.Equal(string.Format(Language.Stronghold_Dialog.NumberPerHour, "1,000"), wood.Count);
+            Assert.Equal("1,000 per hour", wood.Count);
 
             // The wood's page: production, stock and storage capacity.
             wood.Click();

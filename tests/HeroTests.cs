@@ -98,7 +98,7 @@ public class HeroTests
             block.DonateImproveClick();
             Assert.True(Waits(() => DataHelper.GetUserResearchLevel(ResearchType.Wood) == 1));
             Assert.Equal(990, user.Money);
-            Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), block.ImproveText);
+            Assert.Equal("Cost of research 2", block.ImproveText);
 
             block.ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 1));

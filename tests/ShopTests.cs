@@ -115,7 +115,7 @@ public class ShopTests
 
             // The shop's list is filled again with the active boost on top; back on the boost list, the boost is active.
             var active = Open<ActiveBoostItem>();
-            Assert.EndsWith("description 11", active.Description);
+            Assert.EndsWith("description 11 20", active.Description);
             Assert.False(string.IsNullOrEmpty(active.RemainingTime));
             PanelManager.Back();
             Assert.True(Open<BoostItem>(b => b.Name == boost.Name).IsActive);
@@ -185,6 +185,8 @@ public class ShopTests
             status = Open<VipStatusBlock>();
             Assert.True(Start.Until(() => status.IsActive, 5));
             Assert.False(string.IsNullOrEmpty(status.TimerText));
+            Assert.Equal("Bonuses of 1 level", status.BonusCaptionText);
+            Assert.Contains("You need [FFE49C]3,000[-] vip points", Open<VipLevelsBlock>().NextLevelDescriptionText);
         });
     }
 

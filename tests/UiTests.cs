@@ -300,7 +300,7 @@ public class UiTests
             Assert.True(Wait(() => Find<ConnectionErrorContent>(dialog) != null && Find<ConnectionErrorContent>(dialog).ErrorCodeText != null));
             var error = Find<ConnectionErrorContent>(dialog);
             Assert.Equal(LanguageDefaults.Common.GameError, Find<DialogCaptionControl>(dialog).Text);
-            Assert.Equal(string.Format(Language.Message.CodeOfError, "Parameters"), error.ErrorCodeText);
+            Assert.Equal("Code of error Parameters", error.ErrorCodeText);
             Assert.Empty(Pushes.Ratings(server, 1));
             PanelManager.CloseAll();
         });
@@ -338,27 +338,32 @@ public class UiTests
             Assert.Equal("en", LanguageInitializer.currentLang);
             Assert.Equal("Map", bottom.CityWorldBtnTitle);
 
-            // Settings → change language → the German tile → apply.
-            PanelManager.ShowSettings();
-            Find<SettingsControl>(Opened<SettingsPanel>()).ChangeLanguageClick();
-            var tiles = All<AllianceLanguageSelectItem>(Opened<LanguageListDialog>());
-            Assert.Equal(LanguageInitializer.knownLanguages.Length, tiles.Count);
-            tiles.Find(t => t.Language == "de").ClickTile();
-            var apply = Find<LanguageApplyContent>(Opened<LanguageApplyDialog>());
-            Assert.Equal(Language.Common.Restart, apply.ApplyCaption);
-            apply.ClickApply();
+            // Settings → change language → the language's tile → apply: German, then each other listed language.
+            foreach (var (lang, map, caption, settings) in new[] { ("de", "Karte", "Menü", "Einstellungen"), ("fr", "Carte", "Menu", "Paramètres"),
+                ("it", "Mappa", "Menu", "Impostazioni"), ("sp", "Mapa", "Menú", "Ajustes"), ("ru", "Карта", "Меню", "Настройки") })
+            {
+                PanelManager.ShowSettings();
+                Find<SettingsControl>(Opened<SettingsPanel>()).ChangeLanguageClick();
+                var tiles = All<AllianceLanguageSelectItem>(Opened<LanguageListDialog>());
+                Assert.Equal(LanguageInitializer.knownLanguages.Length, tiles.Count);
+                tiles.Find(t => t.Language == lang).ClickTile();
+                var apply = Find<LanguageApplyContent>(Opened<LanguageApplyDialog>());
+                Assert.Equal(Language.Common.Restart, apply.ApplyCaption);
+                apply.ClickApply();
 
-            // The game starts again in the chosen language; the bottom panel, open all along, follows.
-            Assert.True(Wait(() => !Core.Game.IsStarted, 10));
-            Assert.True(Wait(() => Core.Game.IsStarted, 60), "the game did not start again");
-            Assert.Equal("de", LanguageInitializer.currentLang);
-            Assert.Equal("de", UnityEngine.PlayerPrefs.GetString("Lang", string.Empty));
-            Assert.Equal("Karte", bottom.CityWorldBtnTitle);
+                // The game starts again in the chosen language; the bottom panel, open all along, follows.
+                Assert.True(Wait(() => !Core.Game.IsStarted, 10));
+                Assert.True(Wait(() => Core.Game.IsStarted, 60), "the game did not start again");
+                Assert.Equal(lang, LanguageInitializer.currentLang);
+                Assert.Equal(lang, UnityEngine.PlayerPrefs.GetString("Lang", string.Empty));
+                Assert.Equal(map, bottom.CityWorldBtnTitle);
 
-            bottom.MoreBtnClicked();
-            var menu = Opened<MainMenuPanel>();
-            Assert.Equal("Menü", menu.Caption);
-            Assert.Equal("Einstellungen", All<MainMenuBlockItem>(menu)[2].Label);
+                bottom.MoreBtnClicked();
+                var menu = Opened<MainMenuPanel>();
+                Assert.Equal(caption, menu.Caption);
+                Assert.Equal(settings, All<MainMenuBlockItem>(menu)[2].Label);
+                PanelManager.CloseAll();
+            }
         });
     }
 

@@ -330,6 +330,7 @@ public class WorldTests
                 Shown<CommandCenterMarchItem>().DetailsClick();
                 Opened<CommandCenterMarchDetailPanel>();
                 Assert.Equal("icon_70_spy_uspeshnij", Shown<MarchDetailsInfo>().CaptionSprite);
+                Assert.Matches(@"You sent espionage into city jarl \[\w+\]\[b\]Asgard\[/b\]", Shown<MarchDetailsInfo>().Description);
                 Assert.Contains("5", Shown<MarchDetailsArmy>().UnitCount);
             }
         });
