@@ -606,14 +606,20 @@ public class AllianceTests
         Game(() =>
         {
             JoinRavens();
-            var city = Me.CurrentCity;
-            Core.Server.Building.Upgrade(city.Id, 1, Braredex.Vikings.Server.API.Dictionary.ObtainType.Resources);
-            Assert.True(Wait(() => city.BuildingsQueue.Count == 1), "no upgrade");
-            var queue = city.BuildingsQueue.Values.Single();
-            // As the building's progress block asks for help.
-            Core.Server.Alliance.RequestConstructHelp(queue.CityId, queue.QueueKey);
-            Assert.True(Wait(() => Me.UserHelpRequests.Count == 1), "help not asked");
-            Assert.True(Me.ContainsUserHelpRequest(Braredex.Vikings.Server.API.Dictionary.HelpType.Construct, queue.QueueKey));
+            // A VIP status (no free finish), then the castle's upgrade: its progress block offers help
+            // until it is asked for this city's queue.
+            Core.Server.Item.UseItem(Me.CurrentCityId, 120);
+            Assert.True(Wait(() => Me.VipStatus == VipStatusType.Active), "no VIP status");
+            Start.Run(1);
+            PanelManager.CloseAll();
+            PanelManager.OpenBuildingPanel(Me.CurrentCity.Buildings.Values.First(b => b.Id == 1));
+            Find<BuildingImproveBlock>(Opened<BuildingPanel>()).ImproveClick();
+            var progress = Shown<BuildingProgressBlock>();
+            Assert.True(Wait(() => progress.Visible && progress.HelpEnabled), "help not offered");
+            progress.HelpClick();
+            Assert.True(Wait(() => Me.UserHelpRequests.Count == 1 && !progress.HelpEnabled), "help still offered");
+            PanelManager.CloseAll();
+            OpenAlliancePanel();
 
             Core.Server.Research.Learn(Braredex.Vikings.Server.API.Dictionary.ResearchType.Wood, Braredex.Vikings.Server.API.Dictionary.ObtainType.Resources);
             Assert.True(Wait(() => Me.ResearchQueue.Count == 1), "no research");
@@ -681,6 +687,76 @@ public class AllianceTests
             Core.Server.Alliance.UpdateWonderState -= readState;
             Core.Server.Alliance.WonderDefendersListRecieve -= readDefenders;
             Core.Server.Alliance.WonderDefendersUpdate -= readUpdate;
+        });
+    }
+
+    /// <summary>
+    /// Invites the user of the open player panel from its button, after the question.
+    /// </summary>
+    private static void Invite()
+    {
+        CommonButton button = null;
+        Assert.True(Wait(() => (button = All<CommonButton>(Opened<EnemyPlayerPanel>()).FirstOrDefault(b => b.Text == Language.Common.InviteToClan && b.Visible)) != null), "no invite button");
+        button.Click();
+        Yes();
+    }
+
+    [Fact]
+    public void ANameInUseAndInvitingAnAskerOrAnotherClansMemberShowWarnings()
+    {
+        Game(() =>
+        {
+            CreateAlliance();
+            Find<TabControl>(PanelManager.Instance.ActivePanel).SetSelectedIndex(2, true);
+            Block(11);
+            var rename = Shown<AllianceChangeNameDialogContent>();
+            rename.NameInputText = "Ravens";
+            rename.BuyAndApplyButtonClick();
+            Assert.Equal((string)Language.Message.Warnings[33], Alert());
+            PanelManager.CloseAll();
+
+            // Erik, whose request is pending, from the requests' list; Astrid from the wonder the Ravens hold.
+            AllianceRequests(9).Single().ShowInfoClick();
+            Invite();
+            Assert.Equal((string)Language.Message.Warnings[59], Alert());
+            PanelManager.CloseAll();
+            var wonder = new Point(256, 512, 1);
+            Core.Game.KingdomManager.RequestKingdomSectorsFromServer(new List<Point> { new Point(64, 64, 1) });
+            Assert.True(Wait(() => Me.WorldLocations.ContainsKey(wonder)), "no wonder");
+            Core.Game.KingdomManager.LocationClicked(wonder);
+            Opened<WorldWonderLocationDialog>();
+            Assert.Equal("[RVN] Ravens", Shown<WonderCaptureStatusControl>().Alliance);
+            Shown<WonderCaptureStatusControl>().InfoBtnClick();
+            Invite();
+            Assert.Equal((string)Language.Message.Warnings[43], Alert());
+            Assert.True(Core.Game.IsStarted);
+            Assert.Equal("Sea Wolves", Me.Alliance.Name);
+            Assert.Equal(500, Me.Money);
+        });
+    }
+
+    [Fact]
+    public void TheWondersTroopsShowToAMemberAndSendingOneBackOnceOutOfTheClanWarns()
+    {
+        Game(() =>
+        {
+            JoinRavens();
+            // As the city's info block opens the wonder: held by the Ravens, its troops tab lists Astrid.
+            PanelManager.ShowWorldWonderPanel(null, Me.CurrentCity.KingdomId);
+            Opened<WorldWonderPanel>();
+            Assert.Equal(3, Shown<TabControl>().TabsCount);
+            Shown<TabControl>().SetSelectedIndex(1, true);
+            Shown<EmbassyClassListItem>().Click();
+            var details = Opened<EmbassyReinforceDetailPanel>();
+            Assert.Equal("Astrid", details.Data.Get<Data.ReinforceData>("reinforce").User.Name);
+
+            // Out of the alliance with her details open, the send back is refused with a warning.
+            Core.Server.Alliance.LeaveAlliance();
+            Assert.True(Wait(() => Me.Alliance == null), "not left");
+            Call(All<DynamicControl>(details).First(c => c.GetType().Name == "EmbassySendBackButton"), "Click");
+            Yes();
+            Assert.Equal((string)Language.Message.Warnings[82], Alert());
+            Assert.True(Core.Game.IsStarted);
         });
     }
 

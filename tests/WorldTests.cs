@@ -194,10 +194,18 @@ public class WorldTests
             LoadSector();
             Assert.True(Wait(() => Core.Game.User.WorldLocations.ContainsKey(Wood)));
             Assert.Equal(LocationType.Wood, Core.Game.User.WorldLocations[Wood].Data.Type);
-            // The kingdom list came with the user's state; watching the sectors is answered.
+            // The kingdom list came with the user's state; the sector watched, another player's gathering
+            // march taking the wood shows there.
             Assert.Equal("Midgard", Core.Game.KingdomManager.KingdomsById[1].Name);
             Core.Game.KingdomManager.SubscribeSectors(new List<Point> { new Point(30, 30, 1) });
             Assert.True(Wait(() => !Server.BasePlugin.IsWaitCommand));
+            using (var enemy = new OtherPlayer(server.Port, "enemy"))
+            {
+                var unt = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 1 });
+                var mrq = enemy.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = 1, ["x"] = Wood.X, ["y"] = Wood.Y, ["unt"] = unt }, "mrq.add");
+                enemy.Send(new JsonObject { ["e"] = "act.mrs", ["cid"] = 1, ["mkk"] = (int)mrq["mrq"][0]["mkk"], ["m"] = true }, "act.mrs");
+                Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User?.Id == enemy.Id), "the change did not come");
+            }
 
             Core.Game.KingdomManager.LocationClicked(Wood);
             var dialog = Opened<WorldLocationDialog>();
@@ -412,25 +420,31 @@ public class WorldTests
                 var march = System.Linq.Enumerable.First(City.March.Values);
                 Core.Server.March.Speedup(City.Id, march.Key, 0, true);
 
-                // Arrived: it stays there, the friend gets it as a reinforcement, this city as a defence.
-                Assert.True(Wait(() => City.DefenceMarch.Count == 1));
-                Assert.Equal(MarchDirection.Reinforce, City.March[march.Key].Direction);
-                var rnf = friend.Read("rnf.add");
-                Assert.Equal(5, (int)rnf["rnf"][0]["unt"][0]["c"]);
+                // Arrived: it stays there, a reinforcement this city sent, one the friend received.
+                Assert.True(Wait(() => City.ReinforceMarch.Count == 1));
+                Assert.Equal(MarchDirection.Stay, City.March[march.Key].Direction);
+                var def = friend.Read("def.add");
+                Assert.Equal(5, (int)def["def"][0]["unt"][0]["c"]);
 
-                // The friend sends it back: the defence ends and the march returns.
-                friend.Send(new JsonObject { ["e"] = "act.rnr", ["cid"] = 1, ["rkk"] = march.Key }, "act.rnr");
-                Assert.True(Wait(() => City.DefenceMarch.Count == 0 && City.March[march.Key].Direction == MarchDirection.Return));
+                // The friend refuses it: the reinforcement ends and the march returns.
+                friend.Send(new JsonObject { ["e"] = "act.dfr", ["cid"] = 1, ["dkk"] = march.Key }, "act.dfr");
+                Assert.True(Wait(() => City.ReinforceMarch.Count == 0 && City.March[march.Key].Direction == MarchDirection.Return));
 
-                // A second one is called back by this player: the defence ends, the friend loses it.
+                // A second one is called back from the command centre's garrison: the friend loses it.
                 Core.Server.March.Send(City.Id, MarchType.Reinforce, EnemyCity, new Dictionary<UnitId, int> { { UnitId.Warrior1, 3 } }, false, false);
                 Assert.True(Wait(() => City.March.Count == 2));
                 var second = System.Linq.Enumerable.Single(City.March.Values, m => m.Key != march.Key);
                 Core.Server.March.Speedup(City.Id, second.Key, 0, true);
-                Assert.True(Wait(() => City.DefenceMarch.Count == 1 && !Server.BasePlugin.IsWaitCommand));
-                Core.Server.March.ReturnDefence(City.Id, System.Linq.Enumerable.Single(City.DefenceMarch.Keys));
-                Assert.True(Wait(() => City.DefenceMarch.Count == 0 && City.March[second.Key].Direction == MarchDirection.Return));
-                friend.Read("rnf.del");
+                Assert.True(Wait(() => City.ReinforceMarch.Count == 1 && !Server.BasePlugin.IsWaitCommand));
+                PanelManager.OpenMarchPanel();
+                Find<TabControl>(Opened<BuildingPanel>()).SetSelectedIndex(3, true);
+                Assert.Single(All<CommandCenterGarrisonMarchItem>(Shown<CommandCenterGarrisonContent>()));
+                Shown<CommandCenterGarrisonReinforceItem>().DetailsClick();
+                Find<ReinforceSendBackButton>(Opened<CommandCenterReinforceDetailPanel>()).Click();
+                Yes();
+                Assert.True(Wait(() => City.ReinforceMarch.Count == 0 && City.March[second.Key].Direction == MarchDirection.Return));
+                friend.Read("def.del");
+                PanelManager.CloseAll();
 
                 // Resources sent as support reach the friend's city.
                 int wood = DataHelper.GetResourceCount(ResourceType.Wood);

@@ -52,6 +52,7 @@ namespace GameServer
         public int UserId;
         public int Type;
         public int ProcessKey;
+        public int CityId;
         public int BuildingId;
         public int ResearchId;
         public int Level;
@@ -126,6 +127,32 @@ namespace GameServer
                 return null;
             lock (a)
                 return a.Of(u);
+        }
+
+        /// <summary>
+        /// The wonder's holder as its map location shows it (WonderState's): the Ravens' leader with the
+        /// alliance, once the alliances are made; else null.
+        /// </summary>
+        internal static JsonObject WonderHolder(Server s)
+        {
+            AllianceHandlers a;
+            if (!Areas.TryGetValue(s, out a))
+                return null;
+            lock (a)
+            {
+                var ravens = a.FindByTag("RVN");
+                if (ravens == null)
+                    return null;
+                int leader = 0;
+                foreach (var p in ravens.Roles)
+                {
+                    if (p.Value == 1)
+                        leader = p.Key;
+                }
+                var o = World.UserJson(a._server.FindUser(leader));
+                o["aln"] = new JsonObject { ["aid"] = ravens.Id, ["n"] = ravens.Name, ["tg"] = ravens.Tag, ["g"] = ravens.Gerb };
+                return o;
+            }
         }
 
         public static void Register(Server s)
@@ -216,7 +243,7 @@ namespace GameServer
                     ["bid"] = 1, ["rid"] = 1, ["lcn"] = UserJson(bjorn)["lcn"].DeepClone(),
                     ["atc"] = new JsonObject { ["usr"] = UserJson(astrid) }, ["def"] = new JsonObject { ["usr"] = UserJson(bjorn) }
                 });
-                _help.Add(new HelpRequest { Id = _nextKey++, UserId = astrid.Id, Type = 1, ProcessKey = 1, BuildingId = 2, Level = 2 });
+                _help.Add(new HelpRequest { Id = _nextKey++, UserId = astrid.Id, Type = 1, ProcessKey = 1, CityId = UserState.CityId, BuildingId = 2, Level = 2 });
                 ravens.HelpRequested++;
                 _defenders["r1"] = astrid.Id;
             }
@@ -364,7 +391,7 @@ namespace GameServer
         {
             return new JsonObject
             {
-                ["hid"] = h.Id, ["tp"] = h.Type, ["usr"] = UserJson(_server.FindUser(h.UserId)), ["pk"] = h.ProcessKey,
+                ["hid"] = h.Id, ["tp"] = h.Type, ["usr"] = UserJson(_server.FindUser(h.UserId)), ["pk"] = h.ProcessKey, ["cid"] = h.CityId,
                 ["bid"] = h.BuildingId, ["rt"] = h.ResearchId, ["l"] = h.Level, ["hc"] = h.Helpers, ["mh"] = MaxHelpers,
                 ["t"] = 3600, ["s"] = 3600
             };
@@ -577,7 +604,7 @@ namespace GameServer
 
         /// <summary>
         /// Renames, paid as Pay says; a name or tag another alliance holds is
-        /// CommonError.Parameters (4).
+        /// UserWarning.WarningAllianceNameTagExists (1033).
         /// </summary>
         private void ChangeNameAndTag(Context c)
         {
@@ -588,7 +615,7 @@ namespace GameServer
             var byTag = FindByTag(tag);
             if (name.Length == 0 || tag.Length == 0 || (byName != null && byName != mine) || (byTag != null && byTag != mine))
             {
-                c.Error(4);
+                c.Error(name.Length == 0 || tag.Length == 0 ? 4 : 1033);
                 return;
             }
             if (Led(c, true) == null || !Pay(c, 14))
@@ -757,7 +784,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Invites "uid"; UserNotFound (101), UserAllianceMember (138) or UserAlredySendRequest (142).
+        /// Invites "uid"; UserNotFound (101), UserWarning.UserInOtherAlliance (1043) or, when a request
+        /// between them is pending, AllianceRequestToUserExists (1059).
         /// </summary>
         private void Invite(Context c)
         {
@@ -772,12 +800,12 @@ namespace GameServer
             }
             if (Of(user) != null)
             {
-                c.Error(138);
+                c.Error(1043);
                 return;
             }
             if (_requests.Exists(r => r.UserId == user.Id && r.AllianceId == al.Id))
             {
-                c.Error(142);
+                c.Error(1059);
                 return;
             }
             _requests.Add(new AllianceRequest { Key = _nextKey++, AllianceId = al.Id, UserId = user.Id, Date = Now() });
@@ -1025,7 +1053,7 @@ namespace GameServer
             }
             var help = new HelpRequest
             {
-                Id = _nextKey++, UserId = c.User.Id, Type = type, ProcessKey = job.Key, BuildingId = job.Int("bid"),
+                Id = _nextKey++, UserId = c.User.Id, Type = type, ProcessKey = job.Key, CityId = c.Int("cid"), BuildingId = job.Int("bid"),
                 ResearchId = job.Int("rid"), Level = job.Int("l")
             };
             _help.Add(help);
@@ -1127,12 +1155,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The kingdom's wonder: held (WonderLocationState 2) by the Ravens.
+        /// The kingdom's wonder: held (WonderLocationState.Captured, 4) by the Ravens.
         /// </summary>
         private void WonderState(Context c)
         {
             var o = c.Send("wns.upd");
-            o["sid"] = 2;
+            o["sid"] = 4;
             o["sts"] = 0;
             o["aid"] = FindByTag("RVN") != null ? FindByTag("RVN").Id : 0;
         }
@@ -1155,7 +1183,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sends a defender home: its owner or a member of the wonder's alliance may.
+        /// Sends a defender home: its owner or a member of the wonder's alliance may (else
+        /// UserWarning.WonderAllianceOther, 1082; one not found is DefenderNotFound, 1052).
         /// </summary>
         private void RemoveDefender(Context c)
         {
@@ -1163,7 +1192,7 @@ namespace GameServer
             var id = c.Str("rid") ?? string.Empty;
             if (!_defenders.TryGetValue(id, out owner) || (owner != c.User.Id && Of(c.User) != FindByTag("RVN")))
             {
-                c.Error(4);
+                c.Error(owner == 0 ? 1052 : 1082);
                 return;
             }
             _defenders.Remove(id);

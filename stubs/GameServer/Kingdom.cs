@@ -1,6 +1,8 @@
 // Plain stand-in for the game's server: the world map requests (client's KingdomPlugin). Locations come
-// from the shared World: the users' cities, a few resource locations and the wonder.
+// from the shared World: the users' cities, a few resource locations and the wonder. A user's map watches
+// its sectors (act.sca) and hears the changes of the locations there (lcn.upd).
 using System;
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -15,6 +17,8 @@ namespace GameServer
             s.On("act.klc", Locations);
             s.On("act.ksl", Search);
             s.On("act.knd", Kingdoms);
+            s.On("act.sca", Watch);
+            s.World.Changed += location => Notify(s, location);
             // The client's UnitPlugin.Unhide sends the same name with its units in "unt".
             s.On("act.wld", c =>
             {
@@ -55,6 +59,38 @@ namespace GameServer
                 o["kid"] = kid;
                 o["cs"] = List(c.Server.World.In(c.Server, kid, sx * 4, sx * 4 + 3, sy * 8, sy * 8 + 7));
             }
+        }
+
+        /// <summary>
+        /// The sectors of "sec" ([ { "x", "y", "kid" } ]) are the ones the user watches from now on (none: the
+        /// watch ends); answered by the echo.
+        /// </summary>
+        private static void Watch(Context c)
+        {
+            var sectors = new HashSet<string>();
+            foreach (var node in c.Array("sec") ?? new JsonArray())
+                sectors.Add(Context.ToInt(node["x"]) + ":" + Context.ToInt(node["y"]) + ":" + Context.ToInt(node["kid"]));
+            lock (c.Server.World.Lock)
+                c.Server.World.Watched[c.User.Id] = sectors;
+        }
+
+        /// <summary>
+        /// "lcn.upd" with the changed location to each user who watches its sector.
+        /// </summary>
+        private static void Notify(Server s, JsonObject location)
+        {
+            var sector = Context.ToInt(location["lx"]) / 4 + ":" + Context.ToInt(location["ly"]) / 8 + ":" + Context.ToInt(location["kid"]);
+            var watchers = new List<int>();
+            lock (s.World.Lock)
+            {
+                foreach (var p in s.World.Watched)
+                {
+                    if (p.Value.Contains(sector))
+                        watchers.Add(p.Key);
+                }
+            }
+            foreach (var id in watchers)
+                s.Push(id, new List<JsonObject> { new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray(location.DeepClone()) } });
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 // Plain stand-in for the game's server: marches (client's MarchPlugin). A march goes out in one leg of
 // MarchSeconds; an attack or a scout turns back on arrival, a march on a resource location gathers for
 // GatherSeconds, a reinforcement stays in the other city until it is sent back, resources are handed over.
-// No battles. The user attacked sees the march in "min.*", a reinforced user in "rnf.*", the sender in "def.*".
+// No battles. The user attacked sees the march in "min.*", a reinforced user in "def.*", the sender in "rnf.*".
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -41,7 +41,7 @@ namespace GameServer
         public const int Out = 1;
         public const int Back = 4;
         public const int Gathering = 10;
-        public const int Staying = 21;
+        public const int Staying = 26;
 
         // MarchType values.
         public const int Attack = 1;
@@ -58,10 +58,10 @@ namespace GameServer
                 {
                     events.Add(Queue("mrq.add", m));
                     if (m.Direction == Staying)
-                        events.Add(Reinforcement("def.add", "def", "dkk", m, m.Target));
+                        events.Add(Reinforcement("rnf.add", "rnf", "rkk", m, m.Target));
                 }
                 foreach (var m in All(s, m => m.Target == u && m.Direction == Staying))
-                    events.Add(Reinforcement("rnf.add", "rnf", "rkk", m, m.Owner));
+                    events.Add(Reinforcement("def.add", "def", "dkk", m, m.Owner));
                 var watched = All(s, m => m.Target == u && m.Watched);
                 if (watched.Count > 0)
                     events.Add(Enemy("min.add", watched));
@@ -70,8 +70,8 @@ namespace GameServer
             s.On("act.msa", SendSupport);
             s.On("act.mrc", Cancel);
             s.On("act.mrr", c => Return(c, c.Int("mkk"), true));
-            s.On("act.dfr", c => Return(c, c.Int("dkk"), true));
-            s.On("act.rnr", c => Return(c, c.Int("rkk"), false));
+            s.On("act.dfr", c => Return(c, c.Int("dkk"), false));
+            s.On("act.rnr", c => Return(c, c.Int("rkk"), true));
             s.On("act.mrs", SpeedUp);
         }
 
@@ -352,8 +352,8 @@ namespace GameServer
             {
                 m.Direction = Staying;
                 events.Add(Queue("mrq.upd", m));
-                events.Add(Reinforcement("def.add", "def", "dkk", m, m.Target));
-                Push(s, m.Target, Reinforcement("rnf.add", "rnf", "rkk", m, m.Owner));
+                events.Add(Reinforcement("rnf.add", "rnf", "rkk", m, m.Target));
+                Push(s, m.Target, Reinforcement("def.add", "def", "dkk", m, m.Owner));
                 return;
             }
             if (m.Type == Support && m.Target != null)
@@ -461,8 +461,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A gathering or staying march goes home: by its owner ("mkk"/"dkk") or by the user it reinforces
-        /// ("rkk"). Anything else is UserWarning.MarchQueueKey (1016) or MarchDirection (1013).
+        /// A gathering or staying march goes home: by its owner ("mkk"/"rkk") or by the user it reinforces
+        /// ("dkk"). Anything else is UserWarning.MarchQueueKey (1016) or MarchDirection (1013).
         /// </summary>
         private static void Return(Context c, int key, bool byOwner)
         {
@@ -485,13 +485,13 @@ namespace GameServer
             }
             else
             {
-                var def = Reinforcement("def.del", "def", "dkk", m, m.Target);
-                var rnf = Reinforcement("rnf.del", "rnf", "rkk", m, m.Owner);
-                ownerEvents.Add(def);
+                var def = Reinforcement("def.del", "def", "dkk", m, m.Owner);
+                var rnf = Reinforcement("rnf.del", "rnf", "rkk", m, m.Target);
+                ownerEvents.Add(rnf);
                 if (byOwner)
-                    Push(c.Server, m.Target, rnf);
+                    Push(c.Server, m.Target, def);
                 else
-                    c.Events.Add(rnf);
+                    c.Events.Add(def);
             }
             lock (byOwner ? c.User.Lock : m.Owner.Lock)
                 GoBack(m, MarchSeconds, ownerEvents);

@@ -1,6 +1,7 @@
 // Plain stand-in for the game's server: the world map shared by all users. It holds the users' cities
-// (read from their state), a few fixed resource locations and the wonder of each kingdom; a gathering
-// march puts its user on a resource location while it stays there.
+// (read from their state), a few fixed resource locations and the wonder of each kingdom (free, then held
+// by the Ravens once the alliances are made, as AllianceHandlers.WonderState says); a gathering march puts
+// its user on a resource location while it stays there, and the users watching its sector hear of it.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -39,6 +40,16 @@ namespace GameServer
         /// Fixed locations by "x:y:kid", with the user of a gathering march while it stays.
         /// </summary>
         private readonly Dictionary<string, JsonObject> _locations = new Dictionary<string, JsonObject>();
+
+        /// <summary>
+        /// User id -> the sectors ("sx:sy:kid", 4 columns by 8 rows) the user's map watches (act.sca).
+        /// </summary>
+        public readonly Dictionary<int, HashSet<string>> Watched = new Dictionary<int, HashSet<string>>();
+
+        /// <summary>
+        /// Raised, outside the lock, with a fixed location that a march took or left.
+        /// </summary>
+        public event Action<JsonObject> Changed;
 
         public World()
         {
@@ -124,8 +135,14 @@ namespace GameServer
                 if (match(city))
                     result.Add(city);
             }
+            var holder = AllianceHandlers.WonderHolder(s);
             lock (Lock)
             {
+                if (holder != null)
+                {
+                    _locations[Id(WonderX, WonderY, Kingdom)]["usr"] = holder;
+                    _locations[Id(WonderX, WonderY, Kingdom)]["sid"] = 4;
+                }
                 foreach (var o in _locations.Values)
                 {
                     if (match(o))
@@ -164,9 +181,9 @@ namespace GameServer
         /// </summary>
         public JsonObject Occupy(int x, int y, int kid, UserState user, int marchKey)
         {
+            JsonObject o;
             lock (Lock)
             {
-                JsonObject o;
                 if (!_locations.TryGetValue(Id(x, y, kid), out o))
                     return null;
                 if (user != null)
@@ -181,8 +198,11 @@ namespace GameServer
                     o.Remove("mkk");
                     o.Remove("mt");
                 }
-                return (JsonObject)o.DeepClone();
+                o = (JsonObject)o.DeepClone();
             }
+            if (Changed != null)
+                Changed(o);
+            return o;
         }
     }
 }

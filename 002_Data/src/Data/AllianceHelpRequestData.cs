@@ -18,6 +18,7 @@ namespace Data
         public HelpType Type => (HelpType)GetCachedInt("tp");
         public UserData User => GetCached<UserData>("usr");
         public int ProcessKey => GetCachedInt("pk");
+        public override int CityId { get => GetCachedInt("cid"); set { } }
         public int BuildingId => GetCachedInt("bid");
         public ResearchType ResearchType => (ResearchType)GetCachedInt("rt");
         public int Level => GetCachedInt("l");
