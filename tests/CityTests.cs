@@ -133,7 +133,10 @@ public class CityTests
             OpenBuilding<BuildingImproveBlock>(2).ImproveClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel).BoostClick();
-            Find<ResourceItem>(Opened<BuildingSpeedupPanel>()).BuyAndUse();
+            // The hour's speed-up, not owned, is offered for gold.
+            var offer = All<ResourceItem>(Opened<BuildingSpeedupPanel>()).Find(i => i.Item.Id == 102);
+            Assert.True(offer.BuyAndUseButtonVisible);
+            offer.BuyAndUse();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0 && Level(2) == 2));
             Assert.True(Core.Game.User.Money < money);
         });
@@ -211,21 +214,22 @@ public class CityTests
     {
         Game(() =>
         {
-            // One builder: while the castle is improved, removing the farm opens the busy dialog.
+            // One builder: while the castle is improved, removing the farm opens the busy dialog, which offers a second one.
             OpenBuilding<BuildingImproveBlock>(1).ImproveClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             PanelManager.CloseAll();
             OpenBuilding<BuildingRemoveBlock>(5).RemoveBuilding();
             Find<DeleteBuildingDisassembleBlock>(Opened<DeleteBuildingDialog>()).ApplyClick();
-            Assert.NotNull(Find<BuildingIsInProcessContainer>(Opened<BuildingIsInProcessDialog>()));
+            var offer = Find<HireSecondBuilderBlock>(Opened<BuildingIsInProcessDialog>());
             Assert.Empty(City.DestroyQueue);
-            PanelManager.CloseAll();
 
             // The hire offer's click: the second builder item used from the hire panel.
-            new HireSecondBuilderBlock().OnHireClick();
+            offer.OnHireClick();
             Find<ResourceItem>(Opened<HireSecondBuilderPanel>()).Use();
             Assert.True(Wait(() => Core.Game.User.Boosts.ContainsKey(BoostType.P35_ExtendedMegaBuildTimeBoost)));
             Assert.Null(DataHelper.GetUserItem(50));
+            // The hire panel and the busy dialog, its offer taken, close by themselves.
+            Assert.True(Wait(() => PanelManager.Instance.ActivePanel is DeleteBuildingDialog));
             PanelManager.CloseAll();
 
             OpenBuilding<BuildingRemoveBlock>(5).RemoveBuilding();

@@ -224,6 +224,26 @@ public class HeroTests
     }
 
     [Fact]
+    public void RenameHeroWithTheBoughtRenameItem()
+    {
+        Play(() =>
+        {
+            // The rename item bought: the screen counts it, offers no buy, and Use renames with it.
+            var hero = Core.Game.User.CurrentCity.Hero;
+            Core.Server.Item.BuyItem(11);
+            Assert.True(Waits(() => DataHelper.GetUserItem(11) != null));
+            PanelManager.ShowHeroChangeName(Core.Game.User.CurrentCityId);
+            var content = Open<RenameHeroContent>();
+            Assert.EndsWith(" x1", content.CountText);
+            Assert.False(content.BuyButtonVisible);
+            Input(content).value = "Ragnar";
+            content.Use();
+            Assert.True(Waits(() => hero.Name == "Ragnar"));
+            Assert.Null(DataHelper.GetUserItem(11));
+        });
+    }
+
+    [Fact]
     public void LearnHeroSkillForAPointThenResetTheSkills()
     {
         Play(() =>

@@ -187,18 +187,19 @@ public class QuestTests
             Assert.True(Start.Shown());
             var user = Core.Game.User;
             // Progress short of won, not signed in: nothing is shown.
-            GameServer.Pushes.Achievement(server, user.Id, 1, "first", 50, 0);
+            GameServer.Pushes.Achievement(server, user.Id, 1, "achievement_0", 50, 0);
             Start.Run(1);
             Assert.Null(PanelManager.Instance.ActivePanel);
 
-            // Won: the dialog that offers to sign in, with its texts.
-            GameServer.Pushes.Achievement(server, user.Id, 1, "first", 100, 50);
+            // Won: the dialog that offers to sign in, with its texts and the achievement's name.
+            GameServer.Pushes.Achievement(server, user.Id, 1, "achievement_0", 100, 50);
             Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel != null && !PanelManager.Instance.IsPanelOpening, 5));
             var dialog = PanelManager.Instance.ActivePanel;
             Assert.Equal("AchievementUnlockedButNotSigned", dialog.GetType().Name);
             var content = new List<DynamicControl>();
             FindAll(dialog, (DynamicControl c) => c.GetType().Name == "AchievementUnlockedContent", content);
             var type = content[0].GetType();
+            Assert.Equal("Player got achievment \"Achievements name 0\"", type.GetProperty("GoogleTitleLabel").GetValue(content[0]));
             Assert.Equal((string)Language.GooglePlay_Dialog.ConnectToGP_Text, type.GetProperty("GoogleInfoLabel").GetValue(content[0]));
             Assert.Equal((string)Language.GooglePlay_Dialog.ConnectBtn, type.GetProperty("ConnectBtnLabel").GetValue(content[0]));
 

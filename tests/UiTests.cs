@@ -284,7 +284,7 @@ public class UiTests
     }
 
     [Fact]
-    public void ServerErrorEndsInTheGameErrorDialog()
+    public void ServerErrorEndsInTheGameErrorDialogWhoseRestartStartsAgain()
     {
         Game(server =>
         {
@@ -302,7 +302,12 @@ public class UiTests
             Assert.Equal(LanguageDefaults.Common.GameError, Find<DialogCaptionControl>(dialog).Text);
             Assert.Equal(string.Format(Language.Message.CodeOfError, "Parameters"), error.ErrorCodeText);
             Assert.Empty(Pushes.Ratings(server, 1));
-            PanelManager.CloseAll();
+
+            // Restart: the game starts again with no panel left open.
+            error.RestartClick();
+            Assert.True(Wait(() => Core.Game.IsStarted, 20));
+            Assert.False(ConnectionErrorDialog.IsExist);
+            Assert.Null(PanelManager.Instance.ActivePanel);
         });
     }
 

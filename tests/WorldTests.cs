@@ -278,6 +278,9 @@ public class WorldTests
                 Opened<BuildingPanel>();
                 var tab = Shown<CommandCenterMarchesContent>();
                 Assert.True(Wait(() => All<CommandCenterMarchItem>(tab).Count == 1));
+                var item = Find<CommandCenterMarchItem>(tab);
+                Assert.Equal("icon_67_uspeshnaja_atack", item.CaptionSprite);
+                Assert.False(string.IsNullOrEmpty(item.Description));
 
                 // Cancelled for money from the cancel dialog: it turns back and the watch tower loses it.
                 int money = Core.Game.User.Money;
@@ -306,6 +309,11 @@ public class WorldTests
             using (var enemy = new OtherPlayer(server.Port, "enemy"))
             {
                 LoadSector();
+                // No scouts yet: the spy button refuses.
+                Core.Game.KingdomManager.LocationClicked(EnemyCity);
+                Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>()).RightClick();
+                Assert.Equal((string)Language.Message.NoAvailableForces, Alert());
+                PanelManager.CloseAll();
                 Core.Server.Unit.Buy(City.Id, UnitId.Spy1, 5, ObtainType.Money);
                 Assert.True(Wait(() => City.Units.ContainsKey(UnitId.Spy1) && !Server.BasePlugin.IsWaitCommand));
 
@@ -346,12 +354,15 @@ public class WorldTests
 
             // Sped up to the location: the troops gather there and the location shows them.
             Core.Server.March.Speedup(City.Id, march.Key, 0, true);
-            Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.AttackIndependentMercenary));
+            Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.Mining));
             Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User != null));
             Assert.Equal(Core.Game.User.Id, Core.Game.User.WorldLocations[Wood].Data.User.Id);
 
-            // Returned from the cancel dialog's return block.
-            MarchManager.CancelMarch(City.March[march.Key]);
+            // The location's dialog shows the gathering; its button opens the cancel dialog's return block.
+            Core.Game.KingdomManager.LocationClicked(Wood);
+            var dialog = Opened<WorldLocationDialog>();
+            Assert.True(Find<WorldLocationMarchBlock>(dialog).Visible);
+            Find<WorldGrabButtonBlock>(dialog).ButtonClick();
             Opened<MarchCancelDialog>();
             var block = Shown<MarchCancelReturnBlock>();
             Assert.True(block.Visible);

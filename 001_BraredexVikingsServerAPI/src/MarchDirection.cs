@@ -17,7 +17,7 @@ namespace Braredex.Vikings.Server.API
         Assault = 7,
         AttackBack = 8,
         AttackBuilding = 9,
-        AttackIndependentMercenary = 10,
+        AttackIndependentMercenary = Mining,
         Back = 11,
         END = 12,
         Event = 13,

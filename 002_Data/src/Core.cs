@@ -237,6 +237,11 @@ public class Core : MonoBehaviour
             Log("Core.Preload: stop the running game");
             Game.StopGame();
         }
+        else
+        {
+            // A game an error has stopped has no User; its error dialog is closed before loading again.
+            PanelManager.CloseAll();
+        }
         Ngui.gui.LoadScreenPanel.Visible = true;
         Ngui.gui.LoadScreenPanel.Progress = 0;
         yield return null;

@@ -798,6 +798,8 @@ public class DataHelper {
                 return ItemType.ResearchSpeedModifier;
             case BoostType.ResearchFasterAndMoreProgress:
                 return ItemType.ResearchFasterAndMoreProgress;
+            case BoostType.BuildImprove:
+                return ItemType.ConstructQuantityIncrease;
             case BoostType.MarchSpeed:
                 return ItemType.DemolitionSpeedModifier;
             case BoostType.MailsDamageMeleeModifier:
@@ -845,6 +847,8 @@ public class DataHelper {
                 return Braredex.Vikings.Server.API.Dictionary.BoostType.ResearchSpeedModifier;
             case Braredex.Vikings.Server.API.Dictionary.ItemType.ResearchFasterAndMoreProgress:
                 return Braredex.Vikings.Server.API.Dictionary.BoostType.ResearchFasterAndMoreProgress;
+            case Braredex.Vikings.Server.API.Dictionary.ItemType.ConstructQuantityIncrease:
+                return Braredex.Vikings.Server.API.Dictionary.BoostType.BuildImprove;
             case Braredex.Vikings.Server.API.Dictionary.ItemType.DemolitionSpeedModifier:
                 return Braredex.Vikings.Server.API.Dictionary.BoostType.MarchSpeed;
             case Braredex.Vikings.Server.API.Dictionary.ItemType.MailsDamageMeleeModifier:

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -9,9 +10,10 @@ using UnityEngine;
 public class GoogleAchievementManager
 {
     /// <summary>
-    /// The service's achievement ids in the order of the localized achievement names.
+    /// The service's achievement ids in the order of the localized achievement names (id7591 to
+    /// id7691): "achievement_0" to "achievement_100".
     /// </summary>
-    public static readonly string[] AchievementIds = new string[0];
+    public static readonly string[] AchievementIds = Enumerable.Range(0, 101).Select(i => "achievement_" + i).ToArray();
 
     public static void TryToSignIn(Action<bool> callback)
     {

@@ -40,7 +40,7 @@ namespace GameServer
         // MarchDirection values: out, gathering, back, staying as reinforcement.
         public const int Out = 1;
         public const int Back = 4;
-        public const int Gathering = 10;
+        public const int Gathering = 3;
         public const int Staying = 21;
 
         // MarchType values.

@@ -21,7 +21,7 @@ None = 6,
 Old = 7,
 RecvInGame = 8,
 VipOnly = 9,
-Paid = Shop,
+Paid = 10,
 PayForMoney = Shop,
 }
 }

@@ -15,6 +15,6 @@ Attack = 1,
 Spy = 2,
 // Names the client uses, added after the existing values: an alias shares the value of
 // the member it names, a new name takes a value after the highest existing one.
-Raid = 3,
+Raid = Spy,
 }
 }
