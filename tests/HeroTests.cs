@@ -427,10 +427,10 @@ public class HeroTests
             Assert.NotNull(Find<CraftProgressLayer>(PanelManager.Instance.ActivePanel));
 
             // One craft at a time: a second craft asks to speed up the running one instead, and its "yes"
-            // opens the speed-up items.
+            // opens the speed-up items; the one owned is used.
             block.ImproveClick();
             Open<AlertContentElements>().YesClick();
-            var item = Open<ResourceItem>();
+            var item = Start.Open<ResourceItem>(i => i.Item.Id == 100);
             Assert.IsType<CraftSpeedupPanel>(PanelManager.Instance.ActivePanel);
             item.Use();
             Assert.True(Waits(() => user.CraftQueue.Count == 0));
