@@ -251,6 +251,26 @@ public class HeroTests
     }
 
     [Fact]
+    public void RenameHeroWithTheBoughtRenameItem()
+    {
+        Play(() =>
+        {
+            // The rename item bought: the screen counts it, offers no buy, and Use renames with it.
+            var hero = Core.Game.User.CurrentCity.Hero;
+            Core.Server.Item.BuyItem(11);
+            Assert.True(Waits(() => DataHelper.GetUserItem(11) != null));
+            PanelManager.ShowHeroChangeName(Core.Game.User.CurrentCityId);
+            var content = Open<RenameHeroContent>();
+            Assert.EndsWith(" x1", content.CountText);
+            Assert.False(content.BuyButtonVisible);
+            Input(content).value = "Ragnar";
+            content.Use();
+            Assert.True(Waits(() => hero.Name == "Ragnar"));
+            Assert.Null(DataHelper.GetUserItem(11));
+        });
+    }
+
+    [Fact]
     public void LearnHeroSkillForAPointThenResetTheSkills()
     {
         Play(() =>
@@ -454,10 +474,10 @@ public class HeroTests
             Assert.NotNull(Find<CraftProgressLayer>(PanelManager.Instance.ActivePanel));
 
             // One craft at a time: a second craft asks to speed up the running one instead, and its "yes"
-            // opens the speed-up items.
+            // opens the speed-up items; the one owned is used.
             block.ImproveClick();
             Open<AlertContentElements>().YesClick();
-            var item = Open<ResourceItem>();
+            var item = Start.Open<ResourceItem>(i => i.Item.Id == 100);
             Assert.IsType<CraftSpeedupPanel>(PanelManager.Instance.ActivePanel);
             item.Use();
             Assert.True(Waits(() => user.CraftQueue.Count == 0));
