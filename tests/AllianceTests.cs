@@ -444,6 +444,16 @@ public class AllianceTests
             Assert.True(Wait(() => !(PanelManager.Instance.ActivePanel is AllianceMessageToAllPanel)), "letter not sent");
             Start.Run(0.5);
             Assert.True(Core.Game.IsStarted);
+
+            // Delivered to each member's mail, the sender's too: listed by its title, opened to its text.
+            PanelManager.CloseAll();
+            PanelManager.OpenMails();
+            var mail = Opened<MailPanel>();
+            Find<TabControl>(mail).SetSelectedIndex(2);
+            SystemMailListItem row = null;
+            Assert.True(Wait(() => (row = All<SystemMailListItem>(mail).FirstOrDefault(r => r.LastMessage == "Muster")) != null), "letter not delivered");
+            row.Click();
+            Assert.Equal("At dawn", Shown<InfoDetalSystemMailControl>().Description);
         });
     }
 

@@ -141,14 +141,49 @@ public class MailTests
             var panel = OpenMail(2);
             var row = Rows<SystemMailList, SystemMailListItem>(panel, 1).Single();
             Assert.True(row.Unread);
+            // Its title and text, as the client's table has them for its type.
+            int type = (int)SystemMailType.CompetitionRewardedUser;
+            Assert.NotEmpty(row.Nickname);
+            Assert.Equal((string)Language.Types_Of_System_Messages.Title[type], row.Nickname);
+            Assert.Equal((string)Language.Types_Of_System_Messages.Message[type], row.LastMessage);
             row.Click();
             var dialog = Find<SystemMailDialog>(panel);
+            Assert.Equal(row.Nickname, dialog.PanelCaption);
             Assert.Equal(2, All<CompetitionAwardsListItemControl>(dialog).Count());
 
             // Reading it takes the award: 50 money and 500 wood.
             Assert.True(Wait(() => user.Money == money + 50));
             Assert.True(DataHelper.GetResourceCount(ResourceType.Wood) >= wood + 500);
             Assert.Equal(0, user.SystemUnreadCount);
+        });
+    }
+
+    [Fact]
+    public void TheFirstLetterToAPlayerFromHisScreenShowsThere()
+    {
+        Game(() =>
+        {
+            // Sigrid's dialog removed: the next letter to her opens a new one.
+            var row = Rows<PrivateMailList, PrivateMailListItem>(OpenMail(0), 1).Single();
+            Core.Server.Mail.RemoveKeys(MailGroup.Private, new List<int> { row.Mail.Key });
+            Assert.True(Wait(() => Core.Game.User.PrivateCount == 0));
+            PanelManager.CloseAll();
+
+            // Her card from her chat message, its message button: her screen on its mail tab.
+            UnityEngine.Object.FindObjectOfType<ChatMiniPanel>().OpenChatClicked();
+            All<BaseMessage>(All<CommonChatTab>(Opened<ChatPanel>()).Single()).Single(r => r.Name.StartsWith("Sigrid")).NameClick();
+            Opened<ChatPlayerDialog>();
+            var card = Shown<ChatPlayerInformationBlock>();
+            Start.Run(0.5);
+            card.SendMessage();
+            Opened<EnemyPlayerPanel>();
+            var list = Shown<EnemyMailMessageList>();
+            var input = Shown<MailInputFieldControl>();
+            input.CurrentText = "Skal, Sigrid!";
+            input.SendClicked();
+            Assert.True(Wait(() => All<MailMessageBlock>(list).Any()), "letter not shown");
+            Assert.Equal("Skal, Sigrid!", All<MailMessageBlock>(list).Single().Message);
+            Assert.Equal(1, Core.Game.User.PrivateCount);
         });
     }
 

@@ -110,6 +110,12 @@ public class QuestTests
             Assert.Equal(user.Name, row.Nickname);
             Assert.Equal("1", row.PlaceValue);
             Assert.Equal("0", row.Rating);
+            // Another league's tab: its rating, with nobody in it.
+            var rating = Record();
+            Open<CompetitionLeaguesListControl>().League2Clicked();
+            Assert.True(Start.Until(() => rating.Contains("act.evr:Stop"), 5));
+            Assert.Null(Find<CompetitionRatingItemsList>(PanelManager.Instance.ActivePanel));
+            Assert.True(Core.Game.IsStarted);
 
             // The members' points, as the achievements block's details button opens them.
             var data = new PanelData();
@@ -129,6 +135,8 @@ public class QuestTests
         Play(() =>
         {
             var user = Core.Game.User;
+            Core.Server.Quest.Close(1);
+            Assert.True(Start.Until(() => user.QuestPower == 10, 5));
             PanelManager.OpenBuildingPanel(user.CurrentCity.Buildings[1], 2);
             // The user's statistics as the server counts them: the units trained, no battles (no ratio).
             Open<TownWarStatisticsItem>().Click();
@@ -147,13 +155,16 @@ public class QuestTests
             Assert.Equal("0", value(Language.Stronghold_Statistics_Common_Screen.Wins));
             Assert.Equal("-", value(Language.Stronghold_Statistics_Common_Screen.RatioWinsDefeats));
 
-            // Back to the list, then the power's page, counted from the user's city.
+            // Back to the list, then the power's page: its total the sum of its parts, the closed quest's 10 among them.
             var content = Open<TownStatisticsContent>();
             Assert.True(content.Back());
             Open<TownOtherStatisticsItem>().Click();
             rows.Clear();
             FindAll(PanelManager.Instance.ActivePanel, (DetailTownStatisticsItem r) => true, rows);
-            Assert.Equal(Helper.FormatNumberWithSeparator(user.QuestPower, 0, ","), value(Language.Stronghold_Statistics_Power_Screen.Quests));
+            var power = Language.Stronghold_Statistics_Power_Screen;
+            Func<string, int> part = caption => int.Parse(value(caption).Replace(",", ""));
+            Assert.Equal(10, part(power.Quests));
+            Assert.Equal(part(power.TotalPower), part(power.Buildings) + part(power.Forces) + part(power.Researches) + part(power.Hero) + 10);
         });
     }
 
@@ -164,10 +175,12 @@ public class QuestTests
         {
             var user = Core.Game.User;
             Assert.Equal(0, Core.Game.DailyBonusManager.DailyLoginBonusID);
-            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            int wood = DataHelper.GetResourceCount(ResourceType.Wood), speedUps = user.Items[100].Count;
             PanelManager.OpenDailyLoginBonusPanel();
             Open<DailyLoginBonusBlock>().Click();
+            // The first day's award: 500 wood and a 1-minute speed-up.
             Assert.True(Start.Until(() => DataHelper.GetResourceCount(ResourceType.Wood) >= wood + 500, 5));
+            Assert.True(Start.Until(() => user.Items[100].Count == speedUps + 1, 5));
             Assert.Equal(-1, Core.Game.DailyBonusManager.DailyLoginBonusID);
 
             // Asked again: refused, the award is given once a day.
@@ -237,6 +250,8 @@ public class QuestTests
             item.AwardClick();
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(1) == QuestStatus.Closed, 5));
             Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood + 500, wood + 600);
+            // Its 50 experience, the hero's on the top panel.
+            Assert.True(Start.Until(() => Ngui.gui.UpPanel.ExpText.StartsWith("50/"), 5));
             Assert.DoesNotContain(user.Quests.Completed, q => q.Id == 1);
 
             // Another quest opened from the list: its details, and the click's statistics sent.
@@ -250,6 +265,11 @@ public class QuestTests
             // The client's own word closes a quest too (as the tutorial's last stages do).
             Core.Server.Quest.ClientClose(3);
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(3) == QuestStatus.Closed, 5));
+
+            // A quest not completed is refused its award.
+            Core.Server.Quest.Close(4);
+            Assert.True(Start.Until(() => log.Contains("act.qsc:Error"), 5));
+            Assert.NotEqual(QuestStatus.Closed, user.Quests.GetQuestStatus(4));
         });
     }
 
@@ -348,8 +368,11 @@ public class QuestTests
             Tap();
             item = Open<QuestListItem>(i => i.Quest.Id == 2);
             Assert.True(Start.Until(() => item.AwardButtonGameObject != null && blocker.TargetObject == item.AwardButtonGameObject, 5));
+            int money = user.Money;
             Tap();
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(2) == QuestStatus.Closed, 5));
+            // Its award: 5 gold.
+            Assert.True(Start.Until(() => user.Money == money + 5, 5));
             Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N3_23ComplimentNowThereIsLumber, 5));
             blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 

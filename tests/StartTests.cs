@@ -17,7 +17,7 @@ public class StartTests
             Assert.False(ConnectionErrorDialog.IsExist);
 
             var user = Core.Game.User;
-            Assert.Equal(100, user.Power);
+            Assert.Equal(200, user.Power);
             Assert.Equal(1000, user.Money);
             Assert.Equal("Asgard", user.CurrentCity.Name);
             Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), 5000, 5100);
@@ -25,7 +25,7 @@ public class StartTests
 
             // The main screen's texts, as its bindings read them.
             Assert.Contains("5,0", Ngui.gui.ResourcesPanel.Wood);
-            Assert.Equal("100", Ngui.gui.UpPanel.PlayerRatingValue);
+            Assert.Equal("200", Ngui.gui.UpPanel.PlayerRatingValue);
             Assert.Equal("1", Ngui.gui.UpPanel.PlayerLevelValue);
         }
         finally

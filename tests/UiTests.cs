@@ -34,7 +34,7 @@ public class UiTests
             var user = Core.Game.User;
             var up = Ngui.gui.UpPanel;
             var resources = Ngui.gui.ResourcesPanel;
-            Assert.True(Wait(() => up.PlayerRatingValue == "100"));
+            Assert.True(Wait(() => up.PlayerRatingValue == "200"));
             Assert.Equal(user.CurrentCity.Hero.Level.ToString(), up.PlayerLevelValue);
             Assert.Equal(Helper.ConvertIntNumberToString(DataHelper.GetResourceCount(ResourceType.Wood, 0)), Strip(resources.Wood));
             Assert.Equal(Helper.ConvertIntNumberToString(user.Money), resources.Donate);
@@ -51,15 +51,16 @@ public class UiTests
             Core.Server.User.PowerChanged += (v, qp) => pluginPower = v;
             Core.Server.City.CityResourceChanged += data => pluginWood = (int)data.Resources[ResourceType.Wood].Value;
             int wood = DataHelper.GetResourceCount(ResourceType.Wood, 0);
-            Pushes.Power(server, user.Id, 12345);
+            user.Power = 0;
+            Pushes.Power(server, user.Id);
             Pushes.Resource(server, user.Id, (int)ResourceType.Wood, 100000);
 
             Assert.True(Wait(() => dispatched.Count == 2));
-            Assert.Equal(new[] { "pwr.upd 12345, user's power 12345", "rss.upd city " + user.CurrentCityId }, dispatched);
-            Assert.Equal(12345, pluginPower);
+            Assert.Equal(new[] { "pwr.upd 200, user's power 200", "rss.upd city " + user.CurrentCityId }, dispatched);
+            Assert.Equal(200, pluginPower);
             Assert.True(pluginWood >= wood + 100000);
-            Assert.Equal(12345, user.Power);
-            Assert.Equal("12,345", up.PlayerRatingValue);
+            Assert.Equal(200, user.Power);
+            Assert.Equal("200", up.PlayerRatingValue);
             Assert.True(DataHelper.GetResourceCount(ResourceType.Wood, 0) >= wood + 100000);
             Assert.Equal(Helper.ConvertIntNumberToString(DataHelper.GetResourceCount(ResourceType.Wood, 0)), Strip(resources.Wood));
         });

@@ -941,14 +941,28 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A mail from the leader or a deputy to all members: taken, then answered by its echo.
+        /// A mail from the leader or a deputy to all members: a system mail (SystemMailType.AllianceMessage, 11)
+        /// with the title "t" and, in "ms", the text "m" and the sender, put into each member's mailbox (the
+        /// sender's too), then answered by its echo.
         /// </summary>
         private void MessageToAll(Context c)
         {
-            if (Led(c, true) == null)
+            var al = Led(c, true);
+            if (al == null)
                 return;
             if ((c.Str("m") ?? string.Empty).Trim().Length == 0)
+            {
                 c.Error(4);
+                return;
+            }
+            var ms = new JsonObject { ["m"] = c.Str("m"), ["usr"] = UserJson(c.User) }.ToJsonString();
+            foreach (var id in al.Roles.Keys)
+            {
+                var events = id == c.User.Id ? c.Events : new List<JsonObject>();
+                MailHandlers.AddSystemMail(_server, _server.FindUser(id), 11, new JsonObject { ["t"] = c.Str("t") ?? string.Empty, ["ms"] = ms }, events);
+                if (id != c.User.Id)
+                    _server.Push(id, events);
+            }
         }
 
         private void ReadBattleMail(Context c)

@@ -14,7 +14,7 @@ namespace GameServer
         public const int CompetitionSeconds = 86400;
 
         /// <summary>
-        /// The login award (the dictionary's "loginAwards") offered at login: 500 of resource 1.
+        /// The day of the login award offered at login: its row of the dictionary's "loginAwards".
         /// </summary>
         public const int LoginBonusId = 0;
 
@@ -90,19 +90,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The rating of a league from "f": the user alone, first (UserError.LeagueNotFound, 155, for a
-        /// league other than 1).
+        /// The rating of a league (CompetitionLeagueType 1 to 6) from "f": the user alone, first, in the
+        /// user's league 1, nobody in the others (UserError.LeagueNotFound, 155, for another league).
         /// </summary>
         private static void Rating(Context c)
         {
             if (!Find(c))
                 return;
-            if (c.Int("lid") != 1)
+            int lid = c.Int("lid");
+            if (lid < 1 || lid > 6)
             {
                 c.Error(155);
                 return;
             }
-            var rtn = new JsonObject { ["eid"] = CompetitionId, ["lid"] = 1, ["tot"] = 1, ["mem"] = c.Int("f") > 0 ? new JsonArray() : Member(c.User) };
+            var rtn = new JsonObject { ["eid"] = CompetitionId, ["lid"] = lid, ["tot"] = lid == 1 ? 1 : 0, ["mem"] = lid != 1 || c.Int("f") > 0 ? new JsonArray() : Member(c.User) };
             c.Send("evn.trn")["rtn"] = rtn;
         }
 
@@ -116,7 +117,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Gives the login award once (UserError.DailyLoginBonus, 146, after): 500 of resource 1.
+        /// Gives the login award of the day offered once (UserError.DailyLoginBonus, 146, after).
         /// </summary>
         private static void LoginBonus(Context c)
         {
@@ -127,7 +128,7 @@ namespace GameServer
                 return;
             }
             st.LoginBonusTaken = true;
-            c.User.Pay(new Dictionary<int, int> { { 1, 500 } }, c.Events, -1);
+            DailyBonusHandlers.Give(c, GameDictionary.Find("loginAwards", "_id", LoginBonusId));
         }
     }
 }

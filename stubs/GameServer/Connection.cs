@@ -47,7 +47,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Binds the game connection to its user and starts pushing finished timers every half second.
+        /// Binds the game connection to its user and starts pushing finished timers and a changed power every
+        /// half second.
         /// </summary>
         public void Bind(UserState user)
         {
@@ -196,6 +197,7 @@ namespace GameServer
             lock (user.Lock)
             {
                 user.CompleteDue(_server, DateTime.UtcNow, events);
+                user.TellPower(events);
                 Send(1, events);
             }
         }

@@ -1,6 +1,7 @@
 // Plain stand-in for the game's server: the daily bonus chest (client's GamePlugin "dlb", act.gda). A bonus
 // { "dkk", "cid" (CityType), "aid" (the dictionary's award), "t" (seconds until it may be taken) } is
-// offered at once; taking it gives the award and offers the next one a day later.
+// offered at once; taking it gives the award and offers the next one a day later. Give pays the presents of
+// a dictionary row (an award, a login award, a quest).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -13,11 +14,9 @@ namespace GameServer
         private const string Bonus = "dailyBonus";
 
         /// <summary>
-        /// The dictionary's award 1: item 24 and 5 money.
+        /// The dictionary's award offered ("awards").
         /// </summary>
         private const int AwardId = 1;
-        private const int AwardItem = 24;
-        private const int AwardMoney = 5;
         private const int Seconds = 86400;
 
         private class State
@@ -58,16 +57,49 @@ namespace GameServer
                 c.Error(131);
                 return;
             }
-            int have;
-            c.User.Items.TryGetValue(AwardItem, out have);
-            c.User.Items[AwardItem] = have + 1;
-            c.Send(have == 0 ? "itm.add" : "itm.upd")["itm"] = new JsonArray(new JsonObject { ["iid"] = AwardItem, ["c"] = have + 1 });
-            c.User.Money += AwardMoney;
-            c.Events.Add(c.User.MoneyEvent());
+            Give(c, GameDictionary.Find("awards", "_id", AwardId));
             c.Send("dlb.del")["dlb"] = new JsonArray(new JsonObject { ["dkk"] = st.Key });
             st.Key = c.User.NextKey();
             st.Ready = now.AddSeconds(Seconds);
             c.Events.Add(Offer(st, now));
+        }
+
+        /// <summary>
+        /// Gives the "presents" of a dictionary row (none for null) by their PresentType: experience (1) to
+        /// the hero, money (2), items (3) and resources (4).
+        /// </summary>
+        public static void Give(Context c, JsonObject row)
+        {
+            var presents = row != null ? row["presents"] as JsonArray : null;
+            if (presents == null)
+                return;
+            var resources = new Dictionary<int, int>();
+            foreach (var p in presents)
+            {
+                int type = Context.ToInt(p["presentType"]);
+                if (type == 1)
+                {
+                    HeroHandlers.AddXp(c, Context.ToInt(p["xp"]));
+                }
+                else if (type == 2)
+                {
+                    c.User.Money += Context.ToInt(p["money"]);
+                    c.Events.Add(c.User.MoneyEvent());
+                }
+                else if (type == 3)
+                {
+                    int id = Context.ToInt(p["itemId"]), have;
+                    c.User.Items.TryGetValue(id, out have);
+                    c.User.Items[id] = have + Context.ToInt(p["count"]);
+                    c.Send(have == 0 ? "itm.add" : "itm.upd")["itm"] = new JsonArray(new JsonObject { ["iid"] = id, ["c"] = c.User.Items[id] });
+                }
+                else if (type == 4)
+                {
+                    resources[Context.ToInt(p["resourceType"])] = Context.ToInt(p["value"]);
+                }
+            }
+            if (resources.Count > 0)
+                c.User.Pay(resources, c.Events, -1);
         }
     }
 }

@@ -148,15 +148,23 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Called after an item is used: the hero experience item gives 100 xp; a level is reached at
-        /// 100 * level * level xp (the dictionary's heroLevels) and brings one free skill point.
+        /// Called after an item is used: the hero experience item gives 100 xp.
         /// </summary>
         public static void ItemUsed(Context c, int itemId)
         {
             if (itemId != XpItem)
                 return;
+            AddXp(c, 100);
+        }
+
+        /// <summary>
+        /// Adds the hero's experience: a level is reached at 100 * level * level xp (the dictionary's
+        /// heroLevels) and brings one free skill point.
+        /// </summary>
+        public static void AddXp(Context c, int xp)
+        {
             var h = c.User.Hero;
-            h.Xp += 100;
+            h.Xp += xp;
             while (h.Xp >= 100 * h.Level * h.Level)
             {
                 h.Level++;

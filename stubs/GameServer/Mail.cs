@@ -103,13 +103,13 @@ namespace GameServer
             box.Mails.Add(Mail(u, Battle, 5, t + 3, new JsonObject { ["snd"] = World.UserJson(other), ["rcv"] = World.UserJson(u), ["rss"] = Loot() }));
             box.Mails.Add(Mail(u, Battle, 4, t + 4, new JsonObject { ["did"] = 1, ["snd"] = them.DeepClone(), ["rcv"] = me.DeepClone() }));
             box.Mails.Add(Mail(u, Battle, 8, t + 5, new JsonObject { ["fid"] = 1, ["atc"] = me.DeepClone(), ["def"] = them.DeepClone() }));
-            // System mail (MailType 1) of SystemMailType.CompetitionRewardedUser (41): 50 money and 500 wood.
+            // System mail (MailType 1) of SystemMailType.CompetitionRewardedUser (20): 50 money and 500 wood.
             var award = new JsonObject
             {
                 ["prs"] = new JsonArray(new JsonObject { ["pid"] = 2, ["v"] = 50 }, new JsonObject { ["pid"] = 4, ["rid"] = 1, ["v"] = 500 }),
                 ["cap"] = new JsonArray(), ["pl"] = 1, ["pnt"] = 100
             };
-            box.Mails.Add(Mail(u, SystemGroup, 1, t + 6, new JsonObject { ["sid"] = 41, ["ms"] = award.ToJsonString() }));
+            box.Mails.Add(Mail(u, SystemGroup, 1, t + 6, new JsonObject { ["sid"] = 20, ["ms"] = award.ToJsonString() }));
         }
 
         private static JsonObject Mail(UserState u, int group, int type, long time, JsonObject fields)
@@ -120,6 +120,19 @@ namespace GameServer
             fields["u"] = true;
             fields["tm"] = time;
             return fields;
+        }
+
+        /// <summary>
+        /// Puts a system mail (MailType 1) of the SystemMailType "sid" with its fields into the user's mailbox
+        /// and adds the events that show it: mal.add and the counters.
+        /// </summary>
+        public static void AddSystemMail(Server s, UserState u, int sid, JsonObject fields, List<JsonObject> events)
+        {
+            fields["sid"] = sid;
+            var mail = Mail(u, SystemGroup, 1, Now(), fields);
+            Box(s, u).Mails.Add(mail);
+            events.Add(new JsonObject { ["e"] = "mal.add", ["mal"] = new JsonArray(mail.DeepClone()) });
+            events.Add(Counters("mlc.upd", s, u));
         }
 
         private static int Count(MailBox box, int group, bool unreadOnly)
@@ -203,7 +216,10 @@ namespace GameServer
             bool ignored;
             if (to != c.User)
                 Deliver(c.Server, to, c.User, text, 2, time, out ignored);
-            c.Send(created ? "prv.add" : "prv.upd")["prv"] = new JsonArray(DialogJson(c.Server, mine));
+            // A new dialog is added to the lists (prv.add); the dialog's update shows its letter (prv.upd).
+            if (created)
+                c.Send("prv.add")["prv"] = new JsonArray(DialogJson(c.Server, mine));
+            c.Send("prv.upd")["prv"] = new JsonArray(DialogJson(c.Server, mine));
             c.Events.Add(Counters("mlc.upd", c.Server, c.User));
         }
 

@@ -2,7 +2,8 @@
 // QuestPlugin), and the quests' statistics (bit.qps), only taken note of. Which quests are complete is no
 // part of this stand-in: the first quest (1) is reported complete at login so that its award can be
 // taken, the tutorial's building quest when its first building is done, its research quest when FastWork
-// is learned; any quest closes when the client asks, and the first quest's close gives its presents.
+// is learned. A completed quest closes when the client asks (its own close, act.cqs, closes any quest),
+// giving the quest's presents and experience from the dictionary.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -14,11 +15,6 @@ namespace GameServer
         /// Quest reported complete while it is not closed.
         /// </summary>
         public const int CompleteQuest = 1;
-
-        /// <summary>
-        /// Its presents, as in the client's dictionary: 500 of resource 1 (the experience is left out).
-        /// </summary>
-        private static readonly Dictionary<int, int> CompleteQuestPresents = new Dictionary<int, int> { { 1, 500 } };
 
         /// <summary>
         /// Quest 2 (the tutorial's lumber mill) is complete when a new building 2 reaches level 1.
@@ -74,12 +70,20 @@ namespace GameServer
             return new JsonObject { ["e"] = "qsc.add", ["qsc"] = new JsonArray(new JsonObject { ["qid"] = id }) };
         }
 
+        /// <summary>
+        /// Closes the quest "qid" and gives its presents (UserError.QuestNotFound, 135, for act.qsc of a quest
+        /// not completed).
+        /// </summary>
         private static void Close(Context c)
         {
             int id = c.Int("qid");
-            if (id == CompleteQuest && !c.User.ClosedQuests.Contains(id))
-                c.User.Pay(CompleteQuestPresents, c.Events, -1);
-            c.User.ClosedQuests.Add(id);
+            if (c.Command == "act.qsc" && (c.User.ClosedQuests.Contains(id) || (id != CompleteQuest && !c.User.CompletedQuests.Contains(id))))
+            {
+                c.Error(135);
+                return;
+            }
+            if (c.User.ClosedQuests.Add(id))
+                DailyBonusHandlers.Give(c, GameDictionary.Find("quests", "_id", id));
             c.Send("qsc.del")["qsc"] = new JsonArray(new JsonObject { ["qid"] = id });
             c.Send("qsd.add")["qsd"] = new JsonArray(new JsonObject { ["qid"] = id });
         }

@@ -61,15 +61,14 @@ namespace GameServer
     public static class Pushes
     {
         /// <summary>
-        /// Sets the user's power: pwr.upd.
+        /// Tells the user its power as its state counts it: pwr.upd.
         /// </summary>
-        public static void Power(Server s, int userId, int power)
+        public static void Power(Server s, int userId)
         {
             var u = s.FindUser(userId);
             lock (u.Lock)
             {
-                u.Power = power;
-                s.Push(userId, new List<JsonObject> { new JsonObject { ["e"] = "pwr.upd", ["v"] = power, ["qp"] = 0 } });
+                s.Push(userId, new List<JsonObject> { u.PowerEvent() });
             }
         }
 

@@ -136,7 +136,7 @@ namespace GameServer
                 UserState user;
                 if (!UsersByLogin.TryGetValue(loginId, out user))
                 {
-                    user = UserState.CreateFresh(_nextUserId++, loginId);
+                    user = UserState.CreateFresh(this, _nextUserId++, loginId);
                     UsersByLogin[loginId] = user;
                     Users[user.Id] = user;
                 }

@@ -23,7 +23,7 @@ namespace GameServer
 
         public static void Register(Server s)
         {
-            var neighbour = UserState.CreateFresh(NeighbourId, "neighbour");
+            var neighbour = UserState.CreateFresh(s, NeighbourId, "neighbour");
             neighbour.Name = "Sigrid";
             neighbour.CityName = "Birka";
             neighbour.X = 130;

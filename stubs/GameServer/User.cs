@@ -13,7 +13,7 @@ namespace GameServer
                 events.Add(new JsonObject { ["e"] = "usr.upd", ["xp"] = u.Xp, ["lvl"] = u.Level });
                 events.Add(u.MoneyEvent());
                 events.Add(new JsonObject { ["e"] = "usr.lpn", ["lpn"] = u.LoyaltyPoints });
-                events.Add(new JsonObject { ["e"] = "pwr.upd", ["v"] = u.Power, ["qp"] = 0 });
+                events.Add(u.PowerEvent());
                 events.Add(new JsonObject { ["e"] = "bkq.upd", ["bq"] = 10 - u.Bookmarks.Count });
                 foreach (var b in u.Bookmarks.Values)
                     events.Add(Bookmark("bkm.add", b));

@@ -111,7 +111,51 @@ namespace GameServer
         public int Xp;
         public int Money = 1000;
         public int LoyaltyPoints;
-        public int Power = 100;
+
+        /// <summary>
+        /// The server the user is on (its marches are in its world).
+        /// </summary>
+        public Server Server;
+
+        /// <summary>
+        /// The power, as the castle's power statistics add it up from the dictionary: the levels of each
+        /// building, research and of the hero, the units in the city and on marches, and the closed quests.
+        /// </summary>
+        public int Power
+        {
+            get
+            {
+                int power = QuestPower;
+                foreach (var b in Buildings.Values)
+                    power += LevelsPower(GameDictionary.Find("buildings", "id", b.Id), b.Level);
+                foreach (var r in Research)
+                    power += LevelsPower(GameDictionary.Find("researches", "researchType", r.Key), r.Value);
+                for (int level = 1; level <= Hero.Level; level++)
+                    power += Context.ToInt(GameDictionary.Find("heroLevels", "id", level)?["power"]);
+                var units = new List<KeyValuePair<int, int>>(Units);
+                foreach (var m in MarchHandlers.All(Server, x => x.Owner == this))
+                    units.AddRange(m.Units);
+                foreach (var u in units)
+                    power += Context.ToInt(GameDictionary.Find("units", "unitId", u.Key)?["power"]) * u.Value;
+                return power;
+            }
+        }
+
+        /// <summary>
+        /// The closed quests' part of the power.
+        /// </summary>
+        public int QuestPower
+        {
+            get
+            {
+                int power = 0;
+                foreach (var id in ClosedQuests)
+                    power += Context.ToInt(GameDictionary.Find("quests", "_id", id)?["power"]);
+                return power;
+            }
+        }
+
+        private int _powerTold = -1;
 
         public string CityName = "Asgard";
         public int X = 120;
@@ -140,10 +184,10 @@ namespace GameServer
         /// A new user: one city with resources, a few buildings and units, a hero and some items. The ids
         /// are in StartData.
         /// </summary>
-        public static UserState CreateFresh(int id, string loginId)
+        public static UserState CreateFresh(Server server, int id, string loginId)
         {
             var now = DateTime.UtcNow;
-            var user = new UserState { Id = id, LoginId = loginId, Name = "Viking" + id };
+            var user = new UserState { Server = server, Id = id, LoginId = loginId, Name = "Viking" + id };
             // Each city on its own cell of the world map, two cells apart.
             user.X += 2 * (id - 1);
             foreach (var r in StartData.Resources)
@@ -267,6 +311,41 @@ namespace GameServer
                 });
             }
             return new JsonObject { ["e"] = "rss.upd", ["cid"] = CityId, ["rss"] = list };
+        }
+
+        /// <summary>
+        /// The sum of the power of a building's or a research's levels up to the level (its dictionary row).
+        /// </summary>
+        private static int LevelsPower(JsonObject row, int level)
+        {
+            int power = 0;
+            if (row != null)
+            {
+                foreach (var l in (JsonArray)row["levels"])
+                {
+                    if (Context.ToInt(l["id"]) <= level)
+                        power += Context.ToInt(l["power"]);
+                }
+            }
+            return power;
+        }
+
+        /// <summary>
+        /// pwr.upd: the power "v" and the closed quests' part "qp".
+        /// </summary>
+        public JsonObject PowerEvent()
+        {
+            _powerTold = Power;
+            return new JsonObject { ["e"] = "pwr.upd", ["v"] = _powerTold, ["qp"] = QuestPower };
+        }
+
+        /// <summary>
+        /// Adds pwr.upd when the power is not the one last told.
+        /// </summary>
+        public void TellPower(List<JsonObject> events)
+        {
+            if (Power != _powerTold)
+                events.Add(PowerEvent());
         }
 
         public JsonObject MoneyEvent()
