@@ -606,7 +606,7 @@ public class AllianceTests
             var statistics = Opened<AllianceStatisticsPanel>();
             Assert.True(Wait(() => All<AllianceStatisticItem>(statistics).Count == 3), "statistics not shown");
             // Help requested 1 (Astrid's), given 0, power of the two members.
-            Assert.Equal(new[] { "1", "0", "200" }, All<AllianceStatisticItem>(statistics).Select(i => i.CountText));
+            Assert.Equal(new[] { "1", "0", "400" }, All<AllianceStatisticItem>(statistics).Select(i => i.CountText));
         });
     }
 

@@ -111,51 +111,7 @@ namespace GameServer
         public int Xp;
         public int Money = 1000;
         public int LoyaltyPoints;
-
-        /// <summary>
-        /// The server the user is on (its marches are in its world).
-        /// </summary>
         public Server Server;
-
-        /// <summary>
-        /// The power, as the castle's power statistics add it up from the dictionary: the levels of each
-        /// building, research and of the hero, the units in the city and on marches, and the closed quests.
-        /// </summary>
-        public int Power
-        {
-            get
-            {
-                int power = QuestPower;
-                foreach (var b in Buildings.Values)
-                    power += LevelsPower(GameDictionary.Find("buildings", "id", b.Id), b.Level);
-                foreach (var r in Research)
-                    power += LevelsPower(GameDictionary.Find("researches", "researchType", r.Key), r.Value);
-                for (int level = 1; level <= Hero.Level; level++)
-                    power += Context.ToInt(GameDictionary.Find("heroLevels", "id", level)?["power"]);
-                var units = new List<KeyValuePair<int, int>>(Units);
-                foreach (var m in MarchHandlers.All(Server, x => x.Owner == this))
-                    units.AddRange(m.Units);
-                foreach (var u in units)
-                    power += Context.ToInt(GameDictionary.Find("units", "unitId", u.Key)?["power"]) * u.Value;
-                return power;
-            }
-        }
-
-        /// <summary>
-        /// The closed quests' part of the power.
-        /// </summary>
-        public int QuestPower
-        {
-            get
-            {
-                int power = 0;
-                foreach (var id in ClosedQuests)
-                    power += Context.ToInt(GameDictionary.Find("quests", "_id", id)?["power"]);
-                return power;
-            }
-        }
-
-        private int _powerTold = -1;
 
         public string CityName = "Asgard";
         public int X = 120;
@@ -312,6 +268,46 @@ namespace GameServer
             }
             return new JsonObject { ["e"] = "rss.upd", ["cid"] = CityId, ["rss"] = list };
         }
+
+        /// <summary>
+        /// The power, as the castle's power statistics add it up from the dictionary: the levels of each
+        /// building, research and of the hero, the units in the city and on marches, and the closed quests.
+        /// </summary>
+        public int Power
+        {
+            get
+            {
+                int power = QuestPower;
+                foreach (var b in Buildings.Values)
+                    power += LevelsPower(GameDictionary.Find("buildings", "id", b.Id), b.Level);
+                foreach (var r in Research)
+                    power += LevelsPower(GameDictionary.Find("researches", "researchType", r.Key), r.Value);
+                for (int level = 1; level <= Hero.Level; level++)
+                    power += Context.ToInt(GameDictionary.Find("heroLevels", "id", level)?["power"]);
+                var units = new List<KeyValuePair<int, int>>(Units);
+                foreach (var m in MarchHandlers.All(Server, x => x.Owner == this))
+                    units.AddRange(m.Units);
+                foreach (var u in units)
+                    power += Context.ToInt(GameDictionary.Find("units", "unitId", u.Key)?["power"]) * u.Value;
+                return power;
+            }
+        }
+
+        /// <summary>
+        /// The closed quests' part of the power.
+        /// </summary>
+        public int QuestPower
+        {
+            get
+            {
+                int power = 0;
+                foreach (var id in ClosedQuests)
+                    power += Context.ToInt(GameDictionary.Find("quests", "_id", id)?["power"]);
+                return power;
+            }
+        }
+
+        private int _powerTold = -1;
 
         /// <summary>
         /// The sum of the power of a building's or a research's levels up to the level (its dictionary row).
