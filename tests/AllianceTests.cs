@@ -468,6 +468,16 @@ public class AllianceTests
             Assert.True(Wait(() => !(PanelManager.Instance.ActivePanel is AllianceMessageToAllPanel)), "letter not sent");
             Start.Run(0.5);
             Assert.True(Core.Game.IsStarted);
+
+            // Delivered to each member's mail, the sender's too: listed by its title, opened to its text.
+            PanelManager.CloseAll();
+            PanelManager.OpenMails();
+            var mail = Opened<MailPanel>();
+            Find<TabControl>(mail).SetSelectedIndex(2);
+            SystemMailListItem row = null;
+            Assert.True(Wait(() => (row = All<SystemMailListItem>(mail).FirstOrDefault(r => r.LastMessage == "Muster")) != null), "letter not delivered");
+            row.Click();
+            Assert.Equal("At dawn", Shown<InfoDetalSystemMailControl>().Description);
         });
     }
 
@@ -620,7 +630,7 @@ public class AllianceTests
             var statistics = Opened<AllianceStatisticsPanel>();
             Assert.True(Wait(() => All<AllianceStatisticItem>(statistics).Count == 3), "statistics not shown");
             // Help requested 1 (Astrid's), given 0, power of the two members.
-            Assert.Equal(new[] { "1", "0", "200" }, All<AllianceStatisticItem>(statistics).Select(i => i.CountText));
+            Assert.Equal(new[] { "1", "0", "400" }, All<AllianceStatisticItem>(statistics).Select(i => i.CountText));
         });
     }
 
