@@ -64,7 +64,8 @@ public class CityTests
         Game(() =>
         {
             var sawmill = Core.Game.Dictionary.Buildings[2];
-            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            var at = DateTime.Now;
+            int wood = Count(ResourceType.Wood, at);
             PanelManager.OpenBuildingPanel(City.Id, 14, sawmill);
             var panel = Opened<BuildingPanel>();
             var block = Find<BuildingImproveBlock>(panel);
@@ -75,7 +76,7 @@ public class CityTests
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             var building = BuildingAt(14);
             Assert.Equal(2, building.Id);
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 100, wood - 90);
+            Assert.InRange(Count(ResourceType.Wood, at), wood - 110, wood - 90);
 
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0, 20));
             Assert.Equal(1, BuildingAt(14).Level);
@@ -105,12 +106,13 @@ public class CityTests
         Game(() =>
         {
             // The castle to level 2: the price shown is taken, then the free completion ends it.
-            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            var at = DateTime.Now;
+            int wood = Count(ResourceType.Wood, at);
             var improve = OpenBuilding<BuildingImproveBlock>(1);
             Assert.Equal(string.Format(Language.BuildingInfo.CostOfImprove, 2), improve.ImproveText);
             improve.ImproveClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 300, wood - 290);
+            Assert.InRange(Count(ResourceType.Wood, at), wood - 310, wood - 290);
             var progress = Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel);
             Assert.True(Wait(() => progress.Visible && progress.FreeBoostEnabled));
             progress.FreeBoostClick();
@@ -118,24 +120,28 @@ public class CityTests
             PanelManager.CloseAll();
 
             // The sawmill to level 2, cancelled through the progress block's dialog: the price comes back.
-            wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            at = DateTime.Now;
+            wood = Count(ResourceType.Wood, at);
             OpenBuilding<BuildingImproveBlock>(2).ImproveClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel).CancelClick();
             Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 5, wood + 10);
+            Assert.InRange(Count(ResourceType.Wood, at), wood - 10, wood + 10);
             Assert.Equal(1, Level(2));
             PanelManager.CloseAll();
 
-            // Again, sped up for gold in the speed-up panel.
+            // Again, sped up for gold in the speed-up panel: the minute item, bought for its price, ends the
+            // sawmill's minute.
             int money = Core.Game.User.Money;
             OpenBuilding<BuildingImproveBlock>(2).ImproveClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel).BoostClick();
-            Find<ResourceItem>(Opened<BuildingSpeedupPanel>()).BuyAndUse();
+            Opened<BuildingSpeedupPanel>();
+            var minute = Start.Open<ResourceItem>(i => i.Item != null && i.Item.Id == 100);
+            minute.BuyAndUse();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0 && Level(2) == 2));
-            Assert.True(Core.Game.User.Money < money);
+            Assert.Equal(money - minute.Item.RealMoney, Core.Game.User.Money);
         });
     }
 
@@ -169,6 +175,11 @@ public class CityTests
             Assert.True(Wait(() => City.DestroyQueue.Count == 0 && BuildingAt(13) == null));
             PanelManager.CloseAll();
 
+            // Without its farm the city makes no food for its units: the barracks' forces tab warns of it.
+            var noFood = NoFoodMessage();
+            Assert.True(Wait(() => noFood.Visible));
+            PanelManager.CloseAll();
+
             // Sped up with a speed-up item: one item less.
             OpenBuilding<BuildingRemoveBlock>(4).RemoveBuilding();
             Find<DeleteBuildingDisassembleBlock>(Opened<DeleteBuildingDialog>()).ApplyClick();
@@ -178,6 +189,15 @@ public class CityTests
             Find<ResourceItem>(Opened<BuildingSpeedupPanel>()).Use();
             Assert.True(Wait(() => City.DestroyQueue.Count == 0 && BuildingAt(12) == null));
             Assert.Equal(1, DataHelper.GetUserItem(100).Count);
+            PanelManager.CloseAll();
+
+            // Burnt at once with the fire torch bought for its price: the torch is used up.
+            int money = Core.Game.User.Money;
+            OpenBuilding<BuildingRemoveBlock>(3).RemoveBuilding();
+            Find<DeleteBuildingDestroyBlock>(Opened<DeleteBuildingDialog>()).BuyAndApplyClick();
+            Assert.True(Wait(() => BuildingAt(11) == null));
+            Assert.Equal(money - DataHelper.GetItemInfo(ItemType.FireTorch).RealMoney, Core.Game.User.Money);
+            Assert.Null(DataHelper.GetUserItem(ItemType.FireTorch));
         });
     }
 
@@ -373,7 +393,8 @@ public class CityTests
         Game(() =>
         {
             // 5 warriors for food and metal: 30 and 20 each, as the block shows.
-            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            var at = DateTime.Now;
+            int food = Count(ResourceType.Food, at);
             var train = Find<BarrackTrainBlock>(OpenUnit(UnitId.Warrior1));
             train.SelectedUnitsNumber = 5;
             Start.Run(0.2);
@@ -381,7 +402,7 @@ public class CityTests
             Assert.Contains("100", train.MetalPrice);
             train.ImproveClick();
             Assert.True(Wait(() => City.UnitsQueue.Count == 1));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 150, food - 140);
+            Assert.InRange(Count(ResourceType.Food, at), food - 160, food - 140);
             Assert.False(Find<BarrackMessageBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[6], 2))).Visible);
 
             // Removing the barracks while they train opens the barrack-full dialog.
@@ -395,36 +416,41 @@ public class CityTests
             progress.CancelClick();
             Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
             Assert.True(Wait(() => City.UnitsQueue.Count == 0));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 5, food + 10);
+            Assert.InRange(Count(ResourceType.Food, at), food - 10, food + 10);
             Assert.Equal(20, Units(UnitId.Warrior1));
             PanelManager.CloseAll();
 
-            // Trained again and sped up for gold: 25 warriors.
+            // Trained again and sped up with minute items bought for gold: the first leaves 40 of the 100
+            // seconds, the second ends it: 25 warriors.
             train = Find<BarrackTrainBlock>(OpenUnit(UnitId.Warrior1));
             train.SelectedUnitsNumber = 5;
             train.ImproveClick();
             Assert.True(Wait(() => City.UnitsQueue.Count == 1));
             PanelManager.CloseAll();
+            int money = Core.Game.User.Money;
             Find<UnitProgressBlock>(OpenUnit(UnitId.Warrior1)).BoostClick();
-            Find<ResourceItem>(Opened<UnitTrainingSpeedupPanel>()).BuyAndUse();
+            Opened<UnitTrainingSpeedupPanel>();
+            var minute = Start.Open<ResourceItem>(i => i.Item != null && i.Item.Id == 100);
+            minute.BuyAndUse();
+            Assert.True(Wait(() => City.UnitsQueue.Values.Single().RemainingTime < 45 && !Server.BasePlugin.IsWaitCommand));
+            Assert.Equal(money - minute.Item.RealMoney, Core.Game.User.Money);
+            minute.BuyAndUse();
             Assert.True(Wait(() => City.UnitsQueue.Count == 0 && Units(UnitId.Warrior1) == 25));
+            Assert.Equal(money - 2 * minute.Item.RealMoney, Core.Game.User.Money);
             PanelManager.CloseAll();
 
-            // 35 units eat 1,260 food an hour, more than the farm's 1,200: the forces tab warns of it.
-            var noFood = NoFoodMessage();
-            Assert.True(Wait(() => noFood.Visible));
-            Assert.Equal(Language.Barracks_Dialog.NotEnoughFood, noFood.Text);
+            // 35 units eat 1,260 food an hour.
             Assert.Equal(1260, DataHelper.GetResource(ResourceType.Food).UnitsGainHour);
-            PanelManager.CloseAll();
 
-            // 3 dismissed through the confirmation dialog: 32 eat less than the farm makes, no warning.
+            // 3 dismissed through the confirmation dialog: 32 eat far less than the farm's 360,000 an hour,
+            // no warning.
             var remove = Find<BarrackRemoveUnitBlock>(OpenUnit(UnitId.Warrior1));
             remove.SelectedUnitsNumber = 3;
             remove.ImproveClick();
             Find<BarrackRemoveControl>(Opened<BarrackRemoveDialog>()).SpeedUpClick();
             Assert.True(Wait(() => Units(UnitId.Warrior1) == 22));
             PanelManager.CloseAll();
-            noFood = NoFoodMessage();
+            var noFood = NoFoodMessage();
             Assert.True(Wait(() => !noFood.Visible));
         });
     }
@@ -458,7 +484,8 @@ public class CityTests
         Game(() =>
         {
             // 3 of the 5 wounded warriors, for 10 food each.
-            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            var at = DateTime.Now;
+            int food = Count(ResourceType.Food, at);
             var hospital = City.Buildings.Values.First(b => b.Id == 12);
             var content = Find<HospitalContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(hospital, 1)));
             Assert.Equal(5, Wounded(UnitId.Warrior1));
@@ -466,14 +493,18 @@ public class CityTests
             content.RecoverClick();
             Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 1));
             Assert.Equal(2, Wounded(UnitId.Warrior1));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 30, food - 20);
+            Assert.InRange(Count(ResourceType.Food, at), food - 40, food - 20);
 
-            // Sped up for gold: the 3 are back among the units.
+            // Sped up for gold: the minute item's price taken, the 3 are back among the units.
             var progress = Find<ProgressBlock>(content);
             Assert.True(Wait(() => progress.Visible));
             progress.BoostClick();
-            Find<ResourceItem>(Opened<HospitalSpeedupPanel>()).BuyAndUse();
+            int money = Core.Game.User.Money;
+            Opened<HospitalSpeedupPanel>();
+            var minute = Start.Open<ResourceItem>(i => i.Item != null && i.Item.Id == 100);
+            minute.BuyAndUse();
             Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 0 && Units(UnitId.Warrior1) == 23));
+            Assert.Equal(money - minute.Item.RealMoney, Core.Game.User.Money);
             PanelManager.CloseAll();
 
             // The other 2, cancelled: wounded again.
@@ -486,6 +517,14 @@ public class CityTests
             progress.CancelClick();
             Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
             Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 0 && Wounded(UnitId.Warrior1) == 2));
+
+            // One healed at once for the gold the hospital shows.
+            Find<HospitalUnitItem>(content).SelectedUnitsNumber = 1;
+            money = Core.Game.User.Money;
+            int price = int.Parse(content.DonatePrice);
+            content.DonateRecoverClick();
+            Assert.True(Wait(() => Wounded(UnitId.Warrior1) == 1 && Units(UnitId.Warrior1) == 24));
+            Assert.Equal(money - price, Core.Game.User.Money);
 
             // Dismissed (no control calls RecoveryPlugin.RemoveUnit: the plugin's call).
             Core.Server.Recovery.RemoveUnit(City.Id, UnitId.Warrior1);
@@ -525,28 +564,37 @@ public class CityTests
     {
         Game(() =>
         {
-            // Production per hour of each resource, once the user's statistics have come.
+            // A second sawmill, bought at once for the gold its panel shows.
+            var block = Find<BuildingImproveBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Id, 14, Core.Game.Dictionary.Buildings[2])));
+            int money = Core.Game.User.Money;
+            int price = int.Parse(block.DonatePrice);
+            block.DonateImproveClick();
+            Assert.True(Wait(() => BuildingAt(14) != null && BuildingAt(14).Level == 1));
+            Assert.Equal(money - price, Core.Game.User.Money);
+
+            // Production per hour of each resource, once the user's statistics have come: the wood of two
+            // sawmills at the dictionary's rate, 100 a second each.
             var statistics = Find<TownStatisticsContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[1], 2)));
             Assert.True(Wait(() => FindAll<TownResourceStatisticsItem>(statistics).Count == 5));
             var wood = FindAll<TownResourceStatisticsItem>(statistics)[1];
-            Assert.Equal(string.Format(Language.Stronghold_Dialog.NumberPerHour, "1,000"), wood.Count);
+            Assert.Equal(string.Format(Language.Stronghold_Dialog.NumberPerHour, "720,000"), wood.Count);
 
             // The wood's page: production, stock and storage capacity.
             wood.Click();
             var rows = FindAll<DetailTownStatisticsItem>(statistics);
             Func<string, string> value = caption => rows.First(r => r.ItemCaption == caption).ItemValue;
-            Assert.Equal("1,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
+            Assert.Equal("720,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
             Assert.Equal("20,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.Capacity));
             Assert.Equal(Helper.FormatNumberWithSeparator(DataHelper.GetResource(ResourceType.Wood).Value, 0, ","),
                 value(Language.Stronghold_Statistics_AnyResourse_Screen.InStock));
 
-            // Back to the list, then the food's page: the farm's 1,200 an hour, less the 1,080 the 30 units eat.
+            // Back to the list, then the food's page: the farm's 360,000 an hour, less the 1,080 the 30 units eat.
             Assert.True(statistics.Back());
             FindAll<TownResourceStatisticsItem>(statistics)[0].Click();
             rows = FindAll<DetailTownStatisticsItem>(statistics);
-            Assert.Equal("1,200", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
+            Assert.Equal("360,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
             Assert.Equal("[ff0000]-1,080[-]", value(Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy));
-            Assert.Equal("120", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourIncludingConsumption));
+            Assert.Equal("358,920", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourIncludingConsumption));
         });
     }
 

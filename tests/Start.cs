@@ -85,6 +85,18 @@ public static class Start
     }
 
     /// <summary>
+    /// A resource's count now, projected from the server's last figure (the client adds the gain once a
+    /// second), less what the city made of it since 'since': comparable with the count then, however long
+    /// the job took.
+    /// </summary>
+    public static int Count(Braredex.Vikings.Server.API.Dictionary.ResourceType type, DateTime since)
+    {
+        var resource = DataHelper.GetResource(type);
+        resource.Update(resource);
+        return (int)Math.Round(resource.Value - resource.Gain * (DateTime.Now - since).TotalSeconds);
+    }
+
+    /// <summary>
     /// Starts the game, runs the test and stops the server.
     /// </summary>
     public static void Play(Action test)

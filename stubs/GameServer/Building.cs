@@ -1,5 +1,5 @@
 // Plain stand-in for the game's server: buildings, the building queue (blq) and the destroy queue (drq)
-// (client's BuildingPlugin). Costs and times are the flat ones of StartData.
+// (client's BuildingPlugin). Costs and times are those of the building's level in the game dictionary.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -19,6 +19,11 @@ namespace GameServer
         private const int BuilderItem = 50;
         private const int BuilderBoost = 35;
         private const int BuilderSeconds = 86400;
+
+        /// <summary>
+        /// Item id of the dictionary's fire torch (ItemType.FireTorch), which burns a building at once.
+        /// </summary>
+        private const int TorchItem = 22;
 
         public static void Register(Server s)
         {
@@ -56,19 +61,21 @@ namespace GameServer
             s.On("act.dcp", DestroyComplete);
         }
 
-        private static Dictionary<int, int> Cost(int level)
+        /// <summary>
+        /// The obtain (ObtainType: 1 resources, 2 money) of a building's level in the dictionary.
+        /// </summary>
+        private static JsonObject Obtain(int buildingId, int level, int obtainType)
         {
-            int factor = (int)System.Math.Pow(3, level - 1);
-            return new Dictionary<int, int> { [1] = StartData.BuildingWoodCost * factor, [2] = StartData.BuildingStoneCost * factor };
+            return Prices.Obtain(Prices.Level(GameDictionary.Find("buildings", "id", buildingId), level), obtainType);
         }
 
         /// <summary>
-        /// The price of a speed-up: the money price when "m" is set (the item "iid" is then bought, not
-        /// used), else one of the item "iid".
+        /// The price of a speed-up: the money price of the item "iid" when "m" is set (the item is then
+        /// bought, not used), else one of the item "iid".
         /// </summary>
         public static bool PaySpeedUp(Context c)
         {
-            return c.Flag("m") ? UserHandlers.PayMoney(c, StartData.MoneyPrice) : ItemHandlers.Use(c, c.Int("iid"));
+            return ItemHandlers.Pay(c, c.Int("iid"));
         }
 
         private static JsonObject BoostEvent(string e, Job job, DateTime now)
@@ -107,7 +114,7 @@ namespace GameServer
         /// A free builder (UserWarning.ConstructQueueEmpty, 1002); the price in money when
         /// "oid" is ObtainType.Money (2), else in resources (UserWarning.ResourceNotEnough, 1006).
         /// </summary>
-        private static bool Pay(Context c, int level, out Dictionary<int, int> paid)
+        private static bool Pay(Context c, int buildingId, int level, out Dictionary<int, int> paid)
         {
             paid = new Dictionary<int, int>();
             if (Busy(c.User))
@@ -116,8 +123,8 @@ namespace GameServer
                 return false;
             }
             if (c.Int("oid") == 2)
-                return UserHandlers.PayMoney(c, StartData.MoneyPrice * level);
-            paid = Cost(level);
+                return UserHandlers.PayMoney(c, Prices.Money(Obtain(buildingId, level, 2)));
+            paid = Prices.Resources(Obtain(buildingId, level, 1));
             if (!c.User.CanPay(paid))
             {
                 c.Error(1006);
@@ -134,7 +141,7 @@ namespace GameServer
         private static void Add(Context c)
         {
             Dictionary<int, int> paid;
-            if (!Pay(c, 1, out paid))
+            if (!Pay(c, c.Int("bid"), 1, out paid))
                 return;
             var b = new Building { Key = c.User.NextKey(), Id = c.Int("bid"), PlacementId = c.Int("pid"), Rotation = c.Int("r") };
             c.User.Buildings[b.Key] = b;
@@ -142,6 +149,7 @@ namespace GameServer
             {
                 b.Level = 1;
                 c.Events.Add(UserState.Event("bld.add", "bld", b.ToJson()));
+                c.Events.Add(c.User.ResourcesEvent(DateTime.UtcNow));
                 return;
             }
             c.Events.Add(UserState.Event("bld.add", "bld", b.ToJson()));
@@ -157,12 +165,13 @@ namespace GameServer
                 return;
             }
             Dictionary<int, int> paid;
-            if (!Pay(c, b.Level + 1, out paid))
+            if (!Pay(c, b.Id, b.Level + 1, out paid))
                 return;
             if (c.Int("oid") == 2)
             {
                 b.Level++;
                 c.Events.Add(UserState.Event("bld.upd", "bld", b.ToJson()));
+                c.Events.Add(c.User.ResourcesEvent(DateTime.UtcNow));
                 return;
             }
             Queue(c, b, paid);
@@ -171,7 +180,7 @@ namespace GameServer
         private static void Queue(Context c, Building b, Dictionary<int, int> paid)
         {
             int level = b.Level + 1;
-            var job = c.User.AddJob(Build, StartData.BuildingSecondsPerLevel * level, paid);
+            var job = c.User.AddJob(Build, Prices.Time(Obtain(b.Id, level, 1)), paid);
             job.Fields = new JsonObject { ["ckk"] = job.Key, ["bkk"] = b.Key, ["bid"] = b.Id, ["l"] = level, ["pid"] = b.PlacementId, ["r"] = b.Rotation };
             c.Events.Add(UserState.Event("blq.add", "blq", job.ToJson(job.Start)));
         }
@@ -183,6 +192,7 @@ namespace GameServer
             {
                 b.Level = job.Int("l");
                 events.Add(UserState.Event("bld.upd", "bld", b.ToJson()));
+                events.Add(u.ResourcesEvent(DateTime.UtcNow));
                 if (b.Id == StartData.CastleId)
                     events.Add(u.ProfileEvent());
             }
@@ -214,7 +224,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Finishes the job at once, for the money price when "m" is set; the echo carries the queue entry.
+        /// Takes the speed-up item's time off the job (bought for its money price when "m" is set); the echo
+        /// carries the queue entry.
         /// </summary>
         private static void SpeedUp(Context c)
         {
@@ -223,8 +234,9 @@ namespace GameServer
                 return;
             if (!BuildingHandlers.PaySpeedUp(c))
                 return;
-            c.User.Complete(c.Server, job, c.Events);
-            c.Events.Add(UserState.Event(c.Command, "blq", job.ToJson(job.End)));
+            if (!ItemHandlers.SpeedUp(c, job))
+                c.Events.Add(UserState.Event("blq.upd", "blq", job.ToJson(DateTime.UtcNow)));
+            c.Events.Add(UserState.Event(c.Command, "blq", job.ToJson(DateTime.UtcNow)));
         }
 
         private static void Complete(Context c)
@@ -235,8 +247,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Removing a building goes through the destroy queue; with "m" (money) or "it" (an item) it is
-        /// removed at once.
+        /// Removing a building goes through the destroy queue (half its level's time, as the client shows it);
+        /// with the fire torch, bought ("m") or used ("it"), it is removed at once.
         /// </summary>
         private static void Delete(Context c)
         {
@@ -251,11 +263,11 @@ namespace GameServer
                 c.Error(1029);
                 return;
             }
-            var job = c.User.AddJob(Destroy, StartData.BuildingSecondsPerLevel * System.Math.Max(1, b.Level), new Dictionary<int, int>());
+            var job = c.User.AddJob(Destroy, Prices.Time(Obtain(b.Id, b.Level, 1)) / 2.0, new Dictionary<int, int>());
             job.Fields = new JsonObject { ["dkk"] = job.Key, ["bkk"] = b.Key, ["bid"] = b.Id, ["l"] = b.Level, ["pid"] = b.PlacementId };
             if (c.Flag("m") || c.Flag("it"))
             {
-                if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                if (!ItemHandlers.Pay(c, TorchItem))
                 {
                     c.User.Jobs.Remove(job);
                     return;
@@ -273,6 +285,7 @@ namespace GameServer
             {
                 u.Buildings.Remove(b.Key);
                 events.Add(UserState.Event("bld.del", "bld", b.ToJson()));
+                events.Add(u.ResourcesEvent(DateTime.UtcNow));
             }
             events.Add(UserState.Event("drq.del", "drq", new JsonObject { ["dkk"] = job.Key, ["bkk"] = job.Int("bkk") }));
         }
@@ -293,7 +306,8 @@ namespace GameServer
                 return;
             if (!BuildingHandlers.PaySpeedUp(c))
                 return;
-            c.User.Complete(c.Server, job, c.Events);
+            if (!ItemHandlers.SpeedUp(c, job))
+                c.Events.Add(UserState.Event("drq.upd", "drq", job.ToJson(DateTime.UtcNow)));
         }
 
         private static void DestroyComplete(Context c)

@@ -44,15 +44,6 @@ namespace GameServer
         private static readonly ConditionalWeakTable<UserState, ForgeState> States = new ConditionalWeakTable<UserState, ForgeState>();
 
         /// <summary>
-        /// { armour id, gold (ResourceType 6), seconds, money } as the dictionary's armours 1 and 2.
-        /// </summary>
-        private static readonly int[][] ArmorPrices =
-        {
-            new[] { 1, 500, 600, 20 },
-            new[] { 2, 300, 300, 15 },
-        };
-
-        /// <summary>
         /// A fresh user's materials: { material id, class, count }, and one helmet (armour 2, class 1) in store.
         /// </summary>
         private static readonly int[][] StartMaterials =
@@ -159,25 +150,15 @@ namespace GameServer
             Change(f, c.Events, type, cls - 1, -4 * count);
         }
 
-        private static int[] Price(int armorId)
-        {
-            foreach (var p in ArmorPrices)
-            {
-                if (p[0] == armorId)
-                    return p;
-            }
-            return null;
-        }
-
         /// <summary>
-        /// Takes the materials of "mtr" and the price of armour "aid": gold and a queued craft for resources
-        /// ("oid" 1), the money price and the armour at once for money ("oid" 2). The armour's class is the
-        /// highest class among the materials.
+        /// Takes the materials of "mtr" and the price of armour "aid" in the dictionary: resources and a queued
+        /// craft for its time ("oid" 1), the money price and the armour at once for money ("oid" 2). The armour's
+        /// class is the highest class among the materials.
         /// </summary>
         private static void CraftArmor(Context c)
         {
             var f = Get(c.User);
-            var price = Price(c.Int("aid"));
+            var price = GameDictionary.Find("armors", "_id", c.Int("aid"));
             if (price == null)
             {
                 c.Error(104);
@@ -195,10 +176,10 @@ namespace GameServer
                 cls = System.Math.Max(cls, Context.ToInt(m["clid"]));
             }
             bool money = c.Int("oid") == 2;
-            var cost = new Dictionary<int, int> { [6] = price[1] };
+            var cost = Prices.Resources(Prices.Obtain(price, 1));
             if (money)
             {
-                if (!UserHandlers.PayMoney(c, price[3]))
+                if (!UserHandlers.PayMoney(c, Prices.Money(Prices.Obtain(price, 2))))
                     return;
             }
             else
@@ -214,13 +195,13 @@ namespace GameServer
                 Change(f, c.Events, Context.ToInt(m["mid"]), Context.ToInt(m["clid"]), -Context.ToInt(m["c"]));
             if (money)
             {
-                var armor = new Armor { Key = c.User.NextKey(), Id = price[0], Class = cls };
+                var armor = new Armor { Key = c.User.NextKey(), Id = c.Int("aid"), Class = cls };
                 f.Armors[armor.Key] = armor;
                 c.Events.Add(new JsonObject { ["e"] = "arm.add", ["arm"] = new JsonArray(armor.ToJson()) });
                 return;
             }
-            var job = c.User.AddJob(Craft, price[2], cost);
-            job.Fields = new JsonObject { ["ckk"] = job.Key, ["aid"] = price[0], ["qid"] = cls, ["mtr"] = materials.DeepClone() };
+            var job = c.User.AddJob(Craft, Prices.Time(Prices.Obtain(price, 1)), cost);
+            job.Fields = new JsonObject { ["ckk"] = job.Key, ["aid"] = c.Int("aid"), ["qid"] = cls, ["mtr"] = materials.DeepClone() };
             c.Events.Add(UserState.Event("cft.add", "cft", job.ToJson(job.Start)));
         }
 
@@ -244,17 +225,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Finishes the craft for the money price ("m") or one item "iid", answering act.asd with the craft.
+        /// Takes the time of the item "iid" (bought for its money price when "m" is set) off the craft, answering
+        /// act.asd with the craft.
         /// </summary>
         private static void SpeedUp(Context c)
         {
             var job = FindCraft(c);
             if (job == null)
                 return;
-            if (c.Flag("m") ? !UserHandlers.PayMoney(c, StartData.MoneyPrice) : !ItemHandlers.Use(c, c.Int("iid")))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
-            c.User.Complete(c.Server, job, c.Events);
-            c.Send(c.Command)["cft"] = new JsonArray(job.ToJson(job.End));
+            if (!ItemHandlers.SpeedUp(c, job))
+                c.Events.Add(UserState.Event("cft.upd", "cft", job.ToJson(System.DateTime.UtcNow)));
+            c.Send(c.Command)["cft"] = new JsonArray(job.ToJson(System.DateTime.UtcNow));
         }
 
         /// <summary>
@@ -285,7 +268,7 @@ namespace GameServer
 
         /// <summary>
         /// Dismantles the stored armour "akk" (UserError.ObtainNotFound, 104, when there is none) and gives
-        /// back one material of its class; the answer act.arr carries the armour in "arm".
+        /// back one of each of its craft materials, of its class; the answer act.arr carries the armour in "arm".
         /// </summary>
         private static void Destroy(Context c)
         {
@@ -297,7 +280,7 @@ namespace GameServer
                 return;
             }
             f.Armors.Remove(armor.Key);
-            Change(f, c.Events, 1, armor.Class, 1);
+            GiveBack(f, c.Events, armor);
             c.Send(c.Command)["arm"] = new JsonArray(armor.ToJson());
         }
 
@@ -314,8 +297,17 @@ namespace GameServer
                 return;
             }
             f.Worn.Remove(armor.Slot);
-            Change(f, c.Events, 1, armor.Class, 1);
+            GiveBack(f, c.Events, armor);
             c.Events.Add(HeroHandlers.Event("her.arm", c.User));
+        }
+
+        /// <summary>
+        /// One of each of the armour's craft materials ("craftMaterials" in the dictionary), of its class.
+        /// </summary>
+        private static void GiveBack(ForgeState f, List<JsonObject> events, Armor armor)
+        {
+            foreach (var m in GameDictionary.Find("armors", "_id", armor.Id)?["craftMaterials"] as JsonArray ?? new JsonArray())
+                Change(f, events, Context.ToInt(m["materialType"]), armor.Class, 1);
         }
     }
 }

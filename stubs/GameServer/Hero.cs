@@ -8,17 +8,13 @@ namespace GameServer
     internal static class HeroHandlers
     {
         /// <summary>
-        /// Item ids of the dictionary: hero experience (value 100), skills reset, hero rename, hero skin.
+        /// The item type of the hero experience items (ItemType.HeroXp); item ids of the dictionary: skills
+        /// reset, hero rename, hero skin.
         /// </summary>
         private const int XpItem = 2;
         private const int ResetItem = 4;
         private const int RenameItem = 11;
         private const int SkinItem = 13;
-
-        /// <summary>
-        /// Money price of the rename and skin items when bought with the action ("m").
-        /// </summary>
-        private const int ItemMoneyPrice = 50;
 
         public static void Register(Server s)
         {
@@ -49,11 +45,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Takes the item price in money when "m" is set, else one of the item.
+        /// Takes the item's money price when "m" is set, else one of the item.
         /// </summary>
         private static bool PayWithItem(Context c, int itemId)
         {
-            return c.Flag("m") ? UserHandlers.PayMoney(c, ItemMoneyPrice) : ItemHandlers.Use(c, itemId);
+            return ItemHandlers.Pay(c, itemId);
         }
 
         private static void Rename(Context c)
@@ -94,7 +90,7 @@ namespace GameServer
 
         private static void ResetSkills(Context c)
         {
-            if (c.Flag("m") ? !UserHandlers.PayMoney(c, StartData.MoneyPrice) : !ItemHandlers.Use(c, ResetItem))
+            if (!PayWithItem(c, ResetItem))
                 return;
             var h = c.User.Hero;
             foreach (var level in h.Skills.Values)
@@ -148,15 +144,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Called after an item is used: the hero experience item gives 100 xp; a level is reached at
+        /// Called after an item is used: a hero experience item gives its value in xp; a level is reached at
         /// 100 * level * level xp (the dictionary's heroLevels) and brings one free skill point.
         /// </summary>
         public static void ItemUsed(Context c, int itemId)
         {
-            if (itemId != XpItem)
+            if (Context.ToInt(GameDictionary.Find("items", "_id", itemId)?["itemType"]) != XpItem)
                 return;
             var h = c.User.Hero;
-            h.Xp += 100;
+            h.Xp += ItemHandlers.Value(itemId);
             while (h.Xp >= 100 * h.Level * h.Level)
             {
                 h.Level++;

@@ -34,13 +34,43 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Money price of each item, as the "price" of the client's dictionary; others cost StartData.MoneyPrice.
+        /// Money price of an item, the "price" of its row in the dictionary's "items".
         /// </summary>
-        private static readonly Dictionary<int, int> Prices = new Dictionary<int, int>
+        public static int Price(int id)
         {
-            { 2, 10 }, { 9, 100 }, { 10, 50 }, { 11, 50 }, { 12, 50 }, { 22, 20 }, { 24, 5 }, { 25, 5 }, { 26, 5 }, { 27, 5 },
-            { 100, 1 }, { 101, 3 }, { 102, 30 }, { 103, 40 }, { 50, 50 }, { 51, 50 }, { 14, 50 }, { 39, 50 }, { 110, 15 }, { 120, 50 }, { 121, 25 }
-        };
+            return Context.ToInt(GameDictionary.Find("items", "_id", id)?["price"]);
+        }
+
+        /// <summary>
+        /// What an item gives, the "value" of its row (a speed-up's seconds, a hero experience item's xp).
+        /// </summary>
+        public static int Value(int id)
+        {
+            return Context.ToInt(GameDictionary.Find("items", "_id", id)?["value"]);
+        }
+
+        /// <summary>
+        /// The item's money price when "m" is set (it is bought, not used), else one of the item.
+        /// </summary>
+        public static bool Pay(Context c, int id)
+        {
+            return c.Flag("m") ? UserHandlers.PayMoney(c, Price(id)) : Use(c, id);
+        }
+
+        /// <summary>
+        /// Takes the value (seconds) of the speed-up item "iid" off the job's time left and finishes the job when
+        /// nothing is left; false while time is left (the caller then tells the job's queue its new time).
+        /// </summary>
+        public static bool SpeedUp(Context c, Job job)
+        {
+            var seconds = System.TimeSpan.FromSeconds(Value(c.Int("iid")));
+            job.Start -= seconds;
+            job.End -= seconds;
+            if (job.End > System.DateTime.UtcNow)
+                return false;
+            c.User.Complete(c.Server, job, c.Events);
+            return true;
+        }
 
         /// <summary>
         /// One more of "iid" for its money price.
@@ -48,8 +78,7 @@ namespace GameServer
         private static void Buy(Context c)
         {
             int id = c.Int("iid");
-            int price;
-            if (!UserHandlers.PayMoney(c, Prices.TryGetValue(id, out price) ? price : StartData.MoneyPrice))
+            if (!UserHandlers.PayMoney(c, Price(id)))
                 return;
             int have;
             c.User.Items.TryGetValue(id, out have);

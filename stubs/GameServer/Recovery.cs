@@ -18,12 +18,6 @@ namespace GameServer
         /// </summary>
         private static readonly int[][] StartWounded = { new[] { 1, 5 } };
 
-        /// <summary>
-        /// Price of healing one unit in food and seconds per unit, as the dictionary's "lazaretCosts".
-        /// </summary>
-        private const int FoodPerUnit = 10;
-        private const double SecondsPerUnit = 5;
-
         private static readonly ConditionalWeakTable<UserState, Dictionary<int, int>> Wounded = new ConditionalWeakTable<UserState, Dictionary<int, int>>();
 
         private static Dictionary<int, int> Of(UserState u)
@@ -91,15 +85,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Heals the wounded listed in "unt" (CityError.UnitNotEnough, 232, for more than there are): at once
-        /// for money ("oid" 2), else paid in food (UserWarning.ResourceNotEnough, 1006) and healed in a queue
-        /// entry. One recovery at a time (UserWarning.ConstructQueueEmpty, 1002).
+        /// Heals the wounded listed in "unt" (CityError.UnitNotEnough, 232, for more than there are), each at
+        /// its unit's "lazaretCosts" in the dictionary: at once for money ("oid" 2; the hospital screen's sum of
+        /// each unit's money price, none counting 0), else paid in resources (UserWarning.ResourceNotEnough,
+        /// 1006) and healed in a queue entry. One recovery at a time (UserWarning.ConstructQueueEmpty, 1002).
         /// </summary>
         private static void Heal(Context c)
         {
             var list = c.Array("unt");
             var wounded = Of(c.User);
-            int total = 0;
+            var cost = new Dictionary<int, int>();
+            int money = 0;
+            double seconds = 0;
             foreach (var node in list)
             {
                 int have;
@@ -109,22 +106,23 @@ namespace GameServer
                     c.Error(232);
                     return;
                 }
-                total += Context.ToInt(node["c"]);
+                var unit = GameDictionary.Find("units", "unitId", Context.ToInt(node["uid"]));
+                money += Prices.Money(Prices.Obtain(unit, 2, "lazaretCosts")) * Context.ToInt(node["c"]);
+                Prices.Resources(Prices.Obtain(unit, 1, "lazaretCosts"), Context.ToInt(node["c"]), cost);
+                seconds += Prices.Time(Prices.Obtain(unit, 1, "lazaretCosts")) * Context.ToInt(node["c"]);
             }
             if (c.User.CountJobs(Recover) > 0)
             {
                 c.Error(1002);
                 return;
             }
-            var cost = new Dictionary<int, int>();
             if (c.Int("oid") == 2)
             {
-                if (!UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                if (!UserHandlers.PayMoney(c, money))
                     return;
             }
             else
             {
-                cost[4] = FoodPerUnit * total;
                 if (!c.User.CanPay(cost))
                 {
                     c.Error(1006);
@@ -144,7 +142,7 @@ namespace GameServer
                 AddUnits(c.User, units, c.Events);
                 return;
             }
-            var job = c.User.AddJob(Recover, SecondsPerUnit * total, cost);
+            var job = c.User.AddJob(Recover, seconds, cost);
             job.Fields = new JsonObject { ["lkk"] = UserState.CityId, ["unt"] = units };
             c.Events.Add(UserState.Event("lrr.add", "lrr", job.ToJson(job.Start)));
         }
@@ -156,8 +154,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Finishes the recovery at once, for the money price when "m" is set or for the item "iid"; the echo
-        /// carries the queue entry.
+        /// Takes the time of the item "iid" (bought for its money price when "m" is set) off the recovery; the
+        /// echo carries the queue entry.
         /// </summary>
         private static void SpeedUp(Context c)
         {
@@ -166,8 +164,9 @@ namespace GameServer
                 return;
             if (!BuildingHandlers.PaySpeedUp(c))
                 return;
-            c.User.Complete(c.Server, job, c.Events);
-            c.Events.Add(UserState.Event(c.Command, "lrr", job.ToJson(job.End)));
+            if (!ItemHandlers.SpeedUp(c, job))
+                c.Events.Add(UserState.Event("lrr.upd", "lrr", job.ToJson(DateTime.UtcNow)));
+            c.Events.Add(UserState.Event(c.Command, "lrr", job.ToJson(DateTime.UtcNow)));
         }
 
         /// <summary>

@@ -70,8 +70,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The next level of "rid": at once for money ("oid" 2), else paid in wood and food (the dictionary's
-        /// 200 and 100 per level) and queued; one research at a time, two with the second researcher
+        /// The next level of "rid" at that level's price in the dictionary: at once for money ("oid" 2), else
+        /// paid in resources and queued for its time; one research at a time, two with the second researcher
         /// (UserWarning.ExploreQueueEmpty, 1003).
         /// </summary>
         private static void Learn(Context c)
@@ -87,22 +87,23 @@ namespace GameServer
             int level;
             c.User.Research.TryGetValue(id, out level);
             level++;
+            var row = Prices.Level(GameDictionary.Find("researches", "researchType", id), level);
             if (c.Int("oid") == 2)
             {
-                if (!UserHandlers.PayMoney(c, StartData.MoneyPrice * level))
+                if (!UserHandlers.PayMoney(c, Prices.Money(Prices.Obtain(row, 2))))
                     return;
                 c.User.Research[id] = level;
                 c.Events.Add(Levels(id, level));
                 return;
             }
-            var cost = new Dictionary<int, int> { [1] = 2 * StartData.ResearchCostPerLevel * level, [4] = StartData.ResearchCostPerLevel * level };
+            var cost = Prices.Resources(Prices.Obtain(row, 1));
             if (!c.User.CanPay(cost))
             {
                 c.Error(1006);
                 return;
             }
             c.User.Pay(cost, c.Events);
-            var job = c.User.AddJob(Research, StartData.ResearchSecondsPerLevel * level, cost);
+            var job = c.User.AddJob(Research, Prices.Time(Prices.Obtain(row, 1)), cost);
             job.Fields = new JsonObject { ["ekk"] = job.Key, ["rid"] = id, ["l"] = level };
             c.Events.Add(new JsonObject { ["e"] = "rsq.add", ["rsq"] = new JsonArray(job.ToJson(job.Start)) });
         }
@@ -124,10 +125,11 @@ namespace GameServer
             var job = c.User.FindJob(Research, c.Int("ekk"));
             if (job == null)
                 return;
-            if (c.Flag("m") ? !UserHandlers.PayMoney(c, StartData.MoneyPrice) : !ItemHandlers.Use(c, c.Int("iid")))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
-            c.User.Complete(c.Server, job, c.Events);
-            c.Send(c.Command)["rsq"] = new JsonArray(job.ToJson(job.End));
+            if (!ItemHandlers.SpeedUp(c, job))
+                c.Events.Add(new JsonObject { ["e"] = "rsq.upd", ["rsq"] = new JsonArray(job.ToJson(DateTime.UtcNow)) });
+            c.Send(c.Command)["rsq"] = new JsonArray(job.ToJson(DateTime.UtcNow));
         }
 
         private static void Cancel(Context c)

@@ -1,5 +1,5 @@
-// Plain stand-in for the game's server: the ids and numbers a fresh user starts with, and the flat costs
-// and times of the timed jobs. Building, unit and item ids must match the client's game dictionary.
+// Plain stand-in for the game's server: the ids and numbers a fresh user starts with. Building, unit and
+// item ids must match the client's game dictionary, which gives the prices and times of the timed jobs.
 namespace GameServer
 {
     internal static class StartData
@@ -10,16 +10,16 @@ namespace GameServer
         public const int CastleId = 1;
 
         /// <summary>
-        /// { resource id (ResourceType), value, gain per hour, capacity }.
+        /// { resource id (ResourceType), value, capacity }; the gains follow the buildings (UserState.Production).
         /// </summary>
         public static readonly int[][] Resources =
         {
-            new[] { 1, 5000, 1000, 20000 },
-            new[] { 2, 5000, 800, 20000 },
-            new[] { 3, 2000, 500, 20000 },
-            new[] { 4, 5000, 1200, 20000 },
-            new[] { 5, 1000, 300, 20000 },
-            new[] { 6, 1000, 0, 20000 },
+            new[] { 1, 5000, 20000 },
+            new[] { 2, 5000, 20000 },
+            new[] { 3, 2000, 20000 },
+            new[] { 4, 5000, 20000 },
+            new[] { 5, 1000, 20000 },
+            new[] { 6, 1000, 20000 },
         };
 
         /// <summary>
@@ -74,35 +74,13 @@ namespace GameServer
         };
 
         /// <summary>
-        /// Price of a building's level 1 in wood and in stone, three times more each level after, as the
-        /// dictionary's buildings have it; seconds per level of a building.
-        /// </summary>
-        public const int BuildingWoodCost = 100;
-        public const int BuildingStoneCost = 50;
-        public const int BuildingSecondsPerLevel = 10;
-
-        /// <summary>
-        /// Price of one unit in food and in metal and seconds per unit in training, as the dictionary's
-        /// units have them.
-        /// </summary>
-        public const int UnitFoodCost = 30;
-        public const int UnitMetalCost = 20;
-        public const double UnitSeconds = 20;
-
-        /// <summary>
         /// Food (resource 4) eaten per second by each unit in the city, as the dictionary's units' "upkeep".
         /// </summary>
         public const int UpkeepResource = 4;
         public const double UnitUpkeep = 0.01;
 
         /// <summary>
-        /// Price of one level (food and metal each) and seconds per level of a research.
-        /// </summary>
-        public const int ResearchCostPerLevel = 100;
-        public const int ResearchSecondsPerLevel = 15;
-
-        /// <summary>
-        /// Money taken for finishing or buying anything at once, and for an item bought.
+        /// Money taken where the stand-in has no price of the dictionary for the job.
         /// </summary>
         public const int MoneyPrice = 10;
     }

@@ -149,7 +149,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Finishes an active task for the money price ("m") or one item "iid", answering act.tss with it.
+        /// Takes the time of the item "iid" (bought for its money price when "m" is set) off an active task,
+        /// answering act.tss with it.
         /// </summary>
         private static void Speedup(Context c)
         {
@@ -162,9 +163,10 @@ namespace GameServer
                 c.Error(1077);
                 return;
             }
-            if (c.Flag("m") ? !UserHandlers.PayMoney(c, StartData.MoneyPrice) : !ItemHandlers.Use(c, c.Int("iid")))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
-            c.User.Complete(c.Server, job, c.Events);
+            if (!ItemHandlers.SpeedUp(c, job))
+                c.Events.Add(Event("tsc.upd", c.User, t));
             c.Events.Add(Event("act.tss", c.User, t));
         }
     }

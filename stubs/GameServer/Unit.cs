@@ -41,28 +41,29 @@ namespace GameServer
         }
 
         /// <summary>
-        /// "c" units of "uid": at once for money ("oid" 2), else paid in food and metal and trained in a
-        /// queue entry that ends after UnitSeconds per unit.
+        /// "c" units of "uid", each at the unit's price in the dictionary: at once for money ("oid" 2), else
+        /// paid in resources and trained in a queue entry that ends after the unit's time per unit.
         /// </summary>
         private static void Buy(Context c)
         {
             int id = c.Int("uid");
             int count = System.Math.Max(1, c.Int("c"));
+            var unit = GameDictionary.Find("units", "unitId", id);
             if (c.Int("oid") == 2)
             {
-                if (!UserHandlers.PayMoney(c, StartData.MoneyPrice))
+                if (!UserHandlers.PayMoney(c, Prices.Money(Prices.Obtain(unit, 2)) * count))
                     return;
                 Add(c.User, id, count, c.Events);
                 return;
             }
-            var cost = new Dictionary<int, int> { [4] = StartData.UnitFoodCost * count, [3] = StartData.UnitMetalCost * count };
+            var cost = Prices.Resources(Prices.Obtain(unit, 1), count);
             if (!c.User.CanPay(cost))
             {
                 c.Error(1006);
                 return;
             }
             c.User.Pay(cost, c.Events);
-            var job = c.User.AddJob(Train, StartData.UnitSeconds * count, cost);
+            var job = c.User.AddJob(Train, Prices.Time(Prices.Obtain(unit, 1)) * count, cost);
             job.Fields = new JsonObject { ["qkk"] = job.Key, ["uid"] = id, ["c"] = count };
             c.Events.Add(UserState.Event("utq.add", "utq", job.ToJson(job.Start)));
         }
@@ -89,8 +90,9 @@ namespace GameServer
                 return;
             if (!BuildingHandlers.PaySpeedUp(c))
                 return;
-            c.User.Complete(c.Server, job, c.Events);
-            c.Events.Add(UserState.Event(c.Command, "utq", job.ToJson(job.End)));
+            if (!ItemHandlers.SpeedUp(c, job))
+                c.Events.Add(UserState.Event("utq.upd", "utq", job.ToJson(System.DateTime.UtcNow)));
+            c.Events.Add(UserState.Event(c.Command, "utq", job.ToJson(System.DateTime.UtcNow)));
         }
 
         private static void DeleteQueue(Context c)

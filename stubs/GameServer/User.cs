@@ -5,6 +5,12 @@ namespace GameServer
 {
     internal static class UserHandlers
     {
+        /// <summary>
+        /// Item ids of the dictionary's player rename (ItemType.RenamePlayer) and avatar change (ItemType.UserAvatar).
+        /// </summary>
+        private const int RenameItem = 10;
+        private const int AvatarItem = 43;
+
         public static void Register(Server s)
         {
             s.StateWriters.Add((u, now, events) =>
@@ -40,18 +46,26 @@ namespace GameServer
             return true;
         }
 
+        /// <summary>
+        /// The first name a player gives himself (the acquaintance screen's) is free; after it, the rename item,
+        /// or its money price when "m" is set.
+        /// </summary>
         private static void ChangeName(Context c)
         {
-            if (c.Flag("m") && !PayMoney(c, StartData.MoneyPrice))
+            if ((c.Flag("m") || c.User.Named) && !ItemHandlers.Pay(c, RenameItem))
                 return;
+            c.User.Named = true;
             c.User.Name = c.Str("fn") ?? c.User.Name;
             c.Events.Add(c.User.ProfileEvent());
             ChatHandlers.Renamed(c);
         }
 
+        /// <summary>
+        /// Likewise the first avatar, while the player has none; after it, the avatar item or its money price.
+        /// </summary>
         private static void ChangeAvatar(Context c)
         {
-            if (c.Flag("m") && !PayMoney(c, StartData.MoneyPrice))
+            if ((c.Flag("m") || c.User.Photo.Length > 0) && !ItemHandlers.Pay(c, AvatarItem))
                 return;
             c.User.Photo = c.Str("ph") ?? string.Empty;
             c.Events.Add(c.User.ProfileEvent());

@@ -133,6 +133,10 @@ namespace GameServer
         public readonly HashSet<int> CompletedQuests = new HashSet<int>();
         public readonly Dictionary<int, JsonObject> Bookmarks = new Dictionary<int, JsonObject>();
         public readonly Hero Hero = new Hero();
+        /// <summary>
+        /// Set once the player has given himself a name (the first one is free).
+        /// </summary>
+        public bool Named;
 
         private int _nextKey = 100;
 
@@ -147,13 +151,15 @@ namespace GameServer
             // Each city on its own cell of the world map, two cells apart.
             user.X += 2 * (id - 1);
             foreach (var r in StartData.Resources)
-                user.Resources[r[0]] = new Resource { Id = r[0], Value = r[1], Gain = r[2] / 3600.0, Capacity = r[3], At = now };
+                user.Resources[r[0]] = new Resource { Id = r[0], Value = r[1], Capacity = r[2], At = now };
             int key = 1;
             foreach (var b in StartData.Buildings)
             {
                 user.Buildings[key] = new Building { Key = key, Id = b[0], PlacementId = b[1], Level = b[2] };
                 key++;
             }
+            foreach (var r in user.Resources.Values)
+                r.Gain = user.Production(r.Id);
             foreach (var u in StartData.Units)
                 user.Units[u[0]] = u[1];
             foreach (var i in StartData.Items)
@@ -174,6 +180,30 @@ namespace GameServer
                     return b;
             }
             return null;
+        }
+
+        /// <summary>
+        /// Resource id (ResourceType) and the building type that makes it, as the castle's statistics pair them.
+        /// </summary>
+        private static readonly Dictionary<int, int> Producers = new Dictionary<int, int> { [1] = 2, [2] = 3, [3] = 4, [4] = 5, [5] = 15 };
+
+        /// <summary>
+        /// A resource's gain per second: the sum of the dictionary's "rate" (per second, as the castle's
+        /// statistics read it) of the buildings that make it, each at its level.
+        /// </summary>
+        public double Production(int resourceId)
+        {
+            double gain = 0;
+            int type;
+            if (!Producers.TryGetValue(resourceId, out type))
+                return gain;
+            foreach (var b in Buildings.Values)
+            {
+                var row = GameDictionary.Find("buildings", "id", b.Id);
+                if (Context.ToInt(row?["buildingType"]) == type)
+                    gain += (double?)Prices.Level(row, b.Level)?["rate"] ?? 0;
+            }
+            return gain;
         }
 
         public Job FindJob(string kind, int key)
@@ -242,11 +272,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// rss.upd: each resource's value, its net gain "g" and, for food, the units' upkeep "u". The food's
-        /// upkeep is set here from the city's units, so it changes when the client is told.
+        /// rss.upd: each resource's value, its net gain "g" and, for food, the units' upkeep "u". The gains
+        /// (from the buildings) and the food's upkeep (from the city's units) are set here, so they change
+        /// when the client is told.
         /// </summary>
         public JsonObject ResourcesEvent(DateTime now)
         {
+            foreach (var r in Resources.Values)
+            {
+                r.Add(0, now);
+                r.Gain = Production(r.Id);
+            }
             Resource food;
             if (Resources.TryGetValue(StartData.UpkeepResource, out food))
             {
