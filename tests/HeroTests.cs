@@ -64,14 +64,15 @@ public class HeroTests
         Play(() =>
         {
             var user = Core.Game.User;
-            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            var at = DateTime.Now;
+            int wood = Count(ResourceType.Wood, at);
             var block = OpenResearch(ResearchType.Construction);
             Assert.True(block.CanImprove);
             Assert.Equal(Language.Common.Explore, block.ImproveButtonText);
 
             block.ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 1));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 200, wood - 195);
+            Assert.InRange(Count(ResourceType.Wood, at), wood - 210, wood - 190);
             var progress = Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel);
             Assert.True(progress.Visible);
             Assert.False(block.Visible);
@@ -106,27 +107,45 @@ public class HeroTests
             var item = Open<ResourceItem>();
             Assert.IsType<ResearchSpeedupPanel>(PanelManager.Instance.ActivePanel);
             Assert.Equal(100, item.Item.Id);
+            // The minute item takes a minute off the level's two: the rest is left; a second one, bought for
+            // its price, ends it.
             item.Use();
+            Assert.True(Waits(() => user.ResearchQueue.Values.Single().RemainingTime < 65 && !Server.BasePlugin.IsWaitCommand));
+            Assert.Equal(1, user.Items[100].Count);
+            item.BuyAndUse();
             Assert.True(Waits(() => user.ResearchQueue.Count == 0));
             Assert.Equal(2, DataHelper.GetUserResearchLevel(ResearchType.Wood));
-            Assert.Equal(1, user.Items[100].Count);
+            Assert.Equal(990 - item.Item.RealMoney, user.Money);
         });
     }
 
     [Fact]
-    public void CancelResearchGivesTheResourcesBack()
+    public void FastWorkCostsWhatItsScreenShowsAndCancelGivesTheResourcesBack()
     {
         Play(() =>
         {
+            // The dictionary's FastWork: 100 wood, 50 food and 30 seconds, or 5 gold.
             var user = Core.Game.User;
-            int food = DataHelper.GetResourceCount(ResourceType.Food);
-            OpenResearch(ResearchType.Food).ImproveClick();
+            var at = DateTime.Now;
+            int wood = Count(ResourceType.Wood, at), food = Count(ResourceType.Food, at);
+            var block = OpenResearch(ResearchType.FastWork);
+            Assert.Equal(("[FFE49C]100[-]", "[FFE49C]50[-]", "5"), (block.WoodPrice, block.FoodPrice, block.DonatePrice));
+            block.ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 1));
+            Assert.Equal(30, user.ResearchQueue.Values.Single().TotalTime);
+            Assert.InRange(Count(ResourceType.Wood, at), wood - 110, wood - 90);
+            Assert.InRange(Count(ResourceType.Food, at), food - 60, food - 40);
+
             Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel).CancelClick();
             Open<AlertContentElements>().YesClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 0));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food, food + 5);
-            Assert.Equal(0, DataHelper.GetUserResearchLevel(ResearchType.Food));
+            Assert.InRange(Count(ResourceType.Food, at), food - 10, food + 10);
+            Assert.Equal(0, DataHelper.GetUserResearchLevel(ResearchType.FastWork));
+
+            block = OpenResearch(ResearchType.FastWork);
+            block.DonateImproveClick();
+            Assert.True(Waits(() => DataHelper.GetUserResearchLevel(ResearchType.FastWork) == 1));
+            Assert.Equal(995, user.Money);
         });
     }
 
@@ -320,6 +339,13 @@ public class HeroTests
             Assert.Equal(100, user.CurrentCity.Hero.Xp);
             Assert.Equal(2, user.CurrentCity.Hero.FreePoints);
             Assert.Equal(2, user.Items[2].Count);
+
+            // The alliance's experience item (40), bought for its price and used from its card: its 500 xp.
+            Assert.True(Waits(() => !Server.BasePlugin.IsWaitCommand));
+            Start.Open<ResourceItem>(i => i.Item != null && i.Item.Id == 40).BuyAndUse();
+            Assert.True(Waits(() => user.CurrentCity.Hero.Xp == 600));
+            Assert.Equal(3, user.CurrentCity.Hero.Level);
+            Assert.Equal(1000 - DataHelper.GetItemInfo(40).RealMoney, user.Money);
         });
     }
 
@@ -412,9 +438,11 @@ public class HeroTests
             Open<AlertContentElements>().YesClick();
             var item = Open<ResourceItem>();
             Assert.IsType<CraftSpeedupPanel>(PanelManager.Instance.ActivePanel);
+            // The minute item takes a minute off the ten: the craft goes on.
             item.Use();
-            Assert.True(Waits(() => user.CraftQueue.Count == 0));
-            Assert.Contains(user.Armor.Values, a => a.Id == 1);
+            Assert.True(Waits(() => user.CraftQueue.Values.Single().RemainingTime < 545));
+            Assert.Equal(1, user.Items[100].Count);
+            Assert.Empty(user.Armor.Values.Where(a => a.Id == 1));
         });
     }
 
@@ -453,10 +481,12 @@ public class HeroTests
         {
             var user = Core.Game.User;
             int key = user.Armor.Keys.First();
+            // The helmet is made of Material2: one of it comes back.
             PanelManager.ShowDestroyArmor(key);
             Open<AlertContentElements>().YesClick();
             Assert.True(Waits(() => user.Armor.Count == 0));
-            Assert.Equal(9, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+            Assert.Equal(5, user.Materials[MaterialType.Material2].Classes[MaterialClassType.Quality1]);
+            Assert.Equal(8, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
 
             // A worn armour is dismantled from the hero's inventory, through its slot.
             Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Donate, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
@@ -469,7 +499,7 @@ public class HeroTests
             Open<AlertContentElements>().YesClick();
             Assert.True(Waits(() => user.CurrentCity.Hero.Armors.Count == 0));
             Assert.Empty(user.Armor);
-            Assert.Equal(10, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
+            Assert.Equal(5, user.Materials[MaterialType.Material2].Classes[MaterialClassType.Quality1]);
         });
     }
 

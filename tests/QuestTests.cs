@@ -35,11 +35,11 @@ public class QuestTests
             Assert.InRange(user.Tasks[1].RemainingTime, 50, 60);
             Assert.Same(user.Tasks[1], Core.Game.TaskManager.activeTaskSimple);
 
-            // Sped up with a speed-up item from the task's speed-up panel.
+            // Sped up with a speed-up item from the task's speed-up panel, bought for its price.
             block.SpeedUpBtnClick();
-            Open<ResourceItem>(i => i.Item != null && i.Item.Id == 100).Use();
+            Open<ResourceItem>(i => i.Item != null && i.Item.Id == 100).BuyAndUse();
             Assert.True(Start.Until(() => user.Tasks[1].Status == TaskStatus.Completed, 5));
-            Assert.Equal(1, user.Items[100].Count);
+            Assert.Equal(1000 - DataHelper.GetItemInfo(100).RealMoney, user.Money);
             PanelManager.Back();
             Assert.Null(Core.Game.TaskManager.activeTaskSimple);
 
@@ -48,7 +48,7 @@ public class QuestTests
             block = Open<TaskBlock>(b => b.Title == (string)Language.Tasks.Title[1]);
             block.TakeAwardBtnClick();
             Assert.True(Start.Until(() => !user.Tasks.ContainsKey(1), 5));
-            Assert.Equal(1010, user.Money);
+            Assert.Equal(1010 - DataHelper.GetItemInfo(100).RealMoney, user.Money);
             // The pop-up of the presents received, with the task's money.
             Assert.True(Start.Until(() => popups.Count == 1, 5));
             Assert.True(popups[0].isPresentsInclude);
@@ -224,7 +224,8 @@ public class QuestTests
             Assert.Equal(QuestStatus.Completed, user.Quests.GetQuestStatus(1));
             // The tutorial starts when the city is loaded, on its first stage: quest 1's reward.
             Assert.True(Start.Until(() => TutorialManager.Instance.IsTutorialActive, 10));
-            int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+            var at = DateTime.Now;
+            int wood = Count(ResourceType.Wood, at);
             PanelManager.OpenQuestList();
             var item = Open<QuestListItem>(i => i.Quest.Id == 1 && i.ShowAwardButton);
 
@@ -236,7 +237,7 @@ public class QuestTests
 
             item.AwardClick();
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(1) == QuestStatus.Closed, 5));
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood + 500, wood + 600);
+            Assert.InRange(Count(ResourceType.Wood, at), wood + 490, wood + 510);
             Assert.DoesNotContain(user.Quests.Completed, q => q.Id == 1);
 
             // Another quest opened from the list: its details, and the click's statistics sent.

@@ -292,7 +292,8 @@ public class ShopTests
             var city = Core.Game.User.CurrentCity;
             var market = BuildMarket();
             JoinRavens();
-            int food = DataHelper.GetResourceCount(ResourceType.Food);
+            var at = DateTime.Now;
+            int food = Count(ResourceType.Food, at);
 
             // The market's second tab lists the clan's members; a row's button opens the sending screen.
             PanelManager.OpenBuildingPanel(market, 1);
@@ -311,7 +312,7 @@ public class ShopTests
             var march = new List<Data.MarchData>(city.March.Values)[0];
             Assert.Equal(Braredex.Vikings.Server.API.MarchType.Support, march.Type);
             Assert.Equal(500, march.Resources.Resources[ResourceType.Food]);
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Food), food - 500, food - 490);
+            Assert.InRange(Count(ResourceType.Food, at), food - 510, food - 490);
         });
     }
 

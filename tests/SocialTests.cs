@@ -287,6 +287,7 @@ public class SocialTests
             var user = Core.Game.User;
             Core.Server.Chat.SendMessage("Skal!", ChatRoomType.Global);
             Assert.True(Wait(() => Core.Game.ChatManager.GetMessages(ChatRoomType.Global).Any(m => m.UserId == user.Id)));
+            // The player's first name and first avatar are free.
             var use = OpenChangeName();
             use("  Ragnar   Lodbrok ");
             Assert.True(Wait(() => user.Name == "Ragnar Lodbrok"));
@@ -298,6 +299,28 @@ public class SocialTests
             Call(avatars, "AvatarClick", 3);
             Call(avatars, "Use");
             Assert.True(Wait(() => user.Avatar == "GUI/Avatars/avatar_3"));
+            PanelManager.CloseAll();
+
+            // The next ones take their item, here bought for the price its dialog shows.
+            int money = user.Money;
+            avatars = OpenInternal("ChangePlayerAvatarPanel", "ChangePlayerAvatarBlock");
+            Call(avatars, "AvatarClick", 4);
+            Call(avatars, "BuyAndUse");
+            Assert.True(Wait(() => user.Avatar == "GUI/Avatars/avatar_4"));
+            PanelManager.CloseAll();
+            var rename = OpenInternal("ChangePlayerNamePanel", "ChangePlayerNameBlock");
+            Set(rename, "PlayerNameInput", "Ivar");
+            Call(rename, "BuyAndUse");
+            Assert.True(Wait(() => user.Name == "Ivar"));
+            Assert.Equal(money - DataHelper.GetItemInfo(ItemType.UserAvatar).RealMoney - DataHelper.GetItemInfo(ItemType.RenamePlayer).RealMoney, user.Money);
+            PanelManager.CloseAll();
+
+            // Without the rename item, its use is refused (UserError.ItemNotEnough).
+            int error = 0;
+            Core.Server.Error.Error += e => error = e;
+            OpenChangeName()("Bjorn");
+            Assert.True(Wait(() => error == 107));
+            Assert.Equal("Ivar", user.Name);
         });
     }
 

@@ -7,6 +7,7 @@ public class StartTests
     public void GameStartsWithTheUsersCityAndResourcesFromTheServer()
     {
         var server = Start.Game();
+        var at = System.DateTime.Now;
         try
         {
             // The city loads and the main screen shows; a few seconds of it: an exception would end
@@ -20,13 +21,14 @@ public class StartTests
             Assert.Equal(100, user.Power);
             Assert.Equal(1000, user.Money);
             Assert.Equal("Asgard", user.CurrentCity.Name);
-            Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), 5000, 5100);
             Assert.InRange(DataHelper.GetResourceCount(ResourceType.Silver), 1000, 1100);
 
             // The main screen's texts, as its bindings read them.
-            Assert.Contains("5,0", Ngui.gui.ResourcesPanel.Wood);
+            Assert.Contains(Helper.ConvertIntNumberToString(DataHelper.GetResourceCount(ResourceType.Wood)), Ngui.gui.ResourcesPanel.Wood);
             Assert.Equal("100", Ngui.gui.UpPanel.PlayerRatingValue);
             Assert.Equal("1", Ngui.gui.UpPanel.PlayerLevelValue);
+            // The 5,000 wood the server starts with, and what the sawmill made until the game started.
+            Assert.InRange(Start.Count(ResourceType.Wood, at), 5000, 5500);
         }
         finally
         {

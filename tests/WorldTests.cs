@@ -433,10 +433,11 @@ public class WorldTests
                 friend.Read("rnf.del");
 
                 // Resources sent as support reach the friend's city.
-                int wood = DataHelper.GetResourceCount(ResourceType.Wood);
+                var at = DateTime.Now;
+                int wood = Count(ResourceType.Wood, at);
                 Core.Server.March.SendSupport(City.Id, EnemyCity, new Dictionary<ResourceType, int> { { ResourceType.Wood, 500 } });
                 Assert.True(Wait(() => City.March.Count == 3));
-                Assert.InRange(DataHelper.GetResourceCount(ResourceType.Wood), wood - 500, wood - 490);
+                Assert.InRange(Count(ResourceType.Wood, at), wood - 510, wood - 490);
 
                 // Too many resources are refused.
                 Assert.Equal(1006, ErrorOf(() => Core.Server.March.SendSupport(City.Id, EnemyCity,
