@@ -104,9 +104,8 @@ public class HeroTests
             block.ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 1));
             Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel).BoostClick();
-            var item = Open<ResourceItem>();
+            var item = Start.Open<ResourceItem>(i => i.Item.Id == 100);
             Assert.IsType<ResearchSpeedupPanel>(PanelManager.Instance.ActivePanel);
-            Assert.Equal(100, item.Item.Id);
             // The minute item takes a minute off the level's two: the rest is left; a second one, bought for
             // its price, ends it.
             item.Use();

@@ -203,7 +203,7 @@ public class WorldTests
             {
                 var unt = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 1 });
                 var mrq = enemy.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = 1, ["x"] = Wood.X, ["y"] = Wood.Y, ["unt"] = unt }, "mrq.add");
-                enemy.Send(new JsonObject { ["e"] = "act.mrs", ["cid"] = 1, ["mkk"] = (int)mrq["mrq"][0]["mkk"], ["m"] = true }, "act.mrs");
+                enemy.Send(new JsonObject { ["e"] = "act.mrs", ["cid"] = 1, ["mkk"] = (int)mrq["mrq"][0]["mkk"], ["iid"] = 130, ["m"] = true }, "act.mrs");
                 Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User?.Id == enemy.Id), "the change did not come");
             }
 
@@ -296,7 +296,7 @@ public class WorldTests
                 Opened<MarchCancelDialog>();
                 Shown<MarchCancelCancelBlock>().BuyAndUse();
                 Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.Return));
-                Assert.True(Core.Game.User.Money < money);
+                Assert.Equal(money - DataHelper.GetItemInfo(Vikings.Framework.Constants.MarchReturnItemId).RealMoney, Core.Game.User.Money);
                 Assert.Equal(march.Key.ToString(), (string)enemy.Read("min.del")["mid"]);
 
                 // Sped up with the march speed-up item: the troops are home at once.
@@ -362,7 +362,7 @@ public class WorldTests
             Assert.Equal(MarchDirection.Outbound, march.Direction);
 
             // Sped up to the location: the troops gather there and the location shows them.
-            Core.Server.March.Speedup(City.Id, march.Key, 0, true);
+            Core.Server.March.Speedup(City.Id, march.Key, 130, true);
             Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.Mining));
             Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User != null));
             Assert.Equal(Core.Game.User.Id, Core.Game.User.WorldLocations[Wood].Data.User.Id);
@@ -430,7 +430,7 @@ public class WorldTests
                 Core.Server.March.Send(City.Id, MarchType.Reinforce, EnemyCity, new Dictionary<UnitId, int> { { UnitId.Warrior1, 5 } }, false, false);
                 Assert.True(Wait(() => City.March.Count == 1));
                 var march = System.Linq.Enumerable.First(City.March.Values);
-                Core.Server.March.Speedup(City.Id, march.Key, 0, true);
+                Core.Server.March.Speedup(City.Id, march.Key, 130, true);
 
                 // Arrived: it stays there, a reinforcement this city sent, one the friend received.
                 Assert.True(Wait(() => City.ReinforceMarch.Count == 1));
@@ -446,7 +446,7 @@ public class WorldTests
                 Core.Server.March.Send(City.Id, MarchType.Reinforce, EnemyCity, new Dictionary<UnitId, int> { { UnitId.Warrior1, 3 } }, false, false);
                 Assert.True(Wait(() => City.March.Count == 2));
                 var second = System.Linq.Enumerable.Single(City.March.Values, m => m.Key != march.Key);
-                Core.Server.March.Speedup(City.Id, second.Key, 0, true);
+                Core.Server.March.Speedup(City.Id, second.Key, 130, true);
                 Assert.True(Wait(() => City.ReinforceMarch.Count == 1 && !Server.BasePlugin.IsWaitCommand));
                 PanelManager.OpenMarchPanel();
                 Find<TabControl>(Opened<BuildingPanel>()).SetSelectedIndex(3, true);

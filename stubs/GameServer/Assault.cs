@@ -285,7 +285,7 @@ namespace GameServer
             var a = Find(c);
             if (a == null)
                 return;
-            if (c.Flag("m") ? !UserHandlers.PayMoney(c, StartData.MoneyPrice) : !ItemHandlers.Use(c, 53))
+            if (!ItemHandlers.Pay(c, 53))
                 return;
             a.MaxMarches++;
             Tell(c, a, Event("ass.upd", a));

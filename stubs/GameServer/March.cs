@@ -37,6 +37,11 @@ namespace GameServer
         public const double MarchSeconds = 10;
         public const double GatherSeconds = 30;
 
+        /// <summary>
+        /// The dictionary's item that calls a march back (the client's Constants.MarchReturnItemId).
+        /// </summary>
+        public const int ReturnItem = 92;
+
         // MarchDirection values: out, gathering, back, staying as reinforcement.
         public const int Out = 1;
         public const int Back = 4;
@@ -450,7 +455,7 @@ namespace GameServer
                 c.Error(1013);
                 return;
             }
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+            if (c.Flag("m") && !UserHandlers.PayMoney(c, ItemHandlers.Price(ReturnItem)))
                 return;
             if (m.Watched)
             {
@@ -500,7 +505,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// "mkk" ends its current leg now, for an item "iid" or money "m"; answered as "act.mrs" with the march.
+        /// The speed-up item "iid" (bought for its price when "m" is set) takes its time off the current leg of
+        /// "mkk", which ends when nothing is left; answered as "act.mrs" with the march.
         /// </summary>
         private static void SpeedUp(Context c)
         {
@@ -512,11 +518,10 @@ namespace GameServer
                 c.Error(1013);
                 return;
             }
-            if (c.Flag("m") && !UserHandlers.PayMoney(c, StartData.MoneyPrice))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
-            if (!c.Flag("m") && !ItemHandlers.Use(c, c.Int("iid")))
-                return;
-            c.User.Complete(c.Server, m.Leg, c.Events);
+            if (!ItemHandlers.SpeedUp(c, m.Leg))
+                c.Events.Add(Queue("mrq.upd", m));
             c.Events.Add(Queue("act.mrs", m));
         }
     }

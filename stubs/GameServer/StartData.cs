@@ -72,16 +72,5 @@ namespace GameServer
             new[] { 120, 1 },
             new[] { 121, 1 },
         };
-
-        /// <summary>
-        /// Food (resource 4) eaten per second by each unit in the city, as the dictionary's units' "upkeep".
-        /// </summary>
-        public const int UpkeepResource = 4;
-        public const double UnitUpkeep = 0.01;
-
-        /// <summary>
-        /// Money taken where the stand-in has no price of the dictionary for the job.
-        /// </summary>
-        public const int MoneyPrice = 10;
     }
 }

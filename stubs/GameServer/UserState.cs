@@ -272,8 +272,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// rss.upd: each resource's value, its net gain "g" and, for food, the units' upkeep "u". The gains
-        /// (from the buildings) and the food's upkeep (from the city's units) are set here, so they change
+        /// rss.upd: each resource's value, its net gain "g" and the units' upkeep "u". The gains
+        /// (from the buildings) and the upkeep (from the city's units) are set here, so they change
         /// when the client is told.
         /// </summary>
         public JsonObject ResourcesEvent(DateTime now)
@@ -282,16 +282,15 @@ namespace GameServer
             {
                 r.Add(0, now);
                 r.Gain = Production(r.Id);
+                r.Upkeep = 0;
             }
-            Resource food;
-            if (Resources.TryGetValue(StartData.UpkeepResource, out food))
+            // Each unit in the city eats its "upkeep" a second of its "upkeepResourceType" (the dictionary's units).
+            foreach (var u in Units)
             {
-                int units = 0;
-                foreach (var count in Units.Values)
-                    units += count;
-                food.Value = food.Current(now);
-                food.At = now;
-                food.Upkeep = units * StartData.UnitUpkeep;
+                var row = GameDictionary.Find("units", "unitId", u.Key);
+                Resource eaten;
+                if (row != null && Resources.TryGetValue(Context.ToInt(row["upkeepResourceType"]), out eaten))
+                    eaten.Upkeep += u.Value * (double)row["upkeep"];
             }
             var list = new JsonArray();
             foreach (var r in Resources.Values)
