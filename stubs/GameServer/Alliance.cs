@@ -6,6 +6,7 @@
 // client's UserError / CommonError ids.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -65,7 +66,7 @@ namespace GameServer
         /// <summary>
         /// Money to found an alliance (the dictionary's common 7, AllianceCreatePrice).
         /// </summary>
-        private const int CreatePrice = 500;
+        private static readonly int CreatePrice = Context.ToInt(GameDictionary.Find("commons", "_id", 7)?["value"]);
         private const int MaxMembers = 50;
         private const int MaxHelpers = 5;
         /// <summary>
@@ -73,22 +74,17 @@ namespace GameServer
         /// </summary>
         private const int HelpPoints = 100;
         /// <summary>
-        /// Money price of renaming the alliance or changing its crest (the dictionary's items 14 and 39,
-        /// either of which is taken instead when "m" is 0).
+        /// An item's market price, its dictionary row's "valourPoints" (an order, as the catalogue shows it) or
+        /// "loyaltyPoints" (a purchase, as the market shows it); 0 for an item without one.
         /// </summary>
-        private const int ChangePrice = 50;
-        /// <summary>
-        /// Item id -> { loyalty price, valour price }, as in the client's dictionary.
-        /// </summary>
-        private static readonly Dictionary<int, int> MarketPrices = new Dictionary<int, int>
+        private static int MarketPrice(int id, string points)
         {
-            [2] = 100, [9] = 1000, [10] = 500, [11] = 500, [12] = 500, [22] = 200, [24] = 50, [25] = 50, [26] = 50,
-            [27] = 50, [100] = 10, [101] = 30, [102] = 300, [103] = 400, [14] = 500, [39] = 500, [40] = 50
-        };
+            return Context.ToInt(GameDictionary.Find("items", "_id", id)?[points]);
+        }
         /// <summary>
         /// Dignity ids of the dictionary.
         /// </summary>
-        private static readonly int[] DignityIds = { 1, 2 };
+        private static readonly int[] DignityIds = ((JsonArray)GameDictionary.Root["dignities"]).Select(d => Context.ToInt(d["_id"])).ToArray();
 
         private readonly Server _server;
         private readonly Dictionary<int, AllianceState> _alliances = new Dictionary<int, AllianceState>();
@@ -628,12 +624,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Pays a change: the money price when "m" is 1, else one of the item (ItemNotEnough, 107).
+        /// Pays a change: the item's money price when "m" is 1, else one of the item (ItemNotEnough, 107).
         /// </summary>
         private static bool Pay(Context c, int itemId)
         {
             if (c.Flag("m"))
-                return UserHandlers.PayMoney(c, ChangePrice);
+                return UserHandlers.PayMoney(c, ItemHandlers.Price(itemId));
             int have;
             if (!c.User.Items.TryGetValue(itemId, out have) || have == 0)
             {
@@ -1238,7 +1234,7 @@ namespace GameServer
             int price, count = c.Int("c");
             if (al == null)
                 return;
-            if (!MarketPrices.TryGetValue(c.Int("iid"), out price) || count <= 0)
+            if ((price = MarketPrice(c.Int("iid"), "valourPoints")) <= 0 || count <= 0)
             {
                 c.Error(106);
                 return;
@@ -1266,7 +1262,7 @@ namespace GameServer
             int price, have, count = c.Int("c"), id = c.Int("iid");
             if (al == null)
                 return;
-            if (!MarketPrices.TryGetValue(id, out price) || count <= 0 || !al.Items.TryGetValue(id, out have) || have < count)
+            if ((price = MarketPrice(id, "loyaltyPoints")) <= 0 || count <= 0 || !al.Items.TryGetValue(id, out have) || have < count)
             {
                 c.Error(107);
                 return;

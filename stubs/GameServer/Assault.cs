@@ -14,7 +14,7 @@ namespace GameServer
         public UserState Target;
         public int TimerId;
         public int Status = 1;
-        public int MaxMarches = 2;
+        public int MaxMarches = Context.ToInt(GameDictionary.Find("commons", "_id", 13)?["value"]);
         public DateTime Created;
         public DateTime Ends;
         public readonly List<March> Parties = new List<March>();
@@ -29,11 +29,6 @@ namespace GameServer
         private const int CreatorType = 5;
         private const int JoinType = 6;
         private const int Waiting = 5;
-
-        /// <summary>
-        /// Seconds of the dictionary's assault timers by id.
-        /// </summary>
-        private static readonly int[] TimerSeconds = { 300, 900, 3600 };
 
         private static readonly Dictionary<Server, Dictionary<string, Assault>> All = new Dictionary<Server, Dictionary<string, Assault>>();
 
@@ -157,7 +152,7 @@ namespace GameServer
             var a = new Assault
             {
                 Id = Guid.NewGuid().ToString(), Creator = c.User, Target = target, TimerId = timer, Created = now,
-                Ends = now.AddSeconds(TimerSeconds[Math.Max(0, Math.Min(TimerSeconds.Length - 1, timer))])
+                Ends = now.AddSeconds(Context.ToInt(GameDictionary.Find("assaultTimers", "_id", timer)?["time"]))
             };
             AddParty(c, a, CreatorType, units);
             lock (All)

@@ -45,10 +45,10 @@ namespace GameServer
         /// The dictionary's city rename (12) and city move (9) items and their money prices.
         /// </summary>
         private const int RenameItem = 12;
-        private const int RenamePrice = 50;
+        private static readonly int RenamePrice = ItemHandlers.Price(RenameItem);
         private const int MoveItem = 9;
         private const int NewcomerMoveItem = 42;
-        private const int MovePrice = 100;
+        private static readonly int MovePrice = ItemHandlers.Price(MoveItem);
 
         /// <summary>
         /// Paid with money when "m" is set, else with one of the item.

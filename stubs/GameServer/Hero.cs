@@ -154,17 +154,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Adds the hero's experience: a level is reached at 100 * level * level xp (the dictionary's
-        /// heroLevels) and brings one free skill point.
+        /// Adds the hero's experience: the next level is reached at the "xp" of the dictionary's heroLevels row
+        /// of the level held, while the next level has a row, and brings that row's "points" as free skill points.
         /// </summary>
         public static void AddXp(Context c, int xp)
         {
             var h = c.User.Hero;
             h.Xp += xp;
-            while (h.Xp >= 100 * h.Level * h.Level)
+            JsonObject next;
+            while (h.Xp >= Context.ToInt(GameDictionary.Find("heroLevels", "id", h.Level)?["xp"])
+                && (next = GameDictionary.Find("heroLevels", "id", h.Level + 1)) != null)
             {
                 h.Level++;
-                h.FreePoints++;
+                h.FreePoints += Context.ToInt(next["points"]);
             }
             c.Events.Add(Event("her.lvl", c.User));
         }

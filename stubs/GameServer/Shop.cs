@@ -5,6 +5,7 @@
 // answers unpaid, so nothing sends a purchase to confirm.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 
@@ -25,32 +26,32 @@ namespace GameServer
     internal static class ShopHandlers
     {
         /// <summary>
-        /// What an item of the client's dictionary does when used, by item id: { kind, target, value }.
-        /// Kinds: 1 resource (ResourceType, amount), 2 boost (BoostType, value; BoostSeconds long),
-        /// 3 VIP activation (0, seconds), 4 VIP points (0, points).
+        /// What an item of the client's dictionary does when used, by its itemType (ItemType): { kind, target },
+        /// with its row's "value". Kinds: 1 resource (ResourceType, amount), 2 boost (BoostType, value;
+        /// BoostSeconds long), 3 VIP activation (0, seconds), 4 VIP points (0, points).
         /// </summary>
         private static readonly Dictionary<int, int[]> Effects = new Dictionary<int, int[]>
         {
-            { 24, new[] { 1, 4, 1000 } },
-            { 25, new[] { 1, 1, 1000 } },
-            { 26, new[] { 1, 3, 1000 } },
-            { 27, new[] { 1, 2, 1000 } },
-            { 110, new[] { 2, 11, 20 } },
-            { 120, new[] { 3, 0, 86400 } },
-            { 121, new[] { 4, 0, 1000 } },
+            { 24, new[] { 1, 4 } },
+            { 25, new[] { 1, 1 } },
+            { 26, new[] { 1, 3 } },
+            { 27, new[] { 1, 2 } },
+            { 35, new[] { 2, 11 } },
+            { 41, new[] { 3, 0 } },
+            { 37, new[] { 4, 0 } },
         };
 
         public const int BoostSeconds = 3600;
 
         /// <summary>
-        /// Points of each VIP level, as the dictionary's "vipLevels". Level 1 is where a user starts; a
+        /// Points of each VIP level, the dictionary's "vipLevels". Level 1 is where a user starts; a
         /// higher level is reached when the points of it and the levels between are collected (as the
         /// client's DataHelper.GetVipPointsToLevel counts them).
         /// </summary>
-        private static readonly int[] VipLevelPoints = { 1000, 4000, 9000, 16000, 25000, 36000, 49000, 64000, 81000 };
+        private static readonly int[] VipLevelPoints = ((JsonArray)GameDictionary.Root["vipLevels"]).Select(l => Context.ToInt(l["points"])).ToArray();
 
         /// <summary>
-        /// Roulette award id (the dictionary's "awards") and what it gives: item 24 and 5 money.
+        /// Roulette award id (the dictionary's "awards"), whose presents it gives.
         /// </summary>
         private const int RouletteAwardId = 1;
 
@@ -101,8 +102,10 @@ namespace GameServer
         public static void Apply(Context c, int itemId)
         {
             int[] e;
-            if (!Effects.TryGetValue(itemId, out e))
+            var row = GameDictionary.Find("items", "_id", itemId);
+            if (row == null || !Effects.TryGetValue(Context.ToInt(row["itemType"]), out e))
                 return;
+            e = new[] { e[0], e[1], Context.ToInt(row["value"]) };
             var u = c.User;
             var st = Of(u);
             var now = DateTime.UtcNow;
@@ -204,7 +207,7 @@ namespace GameServer
 
         /// <summary>
         /// Spends a free try (UserError.RouletteNotFound, 132, when none is left) and gives the award:
-        /// one item 24 and 5 money, answered as rlt.awd.
+        /// the presents of its dictionary row, answered as rlt.awd.
         /// </summary>
         private static void Roulette(Context c)
         {
@@ -215,12 +218,7 @@ namespace GameServer
                 return;
             }
             st.RouletteTries--;
-            int have;
-            c.User.Items.TryGetValue(24, out have);
-            c.User.Items[24] = have + 1;
-            c.Send(have == 0 ? "itm.add" : "itm.upd")["itm"] = new JsonArray(new JsonObject { ["iid"] = 24, ["c"] = have + 1 });
-            c.User.Money += 5;
-            c.Events.Add(c.User.MoneyEvent());
+            DailyBonusHandlers.Give(c, GameDictionary.Find("awards", "_id", RouletteAwardId));
             var award = RouletteEvent("rlt.awd", st);
             award["aid"] = RouletteAwardId;
             c.Events.Add(award);

@@ -10,6 +10,10 @@ namespace GameServer
         /// </summary>
         private const int RenameItem = 10;
         private const int AvatarItem = 43;
+        /// <summary>
+        /// How many bookmarks a user may keep (the dictionary's common 17, Bookmarks).
+        /// </summary>
+        private static readonly int Bookmarks = Context.ToInt(GameDictionary.Find("commons", "_id", 17)?["value"]);
 
         public static void Register(Server s)
         {
@@ -20,7 +24,7 @@ namespace GameServer
                 events.Add(u.MoneyEvent());
                 events.Add(new JsonObject { ["e"] = "usr.lpn", ["lpn"] = u.LoyaltyPoints });
                 events.Add(u.PowerEvent());
-                events.Add(new JsonObject { ["e"] = "bkq.upd", ["bq"] = 10 - u.Bookmarks.Count });
+                events.Add(new JsonObject { ["e"] = "bkq.upd", ["bq"] = Bookmarks - u.Bookmarks.Count });
                 foreach (var b in u.Bookmarks.Values)
                     events.Add(Bookmark("bkm.add", b));
             });
@@ -97,7 +101,7 @@ namespace GameServer
             };
             c.User.Bookmarks[(int)b["bkk"]] = b;
             c.Events.Add(Bookmark("bkm.add", b));
-            c.Send("bkq.upd")["bq"] = 10 - c.User.Bookmarks.Count;
+            c.Send("bkq.upd")["bq"] = Bookmarks - c.User.Bookmarks.Count;
         }
 
         private static void UpdateBookmark(Context c)
@@ -123,7 +127,7 @@ namespace GameServer
             }
             c.User.Bookmarks.Remove(c.Int("bkk"));
             c.Events.Add(Bookmark("bkm.del", b));
-            c.Send("bkq.upd")["bq"] = 10 - c.User.Bookmarks.Count;
+            c.Send("bkq.upd")["bq"] = Bookmarks - c.User.Bookmarks.Count;
         }
     }
 }
