@@ -400,18 +400,19 @@ public class HeroTests
             var item = Open<ResourceItem>();
             Assert.Equal(2, item.Item.Id);
             item.Use();
-            Assert.True(Waits(() => user.CurrentCity.Hero.Level == 2));
-            Assert.Equal(2, levels);
-            Assert.Equal(100, user.CurrentCity.Hero.Xp);
-            Assert.Equal(2, user.CurrentCity.Hero.FreePoints);
+            // Its 100 xp, against the 400 of the second level's row, as the top panel shows.
+            Assert.True(Waits(() => Ngui.gui.UpPanel.ExpText == "100/400"));
+            Assert.Equal(1, user.CurrentCity.Hero.Level);
             Assert.Equal(2, user.Items[2].Count);
 
-            // The alliance's experience item (40), bought for its price and used from its card: its 500 xp.
+            // The alliance's experience item (40), bought for its price and used from its card: its 500 xp reach
+            // the second level, with that level's skill point and money.
             Assert.True(Waits(() => !Server.BasePlugin.IsWaitCommand));
             Start.Open<ResourceItem>(i => i.Item != null && i.Item.Id == 40).BuyAndUse();
-            Assert.True(Waits(() => user.CurrentCity.Hero.Xp == 600));
-            Assert.Equal(3, user.CurrentCity.Hero.Level);
-            Assert.Equal(1000 - DataHelper.GetItemInfo(40).RealMoney, user.Money);
+            Assert.True(Waits(() => user.CurrentCity.Hero.Level == 2));
+            Assert.Equal(2, levels);
+            Assert.Equal((600, 2), (user.CurrentCity.Hero.Xp, user.CurrentCity.Hero.FreePoints));
+            Assert.True(Waits(() => user.Money == 1000 - DataHelper.GetItemInfo(40).RealMoney + Core.Game.Dictionary.HeroLevels[2].Money));
         });
     }
 

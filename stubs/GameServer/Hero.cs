@@ -154,19 +154,21 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Adds the hero's experience: the next level is reached at the "xp" of the dictionary's heroLevels row
-        /// of the level held, while the next level has a row, and brings that row's "points" as free skill points.
+        /// Adds the hero's experience: the next level is reached at the "xp" of its row of the dictionary's
+        /// heroLevels (the client's bars show the experience against it) and brings that row's "points" as free
+        /// skill points and its "money", as the level's screen shows them.
         /// </summary>
         public static void AddXp(Context c, int xp)
         {
             var h = c.User.Hero;
             h.Xp += xp;
             JsonObject next;
-            while (h.Xp >= Context.ToInt(GameDictionary.Find("heroLevels", "id", h.Level)?["xp"])
-                && (next = GameDictionary.Find("heroLevels", "id", h.Level + 1)) != null)
+            while ((next = GameDictionary.Find("heroLevels", "id", h.Level + 1)) != null && h.Xp >= Context.ToInt(next["xp"]))
             {
                 h.Level++;
                 h.FreePoints += Context.ToInt(next["points"]);
+                c.User.Money += Context.ToInt(next["money"]);
+                c.Events.Add(c.User.MoneyEvent());
             }
             c.Events.Add(Event("her.lvl", c.User));
         }
