@@ -75,12 +75,16 @@ namespace GameServer
         {
             if (c.Request["kid"] == null ? !PayItem(c, MoveItem, MovePrice) : !ItemHandlers.Use(c, NewcomerMoveItem))
                 return;
+            int x = c.User.X, y = c.User.Y, kid = c.User.KingdomId;
             c.User.X = c.Int("lx");
             c.User.Y = c.Int("ly");
             if (c.Request["kid"] != null)
                 c.User.KingdomId = c.Int("kid");
             c.Events.Add(Position(c.User));
             c.Events.Add(c.User.ProfileEvent());
+            // Who watches the old or the new place sees the city leave and arrive.
+            KingdomHandlers.Notify(c.Server, c.Server.World.At(c.Server, x, y, kid));
+            KingdomHandlers.Notify(c.Server, c.Server.World.At(c.Server, c.User.X, c.User.Y, c.User.KingdomId));
         }
 
         private static void ApplySkin(Context c)

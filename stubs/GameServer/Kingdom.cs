@@ -77,7 +77,7 @@ namespace GameServer
         /// <summary>
         /// "lcn.upd" with the changed location to each user who watches its sector.
         /// </summary>
-        private static void Notify(Server s, JsonObject location)
+        internal static void Notify(Server s, JsonObject location)
         {
             var sector = Context.ToInt(location["lx"]) / 4 + ":" + Context.ToInt(location["ly"]) / 8 + ":" + Context.ToInt(location["kid"]);
             var watchers = new List<int>();
