@@ -69,15 +69,6 @@ namespace GameServer
             return Prices.Obtain(Prices.Level(GameDictionary.Find("buildings", "id", buildingId), level), obtainType);
         }
 
-        /// <summary>
-        /// The price of a speed-up: the money price of the item "iid" when "m" is set (the item is then
-        /// bought, not used), else one of the item "iid".
-        /// </summary>
-        public static bool PaySpeedUp(Context c)
-        {
-            return ItemHandlers.Pay(c, c.Int("iid"));
-        }
-
         private static JsonObject BoostEvent(string e, Job job, DateTime now)
         {
             var bst = job.ToJson(now);
@@ -232,7 +223,7 @@ namespace GameServer
             var job = Find(c, Build, "ckk");
             if (job == null)
                 return;
-            if (!BuildingHandlers.PaySpeedUp(c))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
             if (!ItemHandlers.SpeedUp(c, job))
                 c.Events.Add(UserState.Event("blq.upd", "blq", job.ToJson(DateTime.UtcNow)));
@@ -304,7 +295,7 @@ namespace GameServer
             var job = Find(c, Destroy, "dkk");
             if (job == null)
                 return;
-            if (!BuildingHandlers.PaySpeedUp(c))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
             if (!ItemHandlers.SpeedUp(c, job))
                 c.Events.Add(UserState.Event("drq.upd", "drq", job.ToJson(DateTime.UtcNow)));

@@ -88,10 +88,7 @@ namespace GameServer
                 }
                 else if (type == 3)
                 {
-                    int id = Context.ToInt(p["itemId"]), have;
-                    c.User.Items.TryGetValue(id, out have);
-                    c.User.Items[id] = have + Context.ToInt(p["count"]);
-                    c.Send(have == 0 ? "itm.add" : "itm.upd")["itm"] = new JsonArray(new JsonObject { ["iid"] = id, ["c"] = c.User.Items[id] });
+                    ItemHandlers.Give(c, Context.ToInt(p["itemId"]), Context.ToInt(p["count"]));
                 }
                 else if (type == 4)
                 {

@@ -78,12 +78,19 @@ namespace GameServer
         private static void Buy(Context c)
         {
             int id = c.Int("iid");
-            if (!UserHandlers.PayMoney(c, Price(id)))
-                return;
+            if (UserHandlers.PayMoney(c, Price(id)))
+                Give(c, id, 1);
+        }
+
+        /// <summary>
+        /// Adds count of the item to the user's and tells the client (itm.add for a new one, else itm.upd).
+        /// </summary>
+        public static void Give(Context c, int id, int count)
+        {
             int have;
             c.User.Items.TryGetValue(id, out have);
-            c.User.Items[id] = have + 1;
-            c.Send(have == 0 ? "itm.add" : "itm.upd")["itm"] = new JsonArray(Item(id, have + 1));
+            c.User.Items[id] = have + count;
+            c.Send(have == 0 ? "itm.add" : "itm.upd")["itm"] = new JsonArray(Item(id, have + count));
         }
 
         /// <summary>

@@ -162,7 +162,7 @@ namespace GameServer
             var job = c.User.Jobs.Find(j => j.Kind == Recover && j.Int("lkk") == c.Int("lkk"));
             if (job == null)
                 return;
-            if (!BuildingHandlers.PaySpeedUp(c))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
             if (!ItemHandlers.SpeedUp(c, job))
                 c.Events.Add(UserState.Event("lrr.upd", "lrr", job.ToJson(DateTime.UtcNow)));

@@ -88,7 +88,7 @@ namespace GameServer
             var job = c.User.FindJob(Train, c.Int("tkk"));
             if (job == null)
                 return;
-            if (!BuildingHandlers.PaySpeedUp(c))
+            if (!ItemHandlers.Pay(c, c.Int("iid")))
                 return;
             if (!ItemHandlers.SpeedUp(c, job))
                 c.Events.Add(UserState.Event("utq.upd", "utq", job.ToJson(System.DateTime.UtcNow)));
