@@ -288,6 +288,9 @@ public class WorldTests
                 Assert.True(Wait(() => All<CommandCenterMarchItem>(tab).Count == 1));
                 var item = Find<CommandCenterMarchItem>(tab);
                 Assert.Equal("icon_67_uspeshnaja_atack", item.CaptionSprite);
+                // Its bar: an attack's red, running left to right while it goes out.
+                Assert.Equal("red", item.ProgressSprite);
+                Assert.True(Wait(() => item.ProgressSliderScale.x == 1));
                 Assert.False(string.IsNullOrEmpty(item.Description));
 
                 // Cancelled for money from the cancel dialog: it turns back and the watch tower loses it.
@@ -346,6 +349,7 @@ public class WorldTests
                 Shown<CommandCenterMarchItem>().DetailsClick();
                 Opened<CommandCenterMarchDetailPanel>();
                 Assert.Equal("icon_70_spy_uspeshnij", Shown<MarchDetailsInfo>().CaptionSprite);
+                Assert.Equal("violette", Shown<MarchDetailsInfo>().ProgressSprite);
                 Assert.Matches(@"You sent espionage into city jarl \[\w+\]\[b\]Asgard\[/b\]", Shown<MarchDetailsInfo>().Description);
                 Assert.Contains("5", Shown<MarchDetailsArmy>().UnitCount);
             }
@@ -450,7 +454,7 @@ public class WorldTests
                 Assert.True(Wait(() => City.ReinforceMarch.Count == 1 && !Server.BasePlugin.IsWaitCommand));
                 PanelManager.OpenMarchPanel();
                 Find<TabControl>(Opened<BuildingPanel>()).SetSelectedIndex(3, true);
-                Assert.Single(All<CommandCenterGarrisonMarchItem>(Shown<CommandCenterGarrisonContent>()));
+                Assert.Equal("blue", Assert.Single(All<CommandCenterGarrisonMarchItem>(Shown<CommandCenterGarrisonContent>())).ProgressSprite);
                 Shown<CommandCenterGarrisonReinforceItem>().DetailsClick();
                 Find<ReinforceSendBackButton>(Opened<CommandCenterReinforceDetailPanel>()).Click();
                 Yes();
@@ -468,6 +472,30 @@ public class WorldTests
                 // Too many resources are refused.
                 Assert.Equal(1006, ErrorOf(() => Core.Server.March.SendSupport(City.Id, EnemyCity,
                     new Dictionary<ResourceType, int> { { ResourceType.Wood, 1000000 } })));
+            }
+        });
+    }
+
+    [Fact]
+    public void TheCommandCentresForcesTabShowsTheCitysUnitsAndAFriendsReinforcement()
+    {
+        Game(server =>
+        {
+            using (var friend = new OtherPlayer(server.Port, "friend"))
+            {
+                // The friend's 5 warriors reach the city at once with his march speed-up.
+                var unt = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Warrior1, ["c"] = 5 });
+                var mrq = friend.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = (int)MarchType.Reinforce, ["x"] = MyCity.X, ["y"] = MyCity.Y, ["unt"] = unt }, "mrq.add");
+                friend.Send(new JsonObject { ["e"] = "act.mrs", ["cid"] = 1, ["mkk"] = (int)mrq["mrq"][0]["mkk"], ["iid"] = 130, ["m"] = true }, "act.mrs");
+                Assert.True(Wait(() => City.DefenceMarch.Count == 1));
+
+                // The command centre's forces tab: the city's 20 warriors and 10 archers, then the friend's 5.
+                PanelManager.OpenBuildingPanel(System.Linq.Enumerable.First(City.Buildings.Values, b => b.Id == 16), 1);
+                var blocks = All<CommandCenterUnitsBlock>(Shown<CommandCenterUnitsContent>());
+                Assert.Equal("30", blocks[0].UnitCountString);
+                Assert.Equal(new[] { "x20", "x10" }, All<ArmyUnit>(blocks[0]).ConvertAll(u => u.Count));
+                Assert.Equal("5", blocks[1].UnitCountString);
+                Assert.Equal("x5", Find<ArmyUnit>(blocks[1]).Count);
             }
         });
     }
