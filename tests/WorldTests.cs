@@ -297,6 +297,7 @@ public class WorldTests
                 int money = Core.Game.User.Money;
                 MarchManager.CancelMarch(march);
                 Opened<MarchCancelDialog>();
+                Assert.Equal("red", Shown<MarchCancelStatusBlock>().ProgressSprite);
                 Shown<MarchCancelCancelBlock>().BuyAndUse();
                 Assert.True(Wait(() => City.March[march.Key].Direction == MarchDirection.Return));
                 Assert.Equal(money - DataHelper.GetItemInfo(Vikings.Framework.Constants.MarchReturnItemId).RealMoney, Core.Game.User.Money);
