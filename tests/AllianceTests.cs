@@ -9,7 +9,7 @@ using static Start;
 /// <summary>
 /// The alliance's jobs from the program's start: list, search, create and delete; info and status;
 /// requests and invitations; roles; the wall; name, tag, description and crest; battle mail and
-/// statistics; help; dignities and the wonder; the alliance market. The game server stand-in holds
+/// statistics; help; the wonder and its defenders; the alliance market. The game server stand-in holds
 /// two alliances, "Northmen" [NRD] (closed) and "Ravens" [RVN] (open, inviting each new user), and
 /// Erik, who asks to join each alliance made.
 /// </summary>
@@ -677,26 +677,11 @@ public class AllianceTests
     }
 
     [Fact]
-    public void DignitiesAndTheWonderWithItsDefenders()
+    public void TheWonderWithItsDefenders()
     {
         Game(() =>
         {
             JoinRavens();
-            var all = new List<Data.DignityInfoData>();
-            var unused = new List<Data.DignityInfoData>();
-            ParameterHandler<Data.DignityInfoEventData> readAll = d => all = d.List;
-            ParameterHandler<Data.DignityInfoEventData> readUnused = d => unused = d.List;
-            Core.Server.Alliance.AddAllDignities += readAll;
-            Core.Server.Alliance.AddUnusedDignities += readUnused;
-            // As the dignity list of the wonder asks for them and sets one.
-            Core.Server.Alliance.RequestAllDignities(Me.CurrentCity.KingdomId);
-            Core.Server.Alliance.SetDignity(Me.Id, 1);
-            Assert.True(Wait(() => all.Count == 2 && Me.AssignedDignity != null && unused.Count == 1), "dignity not set");
-            Assert.Equal(1, Me.AssignedDignity.DignityId);
-            Assert.Equal(2, unused.Single().DignityId);
-            Core.Server.Alliance.AddAllDignities -= readAll;
-            Core.Server.Alliance.AddUnusedDignities -= readUnused;
-
             Data.WonderStateData state = null;
             Data.ReinforceEventData defenders = null;
             bool updated = false;

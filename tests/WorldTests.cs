@@ -42,13 +42,13 @@ public class WorldTests
     }
 
     /// <summary>
-    /// Sends a march of every unit at the point as the location dialog's button and the send panel do,
-    /// without the hero; returns the march once the server has it on its way.
+    /// Sends a march of every unit at the point as the location's (or the wonder's) dialog button and the
+    /// send panel do, without the hero; returns the march once the server has it on its way.
     /// </summary>
-    private static Data.MarchData SendMarch(Point target, Action<WorldLocationDialog> click)
+    private static Data.MarchData SendMarch(Point target, Action<CompactDialog> click)
     {
         Core.Game.KingdomManager.LocationClicked(target);
-        click(Opened<WorldLocationDialog>());
+        click(Opened<CompactDialog>());
         var send = Find<WorldSendBlock>(Opened<WorldSendUnitsPanel>());
         send.ChooseAllClick();
         send.SendClick();
@@ -586,31 +586,54 @@ public class WorldTests
     }
 
     [Fact]
-    public void TheKingGivesATitleFromTheCityAndTheWondersTitlesTabShowsIt()
+    public void AnAttackTakesTheWonderAndItsLeaderAsKingGivesACityATitle()
     {
         Game(server =>
         {
             using (var enemy = new OtherPlayer(server.Port, "enemy"))
             {
-                LoadSector();
-                // The leader of an alliance, while the kingdom's wonder is held, gives titles.
+                // The leader of an alliance, watching the city's and the wonder's sectors as the world map does.
                 Core.Server.Alliance.CreateAlliance("Sea Wolves", "SWF", "1_1_1", "We sail", "en");
                 Assert.True(Wait(() => Core.Game.User.Alliance != null));
+                LoadSector();
+                Core.Game.KingdomManager.RequestKingdomSectorsFromServer(new List<Point> { new Point(64, 64, 1) });
+                Core.Game.KingdomManager.SubscribeSectors(new List<Point> { new Point(30, 30, 1), new Point(64, 64, 1) });
+                Assert.True(Wait(() => Core.Game.User.WorldLocations.ContainsKey(Wonder) && !Server.BasePlugin.IsWaitCommand));
+
+                // The Ravens' wonder offers the attack; sped up, it arrives and takes the wonder.
+                var march = SendMarch(Wonder, d => Find<WorldEnemyUserButtonBlock>(d).LeftClick());
+                Assert.Equal(MarchType.Attack, march.Type);
+                PanelManager.ShowMarchSpeedup(City.Id, march.Key);
+                Opened<MarchSpeedupPanel>();
+                Shown<ResourceItem>().Use();
+                Assert.True(Wait(() => Core.Game.User.WorldLocations[Wonder].Data.User?.Id == Core.Game.User.Id), "the wonder was not taken");
+                PanelManager.CloseAll();
+                Core.Game.KingdomManager.LocationClicked(Wonder);
+                Opened<WorldWonderLocationDialog>();
+                Assert.Equal("[SWF] Sea Wolves", Shown<WonderCaptureStatusControl>().Alliance);
+                PanelManager.CloseAll();
+
+                // The king's title button on the other player's city gives the first title: the city's info block
+                // shows it, the button disabled, and its holder is told.
                 Core.Game.KingdomManager.LocationClicked(EnemyCity);
                 var buttons = Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>());
-                Assert.True(Wait(() => buttons.DignityButtonEnabled), "the title button stays disabled");
+                Assert.True(Wait(() => buttons.DignityVisible && buttons.DignityButtonEnabled), "no title button");
                 buttons.DignityClick();
                 Opened<DignitySelectPanel>();
                 Assert.True(Wait(() => All<DignityListItem>(PanelManager.Instance.ActivePanel).Count == 2));
-                var title = All<DignityListItem>(PanelManager.Instance.ActivePanel)[0];
-                Assert.Equal((string)Language.PlaceOfPower_Title_Dialog.Titles_Name[1].Value, title.Title);
-                title.DetailsClick();
-                Opened<AlertDialog>();
-                Shown<AlertContentElements>().YesClick();
-                Assert.True(Wait(() => PanelManager.Instance.ActivePanel is WorldLocationDialog && !Server.BasePlugin.IsWaitCommand));
+                All<DignityListItem>(PanelManager.Instance.ActivePanel)[0].DetailsClick();
+                Yes();
+                WorldUserInfoBlock info = null;
+                Assert.True(Wait(() => PanelManager.Instance.ActivePanel is WorldLocationDialog
+                    && (info = Find<WorldUserInfoBlock>(PanelManager.Instance.ActivePanel)).DignityIconVisible), "the title does not show");
+                Assert.Equal("[u]" + Language.PlaceOfPower_Title_Dialog.Titles_Name[1].Value + "[-]", info.DignityName);
+                buttons = Find<WorldEnemyUserButtonBlock>(PanelManager.Instance.ActivePanel);
+                Assert.True(Wait(() => buttons.DignityVisible), "the wonder's state did not come");
+                Assert.False(buttons.DignityButtonEnabled);
+                Assert.Equal(1, (int)enemy.Read("dgn.add")["did"]);
 
                 // The wonder's titles tab, opened from the city's info block, shows the holder.
-                Find<WorldUserInfoBlock>(PanelManager.Instance.ActivePanel).DignityClick();
+                info.DignityClick();
                 Opened<WorldWonderPanel>();
                 List<DignityListItem> rows = null;
                 Assert.True(Wait(() => (rows = All<DignityListItem>(PanelManager.Instance.ActivePanel)).Count == 2 && rows[0].UserVisible));

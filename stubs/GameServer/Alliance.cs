@@ -1,9 +1,10 @@
 // Plain stand-in for the game's server: alliances (client's AlliancePlugin). Alliances, members, requests,
-// wall, help requests, dignities, wonder defenders and the alliance market live in memory. Two alliances
-// and three other users are made on first use: "Northmen" [NRD] (closed, led by Bjorn), "Ravens" [RVN]
-// (open, led by Astrid, who holds a help request, a battle mail and the wonder's defender, and invites each
-// new user), and Erik, in no alliance, who asks to join each alliance made. Errors are act.err with the
-// client's UserError / CommonError ids.
+// wall, help requests, dignities, the wonder's holder and defenders and the alliance market live in memory.
+// Two alliances and three other users are made on first use: "Northmen" [NRD] (closed, led by Bjorn), "Ravens"
+// [RVN] (open, led by Astrid, who holds a help request, a battle mail and the wonder's defender, and invites
+// each new user; the Ravens hold the wonder until an attack takes it), and Erik, in no alliance, who asks to
+// join each alliance made. The leader of the wonder's alliance is the king, who gives the titles (dignities).
+// Errors are act.err with the client's UserError / CommonError ids.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,6 +86,10 @@ namespace GameServer
         /// Dignity ids of the dictionary.
         /// </summary>
         private static readonly int[] DignityIds = ((JsonArray)GameDictionary.Root["dignities"]).Select(d => Context.ToInt(d["_id"])).ToArray();
+        /// <summary>
+        /// Seconds a title lasts (the dictionary's common 27, DignityEffectTime).
+        /// </summary>
+        private static readonly int TitleSeconds = Context.ToInt(GameDictionary.Find("commons", "_id", 27)?["value"]);
 
         private readonly Server _server;
         private readonly Dictionary<int, AllianceState> _alliances = new Dictionary<int, AllianceState>();
@@ -98,9 +103,10 @@ namespace GameServer
         private readonly Dictionary<int, int> _earned = new Dictionary<int, int>();
         private readonly HashSet<int> _invited = new HashSet<int>();
         /// <summary>
-        /// Dignity id -> user id holding it.
+        /// Dignity id -> the user holding it and its end (Unix seconds).
         /// </summary>
-        private readonly Dictionary<int, int> _dignities = new Dictionary<int, int>();
+        private readonly Dictionary<int, (int User, long End)> _dignities = new Dictionary<int, (int User, long End)>();
+        private AllianceState _wonder;
         private readonly Dictionary<string, int> _defenders = new Dictionary<string, int>();
         private int _nextId = 1;
         private int _nextKey = 1;
@@ -126,7 +132,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The wonder's holder as its map location shows it (WonderState's): the Ravens' leader with the
+        /// The wonder's holder as its map location shows it (WonderState's): the king with the wonder's
         /// alliance, once the alliances are made; else null.
         /// </summary>
         internal static JsonObject WonderHolder(Server s)
@@ -136,18 +142,75 @@ namespace GameServer
                 return null;
             lock (a)
             {
-                var ravens = a.FindByTag("RVN");
-                if (ravens == null)
+                var al = a.Wonder;
+                if (al == null)
                     return null;
                 int leader = 0;
-                foreach (var p in ravens.Roles)
+                foreach (var p in al.Roles)
                 {
                     if (p.Value == 1)
                         leader = p.Key;
                 }
                 var o = World.UserJson(a._server.FindUser(leader));
-                o["aln"] = new JsonObject { ["aid"] = ravens.Id, ["n"] = ravens.Name, ["tg"] = ravens.Tag, ["g"] = ravens.Gerb };
+                o["aln"] = new JsonObject { ["aid"] = al.Id, ["n"] = al.Name, ["tg"] = al.Tag, ["g"] = al.Gerb };
                 return o;
+            }
+        }
+
+        /// <summary>
+        /// The alliance holding the kingdom's wonder, or null (none yet, or it is gone).
+        /// </summary>
+        private AllianceState Wonder
+        {
+            get { return _wonder != null && _alliances.ContainsKey(_wonder.Id) ? _wonder : null; }
+        }
+
+        /// <summary>
+        /// An attack of the user's that reached the wonder takes it for the user's alliance: its leader is the
+        /// king from now on, the old king's titles are taken back and the old defenders go. False when the user
+        /// is in no alliance or in the one holding it.
+        /// </summary>
+        internal static bool TakeWonder(Server s, UserState u)
+        {
+            AllianceHandlers a;
+            if (!Areas.TryGetValue(s, out a))
+                return false;
+            lock (a)
+            {
+                var al = a.Of(u);
+                if (al == null || al == a.Wonder)
+                    return false;
+                a._wonder = al;
+                a._defenders.Clear();
+                foreach (var id in a.Titles().Keys.ToList())
+                {
+                    var o = a.DignityJson(id);
+                    o["e"] = "dgn.del";
+                    a._dignities.Remove(id);
+                    a.TellTitle(o);
+                }
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Puts the title the user holds on the user's city location: its dignity id "did" and end "dt".
+        /// </summary>
+        internal static void AddTitle(Server s, UserState u, JsonObject city)
+        {
+            AllianceHandlers a;
+            if (!Areas.TryGetValue(s, out a))
+                return;
+            lock (a)
+            {
+                foreach (var p in a.Titles())
+                {
+                    if (p.Value.User == u.Id)
+                    {
+                        city["did"] = p.Key;
+                        city["dt"] = p.Value.End;
+                    }
+                }
             }
         }
 
@@ -230,6 +293,7 @@ namespace GameServer
                 var northmen = NewAlliance("Northmen", "NRD", bjorn);
                 northmen.Status = 2;
                 var ravens = NewAlliance("Ravens", "RVN", astrid);
+                _wonder = ravens;
                 ravens.Wall.Add(WallMessage(astrid, "Skal!"));
                 // An attack of Astrid's on Bjorn that she won (MessageType.BattleAttack, BattleMailType.BattleAttack,
                 // BattleResultType.Won).
@@ -1109,20 +1173,40 @@ namespace GameServer
             c.Send("aln.vpn")["vpn"] = Valour(c.User);
         }
 
+        /// <summary>
+        /// The titles given, by dignity id, once the ended ones are dropped.
+        /// </summary>
+        private Dictionary<int, (int User, long End)> Titles()
+        {
+            foreach (var id in _dignities.Where(p => p.Value.End <= Now()).Select(p => p.Key).ToList())
+                _dignities.Remove(id);
+            return _dignities;
+        }
+
         private JsonObject DignityJson(int id)
         {
             var o = new JsonObject { ["did"] = id, ["pkk"] = 0, ["st"] = 0, ["t"] = 0, ["S"] = 0 };
-            int holder;
-            if (_dignities.TryGetValue(id, out holder))
+            (int User, long End) title;
+            if (Titles().TryGetValue(id, out title))
             {
-                long end = Now() + 86400;
                 o["pkk"] = 1;
-                o["st"] = end;
-                o["t"] = 86400;
-                o["S"] = 86400;
-                o["usr"] = UserJson(_server.FindUser(holder));
+                o["st"] = title.End;
+                o["t"] = title.End - Now();
+                o["S"] = TitleSeconds;
+                o["usr"] = UserJson(_server.FindUser(title.User));
             }
             return o;
+        }
+
+        /// <summary>
+        /// Tells the holder of a title the event (dgn.add, dgn.del) and those who watch the holder's city
+        /// the city as it is now.
+        /// </summary>
+        private void TellTitle(JsonObject e)
+        {
+            var holder = _server.FindUser(Context.ToInt(e["usr"]["uid"]));
+            _server.Push(holder.Id, new List<JsonObject> { e });
+            KingdomHandlers.Notify(_server, _server.World.At(_server, holder.X, holder.Y, holder.KingdomId));
         }
 
         private void Dignities(Context c, string e, bool unusedOnly)
@@ -1130,49 +1214,52 @@ namespace GameServer
             var list = new JsonArray();
             foreach (var id in DignityIds)
             {
-                if (!unusedOnly || !_dignities.ContainsKey(id))
+                if (!unusedOnly || !Titles().ContainsKey(id))
                     list.Add(DignityJson(id));
             }
             c.Send(e)["dgn"] = list;
         }
 
         /// <summary>
-        /// Gives dignity "did" to user "uid": DignityNotFound (165), DignityExists (164) when it or the
-        /// user holds one already. The holder hears dgn.add.
+        /// The king gives dignity "did" to user "uid" for its time: DignityNotFound (165), DignityExists (164)
+        /// when it or the user holds one already; anyone else is WonderAllianceOther (1082).
         /// </summary>
         private void SetDignity(Context c)
         {
-            int id = c.Int("did");
+            int id = c.Int("did"), role;
             var user = _server.FindUser(c.Int("uid"));
+            if (Wonder == null || !Wonder.Roles.TryGetValue(c.User.Id, out role) || role != 1)
+            {
+                c.Error(1082);
+                return;
+            }
             if (Array.IndexOf(DignityIds, id) < 0 || user == null)
             {
                 c.Error(165);
                 return;
             }
-            if (_dignities.ContainsKey(id) || _dignities.ContainsValue(user.Id))
+            if (Titles().ContainsKey(id) || _dignities.Values.Any(t => t.User == user.Id))
             {
                 c.Error(164);
                 return;
             }
-            _dignities[id] = user.Id;
-            if (user == c.User)
-            {
-                var o = DignityJson(id);
-                o["e"] = "dgn.add";
-                c.Events.Add(o);
-            }
+            _dignities[id] = (user.Id, Now() + TitleSeconds);
+            var o = DignityJson(id);
+            o["e"] = "dgn.add";
+            TellTitle(o);
             Dignities(c, "dgu.add", true);
         }
 
         /// <summary>
-        /// The kingdom's wonder: held (WonderLocationState.Captured, 4) by the Ravens.
+        /// The kingdom's wonder: held (WonderLocationState.Captured, 4) by the alliance that took it last, free
+        /// (1) once that alliance is gone.
         /// </summary>
         private void WonderState(Context c)
         {
             var o = c.Send("wns.upd");
-            o["sid"] = 4;
+            o["sid"] = Wonder != null ? 4 : 1;
             o["sts"] = 0;
-            o["aid"] = FindByTag("RVN") != null ? FindByTag("RVN").Id : 0;
+            o["aid"] = Wonder != null ? Wonder.Id : 0;
         }
 
         private void WonderDefenders(Context c)
@@ -1200,7 +1287,7 @@ namespace GameServer
         {
             int owner;
             var id = c.Str("rid") ?? string.Empty;
-            if (!_defenders.TryGetValue(id, out owner) || (owner != c.User.Id && Of(c.User) != FindByTag("RVN")))
+            if (!_defenders.TryGetValue(id, out owner) || (owner != c.User.Id && Of(c.User) != Wonder))
             {
                 c.Error(owner == 0 ? 1052 : 1082);
                 return;

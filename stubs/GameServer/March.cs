@@ -1,7 +1,8 @@
 // Plain stand-in for the game's server: marches (client's MarchPlugin). A march goes out in one leg of
-// MarchSeconds; an attack or a scout turns back on arrival, a march on a resource location gathers for
-// GatherSeconds, a reinforcement stays in the other city until it is sent back, resources are handed over.
-// No battles. The user attacked sees the march in "min.*", a reinforced user in "def.*", the sender in "rnf.*".
+// MarchSeconds; an attack or a scout turns back on arrival (an attack on the wonder takes it for its owner's
+// alliance), a march on a resource location gathers for GatherSeconds, a reinforcement stays in the other
+// city until it is sent back, resources are handed over. No battles. The user attacked sees the march in
+// "min.*", a reinforced user in "def.*", the sender in "rnf.*".
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -381,6 +382,9 @@ namespace GameServer
                 events.Add(new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray(location) });
                 return;
             }
+            // LocationType.WorldWonder: those who watch it see its new holder.
+            if (m.Type == Attack && lid == 10 && AllianceHandlers.TakeWonder(s, m.Owner))
+                KingdomHandlers.Notify(s, s.World.At(s, m.X, m.Y, m.Kid));
             GoBack(m, MarchSeconds, events);
         }
 

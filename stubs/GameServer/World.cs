@@ -1,7 +1,8 @@
 // Plain stand-in for the game's server: the world map shared by all users. It holds the users' cities
-// (read from their state), a few fixed resource locations and the wonder of each kingdom (free, then held
-// by the Ravens once the alliances are made, as AllianceHandlers.WonderState says); a gathering march puts
-// its user on a resource location while it stays there, and the users watching its sector hear of it.
+// (read from their state, with the title each holds), a few fixed resource locations and the wonder of each
+// kingdom (free, then held by the Ravens once the alliances are made and by the alliance of each attack that
+// reaches it, as AllianceHandlers.WonderState says); a gathering march puts its user on a resource location
+// while it stays there, and the users watching its sector hear of it.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -132,17 +133,19 @@ namespace GameServer
                 var al = AllianceHandlers.AllianceOf(s, u);
                 if (al != null)
                     city["usr"]["aln"] = new JsonObject { ["aid"] = al.Id, ["n"] = al.Name, ["tg"] = al.Tag, ["g"] = al.Gerb };
+                AllianceHandlers.AddTitle(s, u, city);
                 if (match(city))
                     result.Add(city);
             }
             var holder = AllianceHandlers.WonderHolder(s);
             lock (Lock)
             {
+                var wonder = _locations[Id(WonderX, WonderY, Kingdom)];
                 if (holder != null)
-                {
-                    _locations[Id(WonderX, WonderY, Kingdom)]["usr"] = holder;
-                    _locations[Id(WonderX, WonderY, Kingdom)]["sid"] = 4;
-                }
+                    wonder["usr"] = holder;
+                else
+                    wonder.Remove("usr");
+                wonder["sid"] = holder != null ? 4 : 1;
                 foreach (var o in _locations.Values)
                 {
                     if (match(o))
