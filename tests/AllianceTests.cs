@@ -629,8 +629,8 @@ public class AllianceTests
             Block(1);
             var statistics = Opened<AllianceStatisticsPanel>();
             Assert.True(Wait(() => All<AllianceStatisticItem>(statistics).Count == 3), "statistics not shown");
-            // Help requested 1 (Astrid's), given 0, power of the two members.
-            Assert.Equal(new[] { "1", "0", "400" }, All<AllianceStatisticItem>(statistics).Select(i => i.CountText));
+            // Help requested 5 (Astrid's), given 0, power of the two members.
+            Assert.Equal(new[] { "5", "0", "400" }, All<AllianceStatisticItem>(statistics).Select(i => i.CountText));
         });
     }
 
@@ -669,9 +669,10 @@ public class AllianceTests
             Assert.Equal("Astrid", request.UserName);
             Find<AllianceHelpAllContent>(help).HelpClick();
             Assert.True(Wait(() => Me.AllianceHelpRequests.Count == 0), "not helped");
-            Assert.Equal(100, Me.LoyaltyPoints);
-            Assert.Equal(100, Me.ValourPoints);
-            Assert.StartsWith("100/", Find<AllianceHelpAllContent>(help).LPoints);
+            // Astrid's five requests, each of the dictionary's 10 points (LoyaltyPointsPerHelp, ValorPointsPerHelp), of the day's maxima.
+            Assert.True(Wait(() => Find<AllianceHelpAllContent>(help).LPoints == "50/1,000"), "no loyalty points");
+            Assert.Equal("50/1,000", Find<AllianceHelpAllContent>(help).VPoints);
+            Assert.Equal(50, Me.LoyaltyPoints);
             Assert.Empty(All<AllianceHelpListItem>(help));
         });
     }
@@ -780,6 +781,8 @@ public class AllianceTests
             Opened<WorldWonderPanel>();
             Assert.Equal(3, Shown<TabControl>().TabsCount);
             Shown<TabControl>().SetSelectedIndex(1, true);
+            // Her row counts the survivors of her units: 10 warriors.
+            Assert.Equal("10", Shown<EmbassyClassListItem>().UnitsValue);
             Shown<EmbassyClassListItem>().Click();
             var details = Opened<EmbassyReinforceDetailPanel>();
             Assert.Equal("Astrid", details.Data.Get<Data.ReinforceData>("reinforce").User.Name);
@@ -801,9 +804,8 @@ public class AllianceTests
         {
             JoinRavens();
             Block(3);
-            Opened<AllianceHelpPanel>();
-            Shown<AllianceHelpListItem>().HelpClick();
-            Assert.True(Wait(() => Me.ValourPoints == 100 && Me.LoyaltyPoints == 100), "no points");
+            Find<AllianceHelpAllContent>(Opened<AllianceHelpPanel>()).HelpClick();
+            Assert.True(Wait(() => Me.ValourPoints == 50 && Me.LoyaltyPoints == 50), "no points");
             PanelManager.CloseAll();
 
             OpenAlliancePanel(0);
@@ -813,9 +815,9 @@ public class AllianceTests
             Opened<AllianceCatalogPanel>();
             All<AllianceMarketItem>(PanelManager.Instance.ActivePanel).Single(i => i.Item.Id == 40).Order();
             var order = OrderBlock();
-            Set(order, "SelectedItemsNumber", 2);
+            Set(order, "SelectedItemsNumber", 1);
             Call(order, "Order");
-            Assert.True(Wait(() => Me.AllianceMarketItems.ContainsKey(40) && Me.AllianceMarketItems[40].Count == 2), "not ordered");
+            Assert.True(Wait(() => Me.AllianceMarketItems.ContainsKey(40) && Me.AllianceMarketItems[40].Count == 1), "not ordered");
             Assert.Equal(0, Me.ValourPoints);
             PanelManager.Back();
 
@@ -826,8 +828,8 @@ public class AllianceTests
             Set(buy, "SelectedItemsNumber", 1);
             Call(buy, "Buy");
             Assert.True(Wait(() => Me.Items.ContainsKey(40) && Me.Items[40].Count == 1), "not bought");
-            Assert.Equal(1, Me.AllianceMarketItems[40].Count);
-            Assert.Equal(50, Me.LoyaltyPoints);
+            Assert.Equal(0, Me.AllianceMarketItems[40].Count);
+            Assert.Equal(0, Me.LoyaltyPoints);
             PanelManager.Back();
 
             Block(18);

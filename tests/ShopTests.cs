@@ -154,7 +154,7 @@ public class ShopTests
     [Fact]
     public void VipItemsUsedAddPointsAndActivateTheStatus()
     {
-        Play(() =>
+        Play(server =>
         {
             var user = Core.Game.User;
             Assert.Equal(VipStatusType.InActive, user.VipStatus);
@@ -187,6 +187,33 @@ public class ShopTests
             Assert.False(string.IsNullOrEmpty(status.TimerText));
             Assert.Equal("Bonuses of 1 level", status.BonusCaptionText);
             Assert.Contains("You need [FFE49C]3,000[-] vip points", Open<VipLevelsBlock>().NextLevelDescriptionText);
+
+            // A level is reached at its row's points: 4,000 give level 2, whose screen asks for the 5,000 up
+            // to level 3's 9,000, and these give level 3. The points cards are an operator's present.
+            GameServer.Pushes.Items(server, user.Id, 121, 8);
+            Assert.True(Start.Until(() => ItemCount(121) == 8, 5));
+            void UsePoints(int uses)
+            {
+                for (int i = 0; i < uses; i++)
+                {
+                    PanelManager.CloseAll();
+                    Ngui.gui.UpPanel.OpenVipStatusPanel();
+                    Open<VipLevelsBlock>().OnPointsClick();
+                    int had = user.VipPoints;
+                    Open<VipItem>(c => c.Item != null && c.Item.Id == 121).Use();
+                    Assert.True(Start.Until(() => user.VipPoints == had + 1000, 5));
+                    Assert.True(Start.Until(() => PanelManager.Instance.ActivePanel?.GetType().Name == "VipAccountNewLevelDialog"
+                        && !PanelManager.Instance.IsPanelOpening, 5));
+                }
+                PanelManager.CloseAll();
+                Ngui.gui.UpPanel.OpenVipStatusPanel();
+            }
+            UsePoints(3);
+            Assert.Equal("2", Open<VipLevelsBlock>().ThumbText);
+            Assert.Contains("You need [FFE49C]5,000[-] vip points", Open<VipLevelsBlock>().NextLevelDescriptionText);
+            UsePoints(5);
+            Assert.Equal("3", Open<VipLevelsBlock>().ThumbText);
+            Assert.Contains("You need [FFE49C]7,000[-] vip points", Open<VipLevelsBlock>().NextLevelDescriptionText);
         });
     }
 

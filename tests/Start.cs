@@ -101,10 +101,18 @@ public static class Start
     /// </summary>
     public static void Play(Action test)
     {
+        Play(_ => test());
+    }
+
+    /// <summary>
+    /// Starts the game, runs the test with the server (for its Pushes) and stops the server.
+    /// </summary>
+    public static void Play(Action<GameServer.Server> test)
+    {
         var server = Start.Game();
         try
         {
-            test();
+            test(server);
         }
         finally
         {

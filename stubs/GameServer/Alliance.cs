@@ -66,13 +66,20 @@ namespace GameServer
         /// <summary>
         /// Money to found an alliance (the dictionary's common 7, AllianceCreatePrice).
         /// </summary>
-        private static readonly int CreatePrice = Context.ToInt(GameDictionary.Find("commons", "_id", 7)?["value"]);
+        private static readonly int CreatePrice = Common(7);
         private const int MaxMembers = 50;
         private const int MaxHelpers = 5;
         /// <summary>
-        /// Loyalty and valour points given for each request helped.
+        /// Loyalty and valour points given for each request helped (the dictionary's commons 21,
+        /// LoyaltyPointsPerHelp, and 1, ValorPointsPerHelp), up to the most of each earned in a day (22,
+        /// MaxLoyaltyPoints, and 23, MaxValorPoints).
         /// </summary>
-        private const int HelpPoints = 100;
+        private static readonly int LoyaltyPerHelp = Common(21), ValourPerHelp = Common(1), MaxLoyalty = Common(22), MaxValour = Common(23);
+
+        private static int Common(int id)
+        {
+            return Context.ToInt(GameDictionary.Find("commons", "_id", id)?["value"]);
+        }
         /// <summary>
         /// An item's market price, its dictionary row's "valourPoints" (an order, as the catalogue shows it) or
         /// "loyaltyPoints" (a purchase, as the market shows it); 0 for an item without one.
@@ -93,9 +100,9 @@ namespace GameServer
         private readonly List<HelpRequest> _help = new List<HelpRequest>();
         private readonly Dictionary<int, int> _valour = new Dictionary<int, int>();
         /// <summary>
-        /// User id -> help points earned (the same for loyalty and valour).
+        /// User id -> help points earned: { loyalty, valour }.
         /// </summary>
-        private readonly Dictionary<int, int> _earned = new Dictionary<int, int>();
+        private readonly Dictionary<int, int[]> _earned = new Dictionary<int, int[]>();
         private readonly HashSet<int> _invited = new HashSet<int>();
         /// <summary>
         /// Dignity id -> user id holding it.
@@ -239,8 +246,12 @@ namespace GameServer
                     ["bid"] = 1, ["rid"] = 1, ["lcn"] = UserJson(bjorn)["lcn"].DeepClone(),
                     ["atc"] = new JsonObject { ["usr"] = UserJson(astrid) }, ["def"] = new JsonObject { ["usr"] = UserJson(bjorn) }
                 });
-                _help.Add(new HelpRequest { Id = _nextKey++, UserId = astrid.Id, Type = 1, ProcessKey = 1, CityId = UserState.CityId, BuildingId = 2, Level = 2 });
-                ravens.HelpRequested++;
+                // Astrid's upgrades to level 2 of five of her buildings (dictionary ids 2 to 6), each asking for help.
+                for (int b = 2; b <= 6; b++)
+                {
+                    _help.Add(new HelpRequest { Id = _nextKey++, UserId = astrid.Id, Type = 1, ProcessKey = b - 1, CityId = UserState.CityId, BuildingId = b, Level = 2 });
+                    ravens.HelpRequested++;
+                }
                 _defenders["r1"] = astrid.Id;
             }
             if (me != null && _invited.Add(me.Id))
@@ -429,9 +440,16 @@ namespace GameServer
         /// </summary>
         private JsonObject PointsEvent(UserState u)
         {
-            int earned;
-            _earned.TryGetValue(u.Id, out earned);
-            return new JsonObject { ["e"] = "cpn.upd", ["lp"] = earned, ["vp"] = earned, ["t"] = 86400, ["s"] = 86400 };
+            var earned = Earned(u);
+            return new JsonObject { ["e"] = "cpn.upd", ["lp"] = earned[0], ["vp"] = earned[1], ["t"] = 86400, ["s"] = 86400 };
+        }
+
+        private int[] Earned(UserState u)
+        {
+            int[] earned;
+            if (!_earned.TryGetValue(u.Id, out earned))
+                _earned[u.Id] = earned = new int[2];
+            return earned;
         }
 
         private int Valour(UserState u)
@@ -1073,7 +1091,7 @@ namespace GameServer
 
         /// <summary>
         /// Helps the requests of "k" (other members', not helped yet) and gives loyalty and valour
-        /// points for each; HelpRequestWrong (145) when none can be helped.
+        /// points for each, up to the day's maxima; HelpRequestWrong (145) when none can be helped.
         /// </summary>
         private void GiveHelp(Context c)
         {
@@ -1098,11 +1116,13 @@ namespace GameServer
                 c.Error(145);
                 return;
             }
-            c.User.LoyaltyPoints += HelpPoints * done.Count;
-            _valour[c.User.Id] = Valour(c.User) + HelpPoints * done.Count;
-            int earned;
-            _earned.TryGetValue(c.User.Id, out earned);
-            _earned[c.User.Id] = earned + HelpPoints * done.Count;
+            var earned = Earned(c.User);
+            int loyalty = Math.Min(LoyaltyPerHelp * done.Count, MaxLoyalty - earned[0]);
+            int valour = Math.Min(ValourPerHelp * done.Count, MaxValour - earned[1]);
+            earned[0] += loyalty;
+            earned[1] += valour;
+            c.User.LoyaltyPoints += loyalty;
+            _valour[c.User.Id] = Valour(c.User) + valour;
             c.Send("hur.del")["ids"] = done;
             c.Events.Add(PointsEvent(c.User));
             c.Send("usr.lpn")["lpn"] = c.User.LoyaltyPoints;
@@ -1175,6 +1195,11 @@ namespace GameServer
             o["aid"] = FindByTag("RVN") != null ? FindByTag("RVN").Id : 0;
         }
 
+        /// <summary>
+        /// The units a defender keeps at the wonder: 10 warriors (unit 1).
+        /// </summary>
+        private static readonly Dictionary<int, int> DefenderUnits = new Dictionary<int, int> { { 1, 10 } };
+
         private void WonderDefenders(Context c)
         {
             var list = new JsonArray();
@@ -1183,7 +1208,7 @@ namespace GameServer
                 list.Add(new JsonObject
                 {
                     ["rid"] = p.Key, ["dkk"] = list.Count + 1, ["usr"] = UserJson(_server.FindUser(p.Value)),
-                    ["unt"] = new JsonArray(UserState.UnitJson(1, 10))
+                    ["unt"] = MarchHandlers.UnitList(DefenderUnits)
                 });
             }
             var o = c.Send("wnd.def");

@@ -87,10 +87,15 @@ namespace GameServer
         /// </summary>
         public static void Give(Context c, int id, int count)
         {
+            Give(c.User, id, count, c.Events);
+        }
+
+        public static void Give(UserState u, int id, int count, List<JsonObject> events)
+        {
             int have;
-            c.User.Items.TryGetValue(id, out have);
-            c.User.Items[id] = have + count;
-            c.Send(have == 0 ? "itm.add" : "itm.upd")["itm"] = new JsonArray(Item(id, have + count));
+            u.Items.TryGetValue(id, out have);
+            u.Items[id] = have + count;
+            events.Add(new JsonObject { ["e"] = have == 0 ? "itm.add" : "itm.upd", ["itm"] = new JsonArray(Item(id, have + count)) });
         }
 
         /// <summary>

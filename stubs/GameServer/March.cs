@@ -95,7 +95,10 @@ namespace GameServer
                 return new List<March>(s.World.Marches.Values).FindAll(match);
         }
 
-        private static JsonArray UnitList(Dictionary<int, int> units)
+        /// <summary>
+        /// Units as a march carries them: count, total and survivors.
+        /// </summary>
+        public static JsonArray UnitList(Dictionary<int, int> units)
         {
             var list = new JsonArray();
             foreach (var p in units)

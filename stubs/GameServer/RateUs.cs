@@ -87,6 +87,20 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Gives the user count of an item (an operator's present): itm.add, or itm.upd when it has some.
+        /// </summary>
+        public static void Items(Server s, int userId, int itemId, int count)
+        {
+            var u = s.FindUser(userId);
+            lock (u.Lock)
+            {
+                var events = new List<JsonObject>();
+                ItemHandlers.Give(u, itemId, count, events);
+                s.Push(userId, events);
+            }
+        }
+
+        /// <summary>
         /// Asks the user to rate the game for the given reason (not 0): usr.rtu.
         /// </summary>
         public static void RateUsRequest(Server s, int userId, int reason)

@@ -45,8 +45,8 @@ namespace GameServer
 
         /// <summary>
         /// Points of each VIP level, the dictionary's "vipLevels". Level 1 is where a user starts; a
-        /// higher level is reached when the points of it and the levels between are collected (as the
-        /// client's DataHelper.GetVipPointsToLevel counts them).
+        /// higher level is reached when the points collected come to its row's points, the total the
+        /// client's VipLevelsBlock and VipMoreInfoTile show as needed for it.
         /// </summary>
         private static readonly int[] VipLevelPoints = ((JsonArray)GameDictionary.Root["vipLevels"]).Select(l => Context.ToInt(l["points"])).ToArray();
 
@@ -151,11 +151,9 @@ namespace GameServer
         private static int VipLevel(int points)
         {
             int level = 1;
-            int sum = 0;
             for (int i = 1; i < VipLevelPoints.Length; i++)
             {
-                sum += VipLevelPoints[i];
-                if (points >= sum)
+                if (points >= VipLevelPoints[i])
                     level = i + 1;
             }
             return level;
@@ -184,15 +182,12 @@ namespace GameServer
         {
             var st = Of(c.User);
             int id = c.Int("id");
-            int need = 0;
-            for (int i = 1; i < id && i < VipLevelPoints.Length; i++)
-                need += VipLevelPoints[i];
             if (id < 1 || id > VipLevelPoints.Length)
             {
                 c.Error(130);
                 return;
             }
-            if (st.VipPoints < need)
+            if (VipLevel(st.VipPoints) < id)
             {
                 c.Error(128);
                 return;
