@@ -196,18 +196,25 @@ public class HeroTests
         });
     }
 
+    /// <summary>
+    /// The nodes of a class's tree, opened from the academy's panel through the class's button.
+    /// </summary>
+    private static ResearchContextBinding[] Tree(ResearchClass researchClass)
+    {
+        PanelManager.CloseAll();
+        PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Academy, Core.Game.User.CurrentCityId), 1);
+        Start.Open<ResearchClassListItem>(i => i.Class == researchClass).Click();
+        return Open<ResearchTreeItem>().UIWidget.GetComponentsInChildren<ResearchContextBinding>();
+    }
+
     [Fact]
     public void EachClassOfTheAcademyShowsItsTreeWithANodePerResearchThatOpensIt()
     {
         Play(() =>
         {
-            var academy = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Academy, Core.Game.User.CurrentCityId);
             foreach (var researchClass in new[] { ResearchClass.Economy, ResearchClass.Forces, ResearchClass.Spy, ResearchClass.Study })
             {
-                PanelManager.CloseAll();
-                PanelManager.OpenBuildingPanel(academy, 1);
-                Start.Open<ResearchClassListItem>(i => i.Class == researchClass).Click();
-                var nodes = Open<ResearchTreeItem>().UIWidget.GetComponentsInChildren<ResearchContextBinding>();
+                var nodes = Tree(researchClass);
                 Assert.Equal(DataHelper.GetResearchByClass(researchClass).Select(r => r.Type).OrderBy(t => t), nodes.Select(n => n.ResearchType).OrderBy(t => t));
                 foreach (var node in nodes)
                     Assert.True(Waits(() => node.Level.text == "0/" + Core.Game.Dictionary.Research[node.ResearchType].MaxLevel));
@@ -220,6 +227,27 @@ public class HeroTests
                     Assert.Equal(node.ResearchType, Find<ResearchItemContent>(PanelManager.Instance.ActivePanel).ResearchType);
                 }
             }
+        });
+    }
+
+    [Fact]
+    public void TheTreeShowsTheTimeLeftOnTheNodeOfARunningResearch()
+    {
+        Play(() =>
+        {
+            var node = Tree(ResearchClass.Economy).Single(n => n.ResearchType == ResearchType.Construction);
+            Assert.True(Waits(() => node.Level.text != "" && !node.TimerContainer.activeSelf));
+            node.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+            Open<ResearchImproveBlock>().ImproveClick();
+            Assert.True(Waits(() => Core.Game.User.ResearchQueue.Count == 1));
+            var research = Core.Game.User.ResearchQueue.Values.Single();
+            // Back to the tree, then the academy opened again: the node shows the time left, every frame.
+            PanelManager.Back();
+            Assert.True(Waits(() => node.TimerContainer.activeSelf && node.TimerValue.text == Helper.SecondsToString(research.RemainingTime, " ")));
+            node = Tree(ResearchClass.Economy).Single(n => n.ResearchType == ResearchType.Construction);
+            Assert.True(Waits(() => node.TimerContainer.activeSelf && node.TimerValue.text == Helper.SecondsToString(research.RemainingTime, " ")));
+            Start.Run(0.5);
+            Assert.False(ConnectionErrorDialog.IsExist);
         });
     }
 
