@@ -113,6 +113,9 @@ public class MailTests
                 Assert.True(Wait(() => ((Data.ReportMailData)dialog.MailData).IsFull), "report " + row.Mail.Type + " not loaded");
                 Start.Run(0.1);
                 Assert.False(string.IsNullOrEmpty(dialog.PanelCaption), "no caption for " + row.Mail.Type);
+                // The resources received: each resource's amount.
+                if (row.Mail.Type == MailType.Support)
+                    Assert.Equal(new[] { "+300", "+200" }, All<ReportResourceItem>(dialog).Select(i => i.Count));
                 content.Back();
             }
             Assert.True(Wait(() => user.BattleUnreadCount == 0));

@@ -29,6 +29,8 @@ public class QuestTests
             Assert.Equal(3, user.Tasks.Count);
             PanelManager.OpenTasksPanel();
             var block = Open<TaskBlock>(b => b.Title == (string)Language.Tasks.Title[1]);
+            block.ExpandClick();
+            Assert.Equal("[DCA563]" + Language.Common.Gold + "[-]", Open<TaskAwardBonusBlock>().Title);
 
             block.ActivateTaskBtnClick();
             Assert.True(Start.Until(() => user.Tasks[1].Status == TaskStatus.Active, 5));

@@ -700,6 +700,7 @@ public class WorldTests
                 OpenedNamed("SelectAssaultStartTimePanel");
                 var timers = AllNamed("AssaultStartTimeItem");
                 Assert.Equal(3, timers.Count);
+                Assert.All(timers, t => Assert.NotEmpty((string)Call(t, "TimeName")));
                 Call(timers[0], "ClickTile");
                 Assert.True((bool)Call(timers[0], "IsActive") && !(bool)Call(timers[1], "IsActive"));
                 Call(AllNamed("SelectAssaultStartTimeContent")[0], "AssaultClick");
@@ -741,6 +742,7 @@ public class WorldTests
 
                 // The member is sent away from his opened row.
                 rows[1].Click();
+                Assert.Equal("x2", Find<AssaultPartyUnitInfo>(rows[1]).TroopsCount);
                 Find<AssaultPartyRemoveMember>(rows[1]).RemoveClick();
                 Yes();
                 Assert.True(Wait(() => City.Assault[assault.Id].CurrentMarches == 1));
