@@ -565,31 +565,36 @@ public class CityTests
     }
 
     [Fact]
-    public void TheCastlesStatisticsShowTheCitysProductionAndStorage()
+    public void TheCastlesStatisticsShowTheCitysProductionStorageAndBuildingBonuses()
     {
         Game(() =>
         {
-            // A second sawmill, bought at once for the gold its panel shows.
-            var block = Find<BuildingImproveBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Id, 14, Core.Game.Dictionary.Buildings[2])));
-            int money = Core.Game.User.Money;
-            int price = int.Parse(block.DonatePrice);
-            block.DonateImproveClick();
-            Assert.True(Wait(() => BuildingAt(14) != null && BuildingAt(14).Level == 1));
-            Assert.Equal(money - price, Core.Game.User.Money);
+            // A second sawmill, the manor and the wall on their places, each bought at once for the gold its
+            // panel shows.
+            foreach (var place in new[] { new[] { 14, 2 }, new[] { 27, 15 }, new[] { 3, 14 } })
+            {
+                var block = Find<BuildingImproveBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Id, place[0], Core.Game.Dictionary.Buildings[place[1]])));
+                int money = Core.Game.User.Money;
+                int price = int.Parse(block.DonatePrice);
+                block.DonateImproveClick();
+                Assert.True(Wait(() => BuildingAt(place[0]) != null && BuildingAt(place[0]).Level == 1));
+                Assert.Equal(money - price, Core.Game.User.Money);
+            }
 
             // Production per hour of each resource, once the user's statistics have come: the wood of two
-            // sawmills at the dictionary's rate, 100 a second each.
+            // sawmills at the dictionary's rate, 100 a second each, and the manor's silver, 10 a second.
             var statistics = Find<TownStatisticsContent>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[1], 2)));
             Assert.True(Wait(() => FindAll<TownResourceStatisticsItem>(statistics).Count == 5));
             var wood = FindAll<TownResourceStatisticsItem>(statistics)[1];
             Assert.Equal("720,000 per hour", wood.Count);
+            Assert.Equal("36,000 per hour", FindAll<TownResourceStatisticsItem>(statistics)[4].Count);
 
-            // The wood's page: production, stock and storage capacity.
+            // The wood's page: production, stock and storage capacity (the start's 20,000 and each sawmill's 1,000).
             wood.Click();
             var rows = FindAll<DetailTownStatisticsItem>(statistics);
             Func<string, string> value = caption => rows.First(r => r.ItemCaption == caption).ItemValue;
             Assert.Equal("720,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
-            Assert.Equal("20,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.Capacity));
+            Assert.Equal("22,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.Capacity));
             Assert.Equal(Helper.FormatNumberWithSeparator(DataHelper.GetResource(ResourceType.Wood).Value, 0, ","),
                 value(Language.Stronghold_Statistics_AnyResourse_Screen.InStock));
 
@@ -600,6 +605,13 @@ public class CityTests
             Assert.Equal("360,000", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour));
             Assert.Equal("[ff0000]-1,080[-]", value(Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy));
             Assert.Equal("358,920", value(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourIncludingConsumption));
+
+            // The buildings' bonuses: the wall's defence and the manor's training speed, 5% each at level 1.
+            Assert.True(statistics.Back());
+            Find<TownBonusStatisticsItem>(statistics).Click();
+            rows = FindAll<DetailTownStatisticsItem>(statistics);
+            Assert.Equal("+5%", value(Language.RewardForBuildingsImprovement.DefenceCityBonus));
+            Assert.Equal("+5%", value(Language.Stronghold_Statistics_BonusesOfBuildings_Screen.SpeedOfTrainingWarriors));
         });
     }
 

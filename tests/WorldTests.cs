@@ -473,6 +473,53 @@ public class WorldTests
     }
 
     [Fact]
+    public void AnEmbassyBuiltFromTheStoreShowsAnAllysReinforcementAndSendsItBack()
+    {
+        Game(server =>
+        {
+            using (var astrid = new OtherPlayer(server.Port, "alliance.astrid"))
+            {
+                // A tap on a free place of the city opens its store, which offers the embassy and the manor;
+                // the embassy is bought at once for its gold.
+                CellView cell = null;
+                Assert.True(Wait(() => (cell = Array.Find(UnityEngine.Object.FindObjectsOfType<CellView>(), c => c.PlacementId == 27)) != null));
+                cell.OnClick();
+                Opened<BuildingsStorePanel>();
+                Start.Open<BuildingsStoreItem>(i => i.Building.Type == DictionaryInfo.BuildingType.Manor);
+                Start.Open<BuildingsStoreItem>(i => i.Building.Type == DictionaryInfo.BuildingType.Embassy).Click();
+                Find<BuildingImproveBlock>(Opened<BuildingPanel>()).DonateImproveClick();
+                Data.BuildingData embassy = null;
+                Assert.True(Wait(() => (embassy = DataHelper.GetBuildingByPlacementId(27, City.Id)) != null && embassy.Level == 1));
+                PanelManager.CloseAll();
+
+                // The user takes the Ravens' invitation; Astrid, of the Ravens, sends 5 warriors and speeds them up.
+                Data.AllianceRequestEventData invitations = null;
+                Core.Server.Alliance.RequestsInfo += d => invitations = d;
+                Core.Server.Alliance.GetUserRequests();
+                Assert.True(Wait(() => invitations != null));
+                Core.Server.Alliance.ConfirmRequestToUser(invitations.List[0].Key);
+                Assert.True(Wait(() => Core.Game.User.Alliance != null));
+                var sent = astrid.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = 3, ["x"] = MyCity.X, ["y"] = MyCity.Y,
+                    ["h"] = "false", ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 5 }) }, "mrq.add");
+                astrid.Send(new JsonObject { ["e"] = "act.mrs", ["cid"] = 1, ["mkk"] = sent["mrq"][0]["mkk"].DeepClone(), ["iid"] = 130 }, "act.mrs");
+
+                // The embassy's reinforcements tab shows them; sent back from their details, they are gone.
+                PanelManager.OpenBuildingPanel(embassy, 1);
+                var item = Shown<EmbassyClassListItem>();
+                Assert.Equal("Astrid", item.NameValue);
+                Assert.Equal("5", item.UnitsValue);
+                item.Click();
+                var button = System.Linq.Enumerable.First(All<DynamicControl>(Opened<EmbassyReinforceDetailPanel>()), c => c.GetType().Name == "EmbassySendBackButton");
+                button.GetType().GetMethod("Click").Invoke(button, null);
+                Yes();
+                Assert.True(Wait(() => City.DefenceMarch.Count == 0 && PanelManager.Instance.ActivePanel is BuildingPanel
+                    && Find<EmbassyClassListItem>(PanelManager.Instance.ActivePanel) == null));
+                Assert.Equal("rnf.del", (string)astrid.Read("rnf.del")["e"]);
+            }
+        });
+    }
+
+    [Fact]
     public void BookmarksAreAddedEditedFilteredAndRemoved()
     {
         Game(server =>

@@ -10,7 +10,8 @@ namespace GameServer
         public const int CastleId = 1;
 
         /// <summary>
-        /// { resource id (ResourceType), value, capacity }; the gains follow the buildings (UserState.Production).
+        /// { resource id (ResourceType), value, capacity }; the gains, and the capacity beyond this, follow the
+        /// buildings (UserState.Count).
         /// </summary>
         public static readonly int[][] Resources =
         {

@@ -10,6 +10,11 @@ namespace GameServer
     {
         private const string Train = "train";
 
+        /// <summary>
+        /// BuildingType of the manor.
+        /// </summary>
+        private const int Manor = 15;
+
         public static void Register(Server s)
         {
             s.StateWriters.Add((u, now, events) =>
@@ -63,7 +68,9 @@ namespace GameServer
                 return;
             }
             c.User.Pay(cost, c.Events);
-            var job = c.User.AddJob(Train, Prices.Time(Prices.Obtain(unit, 1)) * count, cost);
+            // The manor's training speed-up (its level's "trainRate", in percent) shortens the time, as the
+            // barracks' training block shows it.
+            var job = c.User.AddJob(Train, Prices.Time(Prices.Obtain(unit, 1)) * count / (1 + c.User.Sum(Manor, "trainRate") / 100), cost);
             job.Fields = new JsonObject { ["qkk"] = job.Key, ["uid"] = id, ["c"] = count };
             c.Events.Add(UserState.Event("utq.add", "utq", job.ToJson(job.Start)));
         }

@@ -19,6 +19,10 @@ namespace GameServer
         /// </summary>
         public double Upkeep;
         public int Capacity;
+        /// <summary>
+        /// The start's capacity, to which the buildings that make the resource add theirs.
+        /// </summary>
+        public int BaseCapacity;
         public DateTime At;
 
         /// <summary>
@@ -151,7 +155,7 @@ namespace GameServer
             // Each city on its own cell of the world map, two cells apart.
             user.X += 2 * (id - 1);
             foreach (var r in StartData.Resources)
-                user.Resources[r[0]] = new Resource { Id = r[0], Value = r[1], Capacity = r[2], At = now };
+                user.Resources[r[0]] = new Resource { Id = r[0], Value = r[1], BaseCapacity = r[2], At = now };
             int key = 1;
             foreach (var b in StartData.Buildings)
             {
@@ -159,7 +163,7 @@ namespace GameServer
                 key++;
             }
             foreach (var r in user.Resources.Values)
-                r.Gain = user.Production(r.Id);
+                user.Count(r);
             foreach (var u in StartData.Units)
                 user.Units[u[0]] = u[1];
             foreach (var i in StartData.Items)
@@ -188,22 +192,31 @@ namespace GameServer
         private static readonly Dictionary<int, int> Producers = new Dictionary<int, int> { [1] = 2, [2] = 3, [3] = 4, [4] = 5, [5] = 15 };
 
         /// <summary>
-        /// A resource's gain per second: the sum of the dictionary's "rate" (per second, as the castle's
-        /// statistics read it) of the buildings that make it, each at its level.
+        /// A resource's gain per second and capacity: the dictionary's "rate" (per second, as the castle's
+        /// statistics read it) and "capacity" of the buildings that make it, the capacity on top of the start's.
         /// </summary>
-        public double Production(int resourceId)
+        private void Count(Resource r)
         {
-            double gain = 0;
             int type;
-            if (!Producers.TryGetValue(resourceId, out type))
-                return gain;
+            Producers.TryGetValue(r.Id, out type);
+            r.Gain = Sum(type, "rate");
+            r.Capacity = r.BaseCapacity + (int)Sum(type, "capacity");
+        }
+
+        /// <summary>
+        /// The sum of a field of the dictionary's building levels over the city's buildings of the type
+        /// (BuildingType), each at its level.
+        /// </summary>
+        public double Sum(int buildingType, string field)
+        {
+            double sum = 0;
             foreach (var b in Buildings.Values)
             {
                 var row = GameDictionary.Find("buildings", "id", b.Id);
-                if (Context.ToInt(row?["buildingType"]) == type)
-                    gain += (double?)Prices.Level(row, b.Level)?["rate"] ?? 0;
+                if (Context.ToInt(row?["buildingType"]) == buildingType)
+                    sum += (double?)Prices.Level(row, b.Level)?[field] ?? 0;
             }
-            return gain;
+            return sum;
         }
 
         public Job FindJob(string kind, int key)
@@ -281,7 +294,7 @@ namespace GameServer
             foreach (var r in Resources.Values)
             {
                 r.Add(0, now);
-                r.Gain = Production(r.Id);
+                Count(r);
                 r.Upkeep = 0;
             }
             // Each unit in the city eats its "upkeep" a second of its "upkeepResourceType" (the dictionary's units).
