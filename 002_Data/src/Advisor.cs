@@ -223,12 +223,11 @@ public class Advisor : IAdvisor
             width = Mathf.Abs(viewportPos2.x - viewportPos.x) / 2f;
             height = Mathf.Abs(viewportPos2.y - viewportPos.y) / 2f;
 
-            // The Vector4 is assigned to a Vector3, so the z and w half-extents do not survive
-            // into viewportPos.
-            viewportPos = new Vector4(viewportPos.x, viewportPos.y, width, height);
+            // The half-extents are carried in z and w of targetViewportPos.
+            Vector4 targetViewportPos = new Vector4(viewportPos.x, viewportPos.y, width, height);
 
-            UpdateArrowDirection(viewportPos);
-            TutorialScreenManager.AdvisorUnborderedScreen.UpdatePosition(viewportPos);
+            UpdateArrowDirection(targetViewportPos);
+            TutorialScreenManager.AdvisorUnborderedScreen.UpdatePosition(targetViewportPos);
             TutorialScreenManager.AdvisorUnborderedScreen.ForceArrowRotation(ArrowDirection);
 
             TutorialScreenManager.Show(TutorialScreenManager.AdvisorUnborderedScreen);
@@ -267,6 +266,15 @@ public class Advisor : IAdvisor
     /// </summary>
     public virtual void Stop()
     {
+        PanelManager.Instance.PanelOpened -= InternalPanelOpenedHandler;
+        PanelManager.Instance.PanelClosed -= InternalPanelClosedHandler;
+        Core.Game.BuildingManager.QueueChanged -= InternalBuildQueueChangedHandler;
+        Core.Game.BuildingManager.Changed -= InternalBuildingManagerChangedHandler;
+        Core.Game.ResearchManager.QueueChanged -= InternalResearchQueueChangedHandler;
+        Core.Game.ResearchManager.Changed -= InternalResearchChangedHandler;
+        Core.Game.UnitsManager.Changed -= InternalUnitsManagerChangedHandler;
+        Core.Game.UnitsManager.QueueChanged -= InternalUnitsQueueChangedHandler;
+        ViewSwitcher.Instance.Changed -= InternalViewChangedHandler;
         ClearEvents();
         TutorialManager.Instance.SetActiveAdvisor(null);
         TutorialScreenManager.Show(TutorialScreenManager.EmptyTutorialScreen);
@@ -304,8 +312,7 @@ public class Advisor : IAdvisor
     }
 
     /// <summary>
-    /// Only the panel, build and research-queue events are cleared here; the remaining events keep
-    /// their handlers.
+    /// All of the advisor's own events are cleared here.
     /// </summary>
     private void ClearEvents()
     {
@@ -314,5 +321,9 @@ public class Advisor : IAdvisor
         BuildQueueChanged = null;
         BuildingManagerChanged = null;
         ResearchQueueChanged = null;
+        ResearchChanged = null;
+        UnitsManagerChanged = null;
+        UnitsQueueChanged = null;
+        ViewChanged = null;
     }
 }
