@@ -317,7 +317,7 @@ public class AllianceManager : BaseManager
     }
 
     /// <summary>
-    /// The timer is stopped for each matched request and is not started again here.
+    /// The timer is stopped for each matched request and started again once its help points are updated.
     /// </summary>
     void AllianceHelpUpdHandler(AllianceHelpRequestEventData v)
     {
@@ -330,6 +330,7 @@ public class AllianceManager : BaseManager
             {
                 RemoveTimer(data);
                 data.UpdateHelpPoints(req.HelpersCount);
+                AddTimer(data);
 				changed = true;
             }
         }
