@@ -223,9 +223,15 @@ public class AllianceMarketItem : BuyableItem
     public override void SetItem(DictionaryInfo.Item item)
     {
         base.SetItem(item);
-        // Each call subscribes again; the handler is never removed here, so setting the item twice
-        // delivers each change twice.
+        // The handler is removed before subscribing, so setting the item twice delivers each change once.
+        Core.Game.AllianceManager.AllianceItemsChanged -= AllianceItemsChangedHandler;
         Core.Game.AllianceManager.AllianceItemsChanged += AllianceItemsChangedHandler;
+    }
+
+    public override void Clean()
+    {
+        base.Clean();
+        Core.Game.AllianceManager.AllianceItemsChanged -= AllianceItemsChangedHandler;
     }
 
     private void AllianceItemsChangedHandler(List<int> v)
