@@ -469,9 +469,8 @@ internal class AllianceMarketOrderBlock : DynamicControl
   public void Order()
   {
     // The valour check scales the valour price by the amount. The second condition compares one
-    // item's loyalty price with the loyalty balance even in catalogue mode, so it also applies to
-    // orders.
-    if (this.SelectedItemsNumber * this._item.ValourPoints > Core.Game.User.ValourPoints || this._item.LoyaltyPoints > Core.Game.User.LoyaltyPoints)
+    // item's valour price with the valour balance.
+    if (this.SelectedItemsNumber * this._item.ValourPoints > Core.Game.User.ValourPoints || this._item.ValourPoints > Core.Game.User.ValourPoints)
     {
       PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.NotEnoughPointsOfValorForMakingOrder, new Action(PanelManager.Back), Language.Common.Close, null);
     }
@@ -524,9 +523,9 @@ internal class AllianceMarketOrderBlock : DynamicControl
 
   public void MinusClick()
   {
-    // The value is clamped to 1 only when it lands exactly on 0.
+    // The value is clamped to 1 when it falls below 1.
     this.SelectedItemsNumber--;
-    if (this.SelectedItemsNumber == 0)
+    if (this.SelectedItemsNumber < 1)
       this.SelectedItemsNumber = 1;
     this.SelectedItemsText = Helper.FormatNumberWithSeparator((long) this.SelectedItemsNumber, 0, ",");
     SoundManager.Instance.PlaySoundByName("click_base");
@@ -633,7 +632,7 @@ internal class AllianceMarketOrderBlock : DynamicControl
     {
       // Button path: the slider is set from the given amount, itemsNumber / MaxItemsNumber, e.g. 2
       // of 6 gives 0.333.
-      SliderValueProperty.SetValue((float)itemsNumber / (float)this.MaxItemsNumber);
+      SliderValueProperty.SetValue(this.MaxItemsNumber > 0 ? (float)itemsNumber / (float)this.MaxItemsNumber : 0.0f);
       this._isUpdateByButtons = false;
     }
     else

@@ -115,9 +115,10 @@ public class WorldSendUnitItem : DynamicControl
     public void MinusClick()
     {
         SoundManager.Instance.PlaySoundByName("click_base");
-        // No lower or upper bound is applied here, so the number can go below zero or above the
-        // unit count.
+        // The number does not go below zero.
         SelectedUnitsNumber--;
+        if (SelectedUnitsNumber < 0)
+            SelectedUnitsNumber = 0;
         _isUpdateByButtons = true;
         UpdateCount();
     }
@@ -241,8 +242,8 @@ public class WorldSendUnitItem : DynamicControl
             SelectedUnitsNumber = Mathf.RoundToInt(SliderValue * Unit.Count);
         else
         {
-            // With zero units this divides by zero, producing NaN or infinity for the slider.
-            SliderValue = SelectedUnitsNumber / (float)Unit.Count;
+            // With zero units the slider stays at 0 instead of dividing by zero.
+            SliderValue = Unit.Count > 0 ? SelectedUnitsNumber / (float)Unit.Count : 0;
             // Flags are cleared after each use, so a later slider move is again taken as the
             // source.
             _isUpdateByButtons = false;
