@@ -144,6 +144,10 @@ public class AllianceMembersTabControl : DynamicControl
 	/// </summary>
 	private void AllianceMemberUpdateHandler(AllianceMemberEventData data)
 	{
+		if (_members == null)
+		{
+			return;
+		}
 		data.List.ForEach(delegate(AllianceMemberData memberUpdate)
 		{
 			for (int i = 0; i < _members.Count; i++)
