@@ -256,7 +256,7 @@ public class AllianceMessageToAllControl : DynamicControl
             // positive distance down the text.
             selectionPosition.y = -selectionPosition.y;
             int numLine = (int)(selectionPosition.y / _input.label.lineHeight);
-            var centerLine = numLine * 0.5f * _input.label.lineHeight;
+            var centerLine = (numLine + 0.5f) * _input.label.lineHeight;
             var half = _input.label.lineHeight * 0.35f;
 
             if (!(_scroll.IsPointVisible(centerLine + half) && _scroll.IsPointVisible(centerLine - half)))
