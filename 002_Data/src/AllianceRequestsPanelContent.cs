@@ -61,6 +61,10 @@ public class AllianceRequestsPanelContent : AllianceChangeInfoControl
     private void AddRequests(AllianceRequestEventData allianceRequestData)
     {
         // A full list replaces everything shown, so old rows and the key map are cleared first.
+        CleanChilds();
+        AddChild(new VBorderSpacingControl(14));
+        _scroll = AddChild(new Scroll()) as Scroll;
+        AddChild(new VBorderSpacingControl(14));
         _scroll.CleanChilds();
         _scroll.ResetPosition(new UnityEngine.Vector2(0, 0));
         _requests.Clear();
