@@ -131,8 +131,9 @@ public class AllianceSetMemberAsLeaderDialogContent : ControlWithAvatar
         AllianceMemberData member = Data.Get<AllianceMemberData>("userData");
         if (member == null) { return; }
 
-        // The handler stays subscribed until Clean, so every later statistics reply opens another
-        // player panel.
+        // The handler stays subscribed until the reply arrives or until Clean, whichever comes
+        // first.
+        Core.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
         Core.Game.EnemyManager.StatisticReceived += UserStatisticReceivedHandler;
         Core.Game.EnemyManager.RequestStatistic(member.User.Id);
     }
@@ -229,6 +230,7 @@ public class AllianceSetMemberAsLeaderDialogContent : ControlWithAvatar
     #region EventHandlers
     private void UserStatisticReceivedHandler(UserStatistic v)
     {
+        Core.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
         PanelData data = new PanelData();
         data.Set("user", v);
         PanelManager.Instance.OpenPanel(typeof (EnemyPlayerPanel), data);
