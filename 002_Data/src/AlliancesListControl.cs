@@ -255,11 +255,11 @@ public class AlliancesListControl : DynamicControl
     {
         _alliancesCount = data.AlliancesCountInGame;
 
-		// The first response covers the first page, so the index starts at min(20, total) and the
-		// next request begins after it.
+		// The first response covers at least the first page, so the index starts at the larger of
+		// 20 and the received count, capped by the total, and the next request begins after it.
 		if(_currentStartIndex == 0)
 		{
-			_currentStartIndex += Mathf.Min(ALLIANCES_PER_PAGE, _alliancesCount - _currentStartIndex);
+			_currentStartIndex += Mathf.Min(Mathf.Max(ALLIANCES_PER_PAGE, data.Alliances.Count), _alliancesCount - _currentStartIndex);
 		}
 
         LockUpdate(true);
@@ -284,11 +284,10 @@ public class AlliancesListControl : DynamicControl
 			AllianceData allianceData = data.Alliances[i];
 
             // The filter compares against the lowercased search term; an empty term matches every
-            // name. The first name that does not match ends the handler, so the later steps below
-            // are not reached.
+            // name. A name that does not match is skipped.
             if(!allianceData.Name.ToLower().Contains(_allianceName))
             {
-                return;
+                continue;
             }
 
 			bool hasRequest = false;
