@@ -40,8 +40,20 @@ public class AssaultManager : BaseManager
         }
     }
 
+    /// <summary>
+    /// The raid and its timer leave the current city's table before listeners are told, so an
+    /// item refreshed by them no longer finds the raid there.
+    /// </summary>
     void AssaultDeleteHandler(string v)
     {
+        CityData city = GetCity(Core.Game.User.CurrentCityId);
+
+        if (city.Assault.ContainsKey(v))
+        {
+            RemoveTimer(city.Assault[v]);
+            city.Assault.Remove(v);
+        }
+
         if (AssaultDelete != null)
         {
             AssaultDelete(v);
