@@ -89,7 +89,7 @@ public class AtlasHelper
 			// The sizes table is indexed from 1: atlas 1 reads bytes 0 to 7. An atlas with index 0
 			// has a negative offset and falls back to zero sizes.
 			int offsetS = (atlasIndex - 1) * 8; //2 ints x 4 bytes
-			if (atlasSizes != null && atlasSizes.Length >= offsetS + 8)
+			if (atlasSizes != null && offsetS >= 0 && atlasSizes.Length >= offsetS + 8)
 			{
 				width = BitConverter.ToInt32(atlasSizes, (int)(offsetS));
 				height = BitConverter.ToInt32(atlasSizes, (int)(offsetS + 4));
