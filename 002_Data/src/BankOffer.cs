@@ -829,7 +829,7 @@ public class BankOffer : DynamicControl {
 		case Braredex.Vikings.Server.API.Dictionary.PresentType.Unit:
 			// The localised unit name is used only when that key exists. Otherwise the name comes
 			// from the game dictionary using UnitId.
-			return ((JSONNode)Language.Units.Name).ContainsKey(present.MaterialType.ToString()) ? Language.Units.Name[(Int32)present.MaterialType].ToString() : Core.Game.Dictionary.Units[present.UnitId].Name.ToString();
+			return ((JSONNode)Language.Units.Name).ContainsKey(((Int32)present.UnitId).ToString()) ? Language.Units.Name[(Int32)present.UnitId].ToString() : Core.Game.Dictionary.Units[present.UnitId].Name.ToString();
 		case Braredex.Vikings.Server.API.Dictionary.PresentType.ForgeMaterial:
 			switch (present.MaterialClassType)
 			{
