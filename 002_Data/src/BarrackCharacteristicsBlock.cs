@@ -952,8 +952,8 @@ public class BarrackCharacteristicsBlock : BaseBlock
             }
         }
 
-        // One row is added per index up to the longer of the two lists.
-        int length = strengthArray.Count > weaknessArray.Count ? strengthArray.Count : weaknessArray.Count;
+        // One row is added per index up to the shorter of the two lists.
+        int length = strengthArray.Count < weaknessArray.Count ? strengthArray.Count : weaknessArray.Count;
 
         for (int i = 0; i < length; i++)
         {
