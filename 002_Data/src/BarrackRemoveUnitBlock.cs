@@ -147,7 +147,7 @@ public class BarrackRemoveUnitBlock : ImproveBlock
     public void MinusClick()
     {
         SelectedUnitsNumber -= 1;
-        // Clamped at 1; the upper bound is not enforced here.
+        // Clamped at 1; PlusClick keeps the upper bound.
         if (SelectedUnitsNumber < 1)
             SelectedUnitsNumber = 1;
         _isUpdateByButtons = true;
@@ -158,6 +158,8 @@ public class BarrackRemoveUnitBlock : ImproveBlock
     public void PlusClick()
     {
         SelectedUnitsNumber += 1;
+        if (SelectedUnitsNumber > MaxUnitsNumber)
+            SelectedUnitsNumber = MaxUnitsNumber;
         _isUpdateByButtons = true;
         UpdateUnitsHireValues();
         SoundManager.Instance.PlaySoundByName("click_base", false);

@@ -129,6 +129,8 @@ public class WorldSendUnitItem : DynamicControl
     public void PlusClick()
     {
         SelectedUnitsNumber++;
+        if (SelectedUnitsNumber > Unit.Count)
+            SelectedUnitsNumber = Unit.Count;
         SoundManager.Instance.PlaySoundByName("click_base");
         _isUpdateByButtons = true;
         UpdateCount();
