@@ -143,6 +143,7 @@ public abstract class BaseChatTab : DynamicControl
 	{
 		// Subscribed per tap; the handler unsubscribes after the first selected bookmark.
 		PanelManager.OpenBookmarksPanel(true, true);
+        Core.Game.MailManager.BookmarkSelected -= BookmarkSelectedHandler;
         Core.Game.MailManager.BookmarkSelected += BookmarkSelectedHandler;
     }
 
