@@ -212,14 +212,19 @@ public class BuildingImproveBlock : ImproveBlock
                 _itemsHolder.SetPrices(dictr);
                 AddChild(_itemsHolder);
 
-                // Subscribed only when item prices exist. No matching unsubscribe appears in this
-                // class.
+                // Subscribed only when item prices exist; Clean unsubscribes.
                 Core.Game.ItemManager.ItemsChanged += ItemsChangedHandler;
             }
         }
 
         Update();
         base.CreateControls();
+    }
+
+    public override void Clean()
+    {
+        Core.Game.ItemManager.ItemsChanged -= ItemsChangedHandler;
+        base.Clean();
     }
 
     private void ItemsChangedHandler(UpdateTypes type,List<int> list)
