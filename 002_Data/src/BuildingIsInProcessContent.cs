@@ -245,7 +245,7 @@ public class BuildingIsInProcessContent : DynamicControl
 		TimeText = Helper.SecondsToString(_buildingData.RemainingTime);
 		// This reads FreeBoostEnabled from the previous update, because it is recomputed on the
 		// next line.
-		HelpEnabled = !FreeBoostEnabled && Core.Game.User.Alliance != null && Core.Game.User.Alliance.Id > 0 && IsHelpAvailable;
+		HelpEnabled = !FreeBoostEnabled && _currentProcessType != ProcessType.destruction && Core.Game.User.Alliance != null && Core.Game.User.Alliance.Id > 0 && IsHelpAvailable;
 		FreeBoostEnabled = _buildingData.RemainingTime < DataHelper.GetFreeSpeedupSeconds();
     }
 
@@ -265,7 +265,7 @@ public class BuildingIsInProcessContent : DynamicControl
 	public void HelpClick()
 	{
 		// A repeat request for the same queue key is refused.
-		if (!IsHelpAvailable)
+		if (_buildingData == null || _currentProcessType == ProcessType.destruction || !IsHelpAvailable)
 			return;
 
 		Core.Server.Alliance.RequestConstructHelp(_buildingData.CityId, _buildingData.QueueKey);
