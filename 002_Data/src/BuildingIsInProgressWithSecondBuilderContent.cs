@@ -82,8 +82,14 @@ public class BuildingIsInProgressWithSecondBuilderContent : DynamicControl
 			var boostSecondBuilder = Core.Game.User.Boosts.ContainsKey(BoostType.Prosperity);
 			if (!boostSecondBuilder)
 			{
-				// Only a building job is taken here, so a lone demolition adds no info block.
+				// The single job is taken from whichever queue holds it.
 				foreach (var keyValuePair in city.BuildingsQueue)
+				{
+					showOneInfoBlock(keyValuePair.Value);
+					break;
+				}
+
+				foreach (var keyValuePair in city.DestroyQueue)
 				{
 					showOneInfoBlock(keyValuePair.Value);
 					break;
