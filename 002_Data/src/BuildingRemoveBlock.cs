@@ -190,8 +190,7 @@ public class BuildingRemoveBlock : BaseBlock
     private bool IsUnitsRecover()
     {
         var currentB = this.Data.Get<Data.BuildingData>("buildingData");
-        // Note that this checks for Barracks, not Hospital.
-        return (currentB.Building.Type == DictionaryInfo.BuildingType.Barracks) && (DataHelper.GetRecoveryQueueData(this.Data.CityId) != null);
+        return (currentB.Building.Type == DictionaryInfo.BuildingType.Hospital) && (DataHelper.GetRecoveryQueueData(this.Data.CityId) != null);
     }
 
     private bool IsUnitTrain()
