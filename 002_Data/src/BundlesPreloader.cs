@@ -231,6 +231,12 @@ public class BundlesPreloader : MonoBehaviour
                     yield return null;
                 }
                 _mainJson = thread.Result as JSONNode;
+                if (_mainJson == null)
+                {
+                    Core.LogWarning("Failed to parse main JSON: '{0}'", mainJsonUrl);
+                    Core.Game.ConnectionError("Failed to load resources", string.Format("Failed to parse main JSON: '{0}'", mainJsonUrl));
+                    yield break;
+                }
 
                 // The settings file counts as the first 0.1 of load-screen progress.
                 Ngui.gui.LoadScreenPanel.IncrementStep(0.1F);
@@ -552,10 +558,12 @@ public class BundlesPreloader : MonoBehaviour
             else
             {
                 Debug.LogError("Error loading" + www_f.error + " : " + (www_f.assetBundle == null));
+                Core.Game.ConnectionError("Failed to load resources", string.Format("'{0}'.\nUrl: '{1}'", www_f.error, bundleUrl));
+                yield break;
             }
         }
         yield return null;
-        // Set only after the shared data attempt, even if that load logged an error.
+        // Set only after the shared data bundle has loaded.
         Bundles.IsPreloadDone = true;
         yield return null;
         Destroy(gameObject);
