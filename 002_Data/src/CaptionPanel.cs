@@ -27,7 +27,7 @@ public class CaptionPanel : DynamicPanel
     public bool BackOnClose
     {
         get { return CaptionControl != null && CaptionControl.BackOnClose; }
-        // The assigned value is ignored; setting it only clears BackWasClicked.
+        // Setting it stores the value on the caption and clears BackWasClicked.
         set
         {
             if (CaptionControl == null)
@@ -35,6 +35,7 @@ public class CaptionPanel : DynamicPanel
                 return;
             }
 
+            CaptionControl.BackOnClose = value;
             CaptionControl.BackWasClicked = false;
         }
     }
