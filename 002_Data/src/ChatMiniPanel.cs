@@ -153,7 +153,7 @@ public class ChatMiniPanel : MonoBehaviour
                     text = text.Substring(0, start) + text.Substring(end + 1, text.Length - (end + 1));
                 }
             }
-            if (text[i] == '/' && text[i + 1] == 'm' && text[i + 2] == 'p')
+            if (i < text.Length && text[i] == '/' && text[i + 1] == 'm' && text[i + 2] == 'p')
             {
                 start = i - 1;
                 text = text.Substring(0, start) + text.Substring(i + 4, text.Length - (i + 4));
