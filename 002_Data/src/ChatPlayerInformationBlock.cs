@@ -426,6 +426,9 @@ public class ChatPlayerInformationBlock : DynamicControl
 	/// </summary>
 	private void AllianceGetted (AllianceData data)
 	{
+		if(data.Id != _chatData.AlianceId)
+			return;
+		
 		AllianceName = "[" + _alliance_caption_color + "]" + Language.Common.Alliance + ": [" + _alliance_text_color + "]" + data.Name;
 		_allianceId = data.Id;
 		
