@@ -71,8 +71,9 @@ namespace CheatsGuiControls
         public Button(string caption, string prefabName = "Button") : base(prefabName)
         {
             Caption = caption;
-            // Buttons are at least 50 tall under the Preferable policy, which is the default since
-            // Minimum is not the zero value.
+            // Buttons are at least 50 tall under the Preferable policy, which is set here because
+            // Minimum is the zero value.
+            SizePolicy = ControlSizePolicy.Preferable;
             MinimalSize.Y = 50;
         }
 
