@@ -176,10 +176,10 @@ public class CompetitionAllianceMemberControl : DynamicControl
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		// CreateControls reads User without a null check, unlike the click handlers above.
-		Nickname = _member.User.Name;
+		// CreateControls checks User for null, like the click handlers above.
+		Nickname = (_member.User != null) ? _member.User.Name : string.Empty;
 		Rating = Helper.FormatNumberWithSeparator(_member.Points, 0);
-		string photo = _member.User.Photo;
+		string photo = (_member.User != null) ? _member.User.Photo : null;
 		// Avatar source depends on Photo. An empty photo gives the default avatar, a photo
 		// containing "http" is loaded remotely into AvatarProperty, and anything else is treated
 		// as a Resources path.
@@ -195,7 +195,7 @@ public class CompetitionAllianceMemberControl : DynamicControl
 		{
 			Avatar = Resources.Load<Texture2D>(photo);
 		}
-		Selected = _member.User.Id == Core.Game.User.Id;
+		Selected = _member.User != null && _member.User.Id == Core.Game.User.Id;
 	}
 
 	/// <summary>
