@@ -193,7 +193,7 @@ public class CompetitionData : TimerData
 	/// </summary>
 	public List<CompetitionWinnerData> WinnersSortedByPlaces()
 	{
-		// The highest Max only sets the starting capacity of the list.
+		// The highest Max sets the number of places in the list.
 		var maxCount = WinnersPlaces.Count > 0 ? WinnersPlaces[0].Max : 0;
 		for (int i = 0; i < WinnersPlaces.Count; i++)
 		{
@@ -202,12 +202,14 @@ public class CompetitionData : TimerData
 		}
 
 		var result = new List<CompetitionWinnerData>(maxCount);
+		for (int i = 0; i < maxCount; i++)
+			result.Add(null);
 
 		foreach (var item in WinnersPlaces)
 		{
 			// Places are 1-based, so place i goes to index i - 1.
 			for (int i = item.Min; i <= item.Max; i++)
-				result.Insert(i - 1, item);
+				result[i - 1] = item;
 		}
 
 		// Looks only for the first null entry; one pass then fills every gap.
