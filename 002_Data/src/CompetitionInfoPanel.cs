@@ -19,7 +19,7 @@ public class CompetitionInfoPanel : CaptionPanel
     // timerId and tabIndex come from the panel data. tabIndex is written back on each tab change
     // so a reopen restores it.
     int timerId = Data.Get<int>("timerId");
-    var competitionData = Core.Game.User.Competitions[timerId];
+    Core.Game.User.Competitions.TryGetValue(timerId, out var competitionData);
     // With no matching competition the panel stays empty, with no caption and no tabs.
     if (competitionData == null)
     {
