@@ -158,6 +158,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
 		_loadMore.LoadingText = Language.Mail_Dialog.LoadingMessages;
 		_loadMore.IsWaiting = true;
 		Update();
+		Core.Server.Competitions.EventRating -= EventRatingHandler;
 		Core.Server.Competitions.EventRating += EventRatingHandler;
 		Core.Server.Competitions.GetRatingInfo(_competitionData.TimerId, _leagueType, _from, _membersPerPage);
 	}
