@@ -98,9 +98,9 @@ public class CompetitionsListPanel : CaptionPanel
 			}
 			if (_messageBlock != null)
 			{
-				// A message already on screen means the empty state is showing, so the method
-				// returns early and skips the closing spacer and Update.
-				return;
+				// A message from the previous rebuild was removed with the background children
+				// above, so the stale reference is dropped and the message is added again.
+				_messageBlock = null;
 			}
 			if (_background != null)
 			{
@@ -186,7 +186,7 @@ public class CompetitionsListPanel : CaptionPanel
 	private void EventDeleteHandler(int timerId)
 	{
 		// A deletion of a competition not in the list is ignored and triggers no rebuild.
-		if (!_events.ContainsKey(timerId))
+		if (_events == null || !_events.ContainsKey(timerId))
 		{
 			return;
 		}
