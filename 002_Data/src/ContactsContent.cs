@@ -32,6 +32,7 @@ public class ContactsContent : DynamicControl
 
     public override void Clean()
     {
+        Core.Game.ContactsManager.ContactsChanged -= ContactsChangedHandler;
         RemoveControls();
         base.Clean();
     }
@@ -122,8 +123,11 @@ public class ContactsContent : DynamicControl
                 _mailControl.Clean();
             }
             RemoveControls();
-            var filler = AddChild(new NoBlock(Language.Blacklist_Dialog.ContactsNotFound));
-            filler.IsFlexibleHeight = true;
+            if (_noBlock == null)
+            {
+                _noBlock = AddChild(new NoBlock(Language.Blacklist_Dialog.ContactsNotFound));
+                _noBlock.IsFlexibleHeight = true;
+            }
             Update();
 
             return;
