@@ -37,7 +37,8 @@ public abstract class Control : Context
 
     public virtual void Init()
     {
-        // Every call adds another subscription. Nothing here ever removes it.
+        // Repeated calls keep a single subscription.
+        LanguageInitializer.LanguageChanged -= LanguageChangedHandler;
         LanguageInitializer.LanguageChanged += LanguageChangedHandler;
     }
 
