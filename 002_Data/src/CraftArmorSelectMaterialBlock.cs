@@ -407,6 +407,14 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
         SetImage(SecondMaterialImageProperty, null);
         SetImage(ThirdMaterialImageProperty, null);
         SetImage(FourthMaterialImageProperty, null);
+        FirstMaterialEnabled = false;
+        SecondMaterialEnabled = false;
+        ThirdMaterialEnabled = false;
+        FourthMaterialEnabled = false;
+        FirstMaterialPresent = false;
+        SecondMaterialPresent = false;
+        ThirdMaterialPresent = false;
+        FourthMaterialPresent = false;
         double simple = 0;
         double usual = 0;
         double unusual = 0;
@@ -524,7 +532,7 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
         var count = simple*32 + usual*16 + unusual*8 + magic*4 + epic*2 + legenadry*1;
         // If any required material is missing, the chances are zeroed and the ring shows nothing
         // instead of a prediction.
-        if (present)
+        if (present && count > 0)
         {
             // The six percentages together are always 100, because each one is a share of the same
             // weighted total.
