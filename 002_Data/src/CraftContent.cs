@@ -192,6 +192,7 @@ public class CraftContent : DynamicControl
     private void CategoryOnChangeCategoryEvent(ProtectionType protectionType)
     {
         RemoveCategories();
+        RemoveCategory();
         AddCategory(protectionType);
     }
 
