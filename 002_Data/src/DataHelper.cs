@@ -177,7 +177,7 @@ public class DataHelper {
         // The cityId match is checked against the current city before anything is summed, because
         // the loop below always iterates the current city's buildings.
         var currCity = Core.Game.User.CurrentCity;
-        if (currCity.Id != cityId) {
+        if (cityId > 0 && currCity.Id != cityId) {
             return 0;
         }
         var result = 0f;
@@ -2254,6 +2254,7 @@ public class DataHelper {
             case LocationType.StoneResources:
             case LocationType.IronResources:
             case LocationType.EliteFoodResources:
+            case LocationType.EliteHardwoodResources:
                 level = bookmark.User.Location.Level;
                 break;
             case LocationType.Kingdom:
@@ -2283,6 +2284,7 @@ public class DataHelper {
             case LocationType.StoneResources:
             case LocationType.IronResources:
             case LocationType.EliteFoodResources:
+            case LocationType.EliteHardwoodResources:
                 level = location.Data.Level;
                 break;
             default:
@@ -2312,6 +2314,7 @@ public class DataHelper {
             case LocationType.StoneResources:
             case LocationType.IronResources:
             case LocationType.EliteFoodResources:
+            case LocationType.EliteHardwoodResources:
                 max = Convert.ToInt32(Core.Game.Dictionary.ClientSettings.MaxResiurceLocationLevel);
                 break;
             default:
