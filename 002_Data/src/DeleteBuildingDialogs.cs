@@ -341,12 +341,14 @@ public class DeleteBuildingDestroyBlock : DynamicControl
 
 	private void WaitBuyCommandHandler(string message, CommandWaitingType command, int error)
 	{
-		// Unsubscribes on the first event of any kind, but clears the flag and applies only on
-		// End.
+		// Begin is skipped; any later event ends the wait, and only End applies the torch.
+		if(command == CommandWaitingType.Begin) {
+			return;
+		}
+		_waitingForUse = false;
 		Server.BasePlugin.Waiting -= WaitBuyCommandHandler;
 
 		if(command == CommandWaitingType.End) {
-			_waitingForUse = false;
 			// The flag is cleared first, or ApplyClick would return at once.
 			ApplyClick();
 		}
