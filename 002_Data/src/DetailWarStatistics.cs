@@ -69,8 +69,8 @@ public class DetailWarStatistics : DynamicControl
                     new KeyValuePair<StatisticType, string>(StatisticType.SuccessfulDefensesOfResourceLocations, Language.Stronghold_Statistics_Defense_Screen.RatioOfSuccessfulUnsuccessfulDefensesOfResourceLocations)
                 },
                 {
-                    StatisticType.KilledEnemyForcesByReinforcements,
-                    new KeyValuePair<StatisticType, string>(StatisticType.LostForcesOfReinforcements, Language.Stronghold_Statistics_Reinforcements_Screen.RatioOfKillsLossesInReinforcements)
+                    StatisticType.LostForcesOfReinforcements,
+                    new KeyValuePair<StatisticType, string>(StatisticType.KilledEnemyForcesByReinforcements, Language.Stronghold_Statistics_Reinforcements_Screen.RatioOfKillsLossesInReinforcements)
                 },
                 {
                     StatisticType.DefeatsOfReinforcements,
@@ -347,8 +347,8 @@ public class DetailWarStatistics : DynamicControl
         };
 
     /// <summary>
-    /// KilledEnemyForcesByReinforcements is a ratio key, so its ratio row follows the kills row and
-    /// divides LostForcesOfReinforcements by it.
+    /// LostForcesOfReinforcements is a ratio key, so its ratio row follows the losses row and
+    /// divides KilledEnemyForcesByReinforcements by it.
     /// </summary>
     private readonly Dictionary<StatisticType, string> _statisticTypesReinforce = new Dictionary<StatisticType, string>
         {
@@ -708,7 +708,7 @@ public class DetailWarStatistics : DynamicControl
                 // Example: 7 / 3 = 2.333… becomes 2.33.
                 _scroll.AddChild(CreateItem(0, ratio.Value.Value,
                                             value1 > 0 && value2 > 0
-                                                ? Helper.FormatNumberWithSeparator((float)Math.Round(value1 / value2, 2), 0, ",")
+                                                ? Helper.FormatNumberWithSeparator((float)Math.Round(value1 / value2, 2), 2, ",")
                                                 : "-",
                                             string.Empty));
                 _scroll.AddChild(new VBorderSpacingControl(5));
