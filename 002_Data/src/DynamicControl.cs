@@ -252,7 +252,7 @@ public class DynamicControl : Context
             }
 
             _visible = value;
-            SetWeakVisible(_visible);
+            SetWeakVisible(_visible && (Parent == null || Parent.WeakVisible));
 
             VisibleChanged();
 
@@ -1508,6 +1508,10 @@ public class DynamicControl : Context
                 p = contentTransformWidget.transform.InverseTransformPoint(p);
 
                 prefabInformation.SetPositionAndRect((int)p.x, (int)p.y, 768, (int)(Screen.height / PanelManager.Instance.Scale));
+            }
+            else if (prefabInformation.ExcludeFromLayout)
+            {
+                // Positioned by PostUpdateLayout.
             }
             else
             {
