@@ -227,7 +227,7 @@ public class DynamicDialog : DynamicPanel
             if (keyboardVisible)
                 targetY += keyboardHeight / PanelManager.Instance.Scale;
             else
-                targetY += parentRect.yMin;
+                targetY += parentRect.yMin * 2;
 
             targetY /= 2;
 
@@ -235,9 +235,9 @@ public class DynamicDialog : DynamicPanel
             clipRegion.y = Helper.Lerp(clipRegion.y, targetY, moveSpeed);
             UIPanel.baseClipRegion = clipRegion;
 
-            // Ends only once the target is reached and the keyboard height has settled, so a late
-            // height change still moves the panel.
-            if (Mathf.Approximately(clipRegion.y, targetY) && keyboardCheck == 0)
+            // Ends only once the target is reached and, while the keyboard shows, its height has
+            // settled, so a late height change still moves the panel.
+            if (Mathf.Approximately(clipRegion.y, targetY) && (keyboardCheck == 0 || !keyboardVisible))
                 break;
         } while (true);
 
