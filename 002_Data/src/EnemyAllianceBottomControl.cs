@@ -149,7 +149,8 @@ public class EnemyAllianceBottomControl : DynamicControl
         }
 
         /// <summary>
-        /// Enables the request button unless some pending request already refers to this clan.
+        /// Enables the request button unless the leader is in another kingdom or some pending
+        /// request already refers to this clan.
         /// </summary>
         private void UserRequestsInfoHandler(AllianceRequestEventData data)
         {
@@ -158,7 +159,7 @@ public class EnemyAllianceBottomControl : DynamicControl
                 return;
             }
 
-            bool canSendRequest = true;
+            bool canSendRequest = _allianceData.Leader.Location.KingdomId == Core.Game.User.CurrentCity.KingdomId;
             for (int i = 0; i < data.List.Count; i++)
             {
                 AllianceRequestData temp = data.List[i];
