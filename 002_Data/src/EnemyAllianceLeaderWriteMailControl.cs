@@ -40,6 +40,7 @@ using UnityEngine;
 
         private void UserStatisticReceivedHandler(UserStatistic userStatistic)
         {
+            Core.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
             // The message list reads "user" from the shared data, so it must be set before the
             // list is added below.
             Data.Set("user", userStatistic);
