@@ -22,9 +22,13 @@ public class EnemyPlayerPanel : CaptionPanel
         var user = data.User;
 
         base.CreateControls();
-        // The caption tolerates a null User, but the later Id checks do not.
-        if (user != null)
-            Caption = DataHelper.GetUserName(user);
+        // Without a User the panel goes back before building its tabs.
+        if (user == null)
+        {
+            PanelManager.Back();
+            return;
+        }
+        Caption = DataHelper.GetUserName(user);
         _tabs = (TabControl) AddChild(new TabControl());
         _tabs.AddTab(new EnemyPlayerStatsControl(), TabButtonIcons.Player).Text =
             Language.Information_AboutOtherPlayers_Dialog.Tab_Player;
