@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Facebook.MiniJSON;
 using static Ngui;
 using UnityEngine;
@@ -249,8 +250,8 @@ public class FacebookManager
         
         if (!String.IsNullOrEmpty(_birthday))
         {
-            // DateTime.Parse uses the current culture and throws on text it cannot read.
-            DateTime dateTime = DateTime.Parse(_birthday);
+            // DateTime.Parse uses the invariant (month-first) culture and throws on text it cannot read.
+            DateTime dateTime = DateTime.Parse(_birthday, CultureInfo.InvariantCulture);
             birthday = DateTimeToUnixTime(dateTime);
         }
             
