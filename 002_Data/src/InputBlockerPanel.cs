@@ -705,6 +705,7 @@ public class InputBlockerPanel : PanelControl
                 _dynamicSpotMaterial.SetFloat("_U2", X);
                 _dynamicSpotMaterial.SetFloat("_V2", Y);
                 _dynamicSpotMaterial.SetFloat("_D", 0);
+                _spotTex.material = _dynamicSpotMaterial;
                 return;
             }
             bool isHorizontalSpot = Width > Height;
