@@ -224,6 +224,12 @@ public class InputController_v2 : MonoBehaviour
                     if (DragEndEvent != null)
                         DragEndEvent();
                     _mapDragged = false;
+                    Application.targetFrameRate = Core.Params.CityMapStaticFramerate;
+
+                    if (Core.Params.FreezeAnimationOnScroll)
+                        AnimationHelper.AllowSampling = true;
+                    if (Core.Params.FreezeOffectsOnScroll)
+                        ParticleSystemHelper.Toggle(true);
                 }
             }
             else
