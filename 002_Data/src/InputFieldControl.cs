@@ -215,7 +215,7 @@ public class InputFieldControl : DynamicControl
 
         //определяем ряд
         var rowIndex = (int)(caret.y / _label.lineHeight);
-        var y = rowIndex * 0.5f * _label.lineHeight;	//центр ряда
+        var y = (rowIndex + 0.5f) * _label.lineHeight;	//центр ряда
 
         var offset = _label.lineHeight * 0.35f;	//рассчет, сколько в пикселах уходит видимая часть ряда
 
