@@ -57,6 +57,8 @@ public class ItemShopPanel : CaptionPanel
 	protected override void Reset()
 	{
 		base.Reset();
+		this._itemShopContent.CloseItemShop -= this.CloseItemShopHandler;
+		this._itemShopContent.CloseItemShop += this.CloseItemShopHandler;
 		// Requested item type wins: SetItemGroup may overwrite "groupTab" before it is applied,
 		// and 0 (Metals) is the default when none is stored.
 		this._shopTabs.SelectedTab = this.Data.Get<int>("shopTab");
