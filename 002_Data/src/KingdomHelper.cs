@@ -90,32 +90,38 @@ public class KingdomHelper
 
     private static IEnumerator PreloadTextures(IEnumerable<string> request, Dictionary<string, Texture2D> destination)
     {
+        int pending = 0;
         foreach (string loc in request)
         {
+            pending++;
             // The callback adds to preloadedTextures and not to destination. A key that is already
             // present makes Add throw.
             Textures.LoadAssetAsync(loc, (Texture2D config) =>
             {
+                pending--;
                 preloadedTextures.Add(loc, config);
                 Textures.UnloadAsset(loc, false);
             });
         }
-        // This returns as soon as the async loads are started, without waiting for the callbacks
-        // to run.
-        yield break;
+        while (pending > 0)
+            yield return null;
     }
 
     private static IEnumerator PreloadConfigs(IEnumerable<string> request, Dictionary<string, TextAsset> destination)
     {
+        int pending = 0;
         foreach(string loc in request)
         {
+            pending++;
             Configs.LoadAssetAsync(loc, (TextAsset config) =>
             {
+                pending--;
                 preloadedConfigs.Add(loc, config);
                 Configs.UnloadAsset(loc, false);
             });
         }
-        yield break;
+        while (pending > 0)
+            yield return null;
     }
 
     public class KingdomInfo
