@@ -401,13 +401,17 @@ public class KingdomLocation : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stopping the coroutine here means it never resets IsPanelOpening, so the flag stays set.
+	/// Stopping the coroutine here means it never resets IsPanelOpening, so the flag is released here.
 	/// </summary>
 	private void OnDisable()
 	{
 		if (_lastModel != null) _lastModel.SetActive(false);
 		if (_clickAnimationCoroutine != null)
+		{
 			StopCoroutine(_clickAnimationCoroutine);
+			_clickAnimationCoroutine = null;
+			PanelManager.Instance.IsPanelOpening = false;
+		}
 		if (rdr != null)
 		{
 			rdr.enabled = false;
