@@ -14,6 +14,7 @@ public class KingdomTile : MonoBehaviour
 		// Skips the scale write when the size is unchanged.
 		if (oldSizeX == sizeX && oldSizeY == sizeY) return;
 		oldSizeX = sizeX; oldSizeY = sizeY;
+		oldScale = new Vector2(sizeX, sizeY);
 		t.x = sizeX;
 		t.y = sizeY;
 		t.z = 1;
@@ -23,6 +24,8 @@ public class KingdomTile : MonoBehaviour
 	public void SetScale(Vector2 scale)
 	{
 		if (oldScale == scale) return;
+		oldScale = scale;
+		oldSizeX = oldSizeY = int.MinValue;
 		t = scale;
 		t.z = 1;
 		tr.localScale = t;
