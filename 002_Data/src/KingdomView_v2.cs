@@ -816,7 +816,7 @@ public class KingdomView_v2 : MapView
         }
         if (TargetLocationPoint.Z == 0)
         {
-            TargetLocationPoint.Z = CurrentKingdomId != 0 ? CurrentKingdomId : Core.Game.User.CurrentCity.KingdomId;
+            TargetLocationPoint.Z = CurrentKingdomId > 0 ? CurrentKingdomId : Core.Game.User.CurrentCity.KingdomId;
         }
 
         if (shadow != null)
@@ -1243,6 +1243,7 @@ public class KingdomView_v2 : MapView
 
                 if (!gameObject.activeSelf)
                 {
+                    loadingSkins.Remove(path);
                     if (!Game.ClosingGame)
                     {
                         Bundles.Prefabs.UnloadAsset(path, false);
@@ -1427,6 +1428,7 @@ public class KingdomView_v2 : MapView
         Core.Game.KingdomManager.LocationReceived -= OnLocationReceived;
         Core.Game.MarchManager.QueueChanged -= MarchManager_QueueChanged;
         Core.Game.MarchManager.EnemyMarchesChanged -= MarchManager_EnemyMarchesChanged;
+        _delayedDecorUpdate = null;
 
         // An inverted infinite rect makes the next UpdateCameraPoints see a change, and it yields
         // no blocks meanwhile.
