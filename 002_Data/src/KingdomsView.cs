@@ -365,9 +365,9 @@ public class KingdomsView : MapView
             if (pointKingdomData.Value.KingdomId == Core.Game.User.CurrentCity.KingdomId)
                 childs.Add(KingdomsInfoView.AddInfoNode(pointKingdomData.Key.X, pointKingdomData.Key.Y, new Vector2(0f, 0f), transform));
         }
-       // Input is only subscribed once as many textures are preloaded as there are background
-       // sprites, so early taps and scrolls are ignored.
-       while (preloadedTextures.Count<BackSprites.Count)
+       // Input is only subscribed once every distinct kingdom background texture is preloaded,
+       // so early taps and scrolls are ignored.
+       while (preloadedTextures.Count<textureNames.Count)
         {
             yield return null;
         }
