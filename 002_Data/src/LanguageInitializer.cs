@@ -11,6 +11,8 @@ public class LanguageInitializer : MonoBehaviour {
 	/// </summary>
 	public static string[] knownLanguages = new string[] { "ru", "en", "sp", "de", "fr", "it" };
 	public static string currentLang;
+	private static string loadingLang;
+	private static Action pendingCallback;
 
 	public static event EmptyHandler LanguageChanged;
 
@@ -96,13 +98,19 @@ public class LanguageInitializer : MonoBehaviour {
 			return;
 		}
 
+		// A further Init for the language being loaded waits for the same load to finish.
+		if( loadingLang == lang ) {
+			pendingCallback += callback;
+			return;
+		}
+		loadingLang = lang;
+
 		var languagePath = "localization/" + lang + ".unity3d";
 		Bundles.Configs.Load(new LoadWaiter<TextAsset>() {
 			sender = Core.Instance,
 			Callback = (mydata) => {
-				// currentLang is set as soon as the bundle arrives, before parsing ends, so a
-				// further Init for the same language returns before the texts are ready.
-				currentLang = lang;
+				// currentLang is set only after parsing ends, so a further Init for the same
+				// language returns only when the texts are ready.
 				var json = mydata.text;
 				Bundles.Configs.UnloadAsset(languagePath, false);
 
@@ -130,8 +138,18 @@ public class LanguageInitializer : MonoBehaviour {
 					dummy = Language.Items.Description_art;
 					dummy = Language.Items.Description_tech;
 				}, () => {
+					currentLang = lang;
+					Action pending = null;
+					if (loadingLang == lang) {
+						loadingLang = null;
+						pending = pendingCallback;
+						pendingCallback = null;
+					}
 					if (callback != null) {
 						callback();
+					}
+					if (pending != null) {
+						pending();
 					}
 					if (LanguageChanged != null) {
 						LanguageChanged();
