@@ -277,7 +277,7 @@ public class LetGetAcquaintedContent : DynamicControl
             _selectedIcon = Core.Game.User.Avatar;
             MainAvatar = Resources.Load<Texture2D>(_selectedIcon);
         }
-        // FillIcons also resets the selection to slot 1 and shows that icon in the preview.
+        // FillIcons also moves the selection to the icon shown in the preview.
         _page = 0;
         FillIcons();
         UpdateIcons();
@@ -373,9 +373,11 @@ public class LetGetAcquaintedContent : DynamicControl
         // there are 11.
         IsRightActive = (0.5 * (double)n - AVATARS_COLUMN_COUNT) > 0;
         SelectedAvatar = 1;
-        // Selecting slot 1 also loads it into the preview, replacing the avatar set just before
-        // this call.
-        IconClick(SelectedAvatar);
+        // The selection moves to the icon already chosen, keeping the avatar set just before
+        // this call in the preview.
+        foreach (KeyValuePair<int, string> icon in _icons)
+            if (icon.Value == _selectedIcon)
+                SelectedAvatar = icon.Key;
     }
 
     /// <summary>
