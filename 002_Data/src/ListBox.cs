@@ -439,7 +439,7 @@ public class ListBox : DynamicControl
     private void ShowScrollBarThumb()
     {
         // No bar when nothing can scroll or while the control is mid-update.
-        if (!_uiList || _uiList.MaxScrollPosition == 0)
+        if (!_uiList || !_scrollBarWidget || _uiList.MaxScrollPosition == 0)
             return;
         if (!ShowScrollBar || _isUpdating)
             return;
