@@ -194,7 +194,7 @@ public class MarketContent : DynamicControl
 
 	private void AllianceMemberRemovedHandler(Data.UserData usr)
 	{
-		if (!IsCreated) { return; }
+		if (!IsCreated || _members == null) { return; }
 
 		// A new list is built so the removed member is dropped without changing the collection
 		// while it is being enumerated.
@@ -227,6 +227,7 @@ public class MarketContent : DynamicControl
 
 	private void AllianceMemberUpdateHandler(Data.AllianceMemberEventData data)
 	{
+		if (_members == null) { return; }
 		data.List.ForEach(memberUpdate =>
 		                  {
 		                  	for (int i = 0; i < _members.Count; i++)
