@@ -182,6 +182,8 @@ public class FBNotConnectedContent : DynamicControl
     {
         Ngui.gui.Waiting.SignVisible = true;
         Core.Game.FacebookManager.Login();
+        Core.Game.FacebookManager.FbNotLoggedIn -= UnsuccessLoginHandler;
+        Core.Game.FacebookManager.FbLoggedIn -= SuccessLoginHandler;
         Core.Game.FacebookManager.FbNotLoggedIn += UnsuccessLoginHandler;
         Core.Game.FacebookManager.FbLoggedIn += SuccessLoginHandler;
     }

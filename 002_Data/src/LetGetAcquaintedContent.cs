@@ -225,6 +225,9 @@ public class LetGetAcquaintedContent : DynamicControl
         Core.Game.FacebookManager.Login();
         // Handlers are subscribed after Login is called, so each one runs only if its event fires
         // after this point.
+        Core.Game.FacebookManager.UserNameLoaded -= UserNameLoaded;
+        Core.Game.FacebookManager.FbNotLoggedIn -= UnsuccessLoginHandler;
+        Core.Game.FacebookManager.FbLoggedIn -= SuccessLoginHandler;
         Core.Game.FacebookManager.UserNameLoaded += UserNameLoaded;
 
         Core.Game.FacebookManager.FbNotLoggedIn += UnsuccessLoginHandler;

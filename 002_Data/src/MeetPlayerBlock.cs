@@ -558,13 +558,16 @@ class MeetPlayerBlock : DynamicControl
     #region FacebookConnectClick
     /// <summary>
     /// Shows the waiting sign, then starts the login. The handlers are attached after Login is
-    /// called, so a result raised synchronously inside Login would be missed. Each click adds
-    /// another subscription of every handler.
+    /// called, so a result raised synchronously inside Login would be missed. Each click removes
+    /// any earlier subscription of every handler before adding it again.
     /// </summary>
     public void FacebookConnectClick()
     {
         Ngui.gui.Waiting.SignVisible = true;
         Core.Game.FacebookManager.Login();
+        Core.Game.FacebookManager.UserNameLoaded -= SuccessUserNameLoadedHandler;
+        Core.Game.FacebookManager.FbNotLoggedIn -= UnsuccessLoginHandler;
+        Core.Game.FacebookManager.FbLoggedIn -= SuccessLoginHandler;
         Core.Game.FacebookManager.UserNameLoaded += SuccessUserNameLoadedHandler;
         Core.Game.FacebookManager.FbNotLoggedIn += UnsuccessLoginHandler;
         Core.Game.FacebookManager.FbLoggedIn += SuccessLoginHandler;
