@@ -83,6 +83,7 @@ public class NotificationPanel : UIWidget
             _isLastCollapseForce = false;
             return;
         }
+        _state = State.Hidden;
         Tween(new Vector3(0, -115, 0), CollapseCurve, OnCollapseComplete);
     }
 
@@ -170,15 +171,15 @@ public class NotificationPanel : UIWidget
     }
 
     /// <summary>
-    /// Drops one column per pass until the table fits, without clipping or dots. This relies on the
-    /// table getting narrower as columns drop, otherwise the loop keeps decrementing.
+    /// Drops one column per pass until the table fits, without clipping or dots, but keeps at least
+    /// one column.
     /// </summary>
     private void RepositionPresents(bool clipPresents)
     {
         PresentsDotsLabel.text = string.Empty;
         PresentsTrimPanel.clipping = UIDrawCall.Clipping.None;
 
-        while (clipPresents)
+        while (clipPresents && PresentsTable.columns > 1)
         {
             PresentsTable.columns--;
             PresentsTable.repositionNow = true;
