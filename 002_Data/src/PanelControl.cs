@@ -24,6 +24,7 @@ public class PanelControl : Control
         }
 
         CurrentPanel = null;
+        UpdateBlocks();
 
     }
 
@@ -67,8 +68,12 @@ public class PanelControl : Control
 
     private static void UpdateBlocks()
     {
-        // When no panel is open, the blocked flag keeps its last value and is not cleared.
-        if (CurrentPanel == null) return;
+        // When no panel is open, input is not blocked.
+        if (CurrentPanel == null)
+        {
+            IsInputControllerBlocked = false;
+            return;
+        }
 
         IsInputControllerBlocked = CurrentPanel.BlockInputController;
     }
