@@ -71,10 +71,9 @@ public class PanelManager : MonoBehaviour
             if (_panels.Count < 2)
                 return null;
 
-            // This reads index 1 of the list, counting from the oldest entry, which is the first
-            // one added.
+            // This reads the entry just below the active panel, which is the last element.
             var panels = _panels.ToArray();
-            return panels[1].Data;
+            return panels[panels.Length - 2].Data;
         }
     }
 
