@@ -72,7 +72,7 @@ public class ProposalData : TimerData
     /// </summary>
     public float ProposalPrice
     {
-        get { return GetCachedFloat("p"); }
+        get { return GetCachedFloat("shp"); }
     }
 
     /// <summary>
