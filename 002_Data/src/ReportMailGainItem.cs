@@ -227,10 +227,9 @@ public class ReportMailGainItem : ReportMailBattleBlock
 			break;
 		case PresentType.Unit:
 			prefix = "x";
-			// The localized unit name is looked up by the material type key, not the unit id. When
-			// that key is absent, the dictionary's unit name is used, and that branch has no
-			// closing colour tag.
-			Name = ((!((JSONNode)Language.Units.Name).ContainsKey(_present.MaterialType.ToString())) ? ("[DCA563]" + Core.Game.Dictionary.Units[_present.UnitId].Name) : ("[DCA563]" + Language.Units.Name[(int)_present.MaterialType].ToString()));
+			// The localized unit name is looked up by the unit id. When that key is absent, the
+			// dictionary's unit name is used.
+			Name = ((!((JSONNode)Language.Units.Name).ContainsKey(((int)_present.UnitId).ToString())) ? ("[DCA563]" + Core.Game.Dictionary.Units[_present.UnitId].Name + "[-]") : ("[DCA563]" + Language.Units.Name[(int)_present.UnitId].ToString() + "[-]"));
 			NotURLImage = false;
 			SetImage(ImageProperty, Core.Game.Dictionary.Units[_present.UnitId].Icon);
 			break;

@@ -233,10 +233,9 @@ public class TaskAwardBonusBlock : DynamicControl
           break;
         case PresentType.Unit:
           str1 = "x";
-          // The unit name is looked up by MaterialType, not UnitId, and only if the language table
-          // holds that key. Otherwise it falls back to the unit dictionary name. Neither branch
-          // closes the colour tag.
-          this.Title = ((SimpleJson.JSONNode) Language.Units.Name).ContainsKey(this._present.MaterialType.ToString()) ? "[DCA563]" + (object) Language.Units.Name[(int) this._present.MaterialType] : "[DCA563]" + Core.Game.Dictionary.Units[this._present.UnitId].Name;
+          // The unit name is looked up by UnitId, and only if the language table holds that key.
+          // Otherwise it falls back to the unit dictionary name.
+          this.Title = ((SimpleJson.JSONNode) Language.Units.Name).ContainsKey(((int) this._present.UnitId).ToString()) ? "[DCA563]" + (object) Language.Units.Name[(int) this._present.UnitId] + "[-]" : "[DCA563]" + Core.Game.Dictionary.Units[this._present.UnitId].Name + "[-]";
           this.NotURLImage = false;
           string icon1 = Core.Game.Dictionary.Units[this._present.UnitId].Icon;
           this.SetImage(this.ImageProperty, icon1);
