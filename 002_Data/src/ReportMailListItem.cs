@@ -80,7 +80,10 @@ public class ReportMailListItem : MailListItem
                 
                 // Non-battle mails count as victories, so they take the success style.
                 Victory = true;
-                Nickname = ( ReportMail.Reinforce.Direction == ReinforceDirection.In ? "[81c422]" + Language.Mail_Dialog.ArrivedReinforcements : "[ff1c04]" + Language.Mail_Dialog.YouHaveBeenLeftByReinforcements ) + "[-]";
+                if ( ReportMail.Reinforce != null )
+                {
+                    Nickname = ( ReportMail.Reinforce.Direction == ReinforceDirection.In ? "[81c422]" + Language.Mail_Dialog.ArrivedReinforcements : "[ff1c04]" + Language.Mail_Dialog.YouHaveBeenLeftByReinforcements ) + "[-]";
+                }
                 break;
 
             case MailType.SelfCombatSponsorship:
