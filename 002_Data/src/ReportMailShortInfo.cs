@@ -162,7 +162,7 @@ public class ReportMailShortInfo : ReportMailBattleBlock
 			y = alliance.Point.Y;
 			kingdomId = alliance.KingdomId;
 		}
-		else if (this.Mail.Type == MailType.OurTroopReturn)
+		else if (this.Mail.Type == MailType.OurTroopReturn && this.Mail.Reinforce != null)
 		{
 			x = this.Mail.Reinforce.Receiver.User.Location.Point.X;
 			y = this.Mail.Reinforce.Receiver.User.Location.Point.Y;
