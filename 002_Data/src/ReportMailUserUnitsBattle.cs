@@ -1,3 +1,4 @@
+using System.Linq;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -62,14 +63,15 @@ public class ReportMailUserUnitsBattle : ReportMailUserUnitsBase
     {
         get
         {
-            // GetUnits returns the party's own list, so the reinforcement additions below append
-            // to that shared list every time this getter runs.
+            // GetUnits returns the party's own list, so it is copied before the reinforcement
+            // additions below.
             var list = GetUnits();
             if (list == null)
             {
                 return new Point(368, 0);
             }
 
+            list = list.ToList();
             if (ShowReinforces)
             {
                 AddReinforceUnits(list);
