@@ -27,8 +27,8 @@ public class ReportMailUserUnitsBlock : ReportMailUserBonusesBlock
 
 	private void AddUnits()
 	{
-        // Lists the battle's attacker units and sorts that list in place, most units lost first.
-        var units = Mail.Battle.Attacker.Units.List;
+        // Lists this block's side's units and sorts that list in place, most units lost first.
+        var units = _attacker ? Mail.Battle.Attacker.Units.List : Mail.Battle.Defender.Units.List;
 
         units.Sort((it1, it2) => it2.Lost - it1.Lost);
 
