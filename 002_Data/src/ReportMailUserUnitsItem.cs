@@ -254,7 +254,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
             // The condition tests _unit.Total rather than _unitTotal, so for an ordinary unit it
             // reduces to checking whether _unitLost was supplied.
             var lost_ = (_unit.Total != -1 && _unitLost != -1) ? _unitLost : _unit.Lost;
-            Value = Helper.FormatNumberWithSeparator(_unitTotal - lost_, 0, ",");
+            Value = Helper.FormatNumberWithSeparator((_unitTotal != -1 ? _unitTotal : _unit.Total) - lost_, 0, ",");
         }
         else
         {
@@ -306,7 +306,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
         {
             ExtendedView = true;
             lost_ = (_unit.Total != -1 && _unitLost != -1) ? _unitLost : _unit.Lost;
-            Value = Helper.FormatNumberWithSeparator(_unitTotal - lost_, 0, ",");
+            Value = Helper.FormatNumberWithSeparator((_unitTotal != -1 ? _unitTotal : _unit.Total) - lost_, 0, ",");
         }
         else if (Mail.Type == MailType.Reinforce)
         {
