@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -223,7 +224,7 @@ public class ResearchBonusItem : BonusBlockItem
 		if(Math.Abs(value) <= 0)
 			return 0;
 		
-		var index = value.ToString().IndexOf(".");
-		return index != -1 ? value.ToString().Substring (index + 1).Length : 0;
+		var index = value.ToString(CultureInfo.InvariantCulture).IndexOf(".");
+		return index != -1 ? value.ToString(CultureInfo.InvariantCulture).Substring (index + 1).Length : 0;
 	}
 }
