@@ -353,7 +353,10 @@ public class ResearchContextBinding : NguiCommandBinding
 			IsLearnedSmall.SetActive(false);
 			IsLearnedBig.SetActive(true);
 
-			CanBeResearched.SetActive(false);
+			if (CanBeResearched != null)
+			{
+				CanBeResearched.SetActive(false);
+			}
 			TimerContainer.SetActive(true);
 			TimerValue.text = Helper.SecondsToString(_rqdata.RemainingTime, " ");
 		}
