@@ -218,7 +218,6 @@ public class ResearchImproveBlock : ImproveBlock
 		var stonePrice = DataHelper.GetUpgradePrice(type, userReseachLevel + 1, ResourceType.Stone);
 		StonePrice = GetPriceValue(ResourceType.Stone, stonePrice, null);
 		var tarPrice = DataHelper.GetUpgradePrice(type, userReseachLevel + 1, ResourceType.Tar);
-		StonePrice = GetPriceValue(ResourceType.Tar, tarPrice, null);
 		
 		_priceHolder.SetPrices(foodPrice, woodPrice, metalPrice, stonePrice, tarPrice, null);
 
