@@ -316,6 +316,11 @@ public class ResourcesShopPanel : CaptionPanel
 
         Condition cond = DataHelper.GetUpgradeProblems(this.Data.CityId, obtains, count);
 
+        if (cond == null)
+        {
+            return null;
+        }
+
         foreach (PriceBase p in cond.Prices)
         {
             if (p.Type != PriceType.Resource)
@@ -496,6 +501,11 @@ public class ResourcesShopPanel : CaptionPanel
         int count = this.Data.Get<int>("count");
 
         Condition cond = DataHelper.GetUpgradeProblems(this.Data.CityId, obtains, count);
+
+        if (cond == null)
+        {
+            return new List<Item>();
+        }
 
         List<Item> suitableItems = new List<Item>();
         List<Item> notSuitableItems = new List<Item>();
