@@ -18,9 +18,9 @@ public class RotatorScalerAnimation : MonoBehaviour {
 
 	void OnEnable()
 	{
-		_scaleDelta = MaxScale - MinScale;
-		// This equals MaxScale, so the cosine term swings the scale between 2*MinScale-MaxScale
-		// and MaxScale. For example, with Min 1 and Max 1.5 the scale runs from 0.5 to 1.5.
+		_scaleDelta = (MaxScale - MinScale) * 0.5f;
+		// This is the midpoint, so the cosine term swings the scale between MinScale
+		// and MaxScale. For example, with Min 1 and Max 1.5 the scale runs from 1 to 1.5.
 		_defscale = MinScale + _scaleDelta;
 		
 		_scaleTime = 0;
