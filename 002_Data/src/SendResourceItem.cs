@@ -357,6 +357,8 @@ public class SendResourceItem : DynamicControl
 		base.UpdateControls();
 		this.MaxNumber = Math.Min(DataHelper.GetResourceCount(this._resourceType), (int)DataHelper.GetBuildingBonusSum(DictionaryInfo.BuildingType.Market, DictionaryInfo.BuildingBonusType.MaxSizeOfResourcesHelp, Core.Game.User.CurrentCity.Id));
 		this.MaxNumberString = Helper.FormatNumberWithSeparator(this.MaxNumber, 0);
+		this.DisabledBtnVisible = this.MaxNumber == 0;
+		this.SliderButtonVisible = this.MaxNumber != 0;
 		this.SliderValue = 0.0f;
 	}
 
@@ -434,6 +436,12 @@ public class SendResourceItem : DynamicControl
 		if(this._skipValueUpdate)
 		{
 			this._skipValueUpdate = false;
+			return;
+		}
+
+		if (this.SelectedNumber > this.MaxNumber)
+		{
+			this.SelectedNumber = this.MaxNumber;
 			return;
 		}
 
