@@ -126,6 +126,7 @@ public class SendResourcesPanel : CaptionPanel
 		if (value > this._maximum)
 		{
 			value = this._maximum;
+			this._selectedResources[type] = value;
 			var keys = new List<Braredex.Vikings.Server.API.Dictionary.ResourceType>(this._selectedResources.Keys);
 			for (var i = 0; i < keys.Count; i++)
 			{
