@@ -275,10 +275,10 @@ public class SentinelContent : DynamicControl
     private void UpdateTiles(List<Data.LocationData> locations)
     {
         var cityPoint = Core.Game.User.CurrentCity.Point;
-        // Sorted the same way as CreateTiles so row i matches location i; this relies on the reply
-        // having at least as many locations as there are rows.
+        // Sorted the same way as CreateTiles so row i matches location i; only rows that have a
+        // matching location are updated.
         locations.Sort((it1, it2) => it1.Point.SqrDistanceTo(cityPoint) - it2.Point.SqrDistanceTo(cityPoint) < 0 ? -1 : 1);
-        for (var i = 0; i < _scroll.ChildCount; ++i)
+        for (var i = 0; i < _scroll.ChildCount && i < locations.Count; ++i)
         {
             var row = _scroll.GetChild(i) as Sentinel.SentinelItemContent;
 
