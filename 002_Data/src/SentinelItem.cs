@@ -657,6 +657,7 @@ public class SentinelItem : DynamicControl
 		IsHelpActive = false;
 		IsCity = false;
 		IsCaptured = false;
+		_allianceData = null;
 		// Cities show the owner's user level and city level, and their actions depend only on
 		// alliance. Other locations show their own level, and their actions also depend on any
 		// march to that point.
