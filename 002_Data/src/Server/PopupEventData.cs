@@ -68,9 +68,10 @@ namespace Server
                     case PopupMessageType.LearnPresent:
                         var dicasts = data.GetArray("prs");
                         // The presents flag is true only when "prs" holds at least one entry.
-                        // GetArray returns null when the key is absent, and Count would then
-                        // throw.
-                        isPresentsInclude = dicasts.Count > 0;
+                        // GetArray returns null when the key is absent, which counts as no
+                        // presents.
+                        isPresentsInclude = dicasts != null && dicasts.Count > 0;
+                        if (isPresentsInclude)
                         foreach (JSONNode dicast in dicasts)
                         {
                             NotificationPresents.Add(new Data.PresentData(dicast)); 
