@@ -315,12 +315,18 @@ namespace Server
         /// </summary>
         private void Update()
         {
-            // The whole backlog is drained in one frame under the lock. Socket threads that try to
-            // enqueue wait until the handlers have finished.
-            lock (_queue)
+            // The whole backlog is drained in one frame. The lock is held only while taking each
+            // event, so handlers run without it and socket threads can keep enqueuing.
+            while (true)
             {
-                while (_queue.Count > 0)
-                    ProcessEvent(_queue.Dequeue());
+                SocketEventData next;
+                lock (_queue)
+                {
+                    if (_queue.Count == 0)
+                        break;
+                    next = _queue.Dequeue();
+                }
+                ProcessEvent(next);
             }
         }
 
