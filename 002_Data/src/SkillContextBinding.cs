@@ -119,6 +119,8 @@ public class SkillContextBinding : NguiCommandBinding
 
 	void HeroChangedHandler(int v)
 	{
+		_hero = Core.Game.User.CurrentCity.Hero;
+		_hero.Skills.TryGetValue(SkillId, out _heroSkillLevel);
 		UpdateView();
 	}
 
