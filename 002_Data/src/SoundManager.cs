@@ -431,7 +431,7 @@ public class SoundManager
 	/// </summary>
 	private void MusicFadeIn()
 	{
-		if (_music.Volume < SoundManager._maxMusicVolume)
+		if (IsMusicOn && _music.Volume < SoundManager._maxMusicVolume)
 		{
 			_music.Volume += 0.02f;
 			Helper.Wait1Frame(this.MusicFadeIn);
