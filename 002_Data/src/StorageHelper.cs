@@ -86,6 +86,8 @@ public class StorageHelper {
 		
 		Caching.CleanCache();
 		PlayerPrefs.DeleteAll();
+		_memoryCache.Clear();
+		_filesToWrite.Clear();
 
 		try {
 			var files = Directory.GetFiles(Application.persistentDataPath);
