@@ -61,17 +61,17 @@ public class SystemMailContent : MailContent
     {
         if (_list == null || _dialog == null || _current == null) return;
 
-        // The previous item is taken before removal; once removed, the current mail has no
-        // neighbours.
+        // The previous item, or else the next one, is taken before removal; once removed, the
+        // current mail has no neighbours.
         var prevItem = _list.GetPrev(_current);
         if (prevItem == null)
         {
-            _list.GetNext(_current);
+            prevItem = _list.GetNext(_current);
         }
 
         _list.RemoveByKey(_current.Key);
 
-        // With no earlier mail the panel closes instead of showing another one.
+        // With no neighbouring mail the panel closes instead of showing another one.
         if (prevItem == null) PanelManager.Back();
         else CreateDialog(prevItem);
     }
