@@ -184,8 +184,9 @@ public class TabControl : DynamicControl
     }
 
     /// <summary>
-    /// Moves the button and swaps the two pages. Only a swap keeps the indices matched, so a
-    /// newIndex beyond the end throws.
+    /// Moves the button and the page the same way, so the indices stay matched: as with
+    /// SetChildPosition, a move forward lands before the tab now at newIndex. A newIndex beyond the
+    /// end throws.
     /// </summary>
     public void InsertTab(int tabIndex, int newIndex)
     {
@@ -199,9 +200,14 @@ public class TabControl : DynamicControl
         
         var c = _tabs[tabIndex];
         
-        _tabs[tabIndex] = _tabs[newIndex];
+        _tabs.RemoveAt(tabIndex);
         
-        _tabs[newIndex] = c;
+        if (newIndex > tabIndex)
+        {
+            newIndex--;
+        }
+
+        _tabs.Insert(newIndex, c);
     }
 
     /// <summary>
