@@ -331,7 +331,8 @@ public class TabsUIListBox : UIWidget
             _needScrollToItem = false;
 
             // Adds the widths and spacing of the items before the target, then the target's own
-            // width. It adds to the current offset rather than replacing it.
+            // width. It replaces the current offset, starting from zero.
+            _scrollAbsolutePosition = 0f;
             int index = _scrollItemIndex - 1;
             int rIndex = _childs.Count - 1;
             int i = 0;
