@@ -485,9 +485,14 @@ public class TaskBlock : DynamicControl
       this.IsExpanded = false;
       this.UberEffectEnable = false;
       this.UpdateView();
-      // This is subscribed here, but Clean is not overridden, so the subscription outlives the row
-      // unless removed elsewhere.
+      // This is subscribed here and removed in Clean, so the subscription ends with the row.
       Core.Server.Task.Changed += new UpdateHandler<TaskEventData>(this.TaskChangedHandler);
+    }
+
+    public override void Clean()
+    {
+      Core.Server.Task.Changed -= new UpdateHandler<TaskEventData>(this.TaskChangedHandler);
+      base.Clean();
     }
 
     private void UpdateAwardsBlock()
