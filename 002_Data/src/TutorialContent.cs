@@ -10,6 +10,8 @@ public class TutorialContent : DynamicControl
 
     private readonly EZData.Property<string> _privateDescriptionTextProperty = new EZData.Property<string>();
 
+    private System.Action _continueAction;
+
     public TutorialContent() : base("Tutorial/TutorialDialogControl")
     {
     }
@@ -55,8 +57,10 @@ public class TutorialContent : DynamicControl
 
         DescriptionText = Data.Get<string>("text");
         ContinueCaption = Data.Get<string>("btnCaption");
-        // The handler is added on every update and never removed, so after n updates one click
-        // calls the action n times. A missing "action" entry adds null, which adds nothing.
-        ContinueClicked += Data.Get<System.Action>("action");
+        // The handler from the previous update is removed before the current one is added, so one click
+        // calls the action once. A missing "action" entry adds null, which adds nothing.
+        ContinueClicked -= _continueAction;
+        _continueAction = Data.Get<System.Action>("action");
+        ContinueClicked += _continueAction;
     }
 }
