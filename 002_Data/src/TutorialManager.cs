@@ -369,8 +369,9 @@ public class TutorialManager : MonoBehaviour
                 // takes the finishing branch.
                 stageCounter++;
                 if (Stages[i].CheckAndRun())
-                    break;
+                    return;
             }
+            NextStage();
         }
         else
         {
