@@ -146,7 +146,7 @@ public class UIListBox : UIWidget
 
     public void ScrollToPosition(int position)
     {
-        // Only this entry point checks LockScroll.
+        // Programmatic position requests also respect LockScroll.
         if (LockScroll) return;
         _lastDelta = 0;
         ScrollAbsolutePosition = position;
@@ -244,7 +244,7 @@ public class UIListBox : UIWidget
         // A missing UIRoot means there is no reference height for scaling the wheel delta.
         UIRoot ur = root;
 
-        if (!ur) return;
+        if (!ur || LockScroll) return;
 
         _scrollByUser = true;
 
@@ -259,7 +259,7 @@ public class UIListBox : UIWidget
         // The leftover sub-pixel fraction from wheel scrolling is dropped when a drag starts.
         _scrollFix = 0;
 
-        if (!DragEnabled) return;
+        if (!DragEnabled || LockScroll) return;
 
         _scrollByUser = true;
 
@@ -448,8 +448,9 @@ public class UIListBox : UIWidget
             _needScrollToPageIndex = false;
             _needScrollRelative = false;
             _needScrollToItem = false;
-            // The offset is added to the current position instead of replacing it, summing the
-            // heights and spacing of the visible items before the target.
+            // The offset is computed from zero, summing the heights and spacing of the visible
+            // items before the target.
+            ScrollAbsolutePosition = 0;
             int index = _scrollItemIndex - 1;
             int lastindex = _childs.Count - 1;
             
@@ -519,10 +520,14 @@ public class UIListBox : UIWidget
             bool first = false;
             for (int i = _childs.Count - 1; i >= 0; --i) {
                 DynamicControl ctrl = _childs[i];
-                // This branch does not check for a destroyed instance the way the top-to-bottom
-                // branch does.
+                // Destroyed instances are skipped, as in the top-to-bottom branch.
+                if (!ctrl.Instance) continue;
                 Vector3 oldPos = ctrl.Instance.transform.localPosition;
                 if (!ctrl.Visible) {
+                    Vector3 position = new Vector3(5000, 0, 0);
+                    if (oldPos != position) {
+                        ctrl.Instance.transform.localPosition = position;
+                    }
                     continue;
                 }
                 Vector3 pos = ctrl.Instance.transform.localPosition;
