@@ -35,8 +35,8 @@ class EnemyPlayerHeroControl : DynamicControl
         {
             var heroLevel = Core.Game.Dictionary.HeroLevels[heroData.Level + 1];
             // The bar is the fraction of the next level's Xp already held, for example 1500 of
-            // 3000 gives 0.5; this is only a fraction if the Xp fields are not both integers.
-            ExpSliderValue = heroData.Xp / heroLevel.Xp;
+            // 3000 gives 0.5; both fields are whole numbers, so Xp is taken as a float first.
+            ExpSliderValue = (float)heroData.Xp / heroLevel.Xp;
             // Both numbers use a comma separator with no decimals, for example "1,500/3,000".
             ExpText = string.Format("{0}/{1}", Helper.FormatNumberWithSeparator(heroData.Xp, 0, ","), Helper.FormatNumberWithSeparator(heroLevel.Xp, 0, ","));
         }

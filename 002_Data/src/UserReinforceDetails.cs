@@ -485,9 +485,9 @@ public class UserReinforceDetails : ReportMailBattlePartyBlock
             // The next level's threshold is the target; at or past the top of the table the last
             // entry is reused so the index stays in range.
             int nextLevelXp = ((((this._hero.Level + 1) < heroLevels.Count) ? heroLevels[(this._hero.Level + 1)].Xp : heroLevels[(heroLevels.Count - 1)].Xp));
-            // Xp and the threshold are both whole numbers here, so the division gives 0 until Xp
-            // reaches the threshold. For example 500 / 1000 gives 0, not 0.5.
-            this.ScrollValueFirst = (this._hero.Xp / nextLevelXp);
+            // Xp is taken as a float before dividing, so the bar shows the real fraction. For
+            // example 500 / 1000 gives 0.5.
+            this.ScrollValueFirst = ((float)this._hero.Xp / nextLevelXp);
             this.ScrollValueSecond = 0;
             // At the last level the left label is blanked and the right one shows the table size
             // as the cap level.
