@@ -32,6 +32,13 @@ public class VipStatusManager : BaseManager
 
     private void VipStatusChangedHandler(UpdateTypes type, VipStatusEventData data)
     {
+        // A delete comes with no event data, and an add may come without its status object: with
+        // no status to apply, the user's VIP fields stay as they are and no listener is told.
+        if (data == null || data.VipStatusData == null)
+        {
+            return;
+        }
+
         bool isNewLevel = false;
 
         if (type == UpdateTypes.Update)
