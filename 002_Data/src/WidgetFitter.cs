@@ -55,7 +55,7 @@ public class WidgetFitter : UIWidget
     {
         float num1 = this.height / this.OriginalSize.y;
         float num2 = this.width / this.OriginalSize.x;
-        if (num1 < num2)
+        if (num1 > num2)
             this.FitWidth();
         else
             this.FitHeight();
@@ -69,7 +69,7 @@ public class WidgetFitter : UIWidget
     {
         float num1 = this.height / this.OriginalSize.y;
         float num2 = this.width / this.OriginalSize.x;
-        if (num1 < num2)
+        if (num1 > num2)
             this.FitHeight();
         else
             this.FitWidth();
