@@ -147,8 +147,8 @@ public class WonderCaptureStatusControl : DynamicControl
 	public void AllianceClick()
 	{
 		// Ignored while a server command is pending or a panel is opening, so repeated taps cannot
-		// stack handlers or open duplicate panels.
-		if (BasePlugin.IsWaitCommand || PanelManager.Instance.IsPanelOpening)
+		// stack handlers or open duplicate panels, and when the holder has no alliance to show.
+		if (BasePlugin.IsWaitCommand || PanelManager.Instance.IsPanelOpening || UserInLocation.Alliance == null)
 		{
 			return;
 		}
@@ -173,7 +173,9 @@ public class WonderCaptureStatusControl : DynamicControl
 		}
 
 		KingName = DataHelper.GetUserName(UserInLocation);
-		Alliance = "[" + UserInLocation.Alliance.Tag + "] " + UserInLocation.Alliance.Name;
+		Alliance = UserInLocation.Alliance != null
+			? "[" + UserInLocation.Alliance.Tag + "] " + UserInLocation.Alliance.Name
+			: string.Empty;
 		// Point.Z holds the kingdom id; if that kingdom is not in the cache, the location's own
 		// name is shown instead.
 		Kingdom = Core.Game.KingdomManager.KingdomsById.ContainsKey(UserInLocation.Location.Point.Z)
@@ -184,9 +186,13 @@ public class WonderCaptureStatusControl : DynamicControl
 		PositionY = UserInLocation.Location.Point.Y;
 		// Without an alliance of our own, every holder counts as an enemy for the avatar
 		// background.
-		AvatarBgEnemy = Data.User.Alliance == null || UserInLocation.Alliance.Id != Data.User.Alliance.Id;
+		AvatarBgEnemy = Data.User.Alliance == null || UserInLocation.Alliance == null
+			|| UserInLocation.Alliance.Id != Data.User.Alliance.Id;
 
-		LoadArms();
+		if (UserInLocation.Alliance != null)
+		{
+			LoadArms();
+		}
 		LoadAvatar();
 	}
 

@@ -314,8 +314,8 @@ public class WonderInfoPanelControl : DynamicControl
     public void OnAllianceClick()
     {
         // Ignored while a server command is pending or a panel is opening, so repeated taps cannot
-        // open several panels.
-        if (Server.BasePlugin.IsWaitCommand || PanelManager.Instance.IsPanelOpening) return;
+        // open several panels, and when the holder has no alliance to show.
+        if (Server.BasePlugin.IsWaitCommand || PanelManager.Instance.IsPanelOpening || UserInLocation.Alliance == null) return;
         Core.Server.Alliance.AllianceInfo += EnemyAllianceInfoHandler;
         Core.Game.AllianceManager.GetAllianceInfo(UserInLocation.Alliance.Id);
     }
@@ -334,9 +334,12 @@ public class WonderInfoPanelControl : DynamicControl
             return;
         }
         KingName = DataHelper.GetUserName(UserInLocation);
-        Alliance = string.Format("[{0}] {1}", UserInLocation.Alliance.Tag, UserInLocation.Alliance.Name);
-        // Enemy background when the viewer has no clan or holds a different one.
-        EnemyBg = Data.User.Alliance == null || UserInLocation.Alliance.Id != Data.User.Alliance.Id;
+        Alliance = UserInLocation.Alliance != null
+            ? string.Format("[{0}] {1}", UserInLocation.Alliance.Tag, UserInLocation.Alliance.Name)
+            : string.Empty;
+        // Enemy background when the viewer has no clan or the holder is not in the viewer's one.
+        EnemyBg = Data.User.Alliance == null || UserInLocation.Alliance == null
+            || UserInLocation.Alliance.Id != Data.User.Alliance.Id;
         LoadArms();
         LoadAvatar();
     }
@@ -393,7 +396,7 @@ public class WonderInfoPanelControl : DynamicControl
 
     private void LoadArms()
     {
-        if (UserInLocation == null)
+        if (UserInLocation == null || UserInLocation.Alliance == null)
             return;
         // The crest string must have exactly four ';'-separated fields and all must be non-empty,
         // otherwise no arms are drawn.
