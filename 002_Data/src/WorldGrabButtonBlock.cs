@@ -71,7 +71,7 @@ public class WorldGrabButtonBlock : OneButtonBlock
             // Despite the name, this is our march returning from the point.
             MarchData enemyMarch = DataHelper.GetMarchByPoint(location.Data.Point, Data.CityId, Braredex.Vikings.Server.API.MarchDirection.MARCH_DIRECTION_BACK);
 
-            if (enemyMarch != null)
+            if (enemyMarch != null || IsMarchAtPoint())
             {
                 if (IsMarchAtPoint())
                 {
