@@ -219,8 +219,8 @@ public class WorldLocationDialog : CompactDialog
 
         LockUpdate(lockUpdate: true);
 
-        // Reads the new location, not prev; it throws when the new location or its Data is null.
-        if (Data != null && Data.WorldLocation.Data.Type == LocationType.CITY)
+        // Reads the previous location, since the dignity handler belongs to it.
+        if (prev != null && prev.Data != null && prev.Data.Type == LocationType.CITY)
         {
             Core.Server.Alliance.AddAllDignities -= DignityAddHandler;
         }
