@@ -30,7 +30,10 @@ class WorldSendAssaultPanel : WorldSendUnitsPanel
 		// Read before subscribing, because AssaultUpdateHandler writes into this instance and
 		// would fail on null.
 		_assaultData = Data.Get<AssaultData>("assaultData");
-		Core.Game.AssaultManager.AssaultUpdate += AssaultUpdateHandler;
+		if (_assaultData != null)
+		{
+			Core.Game.AssaultManager.AssaultUpdate += AssaultUpdateHandler;
+		}
 	}
 
 	protected override void SendMarch(Boolean force = false, Boolean noHeroAlertFlag = false)
