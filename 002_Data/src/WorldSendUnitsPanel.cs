@@ -238,7 +238,7 @@ public class WorldSendUnitsPanel : CaptionPanel
 		Dictionary<UnitId, int> result = new Dictionary<UnitId, int>();
 		foreach (var item in city.Units)
 		{
-			if ((_marchType == MarchType.Attack || _marchType == MarchType.AssaultAttack || _marchType == MarchType.AssaultAttackForward)
+			if ((_marchType == MarchType.Attack || _marchType == MarchType.AssaultAttack || _marchType == MarchType.AssaultAttackForward || _marchType == MarchType.AssaultSupport || _marchType == MarchType.CityAssault)
 				&& item.Value.Unit.Class != UnitClass.Attack)
 			{
 				continue;
