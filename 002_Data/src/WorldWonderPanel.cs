@@ -71,7 +71,8 @@ public class WorldWonderPanel : CaptionPanel
 		{
 			// The troops tab shows only when the wonder's owner shares the viewer's alliance.
 			return Data.User != null && Data.User.Alliance != null &&
-				Data.WorldLocation.Data.User != null && Data.WorldLocation.Data.User.Alliance.Id == Data.User.Alliance.Id;
+				Data.WorldLocation.Data.User != null && Data.WorldLocation.Data.User.Alliance != null &&
+				Data.WorldLocation.Data.User.Alliance.Id == Data.User.Alliance.Id;
 
 		}
 	}
