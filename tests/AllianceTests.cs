@@ -160,6 +160,12 @@ public class AllianceTests
             Assert.True(Wait(() => All<AllianceSearchItemControl>(panel).Count == 1), "search not answered");
             Assert.Equal("[NRD] Northmen", Find<AllianceSearchItemControl>(panel).Name);
             Assert.Contains("1", search.InfoTitle);
+
+            // The Ravens' tag finds them on the server but not by name: no row, and a count of 0.
+            search.AllyName = "rvn";
+            search.SearchClick();
+            Assert.True(Wait(() => search.InfoTitle.Contains("[fffaad]0[-]")), "count not updated");
+            Assert.Empty(All<AllianceSearchItemControl>(panel));
         });
     }
 
