@@ -806,6 +806,10 @@ public class AllianceTests
             Opened<AllianceCatalogPanel>();
             All<AllianceMarketItem>(PanelManager.Instance.ActivePanel).Single(i => i.Item.Id == 40).Order();
             var order = OrderBlock();
+            // Minus on a cleared amount gives one, not minus one.
+            Call(order, "ClearInput");
+            Call(order, "MinusClick");
+            Assert.Equal("1", order.GetType().GetProperty("SelectedItemsText").GetValue(order));
             Set(order, "SelectedItemsNumber", 1);
             Call(order, "Order");
             Assert.True(Wait(() => Me.AllianceMarketItems.ContainsKey(40) && Me.AllianceMarketItems[40].Count == 1), "not ordered");
