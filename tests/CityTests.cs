@@ -449,6 +449,10 @@ public class CityTests
             // 3 dismissed through the confirmation dialog: 32 eat far less than the farm's 360,000 an hour,
             // no warning.
             var remove = Find<BarrackRemoveUnitBlock>(OpenUnit(UnitId.Warrior1));
+            // Plus at all 25 warriors stays at 25.
+            remove.SelectedUnitsNumber = 25;
+            remove.PlusClick();
+            Assert.Equal("25", remove.SelectedUnitsText);
             remove.SelectedUnitsNumber = 3;
             remove.ImproveClick();
             Find<BarrackRemoveControl>(Opened<BarrackRemoveDialog>()).SpeedUpClick();
