@@ -120,6 +120,37 @@ public class SocialTests
             input.SendClicked();
             Start.Run(0.5);
             Assert.Equal(2, manager.GetMessages(ChatRoomType.Global).Count);
+
+            // Text holding "mp=" with no closing bracket of its own moves the preview on too: the
+            // greeting leaves it, and the two lines differ.
+            input.CurrentText = "temp=20";
+            input.SendClicked();
+            Assert.True(Wait(() => !Preview.Message1Label.text.EndsWith("Hail, vikings of the kingdom![-]")
+                && Preview.Message1Label.text != Preview.Message2Label.text));
+        });
+    }
+
+    [Fact]
+    public void AMapPointPickedFromTheBookmarksGoesIntoTheChatInputOnce()
+    {
+        Game(() =>
+        {
+            Core.Server.User.AddBookmark(new Point(121, 244, 1), BookmarkTypes.TYPE_GREEN, "wood", "wood here");
+            Assert.True(Wait(() => Core.Game.User.Bookmarks.Count == 1));
+            var chat = OpenChat();
+            var input = All<ChatInputFieldControl>(chat).Single();
+
+            // The bookmarks, closed without a pick, go back to the chat.
+            input.AddMarkClick();
+            Find<PanelCaptionControl>(Opened<BookmarksPanel>()).CloseClick();
+            Assert.Same(chat, Opened<ChatPanel>());
+
+            // Opened again, the picked point goes into the input once.
+            input.AddMarkClick();
+            Opened<BookmarksPanel>();
+            Shown<BookmarkItem>().GoBtnClick();
+            Assert.Same(chat, Opened<ChatPanel>());
+            Assert.Equal("[mp=121:244:1]x: 121, y: 244[/mp] ", input.CurrentText);
         });
     }
 
