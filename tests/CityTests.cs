@@ -158,6 +158,14 @@ public class CityTests
             Assert.True(Wait(() => City.DestroyQueue.Count == 1));
             PanelManager.CloseAll();
 
+            // The one builder removes it: improving the castle opens the busy dialog, which shows the
+            // removal and offers a second builder.
+            OpenBuilding<BuildingImproveBlock>(1).ImproveClick();
+            var busy = Opened<BuildingIsInProcessDialog>();
+            Assert.Equal(string.Format(Language.Message.RemovingBuilding, Language.Buildings.Name[5]), Find<BuildingInProcessBlock>(busy).Title);
+            Assert.NotNull(Find<HireSecondBuilderBlock>(busy));
+            PanelManager.CloseAll();
+
             var progress = OpenBuilding<BuildingProgressBlock>(5);
             Assert.True(Wait(() => progress.Visible));
             Assert.Equal(Language.BuildingInfo.BuildingsRemovalInProgress, progress.Title);
