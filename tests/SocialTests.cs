@@ -236,6 +236,11 @@ public class SocialTests
             Yes();
             Assert.True(Wait(() => !user.Contacts.ContainsKey(Sigrid)));
             Assert.Empty(All<ContactsItem>(panel));
+
+            // Added again: she is listed and the "no contacts" placeholder is gone.
+            Core.Server.Contacts.AddContact(Sigrid, "Sigrid", "neighbour", string.Empty);
+            Assert.True(Wait(() => All<ContactsItem>(panel).Count == 1));
+            Assert.Empty(All<NoBlock>(Find<ContactsContent>(panel)));
         });
     }
 
