@@ -139,6 +139,12 @@ public class QuestTests
             var user = Core.Game.User;
             Core.Server.Quest.Close(1);
             Assert.True(Start.Until(() => user.QuestPower == 10, 5));
+            // The reinforcements' figures as a server that counts battles would send them.
+            Core.Game.EnemyManager.StatisticReceived += s =>
+            {
+                s.Statistics[Braredex.Vikings.Server.API.StatisticType.KilledEnemyForcesByReinforcements] = 30;
+                s.Statistics[Braredex.Vikings.Server.API.StatisticType.LostForcesOfReinforcements] = 12;
+            };
             PanelManager.OpenBuildingPanel(user.CurrentCity.Buildings[1], 2);
             // The user's statistics as the server counts them: the units trained, no battles (no ratio).
             Open<TownWarStatisticsItem>().Click();
@@ -167,6 +173,13 @@ public class QuestTests
             Func<string, int> part = caption => int.Parse(value(caption).Replace(",", ""));
             Assert.Equal(10, part(power.Quests));
             Assert.Equal(part(power.TotalPower), part(power.Buildings) + part(power.Forces) + part(power.Researches) + part(power.Hero) + 10);
+
+            // The reinforcements' page: kills over losses, 30 / 12, with two decimals.
+            Assert.True(content.Back());
+            Open<TownWarStatisticsItem>(i => i.TitleLabel == Language.Common.Reinforcement).Click();
+            rows.Clear();
+            FindAll(PanelManager.Instance.ActivePanel, (DetailTownStatisticsItem r) => true, rows);
+            Assert.Equal("2.50", value(Language.Stronghold_Statistics_Reinforcements_Screen.RatioOfKillsLossesInReinforcements));
         });
     }
 
