@@ -262,6 +262,23 @@ public class WorldTests
     }
 
     [Fact]
+    public void TheWorldMapOpenedBeforeItsLayoutIsLoadedDrawsTheKingdomsTiles()
+    {
+        Game(server =>
+        {
+            Assert.True(Start.Shown());
+            // No map layout loaded yet, as on the first visit: the view's own preload brings it.
+            KingdomHelper.ClearCache();
+            Ngui.gui.BottomPanel.CityWorldBtnClicked();
+            Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomView_v2 && !ViewSwitcher.Instance.IsSwitching
+                && KingdomView_v2.Instance.CurrentKingdomId == 1, 20), "the world map did not show");
+            Assert.True(Wait(() => KingdomView_v2.Instance.CurrentKingdomSkin != null), "the map's layout did not load");
+            Assert.True(Wait(() => KingdomView_v2.Instance.ActiveBlocks.ContainsKey(new Point(30, 30, 0))));
+            Assert.True(KingdomView_v2.Instance.ActiveBlocks[new Point(30, 30, 0)].ChildsTransform.gameObject.activeSelf);
+        });
+    }
+
+    [Fact]
     public void AttackAnotherPlayerSeenInHisWatchTowerThenCancelAndSpeedUpTheReturn()
     {
         Game(server =>
