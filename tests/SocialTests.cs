@@ -434,6 +434,11 @@ public class SocialTests
             content.IconClick(2);
             content.SaveClick();
             Assert.True(Wait(() => user.Name == "Freydis" && user.Avatar != null && user.Avatar.EndsWith("_2")));
+
+            // Opened again, the avatar chosen is the one selected, so a save keeps it.
+            PanelManager.LetGetAcquainted();
+            Opened<LetGetAcquaintedDialog>();
+            Assert.Equal(2, Shown<LetGetAcquaintedContent>().SelectedAvatar);
         });
     }
 
