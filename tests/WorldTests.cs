@@ -262,6 +262,24 @@ public class WorldTests
     }
 
     [Fact]
+    public void GoToCoordinatesFromTheCityShowsThePointInTheCitysKingdom()
+    {
+        Game(server =>
+        {
+            Assert.True(Start.Shown());
+            Ngui.gui.UpPanel.ShowGoToPositionDialog();
+            Opened<GoToPositionDialog>();
+            var block = Shown<GoToPositionBlock>();
+            block.XInput = "121";
+            block.YInput = "244";
+            block.GoClick();
+            Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomView_v2 && !ViewSwitcher.Instance.IsSwitching
+                && KingdomView_v2.Instance.CurrentKingdomId == 1, 20), "the world map did not show the city's kingdom");
+            Assert.Equal(Wood, KingdomView_v2.Instance.TargetLocationPoint);
+        });
+    }
+
+    [Fact]
     public void TheWorldMapOpenedBeforeItsLayoutIsLoadedDrawsTheKingdomsTiles()
     {
         Game(server =>
