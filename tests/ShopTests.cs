@@ -375,13 +375,21 @@ public class ShopTests
             search.SearchClickHandler();
             Assert.True(astrid.Visible);
 
-            // Nothing chosen: an alert, nothing sent.
+            // The city holds less stone than the limit. Nothing chosen: an alert, nothing sent.
+            DataHelper.GetResource(ResourceType.Stone).Value = 200;
             astrid.ControlClick();
             var send = Open<SendResourceBlock>();
             send.OnSendClickHandler();
             Assert.IsType<AlertDialog>(PanelManager.Instance.ActivePanel);
             Assert.Equal(Language.Message.ChooseResourcesThatYouWantToSend, PanelManager.Instance.ActivePanel.Data.Get<string>("text"));
             PanelManager.Back();
+
+            // More stone than the city holds (200) is cut to what it holds.
+            var stone = Open<SendResourceItem>(i => i.Name == Language.Common.Stone);
+            stone.SelectedNumber = 500;
+            Assert.Equal(200, stone.SelectedNumber);
+            Assert.Equal("200", send.Selected);
+            stone.SelectedNumber = 0;
 
             // Beyond the market's limit (1000) the other rows give way.
             var food = Open<SendResourceItem>(i => i.Name == Language.Common.Food);
