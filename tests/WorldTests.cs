@@ -407,11 +407,14 @@ public class WorldTests
             Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User != null));
             Assert.Equal(Core.Game.User.Id, Core.Game.User.WorldLocations[Wood].Data.User.Id);
 
-            // The location's dialog shows the gathering; its button opens the cancel dialog's return block.
+            // The location's dialog shows the gathering; its button, a cancel, opens the cancel dialog's return block.
             Core.Game.KingdomManager.LocationClicked(Wood);
             var dialog = Opened<WorldLocationDialog>();
             Assert.True(Find<WorldLocationMarchBlock>(dialog).Visible);
-            Find<WorldGrabButtonBlock>(dialog).ButtonClick();
+            var grab = Find<WorldGrabButtonBlock>(dialog);
+            Assert.True(grab.Visible);
+            Assert.Equal((string)Language.Common.Cancel, grab.Text);
+            grab.ButtonClick();
             Opened<MarchCancelDialog>();
             var block = Shown<MarchCancelReturnBlock>();
             Assert.True(block.Visible);
