@@ -484,6 +484,12 @@ public class AllianceTests
             Assert.True(Wait(() => (row = All<SystemMailListItem>(mail).FirstOrDefault(r => r.LastMessage == "Muster")) != null), "letter not delivered");
             row.Click();
             Assert.Equal("At dawn", Shown<InfoDetalSystemMailControl>().Description);
+
+            // Removed from its dialog as the first mail listed: the next one shows in its place.
+            Find<ReportMailNavigationBlock>(mail).RemoveClick();
+            Assert.True(Wait(() => !All<SystemMailListItem>(mail).Any(r => r.LastMessage == "Muster")), "letter not removed");
+            Assert.Same(mail, PanelManager.Instance.ActivePanel);
+            Assert.Equal((string)Language.Types_Of_System_Messages.Title[(int)SystemMailType.CompetitionRewardedUser], Find<SystemMailDialog>(mail).PanelCaption);
         });
     }
 
