@@ -160,6 +160,12 @@ public class AllianceTests
             Assert.True(Wait(() => All<AllianceSearchItemControl>(panel).Count == 1), "search not answered");
             Assert.Equal("[NRD] Northmen", Find<AllianceSearchItemControl>(panel).Name);
             Assert.Contains("1", search.InfoTitle);
+
+            // The Ravens' tag finds them on the server but not by name: no row, and a count of 0.
+            search.AllyName = "rvn";
+            search.SearchClick();
+            Assert.True(Wait(() => search.InfoTitle.Contains("[fffaad]0[-]")), "count not updated");
+            Assert.Empty(All<AllianceSearchItemControl>(panel));
         });
     }
 
@@ -478,6 +484,12 @@ public class AllianceTests
             Assert.True(Wait(() => (row = All<SystemMailListItem>(mail).FirstOrDefault(r => r.LastMessage == "Muster")) != null), "letter not delivered");
             row.Click();
             Assert.Equal("At dawn", Shown<InfoDetalSystemMailControl>().Description);
+
+            // Removed from its dialog as the first mail listed: the next one shows in its place.
+            Find<ReportMailNavigationBlock>(mail).RemoveClick();
+            Assert.True(Wait(() => !All<SystemMailListItem>(mail).Any(r => r.LastMessage == "Muster")), "letter not removed");
+            Assert.Same(mail, PanelManager.Instance.ActivePanel);
+            Assert.Equal((string)Language.Types_Of_System_Messages.Title[(int)SystemMailType.CompetitionRewardedUser], Find<SystemMailDialog>(mail).PanelCaption);
         });
     }
 
@@ -800,6 +812,10 @@ public class AllianceTests
             Opened<AllianceCatalogPanel>();
             All<AllianceMarketItem>(PanelManager.Instance.ActivePanel).Single(i => i.Item.Id == 40).Order();
             var order = OrderBlock();
+            // Minus on a cleared amount gives one, not minus one.
+            Call(order, "ClearInput");
+            Call(order, "MinusClick");
+            Assert.Equal("1", order.GetType().GetProperty("SelectedItemsText").GetValue(order));
             Set(order, "SelectedItemsNumber", 1);
             Call(order, "Order");
             Assert.True(Wait(() => Me.AllianceMarketItems.ContainsKey(40) && Me.AllianceMarketItems[40].Count == 1), "not ordered");

@@ -158,6 +158,14 @@ public class CityTests
             Assert.True(Wait(() => City.DestroyQueue.Count == 1));
             PanelManager.CloseAll();
 
+            // The one builder removes it: improving the castle opens the busy dialog, which shows the
+            // removal and offers a second builder.
+            OpenBuilding<BuildingImproveBlock>(1).ImproveClick();
+            var busy = Opened<BuildingIsInProcessDialog>();
+            Assert.Equal(string.Format(Language.Message.RemovingBuilding, Language.Buildings.Name[5]), Find<BuildingInProcessBlock>(busy).Title);
+            Assert.NotNull(Find<HireSecondBuilderBlock>(busy));
+            PanelManager.CloseAll();
+
             var progress = OpenBuilding<BuildingProgressBlock>(5);
             Assert.True(Wait(() => progress.Visible));
             Assert.Equal(Language.BuildingInfo.BuildingsRemovalInProgress, progress.Title);
@@ -449,6 +457,10 @@ public class CityTests
             // 3 dismissed through the confirmation dialog: 32 eat far less than the farm's 360,000 an hour,
             // no warning.
             var remove = Find<BarrackRemoveUnitBlock>(OpenUnit(UnitId.Warrior1));
+            // Plus at all 25 warriors stays at 25.
+            remove.SelectedUnitsNumber = 25;
+            remove.PlusClick();
+            Assert.Equal("25", remove.SelectedUnitsText);
             remove.SelectedUnitsNumber = 3;
             remove.ImproveClick();
             Find<BarrackRemoveControl>(Opened<BarrackRemoveDialog>()).SpeedUpClick();

@@ -120,6 +120,37 @@ public class SocialTests
             input.SendClicked();
             Start.Run(0.5);
             Assert.Equal(2, manager.GetMessages(ChatRoomType.Global).Count);
+
+            // Text holding "mp=" with no closing bracket of its own moves the preview on too: the
+            // greeting leaves it, and the two lines differ.
+            input.CurrentText = "temp=20";
+            input.SendClicked();
+            Assert.True(Wait(() => !Preview.Message1Label.text.EndsWith("Hail, vikings of the kingdom![-]")
+                && Preview.Message1Label.text != Preview.Message2Label.text));
+        });
+    }
+
+    [Fact]
+    public void AMapPointPickedFromTheBookmarksGoesIntoTheChatInputOnce()
+    {
+        Game(() =>
+        {
+            Core.Server.User.AddBookmark(new Point(121, 244, 1), BookmarkTypes.TYPE_GREEN, "wood", "wood here");
+            Assert.True(Wait(() => Core.Game.User.Bookmarks.Count == 1));
+            var chat = OpenChat();
+            var input = All<ChatInputFieldControl>(chat).Single();
+
+            // The bookmarks, closed without a pick, go back to the chat.
+            input.AddMarkClick();
+            Find<PanelCaptionControl>(Opened<BookmarksPanel>()).CloseClick();
+            Assert.Same(chat, Opened<ChatPanel>());
+
+            // Opened again, the picked point goes into the input once.
+            input.AddMarkClick();
+            Opened<BookmarksPanel>();
+            Shown<BookmarkItem>().GoBtnClick();
+            Assert.Same(chat, Opened<ChatPanel>());
+            Assert.Equal("[mp=121:244:1]x: 121, y: 244[/mp] ", input.CurrentText);
         });
     }
 
@@ -205,6 +236,11 @@ public class SocialTests
             Yes();
             Assert.True(Wait(() => !user.Contacts.ContainsKey(Sigrid)));
             Assert.Empty(All<ContactsItem>(panel));
+
+            // Added again: she is listed and the "no contacts" placeholder is gone.
+            Core.Server.Contacts.AddContact(Sigrid, "Sigrid", "neighbour", string.Empty);
+            Assert.True(Wait(() => All<ContactsItem>(panel).Count == 1));
+            Assert.Empty(All<NoBlock>(Find<ContactsContent>(panel)));
         });
     }
 
@@ -398,6 +434,11 @@ public class SocialTests
             content.IconClick(2);
             content.SaveClick();
             Assert.True(Wait(() => user.Name == "Freydis" && user.Avatar != null && user.Avatar.EndsWith("_2")));
+
+            // Opened again, the avatar chosen is the one selected, so a save keeps it.
+            PanelManager.LetGetAcquainted();
+            Opened<LetGetAcquaintedDialog>();
+            Assert.Equal(2, Shown<LetGetAcquaintedContent>().SelectedAvatar);
         });
     }
 

@@ -262,6 +262,41 @@ public class WorldTests
     }
 
     [Fact]
+    public void GoToCoordinatesFromTheCityShowsThePointInTheCitysKingdom()
+    {
+        Game(server =>
+        {
+            Assert.True(Start.Shown());
+            Ngui.gui.UpPanel.ShowGoToPositionDialog();
+            Opened<GoToPositionDialog>();
+            var block = Shown<GoToPositionBlock>();
+            block.XInput = "121";
+            block.YInput = "244";
+            block.GoClick();
+            Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomView_v2 && !ViewSwitcher.Instance.IsSwitching
+                && KingdomView_v2.Instance.CurrentKingdomId == 1, 20), "the world map did not show the city's kingdom");
+            Assert.Equal(Wood, KingdomView_v2.Instance.TargetLocationPoint);
+        });
+    }
+
+    [Fact]
+    public void TheWorldMapOpenedBeforeItsLayoutIsLoadedDrawsTheKingdomsTiles()
+    {
+        Game(server =>
+        {
+            Assert.True(Start.Shown());
+            // No map layout loaded yet, as on the first visit: the view's own preload brings it.
+            KingdomHelper.ClearCache();
+            Ngui.gui.BottomPanel.CityWorldBtnClicked();
+            Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomView_v2 && !ViewSwitcher.Instance.IsSwitching
+                && KingdomView_v2.Instance.CurrentKingdomId == 1, 20), "the world map did not show");
+            Assert.True(Wait(() => KingdomView_v2.Instance.CurrentKingdomSkin != null), "the map's layout did not load");
+            Assert.True(Wait(() => KingdomView_v2.Instance.ActiveBlocks.ContainsKey(new Point(30, 30, 0))));
+            Assert.True(KingdomView_v2.Instance.ActiveBlocks[new Point(30, 30, 0)].ChildsTransform.gameObject.activeSelf);
+        });
+    }
+
+    [Fact]
     public void AttackAnotherPlayerSeenInHisWatchTowerThenCancelAndSpeedUpTheReturn()
     {
         Game(server =>
@@ -372,11 +407,14 @@ public class WorldTests
             Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User != null));
             Assert.Equal(Core.Game.User.Id, Core.Game.User.WorldLocations[Wood].Data.User.Id);
 
-            // The location's dialog shows the gathering; its button opens the cancel dialog's return block.
+            // The location's dialog shows the gathering; its button, a cancel, opens the cancel dialog's return block.
             Core.Game.KingdomManager.LocationClicked(Wood);
             var dialog = Opened<WorldLocationDialog>();
             Assert.True(Find<WorldLocationMarchBlock>(dialog).Visible);
-            Find<WorldGrabButtonBlock>(dialog).ButtonClick();
+            var grab = Find<WorldGrabButtonBlock>(dialog);
+            Assert.True(grab.Visible);
+            Assert.Equal((string)Language.Common.Cancel, grab.Text);
+            grab.ButtonClick();
             Opened<MarchCancelDialog>();
             var block = Shown<MarchCancelReturnBlock>();
             Assert.True(block.Visible);
