@@ -13,7 +13,7 @@ public class BuildBarracksTutorialStage : TutorialStage
     private PanelData _data;
 
     /// <summary>
-    /// The first commit names no id for this quest; 5 follows the mine quest (4).
+    /// No other file names an id for this quest; 5 follows the mine quest (4).
     /// </summary>
     public override int QuestId
     {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class TrainUnitsTutorialStage : TutorialStage
 {
     /// <summary>
-    /// The first commit names no id for this quest; 6 follows the barracks quest (5).
+    /// No other file names an id for this quest; 6 follows the barracks quest (5).
     /// </summary>
     public override int QuestId
     {
