@@ -38,6 +38,6 @@ public class AlertBackgroundControl : DynamicControl
     {
         base.RectChanged();
         UIWidget widget = ContentTransform.GetComponent<UIWidget>();
-        widget.width = (int)UIWidget.width - 2 * _paddings;
+        widget.width = UIWidget.width - 2 * _paddings;
     }
 }

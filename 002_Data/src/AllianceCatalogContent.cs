@@ -112,7 +112,7 @@ public class AllianceCatalogContent : DynamicControl
         int countItems = 0;
         var itemList = new List<DictionaryInfo.Item>();
         // Starts at group 0, so items whose group is 0 get no separator.
-        Braredex.Vikings.Server.API.Dictionary.ItemGroup lastGroup = (Braredex.Vikings.Server.API.Dictionary.ItemGroup)0;
+        Braredex.Vikings.Server.API.Dictionary.ItemGroup lastGroup = 0;
         foreach (var pair in Core.Game.Dictionary.Items)
         {
             if (!pair.Value.IsInAllianceCatalog)

@@ -200,7 +200,7 @@ public class AllianceChangeNameDialogContent : AllianceChangeInfoControl
         // colour.
         ItemBlockText = string.Format("[dca563]" + Language.Alliance_PlayerIn_ChangeName_Screen.WithHelpOfItemChangeClanNameYouCanChangeTagAndClanName + "[-]", 
             "[fff5bb]"+(string)Language.Items.Name[_dictionaryItem.Id]+"[-]");
-        ItemPriceText = (int)_dictionaryItem.RealMoney;
+        ItemPriceText = _dictionaryItem.RealMoney;
         ApplytButtonText = Language.Common.Apply;
         BuyAndApplyButtonText = Language.Common.BuyAndApply;
         _item = DataHelper.GetUserItem(_dictionaryItem.Id);

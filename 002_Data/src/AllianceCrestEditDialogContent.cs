@@ -215,7 +215,7 @@ public class AllianceCrestEditDialogContent : AllianceChangeInfoControl
             
             ItemBlockText = string.Format("[dca563]" + Language.Alliance_PlayerIn_Dialog.WithHelpOfItemChangeClanEmblemYouCanChangeYourClanEmblem + "[-]", 
             "[fff5bb]"+(string)Language.Items.Name[_dictionaryItem.Id]+"[-]");
-            ItemPriceText = (int)_dictionaryItem.RealMoney;
+            ItemPriceText = _dictionaryItem.RealMoney;
             ApplytButtonText = Language.Common.Apply;
             BuyAndApplyButtonText = Language.Common.BuyAndApply;
             _item = DataHelper.GetUserItem(_dictionaryItem.Id);
@@ -249,7 +249,7 @@ public class AllianceCrestEditDialogContent : AllianceChangeInfoControl
         {
             // A form's asset depends on the currently selected colour, so the lookup goes through
             // that colour's form table.
-            var selectedColor = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[_colors.SelectedId + 1];
+            var selectedColor = Core.Game.Dictionary.AllianceCrestsColors[_colors.SelectedId + 1];
             if (selectedColor == null)
                 return;
 			assetId = selectedColor.Forms[id + 1].AssetId;

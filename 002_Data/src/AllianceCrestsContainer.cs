@@ -70,7 +70,7 @@ public class AllianceCrestsContainer : DynamicControl
     public void Refresh(int id)
     {
         if (_type != CrestColor.ContainerType.Forms) { return; }
-        var crestColor = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[id + 1];
+        var crestColor = Core.Game.Dictionary.AllianceCrestsColors[id + 1];
         if (crestColor == null) { return; }
         Dictionary<int, CrestForm> forms = crestColor.Forms;
         if (forms == null) { return; }

@@ -15,7 +15,7 @@ public class AllianceHelpButton : Control
     public int Count
     {
         get { return CountProperty.GetValue(); }
-        set { CountProperty.SetValue((int)value); }
+        set { CountProperty.SetValue(value); }
     }
 
     readonly EZData.Property<bool> _privateClickEffectEnableProperty = new EZData.Property<bool>();
@@ -24,7 +24,7 @@ public class AllianceHelpButton : Control
     public bool ClickEffectEnable
     {
         get { return ClickEffectEnableProperty.GetValue(); }
-        set { ClickEffectEnableProperty.SetValue((bool)value); }
+        set { ClickEffectEnableProperty.SetValue(value); }
     }
 
     #endregion

@@ -199,7 +199,7 @@ public class AllianceInfoSystemMailControl : SystemCommonBlock
             // 1. A field that is not a number throws here.
             string imageUrl = Core.Game.Dictionary.AllianceCrestsIcons[Convert.ToInt32(image)+1].AssetId;
             SetImage(IconTextureProperty, imageUrl);
-            var crest = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(bg) + 1];
+            var crest = Core.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(bg) + 1];
             // The colour field picks a form inside the crest entry chosen by the background field.
             var psd = crest.Forms[Convert.ToInt32(color) + 1];
             var bgImageUrl = psd.AssetId;

@@ -44,7 +44,7 @@ public class AllianceMarketContent : AllianceCatalogContent
         _list.AllowScroll = true;
         int countItems = 0;
         var itemList = new List<DictionaryInfo.Item>();
-        Braredex.Vikings.Server.API.Dictionary.ItemGroup lastGroup = (Braredex.Vikings.Server.API.Dictionary.ItemGroup)0;
+        Braredex.Vikings.Server.API.Dictionary.ItemGroup lastGroup = 0;
         foreach (var pair in Core.Game.User.AllianceMarketItems)
         {
             // Looked up before the zero-count check, so a key missing from the dictionary throws

@@ -52,14 +52,14 @@ public class AllianceMarketHistoryContent : DynamicControl
   protected override void CreateControls()
   {
     base.CreateControls();
-    this.AddChild((DynamicControl) new VBorderSpacingControl(11), -1);
+    this.AddChild(new VBorderSpacingControl(11), -1);
     this._topBar = new AllianceMarketHistoryInfoBlock();
-    this.AddChild((DynamicControl) this._topBar, -1);
-    this.AddChild((DynamicControl) new VBorderSpacingControl(3), -1);
-    this.AddChild((DynamicControl) new AllianceMarketHistoryListTitleBlock(), -1);
-    this.AddChild((DynamicControl) new VBorderSpacingControl(3), -1);
+    this.AddChild(this._topBar, -1);
+    this.AddChild(new VBorderSpacingControl(3), -1);
+    this.AddChild(new AllianceMarketHistoryListTitleBlock(), -1);
+    this.AddChild(new VBorderSpacingControl(3), -1);
     this._scroll = this.AddChild<Scroll>();
-    this.AddChild((DynamicControl) new VBorderSpacingControl(11), -1);
+    this.AddChild(new VBorderSpacingControl(11), -1);
     this._itemsCount = 0;
     Core.Game.AllianceManager.AllianceMarketHistoryAdd += new ParameterHandler<AllianceMarketHistoryEventData>(this.AllianceMarketHistoryAddHandler);
     Core.Game.AllianceManager.AllianceChanged += new ParameterHandler<UpdateTypes>(this.AllianceChangedHandler);
@@ -99,7 +99,7 @@ public class AllianceMarketHistoryContent : DynamicControl
     if (this.HistoryCount == 0)
     {
       if (this._noHistory == null)
-        this._noHistory = this.AddChild((DynamicControl) new NoBlock(Language.ClanStore_Dialog.YetWasntMadeAnyPurchase), -1);
+        this._noHistory = this.AddChild(new NoBlock(Language.ClanStore_Dialog.YetWasntMadeAnyPurchase), -1);
       this._noHistory.IsFlexibleHeight = true;
       this._scroll.Visible = false;
       this.Update();
@@ -108,7 +108,7 @@ public class AllianceMarketHistoryContent : DynamicControl
     if (this._noHistory != null)
     {
       this._noHistory.Clean();
-      this._noHistory = (DynamicControl) null;
+      this._noHistory = null;
     }
     if (!this._scroll.Visible)
     {
@@ -138,7 +138,7 @@ public class AllianceMarketHistoryContent : DynamicControl
       if (this._loadMore == null)
         return;
       this._loadMore.Clean();
-      this._loadMore = (MailLoadMore) null;
+      this._loadMore = null;
     }
     this.Update();
   }
@@ -159,8 +159,8 @@ public class AllianceMarketHistoryContent : DynamicControl
     this.LockUpdate(true);
     foreach (AllianceMarketHistoryData current in list)
     {
-      this._scroll.AddChild((DynamicControl) new AllianceMarketHistoryItem(current), (DynamicControl) this._loadMore);
-      this._scroll.AddChild((DynamicControl) new VBorderSpacingControl(3), -1);
+      this._scroll.AddChild(new AllianceMarketHistoryItem(current), this._loadMore);
+      this._scroll.AddChild(new VBorderSpacingControl(3), -1);
       ++this._itemsCount;
     }
     this.UpdateLoadMore(false);
@@ -180,15 +180,15 @@ public class AllianceMarketHistoryContent : DynamicControl
     if (this._loadMore != null)
     {
       this._loadMore.Clean();
-      this._loadMore = (MailLoadMore) null;
+      this._loadMore = null;
     }
     if (this._noHistory != null)
     {
       this._noHistory.Clean();
-      this._noHistory = (DynamicControl) null;
+      this._noHistory = null;
     }
     // Descending by Date string: newest first only when Date strings sort in time order.
-    list.Sort((Comparison<AllianceMarketHistoryData>) ((x, y) => y.Date.CompareTo(x.Date)));
+    list.Sort((x, y) => y.Date.CompareTo(x.Date));
     this.FillItems(list);
     this.UpdateLoadMore(false);
     this.CheckNoMore();

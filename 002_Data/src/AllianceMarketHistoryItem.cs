@@ -150,16 +150,16 @@ internal class AllianceMarketHistoryItem : DynamicControl
     // gives "03/02/2015\n09:05:07".
     this.DateLabel = string.Format("{0}/{1}/{2}\n{3}:{4}:{5}", new object[6]
     {
-      dateTime.Day < 10 ? (object) ("0" + (object) dateTime.Day) : (object) dateTime.Day.ToString(),
-      dateTime.Month < 10 ? (object) ("0" + (object) dateTime.Month) : (object) dateTime.Month.ToString(),
-      dateTime.Year < 10 ? (object) ("0" + (object) dateTime.Year) : (object) dateTime.Year.ToString(),
-      dateTime.Hour < 10 ? (object) ("0" + (object) dateTime.Hour) : (object) dateTime.Hour.ToString(),
-      dateTime.Minute < 10 ? (object) ("0" + (object) dateTime.Minute) : (object) dateTime.Minute.ToString(),
-      dateTime.Second < 10 ? (object) ("0" + (object) dateTime.Second) : (object) dateTime.Second.ToString()
+      dateTime.Day < 10 ? "0" + dateTime.Day : dateTime.Day.ToString(),
+      dateTime.Month < 10 ? "0" + dateTime.Month : dateTime.Month.ToString(),
+      dateTime.Year < 10 ? "0" + dateTime.Year : dateTime.Year.ToString(),
+      dateTime.Hour < 10 ? "0" + dateTime.Hour : dateTime.Hour.ToString(),
+      dateTime.Minute < 10 ? "0" + dateTime.Minute : dateTime.Minute.ToString(),
+      dateTime.Second < 10 ? "0" + dateTime.Second : dateTime.Second.ToString()
     });
     this.UserNameLabel = this.HistoryData.User.Name;
     // Item name and "(xCount)" in two NGUI colour codes, each closed by a "[-]".
-    this.ItemNameLabel = "[DCA563]" + (string) Language.Items.Name[this.HistoryData.ItemId] + " [FFE49C](x" + (object) this.HistoryData.Count + ")[-][-]";
+    this.ItemNameLabel = "[DCA563]" + (string) Language.Items.Name[this.HistoryData.ItemId] + " [FFE49C](x" + this.HistoryData.Count + ")[-][-]";
     // Price with comma thousands separators and no decimals, e.g. 12500 gives "12,500".
     this.PriceLabel = Helper.FormatNumberWithSeparator(this.HistoryData.Price, 0, ",");
     // Action 1 selects the green arrow and the "doblest" icon; every other value gets the yellow

@@ -7,6 +7,6 @@ public class AllianceMarketHistoryPanel : CaptionPanel
   {
     base.CreateControls();
     this.Caption = Language.ClanStore_Dialog.ClanPurchaseHistory;
-    this.AddChild((DynamicControl) new AllianceMarketHistoryContent(), -1);
+    this.AddChild(new AllianceMarketHistoryContent(), -1);
   }
 }

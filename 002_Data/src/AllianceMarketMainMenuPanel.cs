@@ -7,6 +7,6 @@ public class AllianceMarketMainMenuPanel : CaptionPanel
   {
     base.CreateControls();
     this.Caption = Language.ClanStore_Dialog.ClanStore;
-    this.AddChild((DynamicControl) new AllianceMarketMainMenuPanelContent(true), -1);
+    this.AddChild(new AllianceMarketMainMenuPanelContent(true), -1);
   }
 }

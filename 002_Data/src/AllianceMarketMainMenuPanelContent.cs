@@ -11,7 +11,7 @@ public class AllianceMarketMainMenuPanelContent : DynamicControl
   /// Without background a null prefab name goes to the base.
   /// </summary>
   public AllianceMarketMainMenuPanelContent(bool useBackground)
-    : base(useBackground ? "EmptyControlWithBackground" : (string) null)
+    : base(useBackground ? "EmptyControlWithBackground" : null)
   {
   }
 
@@ -26,8 +26,8 @@ public class AllianceMarketMainMenuPanelContent : DynamicControl
     base.CreateControls();
     this.IsFlexibleWidth = true;
     this.IsFlexibleHeight = true;
-    this.AddChild((DynamicControl) new VBorderSpacingControl(16), -1);
-    this.AddChild((DynamicControl) new AllianceMarketMainMenuInfoBlock(), -1);
+    this.AddChild(new VBorderSpacingControl(16), -1);
+    this.AddChild(new AllianceMarketMainMenuInfoBlock(), -1);
     this._scroll = this.AddChild<Scroll>();
     // These ids are passed to each block and come back through Selected; they must match the cases
     // in BlockSelectedHandler.
@@ -40,9 +40,9 @@ public class AllianceMarketMainMenuPanelContent : DynamicControl
     for (int index = 0; index < intList.Count; ++index)
     {
       AllianceMarketMenuBlockControl control = new AllianceMarketMenuBlockControl(intList[index], 0, "AlliancePanel/AllianceMenuBlockControl");
-      this._scroll.AddChild((DynamicControl) new VBorderSpacingControl(5), -1);
+      this._scroll.AddChild(new VBorderSpacingControl(5), -1);
       control.Selected += new ParameterHandler<int>(this.BlockSelectedHandler);
-      this._scroll.AddChild((DynamicControl) control, -1);
+      this._scroll.AddChild(control, -1);
     }
     // Subscribed after the children are built; removed again in Clean.
     Core.Game.AllianceManager.AllianceChanged += new ParameterHandler<UpdateTypes>(this.AllianceChangedHandler);

@@ -617,28 +617,28 @@ internal class AllianceMarketOrderBlock : DynamicControl
     if (CatalogSubstate())
     {
       // Math.Max(...,1) keeps a zero price from dividing by zero.
-      MaxItemsNumber = (int)(Math.Floor((double)Core.Game.User.ValourPoints) / (double)Math.Max(_item.ValourPoints, 1));
+      MaxItemsNumber = (int)(Math.Floor((double)Core.Game.User.ValourPoints) / Math.Max(_item.ValourPoints, 1));
     }
     else if (Core.Game.User.AllianceMarketItems[_item.Id].Count >= 0)
     {
-      MaxItemsNumber = Math.Min((int)(Math.Floor((double)Core.Game.User.LoyaltyPoints) / (double)Math.Max(_item.LoyaltyPoints, 1)), Core.Game.User.AllianceMarketItems[_item.Id].Count);
+      MaxItemsNumber = Math.Min((int)(Math.Floor((double)Core.Game.User.LoyaltyPoints) / Math.Max(_item.LoyaltyPoints, 1)), Core.Game.User.AllianceMarketItems[_item.Id].Count);
     }
     else
     {
-      MaxItemsNumber = (int)(Math.Floor((double)Core.Game.User.LoyaltyPoints) / (double)Math.Max(_item.LoyaltyPoints, 1));
+      MaxItemsNumber = (int)(Math.Floor((double)Core.Game.User.LoyaltyPoints) / Math.Max(_item.LoyaltyPoints, 1));
     }
     this.ItemsValues = Helper.FormatNumberWithSeparator((long) this.MaxItemsNumber, 0, ",");
     if (this._isUpdateByButtons && !this._isUpdateByInput)
     {
       // Button path: the slider is set from the given amount, itemsNumber / MaxItemsNumber, e.g. 2
       // of 6 gives 0.333.
-      SliderValueProperty.SetValue(this.MaxItemsNumber > 0 ? (float)itemsNumber / (float)this.MaxItemsNumber : 0.0f);
+      SliderValueProperty.SetValue(this.MaxItemsNumber > 0 ? itemsNumber / (float)this.MaxItemsNumber : 0.0f);
       this._isUpdateByButtons = false;
     }
     else
     {
       // A zero maximum puts the slider at 0 instead of dividing by zero.
-      this.SliderValue = this.MaxItemsNumber > 0 ? (float)this.SelectedItemsNumber / (float)this.MaxItemsNumber : 0.0f;
+      this.SliderValue = this.MaxItemsNumber > 0 ? this.SelectedItemsNumber / (float)this.MaxItemsNumber : 0.0f;
       this._isUpdateByButtons = false;
       this._isUpdateByInput = false;
     }
@@ -647,9 +647,9 @@ internal class AllianceMarketOrderBlock : DynamicControl
 
   private void updatePrice()
   {
-    // The total is multiplied in int arithmetic before the cast to long.
-    long num1 = (long) ((this.CatalogSubstate() ? this._item.ValourPoints : this._item.LoyaltyPoints) * this.SelectedItemsNumber);
-    long num2 = (long) (this.CatalogSubstate() ? Core.Game.User.ValourPoints : Core.Game.User.LoyaltyPoints);
+    // The total is multiplied in int arithmetic before it is widened to long.
+    long num1 = (this.CatalogSubstate() ? this._item.ValourPoints : this._item.LoyaltyPoints) * this.SelectedItemsNumber;
+    long num2 = this.CatalogSubstate() ? Core.Game.User.ValourPoints : Core.Game.User.LoyaltyPoints;
     // The result reads as "cost/balance" in two colours using the label's colour tags, e.g.
     // "120/500".
     this.Price = "[ffe49c]" + Helper.FormatNumberWithSeparator(num1, 0, ",") + "/[febe72]" + Helper.FormatNumberWithSeparator(num2, 0, ",") + "[-][-]";
@@ -673,7 +673,7 @@ internal class AllianceMarketOrderBlock : DynamicControl
   {
     // Maps the slider fraction back to an amount. Example: 0.5 × 7 = 3.5, which RoundToInt makes
     // 4.
-    this.SelectedItemsNumber = Mathf.RoundToInt(this.SliderValue * (float) this.MaxItemsNumber);
+    this.SelectedItemsNumber = Mathf.RoundToInt(this.SliderValue * this.MaxItemsNumber);
     this.SelectedItemsText = Helper.FormatNumberWithSeparator((long) this.SelectedItemsNumber, 0, ",");
     this.UpdateUnitsHireValues(this.SelectedItemsNumber);
   }

@@ -14,9 +14,9 @@ internal class AllianceMarketWhatThisPanel : CompactDialog
     base.CreateControls();
     // The width matches the caption width passed below, so the caption and body line up.
     this._compactSize.X = 570;
-    this.AddCompactControl(this.AddChild((DynamicControl) new DialogCaptionControl(Language.ClanStore_Dialog.WhatsThis, null, 570)));
-    DynamicControl child = this.AddChild((DynamicControl) new ModalBackground());
-    this.AddCompactControl(child.AddChild((DynamicControl) new AllianceMarketWhatThisBlock(this.Data.Get<int>("substate"))));
-    this.AddCompactControl(child.AddChild((DynamicControl) new VBorderSpacingControl(11)));
+    this.AddCompactControl(this.AddChild(new DialogCaptionControl(Language.ClanStore_Dialog.WhatsThis, null, 570)));
+    DynamicControl child = this.AddChild(new ModalBackground());
+    this.AddCompactControl(child.AddChild(new AllianceMarketWhatThisBlock(this.Data.Get<int>("substate"))));
+    this.AddCompactControl(child.AddChild(new VBorderSpacingControl(11)));
   }
 }

@@ -37,7 +37,7 @@ public class AssaultData : TimerData
     /// </summary>
     public UserData UserCreator
     {
-        get { return this.GetCached<UserData>("crt")as UserData; }
+        get { return this.GetCached<UserData>("crt"); }
     }
 
     /// <summary>
@@ -45,7 +45,7 @@ public class AssaultData : TimerData
     /// </summary>
     public UserData UserDestination
     {
-        get { return this.GetCached<UserData>("dst")as UserData; }
+        get { return this.GetCached<UserData>("dst"); }
     }
 
     /// <summary>

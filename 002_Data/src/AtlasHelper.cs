@@ -71,7 +71,7 @@ public class AtlasHelper
 			return null;
 		}
 
-		int atlasIndex = (int)BitConverter.ToUInt16(atlasConfig, (int)(offset));
+		int atlasIndex = BitConverter.ToUInt16(atlasConfig, offset);
 
 		// load atlas from embedded dictionary and cache it
 		Texture2D atlasTexture = null;
@@ -91,8 +91,8 @@ public class AtlasHelper
 			int offsetS = (atlasIndex - 1) * 8; //2 ints x 4 bytes
 			if (atlasSizes != null && offsetS >= 0 && atlasSizes.Length >= offsetS + 8)
 			{
-				width = BitConverter.ToInt32(atlasSizes, (int)(offsetS));
-				height = BitConverter.ToInt32(atlasSizes, (int)(offsetS + 4));
+				width = BitConverter.ToInt32(atlasSizes, offsetS);
+				height = BitConverter.ToInt32(atlasSizes, offsetS + 4);
 			}
 			sizes = new AtlasInfo { Width = width, Height = height };
 			loadedAtlasSizes.Add(atlasIndex, sizes);
@@ -100,12 +100,12 @@ public class AtlasHelper
 
 		texture = new TextureInfo(
 			atlasTexture,
-			BitConverter.ToSingle(atlasConfig, (int)(offset + 4)),
-			BitConverter.ToSingle(atlasConfig, (int)(offset + 8)),
-			BitConverter.ToSingle(atlasConfig, (int)(offset + 12)),
-			BitConverter.ToSingle(atlasConfig, (int)(offset + 16)),
-			(int)atlasConfig[offset + 2],
-			(int)atlasConfig[offset + 3]
+			BitConverter.ToSingle(atlasConfig, offset + 4),
+			BitConverter.ToSingle(atlasConfig, offset + 8),
+			BitConverter.ToSingle(atlasConfig, offset + 12),
+			BitConverter.ToSingle(atlasConfig, offset + 16),
+			atlasConfig[offset + 2],
+			atlasConfig[offset + 3]
 			);
 		texture.Scale = sizes.GetRelativeSize(texture);
 

@@ -874,7 +874,7 @@ public class BarrackCharacteristicsBlock : BaseBlock
         // same check guards UnitsUpdated.
         var unitId = Data.Get<UnitId>("unitId");
 
-        if (unitId == (UnitId)0)
+        if (unitId == 0)
         {
             return;
         }
@@ -968,7 +968,7 @@ public class BarrackCharacteristicsBlock : BaseBlock
 
         var unitId = Data.Get<UnitId>("unitId");
 
-        if (unitId == (UnitId)0)
+        if (unitId == 0)
         {
             return;
         }

@@ -20,7 +20,7 @@ public class BoostButton : DynamicControl
     public bool DisplayActiveBoost
     {
         get { return DisplayActiveBoostProperty.GetValue(); }
-        set { DisplayActiveBoostProperty.SetValue((bool)value); }
+        set { DisplayActiveBoostProperty.SetValue(value); }
     }
 
     readonly EZData.Property<bool> _privateDisplayDefaultIconProperty = new EZData.Property<bool>();
@@ -29,7 +29,7 @@ public class BoostButton : DynamicControl
     public bool DisplayDefaultIcon
     {
         get { return DisplayDefaultIconProperty.GetValue(); }
-        set { DisplayDefaultIconProperty.SetValue((bool)value); }
+        set { DisplayDefaultIconProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateRemainingTimeProperty = new EZData.Property<string>();
@@ -38,7 +38,7 @@ public class BoostButton : DynamicControl
     public string RemainingTime
     {
         get { return RemainingTimeProperty.GetValue(); }
-        set { RemainingTimeProperty.SetValue((string)value); }
+        set { RemainingTimeProperty.SetValue(value); }
     }
 
     readonly EZData.Property<Texture2D> _privateIconTextureProperty = new EZData.Property<Texture2D>();
@@ -47,7 +47,7 @@ public class BoostButton : DynamicControl
     public Texture2D IconTexture
     {
         get { return IconTextureProperty.GetValue(); }
-        set { IconTextureProperty.SetValue((Texture2D)value); }
+        set { IconTextureProperty.SetValue(value); }
     }
 
     readonly EZData.Property<bool> _privateBoostsClickEffectEnableProperty = new EZData.Property<bool>();
@@ -56,7 +56,7 @@ public class BoostButton : DynamicControl
     public bool BoostsClickEffectEnable
     {
         get { return BoostsClickEffectEnableProperty.GetValue(); }
-        set { BoostsClickEffectEnableProperty.SetValue((bool)value); }
+        set { BoostsClickEffectEnableProperty.SetValue(value); }
     }
 
     readonly EZData.Property<int> _privateItemCountProperty = new EZData.Property<int>();
@@ -65,7 +65,7 @@ public class BoostButton : DynamicControl
     public int ItemCount
     {
         get { return ItemCountProperty.GetValue(); }
-        set { ItemCountProperty.SetValue((int)value); }
+        set { ItemCountProperty.SetValue(value); }
     }
 
     #endregion

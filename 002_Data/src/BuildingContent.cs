@@ -60,7 +60,7 @@ public class BuildingContent : DynamicControl
         // An "isBuilding" entry forces the plain info content with no tabs, whatever the type.
         if (this.Data.Contain("isBuilding"))
         {
-            this.AddChild((DynamicControl) new CommonBuildingContent());
+            this.AddChild(new CommonBuildingContent());
         }
         else
         {

@@ -57,7 +57,7 @@ public class BuildingRequirementsBlock : RequirementBlock
 
         this.RequirementsText = string.Format(Language.BuildingInfo.RequirementImprove, level + 1);
         this.FillRequirements(errData);
-        this.AddChild((DynamicControl) new VBorderSpacingControl(5));
+        this.AddChild(new VBorderSpacingControl(5));
         this.Visible = true;
     }
 

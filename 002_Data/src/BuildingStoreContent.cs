@@ -35,9 +35,9 @@ public class BuildingStoreContent : DynamicControl
 
         this._scroll = new Scroll();
 
-        this.AddChild((DynamicControl) new VBorderSpacingControl(12));
+        this.AddChild(new VBorderSpacingControl(12));
         this.AddChild(this._scroll);
-        this.AddChild((DynamicControl) new VBorderSpacingControl(11));
+        this.AddChild(new VBorderSpacingControl(11));
 
         this.FillContent();
     }

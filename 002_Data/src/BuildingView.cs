@@ -676,7 +676,7 @@ public class BuildingView : InteractiveMapObject
     /// <param name="level">Уровень</param>
     private void CreateLabel(int level)
     {
-        GameObject label = Instantiate(Resources.Load<GameObject>("ViewPrefabs/ViewLabel/ViewLabel_v2")) as GameObject;
+        GameObject label = Instantiate(Resources.Load<GameObject>("ViewPrefabs/ViewLabel/ViewLabel_v2"));
 
         if (label == null)
             return;
@@ -729,7 +729,7 @@ public class BuildingView : InteractiveMapObject
 
     private void CreatePlacementLabel()
     {
-        GameObject label = Instantiate(Resources.Load<GameObject>("ViewPrefabs/ViewLabel/ViewLabel")) as GameObject;
+        GameObject label = Instantiate(Resources.Load<GameObject>("ViewPrefabs/ViewLabel/ViewLabel"));
 
         if (label == null)
             return;

@@ -63,7 +63,7 @@ public class CellView : InteractiveMapObject {
 
 	void CreatePlacementLabel()
 	{
-		GameObject clone = Instantiate(Resources.Load <GameObject>("ViewPrefabs/ViewLabel/ViewLabel")) as GameObject;
+		GameObject clone = Instantiate(Resources.Load <GameObject>("ViewPrefabs/ViewLabel/ViewLabel"));
 		if (!clone)return ;
 		clone.name = "placementLabel";
 		// Parented with world position kept, then offset locally.

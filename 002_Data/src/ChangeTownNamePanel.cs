@@ -14,12 +14,12 @@ internal class ChangeTownNamePanel : CompactDialog
 
         // header
         this.AddCompactControl(
-            this.AddChild((DynamicControl)
+            this.AddChild(
                           new DialogCaptionControl(Language.Stronghold_Dialog.Connected_Win_Name_ChangeCityName, null,
                                                    570)));
 
-        var alertBg = this.AddChild((DynamicControl)new AlertBackgroundControl());
+        var alertBg = this.AddChild(new AlertBackgroundControl());
 
-        this.AddCompactControl(alertBg.AddChild((DynamicControl) new ChangeTownNameBlock()));
+        this.AddCompactControl(alertBg.AddChild(new ChangeTownNameBlock()));
     }
 }

@@ -91,7 +91,7 @@ public class ChatAllianceHeader : DynamicControl
 
         // The border asset depends on both color and form: the color entry holds its own form
         // list.
-        var itemColor = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(color) + 1];
+        var itemColor = Core.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(color) + 1];
         string assetId = itemColor.Forms[Convert.ToInt32(form) + 1].AssetId;
 
         SetImage(FormTextureProperty, assetId);

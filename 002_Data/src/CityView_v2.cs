@@ -44,7 +44,7 @@ public class CityView_v2 : MapView
 	bool _resetZoom = true;
 	public float ClickDelta = 10;
 
-	private Vector3 _currentCameraPosition = (Vector2)Vector2.zero;
+	private Vector3 _currentCameraPosition = Vector2.zero;
 
 	public Vector3 CurrentCameraPosition
 	{
@@ -511,7 +511,7 @@ public class CityView_v2 : MapView
 	{
 		CameraHelper.Instance.OrthographicSize = currentCameraZoom;
 
-		_currentCameraPosition = (Vector2)CalcCameraPosition(_currentCameraPosition);
+		_currentCameraPosition = CalcCameraPosition(_currentCameraPosition);
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 	}
 
@@ -522,7 +522,7 @@ public class CityView_v2 : MapView
 		if (zoomCoroutine != null)
 			StopCoroutine(zoomCoroutine);
 		
-		_currentCameraPosition = (Vector2)CalcCameraPosition(_currentCameraPosition - delta);
+		_currentCameraPosition = CalcCameraPosition(_currentCameraPosition - delta);
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 	}
 
@@ -782,7 +782,7 @@ public class CityView_v2 : MapView
 		
 		// The pool may not hold the effects yet; the city is then shown without them.
 		var effects = PoolManager.Instance.GetResource<GameObject>("Effects/CityEffects/CityEffects");
-		cityEffects = effects ? Instantiate(effects) as GameObject : null;
+		cityEffects = effects ? Instantiate(effects) : null;
 		if (cityEffects != null)
 		{
 			cityEffects.AddComponent<ParticleSystemHelper>().Init(false);
@@ -1028,7 +1028,7 @@ public class CityView_v2 : MapView
 				continue;
 			}
 
-			GameObject instantiated = Instantiate(prefab) as GameObject;
+			GameObject instantiated = Instantiate(prefab);
 
 			sb.Remove(0, sb.Length);
 			sb.Append(placementId);
@@ -1107,7 +1107,7 @@ public class CityView_v2 : MapView
 
 		// Each time the city camera is restored, it is reset to this fixed map point (clamped to
 		// the bounds) instead of keeping the previous position.
-		_currentCameraPosition = (Vector2)CalcCameraPosition(new Vector2(1810, -1500));
+		_currentCameraPosition = CalcCameraPosition(new Vector2(1810, -1500));
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 		
 	}
@@ -1222,7 +1222,7 @@ public class CityView_v2 : MapView
 			_currentCameraPosition = Vector3.SmoothDamp(_currentCameraPosition, targetPosition, ref currentMoveSpeed, 0.3f);
 			SetZoom();
 		}
-		_currentCameraPosition = (Vector2)CalcCameraPosition(targetPosition);
+		_currentCameraPosition = CalcCameraPosition(targetPosition);
 		SetZoom();
 		_tutorialShowPlacementCoroutine = null;
 		// The callback runs one frame-end later so the final camera placement is rendered before
@@ -1248,7 +1248,7 @@ public class CityView_v2 : MapView
 		var point = city.Skin.Grid[placementId];
 		var position = new Vector2(point.X, -point.Y);
 
-		_currentCameraPosition = (Vector2)CalcCameraPosition(position);
+		_currentCameraPosition = CalcCameraPosition(position);
 
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 	}

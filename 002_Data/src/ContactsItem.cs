@@ -7,7 +7,7 @@ public class ContactsItem : BlackListItemControl
     /// through the overrides below.
     /// </summary>
     public ContactsItem(ContactData contact)
-        : base((BlacklistUserData)null)
+        : base(null)
     {
         IsFlexibleWidth = true;
         Contact = contact;

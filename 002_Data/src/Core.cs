@@ -194,7 +194,7 @@ public class Core : MonoBehaviour
         {
             return new GameObject(name).AddComponent<T>();
         }
-        var go = (GameObject)Instantiate(view);
+        var go = Instantiate(view);
         go.name = name;
         return go.GetComponent<T>();
     }

@@ -231,7 +231,7 @@ public class CreateAllianceMenuControl : AllianceItemWithCrest
         Random rnd = new Random();
         int iconNum = rnd.Next(Core.Game.Dictionary.AllianceCrestsIcons.Count);
         int colorNum = rnd.Next(Core.Game.Dictionary.AllianceCrestsColors.Count);
-        var colorData = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[colorNum + 1];
+        var colorData = Core.Game.Dictionary.AllianceCrestsColors[colorNum + 1];
         // The form index is drawn from the forms of the chosen color, so it always fits that
         // color.
         int formNum = rnd.Next(colorData.Forms.Count);

@@ -277,7 +277,7 @@ public partial class DetailOtherStatistics : DynamicControl
                 var temp = CheckForRatio(statisctic.Key); // Temp, damit die Funktion nicht mehrmals aufgerufen wird
                 // CheckForRatio returns key 0 when there is no ratio, so this test relies on no
                 // ratio statistic having the enum value 0.
-                if (temp.Key != (StatisticType)0)
+                if (temp.Key != 0)
                 {
                     float val1;
                     // val1 is the counterpart statistic (RequestedHelp or SentResources) and val2

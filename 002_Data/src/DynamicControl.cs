@@ -800,7 +800,7 @@ public class DynamicControl : Context
 
     private void InstantiateResource(GameObject resource)
     {
-        Instance = Object.Instantiate(resource) as GameObject;
+        Instance = Object.Instantiate(resource);
 
         if (Instance == null)
         {

@@ -235,7 +235,7 @@ public class FBNotConnectedContent : DynamicControl
 
         // The reward amount comes from the common constants dictionary and is shown with a leading
         // plus and thousands separators.
-        Prize = "+" + Helper.FormatNumberWithSeparator(Core.Game.Dictionary.Commons[(Dictionary.CommonConstants)Dictionary.CommonConstants.FacebookConnectReward].Value);
+        Prize = "+" + Helper.FormatNumberWithSeparator(Core.Game.Dictionary.Commons[Dictionary.CommonConstants.FacebookConnectReward].Value);
         Core.Log("Core.Game.User.FbConnectUID = {0}", Core.Params.FacebookUID);
         // An existing Facebook UID moves the button up and leaves fbNotConnected false; an empty
         // UID sets the flag instead.

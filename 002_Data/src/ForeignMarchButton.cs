@@ -22,7 +22,7 @@ public class ForeignMarchButton : Control
     public string BackSprite
     {
         get { return BackSpriteProperty.GetValue(); }
-        set { BackSpriteProperty.SetValue((string)value); }
+        set { BackSpriteProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateTextBackSpriteProperty = new EZData.Property<string>();
@@ -31,7 +31,7 @@ public class ForeignMarchButton : Control
     public string TextBackSprite
     {
         get { return TextBackSpriteProperty.GetValue(); }
-        set { TextBackSpriteProperty.SetValue((string)value); }
+        set { TextBackSpriteProperty.SetValue(value); }
     }
 
     readonly EZData.Property<int> _privateCountProperty = new EZData.Property<int>();
@@ -40,7 +40,7 @@ public class ForeignMarchButton : Control
     public int Count
     {
         get { return CountProperty.GetValue(); }
-        set { CountProperty.SetValue((int)value); }
+        set { CountProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateTimeProperty = new EZData.Property<string>();
@@ -49,7 +49,7 @@ public class ForeignMarchButton : Control
     public string Time
     {
         get { return TimeProperty.GetValue(); }
-        set { TimeProperty.SetValue((string)value); }
+        set { TimeProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateImageSpriteProperty = new EZData.Property<string>();
@@ -58,7 +58,7 @@ public class ForeignMarchButton : Control
     public string ImageSprite
     {
         get { return ImageSpriteProperty.GetValue(); }
-        set { ImageSpriteProperty.SetValue((string)value); }
+        set { ImageSpriteProperty.SetValue(value); }
     }
 
     readonly EZData.Property<bool> _privateClickEffectVisibleProperty = new EZData.Property<bool>();
@@ -67,7 +67,7 @@ public class ForeignMarchButton : Control
     public bool ClickEffectVisible
     {
         get { return ClickEffectVisibleProperty.GetValue(); }
-        set { ClickEffectVisibleProperty.SetValue((bool)value); }
+        set { ClickEffectVisibleProperty.SetValue(value); }
     }
 
     readonly EZData.Property<bool> _privateTimeVisibleProperty = new EZData.Property<bool>();
@@ -76,7 +76,7 @@ public class ForeignMarchButton : Control
     public bool TimeVisible
     {
         get { return TimeVisibleProperty.GetValue(); }
-        set { TimeVisibleProperty.SetValue((bool)value); }
+        set { TimeVisibleProperty.SetValue(value); }
     }
 
     #endregion
@@ -130,7 +130,7 @@ public class ForeignMarchButton : Control
         // once, then applies the pin effect now or after the building loads.
         set
         {
-            ScreenWarningVisibleProperty.SetValue((bool)value);
+            ScreenWarningVisibleProperty.SetValue(value);
 
             if (_buildingView == null)
             {
@@ -168,7 +168,7 @@ public class ForeignMarchButton : Control
     public int ScreenHeight
     {
         get { return ScreenHeightProperty.GetValue(); }
-        set { ScreenHeightProperty.SetValue((int)value); }
+        set { ScreenHeightProperty.SetValue(value); }
     }
 
     readonly EZData.Property<Color> _privateScreenWarningColorProperty = new EZData.Property<Color>();
@@ -177,7 +177,7 @@ public class ForeignMarchButton : Control
     public Color ScreenWarningColor
     {
         get { return ScreenWarningColorProperty.GetValue(); }
-        set { ScreenWarningColorProperty.SetValue((Color)value); }
+        set { ScreenWarningColorProperty.SetValue(value); }
     }
 
     readonly EZData.Property<Vector3> _privateScreenPositionProperty = new EZData.Property<Vector3>();
@@ -186,7 +186,7 @@ public class ForeignMarchButton : Control
     public Vector3 ScreenPosition
     {
         get { return ScreenPositionProperty.GetValue(); }
-        set { ScreenPositionProperty.SetValue((Vector3)value); }
+        set { ScreenPositionProperty.SetValue(value); }
     }
     #endregion
 

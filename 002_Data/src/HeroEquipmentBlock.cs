@@ -717,7 +717,7 @@ public class HeroEquipmentBlock : DynamicControl
 					CraftContent craftContent = buildingPanel.GetTabByIndex(2) as CraftContent;
 					craftContent.SelectTab(protectionType);
 				}
-			}, Language.Common.Yes, (System.Action)PanelManager.Back, Language.Common.Noo, false);
+			}, Language.Common.Yes, PanelManager.Back, Language.Common.Noo, false);
 		}
 		else
 		{

@@ -38,7 +38,7 @@ public class HireSecondResearcherPanel : CaptionPanel
 				if (v.Value.AccessType != ItemAccessTypes.RecvInGame || Core.Game.User.Items.ContainsKey(v.Value.Id))
 				{
 					ResourceItem resourceItem = new ResourceItem("GameItem");
-					resourceItem.SetItem((DictionaryInfo.Item)v.Value);
+					resourceItem.SetItem(v.Value);
 					resourceItem.UseClick += this.UseClickHandler;
 					this._scroll.AddChild(resourceItem, -1);
 				}

@@ -115,12 +115,12 @@ public class HospitalCapacityBlock : DynamicControl
 		// A capacity of 0 with no units divides 0 by 0 and yields NaN, while any positive count
 		// goes to the 1 branch instead.
 		if (totalUnits <= capacity)
-			TotalScrollValue = (float)totalUnits / (float)capacity;
+			TotalScrollValue = totalUnits / (float)capacity;
 		else 
 			TotalScrollValue = 1f;
 
 		if (selectedUnits <= capacity)
-			SelectedScrollValue = (float)selectedUnits / (float)capacity;
+			SelectedScrollValue = selectedUnits / (float)capacity;
 		else
 			SelectedScrollValue = 1f;
 

@@ -96,7 +96,7 @@ public class InputBlockerPanel : PanelControl
                 {
                     _arrowSpritePrefab = Resources.Load<GameObject>("Tutorial/movableArrow");
                 }
-                GameObject go = GameObject.Instantiate(_arrowSpritePrefab) as GameObject;
+                GameObject go = GameObject.Instantiate(_arrowSpritePrefab);
                 go.transform.parent = Arrow.transform;
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localScale = Vector3.one;

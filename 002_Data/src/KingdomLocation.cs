@@ -120,7 +120,7 @@ public class KingdomLocation : MonoBehaviour
 				bkm => bkm.gameObject.SetActive(true),
 				() =>
 				{
-					var newBkm = (GameObject)Instantiate(UnityEngine.Resources.Load<GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUIBookmark"));
+					var newBkm = Instantiate(UnityEngine.Resources.Load<GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUIBookmark"));
 					// Labels live under the shared UI panel, not under the tile, so they survive
 					// the tile being disabled and must be positioned each frame.
 					newBkm.transform.parent = LocationUIController.Panel.gameObject.transform;
@@ -146,7 +146,7 @@ public class KingdomLocation : MonoBehaviour
 				nam => nam.gameObject.SetActive(true),
 				() =>
 				{
-					var newName = (GameObject)Instantiate(UnityEngine.Resources.Load<GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUIName"));
+					var newName = Instantiate(UnityEngine.Resources.Load<GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUIName"));
 					newName.transform.parent = LocationUIController.Panel.gameObject.transform;
 					newName.transform.localScale = Vector3.one;					
 					
@@ -168,7 +168,7 @@ public class KingdomLocation : MonoBehaviour
 				lvl => lvl.gameObject.SetActive(true),
 				() =>
 				{
-                    var newName = (GameObject)Instantiate(UnityEngine.Resources.Load<GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUILevel"));
+                    var newName = Instantiate(UnityEngine.Resources.Load<GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUILevel"));
                     newName.transform.parent = LocationUIController.Panel.gameObject.transform;
                     newName.transform.localScale = Vector3.one;
 
@@ -192,7 +192,7 @@ public class KingdomLocation : MonoBehaviour
 				dome => dome.SetActive(true),
 				() =>
 				{
-					return (UnityEngine.GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Effects/Gravity/Dome"));
+					return GameObject.Instantiate(Resources.Load<GameObject>("Effects/Gravity/Dome"));
 				},
 				dome => Destroy(dome),
 				DOME_POOL_SIZE
@@ -210,7 +210,7 @@ public class KingdomLocation : MonoBehaviour
 				green => green.SetActive(true),
 				() =>
 				{
-					return (UnityEngine.GameObject)GameObject.Instantiate(Resources.Load<GameObject>("ViewPrefabs/GlobalMap/Green"));
+					return GameObject.Instantiate(Resources.Load<GameObject>("ViewPrefabs/GlobalMap/Green"));
 				},
 				green => Destroy(green),
 				GREEN_POOL_SIZE
@@ -631,7 +631,7 @@ public class KingdomLocation : MonoBehaviour
 		isLevel = _level > 0;
 		// Icon flags combine: Resource for any non-city, plus exactly one of Me, Ally or Enemy for
 		// an owned location.
-		locationType = (LocationUILevel.IconType)0;
+		locationType = 0;
 		if (_locationData.Type != LocationType.City)
 			locationType |= LocationUILevel.IconType.Resource;
 
@@ -751,7 +751,7 @@ public class KingdomLocation : MonoBehaviour
         // ignored.
         if (this == null || path != _skin || _locationData == null) return;
 		// The loaded asset is instantiated; the copy becomes this tile's model.
-		go = UnityEngine.Object.Instantiate(go) as GameObject;
+		go = UnityEngine.Object.Instantiate(go);
 
 		if (_locationData.Type == LocationType.Wonder)
 		{

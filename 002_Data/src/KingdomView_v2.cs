@@ -602,7 +602,7 @@ public class KingdomView_v2 : MapView
                 }
                 else
                 {
-                    GameObject blockObject = Instantiate(KingdomBlockPrefab) as GameObject;
+                    GameObject blockObject = Instantiate(KingdomBlockPrefab);
                     block = blockObject.GetComponent<KingdomBlock>();
                     blockObject.transform.SetParent(BlockTransform);
                 }

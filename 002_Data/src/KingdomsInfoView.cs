@@ -57,7 +57,7 @@ public class KingdomsInfoView : InteractiveMapObject
     /// </summary>
     public static GameObject AddInfoNode(int x, int y, Vector2 position, Transform parent)
     {
-        GameObject node = Instantiate(KingdomsView.Instance.KingdomsInfoPrefab) as GameObject;
+        GameObject node = Instantiate(KingdomsView.Instance.KingdomsInfoPrefab);
         node.transform.parent = parent;
         node.transform.localPosition = new Vector3(position.x, position.y);
         node.GetComponent<KingdomsInfoView>().Init(Core.Game.KingdomManager.KingdomsByPoint[new Point(x, y, 0)]);
@@ -84,7 +84,7 @@ public class KingdomsInfoView : InteractiveMapObject
             },
             () =>
             {
-                var labelObject = Instantiate(Resources.Load<GameObject>("ViewPrefabs/KingdomsMap/KingdomUILabel")) as GameObject;
+                var labelObject = Instantiate(Resources.Load<GameObject>("ViewPrefabs/KingdomsMap/KingdomUILabel"));
                 labelObject.transform.parent = LocationUIController.Panel.gameObject.transform;
                 labelObject.transform.localScale = Vector3.one;
                 return labelObject.GetComponent<KingdomUILabel>();      

@@ -388,7 +388,7 @@ public class KingdomsView : MapView
 
     private void CreateSprite(int index, float x, float y)
     {
-        GameObject spriteNode = Instantiate(KingdomsBackPrefab) as GameObject;
+        GameObject spriteNode = Instantiate(KingdomsBackPrefab);
         spriteNode.GetComponent<SpriteRenderer>().sprite = BackSprites[index];
         spriteNode.transform.parent = transform;
         spriteNode.transform.localPosition = new Vector3(x, y);

@@ -192,16 +192,16 @@ public class LetGetAcquaintedContent : DynamicControl
         IsLeftActive = (_page > 0);
         // The last page is ceil(count / 2) - 5, since the grid shows 5 columns of 2; with 11 icons
         // that is 6 - 5 = 1.
-        IsRightActive = (_page < (int)Math.Ceiling(0.5 * (double)_icons.Count) - AVATARS_COLUMN_COUNT);
+        IsRightActive = (_page < (int)Math.Ceiling(0.5 * _icons.Count) - AVATARS_COLUMN_COUNT);
     }
 
     public void ClickRight()
     {
         _page++;
         // Clamps at the last page; the selection moves only when the page actually changed.
-        if (_page > ((int)Math.Ceiling(0.5 * (double)_icons.Count) - AVATARS_COLUMN_COUNT))
+        if (_page > ((int)Math.Ceiling(0.5 * _icons.Count) - AVATARS_COLUMN_COUNT))
         {
-            _page = (int)Math.Ceiling(0.5 * (double)_icons.Count) - AVATARS_COLUMN_COUNT;
+            _page = (int)Math.Ceiling(0.5 * _icons.Count) - AVATARS_COLUMN_COUNT;
         }
         else
         {
@@ -209,7 +209,7 @@ public class LetGetAcquaintedContent : DynamicControl
         }
         UpdateIcons();
         IsLeftActive = (_page > 0);
-        IsRightActive = (_page < (int)Math.Ceiling(0.5 * (double)_icons.Count) - AVATARS_COLUMN_COUNT);
+        IsRightActive = (_page < (int)Math.Ceiling(0.5 * _icons.Count) - AVATARS_COLUMN_COUNT);
     }
 
     public void MoreClick()
@@ -374,7 +374,7 @@ public class LetGetAcquaintedContent : DynamicControl
         IsLeftActive = false;
         // Right arrow is enabled only when the icons need more than 5 columns of 2, i.e. when
         // there are 11.
-        IsRightActive = (0.5 * (double)n - AVATARS_COLUMN_COUNT) > 0;
+        IsRightActive = (0.5 * n - AVATARS_COLUMN_COUNT) > 0;
         SelectedAvatar = 1;
         // The selection moves to the icon already chosen, keeping the avatar set just before
         // this call in the preview.

@@ -177,7 +177,7 @@ public class LocationUIName : MonoBehaviour
         {
             // The key is checked against the icon dictionary but read from the colour dictionary,
             // so both must hold the same keys or this throws.
-            var allyBackColor = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[key];
+            var allyBackColor = Core.Game.Dictionary.AllianceCrestsColors[key];
             // The background form is picked by the symbol colour field, again shifted from
             // zero-based to one-based.
             int form = int.Parse(symbolColor) + 1;

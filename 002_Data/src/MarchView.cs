@@ -142,7 +142,7 @@ public class MarchView : MonoBehaviour
 		ClearLoadedUnits();
 		if (unitsToSpawnPrefab != null)
 		{
-			instantiatedUnits = Instantiate(unitsToSpawnPrefab) as GameObject;
+			instantiatedUnits = Instantiate(unitsToSpawnPrefab);
 			if (instantiatedUnits != null)
 				Helper.AttachToParent(instantiatedUnits.transform, UnitsLoadPoint);
 		}
@@ -247,7 +247,7 @@ public class MarchView : MonoBehaviour
 
 	public static MarchView Create(GameObject parent)
 	{
-		var go = Instantiate(Resources.Load<GameObject>("ViewPrefabs/GlobalMap/MarchPrefab5")) as GameObject;
+		var go = Instantiate(Resources.Load<GameObject>("ViewPrefabs/GlobalMap/MarchPrefab5"));
 		go.transform.parent = parent.transform;
 		var arrow = go.GetComponent<MarchView>();
 		return arrow;

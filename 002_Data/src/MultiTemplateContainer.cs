@@ -32,7 +32,7 @@ public class MultiTemplateContainer : MonoBehaviour {
             return;
         }
 
-        GameObject templateObject = (GameObject)Instantiate( template );
+        GameObject templateObject = Instantiate( template );
         templateObject.transform.parent = transform;
         templateObject.transform.localScale = Vector3.one;
         // The instance keeps the template's prefab rotation and is placed one unit off the

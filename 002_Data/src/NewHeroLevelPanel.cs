@@ -473,7 +473,7 @@ public class NewHeroLevelPanel : Control
 		int width = Screen.width;
 		int height = Screen.height;
 		// The aspect ratio is only logged; layout still always picks the wide variant below.
-		float num = (float)width / (float)height;
+		float num = width / (float)height;
 		Debug.Log("Screen=" + num.ToString());
 		this.HighVisible = false;
 		this.WideVisible = true;

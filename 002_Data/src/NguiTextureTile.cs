@@ -40,9 +40,9 @@ public class NguiTextureTile : MonoBehaviour {
 		// The UV size is the widget size over the texture size. For example, a 300-wide widget
 		// with a 100-wide texture tiles 3 times.
 		if (UpdateWidth)
-		    uv.width = (float)_lastWidth / (float)_width;
+		    uv.width = _lastWidth / (float)_width;
 		if (UpdateHeight)
-		    uv.height = (float)_lastHeight / (float)_height;
+		    uv.height = _lastHeight / (float)_height;
 
 	    if (UpdateWidth && InvertWidth)
 	        uv.width *= -1;

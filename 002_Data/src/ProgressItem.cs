@@ -400,7 +400,7 @@ public class MarchProgressItem : ProgressItem
     public MarchProgressItem(MarchData data, AssaultData assaultData = null)
         : base(null)
     {
-        TimerData = data.IsAssault && assaultData != null && data.Type != MarchType.CancelReinforcement ? (TimerData) assaultData : (TimerData) data;
+        TimerData = data.IsAssault && assaultData != null && data.Type != MarchType.CancelReinforcement ? assaultData : data;
         IsReverse = false;
         QueueData = data;
         _assaultData = assaultData;

@@ -552,7 +552,7 @@ public class ProgressWidget : WidgetControl {
         // Second pass: a hidden march whose direction is no longer Return is shown again. Both
         // loops break after a change, so each collection is only changed once.
         foreach( var item in _miningMarches ) {
-            var miningItem = item as MarchProgressItem;
+            var miningItem = item;
             if( miningItem == null ) {
                 continue;
             }
@@ -586,7 +586,7 @@ public class ProgressWidget : WidgetControl {
 
         // A march may sit in either collection, so both are searched.
         foreach( var item in _miningMarches ) {
-            var miningItem = item as MarchProgressItem;
+            var miningItem = item;
             if( miningItem == null ) {
                 continue;
             }

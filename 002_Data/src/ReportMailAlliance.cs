@@ -154,7 +154,7 @@ public class ReportMailAlliance : ReportMailUser
                     return;
                 }
                 // Forms are looked up per color, so a form key is only valid within its color.
-                var color = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[colorSlotInt];
+                var color = Core.Game.Dictionary.AllianceCrestsColors[colorSlotInt];
             
                 //Form
                 var formSlotInt = Convert.ToInt32(formSlot) + 1;

@@ -229,7 +229,7 @@ public class ReportMailGainItem : ReportMailBattleBlock
 			prefix = "x";
 			// The localized unit name is looked up by the unit id. When that key is absent, the
 			// dictionary's unit name is used.
-			Name = ((!((JSONNode)Language.Units.Name).ContainsKey(((int)_present.UnitId).ToString())) ? ("[DCA563]" + Core.Game.Dictionary.Units[_present.UnitId].Name + "[-]") : ("[DCA563]" + Language.Units.Name[(int)_present.UnitId].ToString() + "[-]"));
+			Name = ((!Language.Units.Name.ContainsKey(((int)_present.UnitId).ToString())) ? ("[DCA563]" + Core.Game.Dictionary.Units[_present.UnitId].Name + "[-]") : ("[DCA563]" + Language.Units.Name[(int)_present.UnitId].ToString() + "[-]"));
 			NotURLImage = false;
 			SetImage(ImageProperty, Core.Game.Dictionary.Units[_present.UnitId].Icon);
 			break;

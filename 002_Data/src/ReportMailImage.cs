@@ -190,7 +190,7 @@ public class ReportMailImage : ReportMailBattleBlock
 				break;
 			}
 		}
-		Debug.Log((object)("ICON_PATH: resources/mail_headers/" + text + ".unity3d"));
+		Debug.Log("ICON_PATH: resources/mail_headers/" + text + ".unity3d");
 		// Combinations that match no case above also leave the path empty, so no image is
 		// requested.
 		if (!string.IsNullOrEmpty(text))

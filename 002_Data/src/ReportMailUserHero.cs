@@ -56,9 +56,9 @@ public class ReportMailUserHero : ReportMailBattlePartyBlock
 
 			// Two bar fills: XP plus gained XP, and XP minus gained XP. For example, Xp 400,
 			// ReceiveXp 100 and next level 1000 give 0.5 and 0.3.
-			ScrollValueFirst = ((float)_hero.Xp + (float)_hero.ReceiveXp) / (float)nextLevelXp;
+			ScrollValueFirst = (_hero.Xp + (float)_hero.ReceiveXp) / nextLevelXp;
 
-			ScrollValueSecond = ((float)_hero.Xp - (float)_hero.ReceiveXp) / (float)nextLevelXp;
+			ScrollValueSecond = (_hero.Xp - (float)_hero.ReceiveXp) / nextLevelXp;
 		}
 		else
 		{

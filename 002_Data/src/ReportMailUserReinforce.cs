@@ -329,7 +329,7 @@ public class ReportMailUserReinforce : ReportMailBattlePartyBlock
 			int num = (this._hero.Level + 1 >= heroLevels.Count) ? heroLevels[heroLevels.Count - 1].Xp : heroLevels[this._hero.Level + 1].Xp;
 			// Fill ratio of the first bar. With 500 of 1000 xp it is 0.5. The second bar is always
 			// empty here.
-			this.ScrollValueFirst = (float)this._hero.Xp / (float)num;
+			this.ScrollValueFirst = this._hero.Xp / (float)num;
 			this.ScrollValueSecond = 0f;
 			// Below the top level the labels are the current and next level. At the top the first
 			// label is empty and the second shows Count, e.g. Level + "10".

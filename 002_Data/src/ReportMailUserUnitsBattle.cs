@@ -225,7 +225,7 @@ public class ReportMailUserUnitsBattle : ReportMailUserUnitsBase
                 LostText = string.Format("[FF0000]{0}/[-][81c422]{1}[-]", Helper.FormatNumberWithSeparator(lost, 0, ","), Helper.FormatNumberWithSeparator(total, 0, ","));
                 // The ratio is set only when total is positive, to avoid dividing by zero; if
                 // total is zero, ScrollValue keeps its previous value.
-                if(total > 0) ScrollValue = (float)lost / (float)total;
+                if(total > 0) ScrollValue = lost / (float)total;
             }
         }
         else
@@ -253,7 +253,7 @@ public class ReportMailUserUnitsBattle : ReportMailUserUnitsBase
             else
             {
                 LostText = string.Format("[FF0000]{0}/[-][81c422]{1}[-]", Helper.FormatNumberWithSeparator(lost, 0, ","), Helper.FormatNumberWithSeparator(total, 0, ","));
-                if(total > 0) ScrollValue = (float)lost/(float)total;
+                if(total > 0) ScrollValue = lost/(float)total;
             }
         }
 

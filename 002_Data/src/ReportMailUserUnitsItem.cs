@@ -262,7 +262,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
             var lost_ = (_unit.Total != -1 && _unitLost != -1) ? _unitLost : _unit.Lost;
             // The ratio is computed against the unit's own Total, not the combined _unitTotal, and
             // is guarded so a zero Total does not cause division by zero.
-            ScrollValue = _unit.Total > 0 ? (float)lost_ / (float)_unit.Total : 0;
+            ScrollValue = _unit.Total > 0 ? lost_ / (float)_unit.Total : 0;
         }
     }
 
@@ -318,7 +318,7 @@ public class ReportMailUserUnitsItem : ReportMailBattleBlock
         {
             Value = "[ff1c04]" + FormatLost(lost) + "[-][81c422]/" + Helper.ConvertIntNumberToString(_unitTotal != -1 ? _unitTotal : _unit.Total) + "[-]";
             lost_ = (_unit.Total != -1 && _unitLost != -1) ? _unitLost : _unit.Lost;
-            ScrollValue = _unit.Total > 0 ? (float)lost_ / (float)_unit.Total : 0;
+            ScrollValue = _unit.Total > 0 ? lost_ / (float)_unit.Total : 0;
         }
     }
 

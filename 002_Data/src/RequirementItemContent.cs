@@ -49,7 +49,7 @@ internal class RequirementItemContent : DynamicControl
     {
         base.CreateControls();
 
-        this.AddChild((DynamicControl) new VBorderSpacingControl(17));
+        this.AddChild(new VBorderSpacingControl(17));
 
         this._list = this.AddChild<ListBox>();
         this._list.DecelerationAmount = 0.79f;

@@ -167,7 +167,7 @@ public class ResearchBonusItem : BonusBlockItem
 		
 		BonusText = GetBonusText();
 		SetIcon();
-		BonusValueType valueType = _research.Type == ResearchType.ForumUpgradeCost ? BonusValueType.Percentage : (BonusValueType)GetBonusValueType(_bonusType);
+		BonusValueType valueType = _research.Type == ResearchType.ForumUpgradeCost ? BonusValueType.Percentage : GetBonusValueType(_bonusType);
 		CurrentBonusValue = GetStringByValueType(currentValue, nextValue, valueType, valueType == BonusValueType.General);
 		
 		if(!IsScrollBar)

@@ -273,7 +273,7 @@ public class ResearchContextBinding : NguiCommandBinding
 			offsetPos.y += icon.height / 2;
 		}
 
-		_waitObject = Instantiate(_resourceWaitAnimation) as GameObject;
+		_waitObject = Instantiate(_resourceWaitAnimation);
 		_waitObject.transform.parent = Icon.transform;
 		_waitObject.transform.localPosition = offsetPos;
 		_waitObject.transform.localScale = Vector3.one;
@@ -323,7 +323,7 @@ public class ResearchContextBinding : NguiCommandBinding
 			return;
 		}
 
-		Progress.value = (float)ResearchLevel / (float)_dictionaryResearch.MaxLevel;
+		Progress.value = ResearchLevel / (float)_dictionaryResearch.MaxLevel;
 	}
 
 	private void UpdateIsLearned(bool userHasResearch)

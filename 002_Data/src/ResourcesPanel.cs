@@ -16,7 +16,7 @@ public class ResourcesPanel : Context
     public string Food
     {
         get { return FoodProperty.GetValue(); }
-        set { FoodProperty.SetValue((string)value); }
+        set { FoodProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateIronProperty = new EZData.Property<string>();
@@ -25,7 +25,7 @@ public class ResourcesPanel : Context
     public string Iron
     {
         get { return IronProperty.GetValue(); }
-        set { IronProperty.SetValue((string)value); }
+        set { IronProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateWoodProperty = new EZData.Property<string>();
@@ -34,7 +34,7 @@ public class ResourcesPanel : Context
     public string Wood
     {
         get { return WoodProperty.GetValue(); }
-        set { WoodProperty.SetValue((string)value); }
+        set { WoodProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateStoneProperty = new EZData.Property<string>();
@@ -43,7 +43,7 @@ public class ResourcesPanel : Context
     public string Stone
     {
         get { return StoneProperty.GetValue(); }
-        set { StoneProperty.SetValue((string)value); }
+        set { StoneProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateSilverProperty = new EZData.Property<string>();
@@ -52,7 +52,7 @@ public class ResourcesPanel : Context
     public string Silver
     {
         get { return SilverProperty.GetValue(); }
-        set { SilverProperty.SetValue((string)value); }
+        set { SilverProperty.SetValue(value); }
     }
 
     readonly EZData.Property<string> _privateDonateProperty = new EZData.Property<string>();
@@ -61,7 +61,7 @@ public class ResourcesPanel : Context
     public string Donate
     {
         get { return DonateProperty.GetValue(); }
-        set { DonateProperty.SetValue((string)value); }
+        set { DonateProperty.SetValue(value); }
     }
 
     #endregion

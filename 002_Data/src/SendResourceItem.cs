@@ -447,7 +447,7 @@ public class SendResourceItem : DynamicControl
 
 		this._skipSliderUpdate = true;
 		// Example: 500 typed with a cap of 2,000 puts the slider at 0.25.
-		this.SliderValue = (float)this.SelectedNumber / (float)this.MaxNumber;
+		this.SliderValue = this.SelectedNumber / (float)this.MaxNumber;
 
 		if (this.ResourceValueChanged != null)
 		{

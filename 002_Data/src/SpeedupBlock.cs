@@ -88,14 +88,14 @@ public class SpeedupBlock : ProgressBlock
         return;
       // Free boost shows only when _checkFreeSpeedup is set and remaining time is strictly below
       // the threshold; at exactly the threshold it stays off.
-      this.FreeBoostEnabled = this._checkFreeSpeedup && this._queueData.RemainingTime < (float) DataHelper.GetFreeSpeedupSeconds();
+      this.FreeBoostEnabled = this._checkFreeSpeedup && this._queueData.RemainingTime < DataHelper.GetFreeSpeedupSeconds();
       this.TimeLeft = Helper.SecondsToString(this._queueData.RemainingTime, " ");
       // Fraction done, from 0 to 1. For example, total 600 and remaining 150 give 450 / 600 =
       // 0.75.
       this.ScrollValue = (this._queueData.TotalTime - this._queueData.RemainingTime) / this._queueData.TotalTime;
       Vector3 vector3 = this.TimePosition;
       int num = -245;
-      vector3.x = (float) num;
+      vector3.x = num;
       this.TimePosition = vector3;
       // The bar shrinks from 700 to 450 and its x moves from 251 to 130 to leave room for the free
       // button. Width and position must change together.

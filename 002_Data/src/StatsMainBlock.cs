@@ -552,7 +552,7 @@ public class StatsMainBlock : DynamicControl
 		base.CreateControls();
 		// The flag object is shown for the life of this block; Clean hides it again.
 		GUIObjectRenderer.ShowObject(GUIObjectType.Flag);
-		Data.UserData user = ((Data.UserStatistic)this.GetData<Data.UserStatistic>("user")).User;
+		Data.UserData user = this.GetData<Data.UserStatistic>("user").User;
 		// An alliance Id of 0 means the player has no alliance. The same test is repeated in
 		// UpdateInfo.
 		this.IsAllianceVisible = user.Alliance.Id != 0;
@@ -593,7 +593,7 @@ public class StatsMainBlock : DynamicControl
 	/// </summary>
 	private void UpdateInfo()
 	{
-		Data.UserStatistic userStatistic = (Data.UserStatistic)this.GetData<Data.UserStatistic>("user");
+		Data.UserStatistic userStatistic = this.GetData<Data.UserStatistic>("user");
 		Data.UserData user = userStatistic.User;
 		// With no alliance, the localized "none" text is shown in place of a name.
 		this.Alliance = (user.Alliance.Id != 0) ? user.Alliance.Name : Language.Common.Noo;
@@ -668,7 +668,7 @@ public class StatsMainBlock : DynamicControl
 	/// </summary>
 	public void CityClick()
 	{
-		Data.UserData user = ((Data.UserStatistic)this.GetData<Data.UserStatistic>("user")).User;
+		Data.UserData user = this.GetData<Data.UserStatistic>("user").User;
 		Core.Game.KingdomManager.NavigateToLocation(user.Location.Point, true);
 	}
 
@@ -678,7 +678,7 @@ public class StatsMainBlock : DynamicControl
 	/// </summary>
 	public void OnAllianceClicl()
 	{
-		Data.UserData user = ((Data.UserStatistic)this.GetData<Data.UserStatistic>("user")).User;
+		Data.UserData user = this.GetData<Data.UserStatistic>("user").User;
 		if (user.Alliance != null && user.Alliance.Id > 0)
 		{
 			PanelData props = new PanelData();

@@ -233,7 +233,7 @@ public class TabsUIListBox : UIWidget
         if (_enabled)
         {
             // Only LeftToRight exists, so the mirrored branch cannot run yet.
-            if ((int)Direction == (int) ListDirection.LeftToRight)
+            if (Direction == (int) ListDirection.LeftToRight)
                 ScrollInternall(delta.x);
             else
                 ScrollInternall(-delta.x);

@@ -235,7 +235,7 @@ public class TaskAwardBonusBlock : DynamicControl
           str1 = "x";
           // The unit name is looked up by UnitId, and only if the language table holds that key.
           // Otherwise it falls back to the unit dictionary name.
-          this.Title = ((SimpleJson.JSONNode) Language.Units.Name).ContainsKey(((int) this._present.UnitId).ToString()) ? "[DCA563]" + (object) Language.Units.Name[(int) this._present.UnitId] + "[-]" : "[DCA563]" + Core.Game.Dictionary.Units[this._present.UnitId].Name + "[-]";
+          this.Title = Language.Units.Name.ContainsKey(((int) this._present.UnitId).ToString()) ? "[DCA563]" + (object) Language.Units.Name[(int) this._present.UnitId] + "[-]" : "[DCA563]" + Core.Game.Dictionary.Units[this._present.UnitId].Name + "[-]";
           this.NotURLImage = false;
           string icon1 = Core.Game.Dictionary.Units[this._present.UnitId].Icon;
           this.SetImage(this.ImageProperty, icon1);
@@ -271,7 +271,7 @@ public class TaskAwardBonusBlock : DynamicControl
           this.SetImage(this.ImageProperty, icon2);
           // The background sprite name ends in the numeric class value, so a new class needs a
           // matching resource.
-          this.SetImageFromResource(this.ImageBackgroundProperty, "materialClassBackground/little_material_background" + (object) (int) this._present.MaterialClassType, false, false);
+          this.SetImageFromResource(this.ImageBackgroundProperty, "materialClassBackground/little_material_background" + (int) this._present.MaterialClassType, false, false);
           break;
         case PresentType.Vip:
           this.Title = "[DCA563]" + Language.Bank_Dialog.VipPoints + "[-]";

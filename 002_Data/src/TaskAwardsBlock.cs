@@ -82,55 +82,55 @@ public class TaskAwardsBlock : DynamicControl
 
       for (int index = 0; index < presentsByType1.Count; ++index)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType1[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType1[index]), -1);
       }
 
       List<PresentData> presentsByType2 = this.GetPresentsByType(PresentType.Gold);
 
       for (int index = 0; index < presentsByType2.Count;  ++index)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType2[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType2[index]), -1);
       }
 
       List<PresentData> presentsByType3 = this.GetPresentsByType(PresentType.Material);
 
       for (int index = 0; index < presentsByType3.Count; index =  index + 1)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType3[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType3[index]), -1);
       }
 
       List<PresentData> presentsByType4 = this.GetPresentsByType(PresentType.Item);
 
       for (int index = 0; index < presentsByType4.Count; index =  index + 1)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType4[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType4[index]), -1);
       }
 
       List<PresentData> presentsByType5 = this.GetPresentsByType(PresentType.Unit);
 
       for (int index = 0; index < presentsByType5.Count;  ++index)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType5[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType5[index]), -1);
       }
 
       List<PresentData> presentsByType6 = this.GetPresentsByType(PresentType.Vip);
 
       for (int index = 0; index < presentsByType6.Count;  ++index)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType6[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType6[index]), -1);
       }
 
       List<PresentData> presentsByType7 = this.GetPresentsByType(PresentType.HonnourRating);
 
       for (int index = 0; index < presentsByType7.Count;  ++index)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType7[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType7[index]), -1);
       }
 
       List<PresentData> presentsByType8 = this.GetPresentsByType(PresentType.VirtueRating);
       for (int index = 0; index < presentsByType8.Count;  ++index)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(presentsByType8[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(presentsByType8[index]), -1);
       }
 
       List<PresentData> presentsByType9 = this.GetPresentsByType(PresentType.Resource);
@@ -138,35 +138,35 @@ public class TaskAwardsBlock : DynamicControl
 
       for (int index = 0; index < resourceByType1.Count; index =  index + 1)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(resourceByType1[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(resourceByType1[index]), -1);
       }
 
       List<PresentData> resourceByType2 = this.GetResourceByType(presentsByType9, ResourceType.Wood);
 
       for (int index = 0; index < resourceByType2.Count; index =  index + 1)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(resourceByType2[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(resourceByType2[index]), -1);
       }
 
       List<PresentData> resourceByType3 = this.GetResourceByType(presentsByType9, ResourceType.Metal);
 
       for (int index = 0; index < resourceByType3.Count; index =  index + 1)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(resourceByType3[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(resourceByType3[index]), -1);
       }
 
       List<PresentData> resourceByType4 = this.GetResourceByType(presentsByType9, ResourceType.Stone);
 
       for (int index = 0; index < resourceByType4.Count; index =  index + 1)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(resourceByType4[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(resourceByType4[index]), -1);
       }
 
       List<PresentData> resourceByType5 = this.GetResourceByType(presentsByType9, ResourceType.Silver);
 
       for (int index = 0; index < resourceByType5.Count; index =  index + 1)
       {
-        this.AddChild((DynamicControl) new TaskAwardBonusBlock(resourceByType5[index]), -1);
+        this.AddChild(new TaskAwardBonusBlock(resourceByType5[index]), -1);
       }
 
       // Update runs before subscribing, so a change event cannot arrive while the block is half

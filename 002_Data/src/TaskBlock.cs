@@ -500,7 +500,7 @@ public class TaskBlock : DynamicControl
       // If the awards block was cleaned on its own, for example when its task was removed, it has
       // no parent. The stale reference is dropped so a new one can be created.
       if (this._awardsBlock != null && this._awardsBlock.Parent == null && this.Parent != null)
-        this._awardsBlock = (TaskAwardsBlock) null;
+        this._awardsBlock = null;
       if (!this.IsExpanded)
       {
         if (this._awardsBlock == null)
@@ -513,7 +513,7 @@ public class TaskBlock : DynamicControl
         if (this.Parent == null)
           return;
         // Inserted at NextSibling so the rewards appear directly below this row.
-        this._awardsBlock = this.Parent.AddChild((DynamicControl) new TaskAwardsBlock(this._task.Id, this._task.Presents.List), this.NextSibling) as TaskAwardsBlock;
+        this._awardsBlock = this.Parent.AddChild(new TaskAwardsBlock(this._task.Id, this._task.Presents.List), this.NextSibling) as TaskAwardsBlock;
       }
       else
         this._awardsBlock.Visible = true;

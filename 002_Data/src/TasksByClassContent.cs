@@ -274,7 +274,7 @@ public class TasksByClassContent : DynamicControl
                 case UpdateTypes.Remove:
                     if (_taskBlocks.ContainsKey(task.Id))
                     {
-                        ((TaskBlock)_taskBlocks[task.Id]).Clean();
+                        _taskBlocks[task.Id].Clean();
                         _taskBlocks.Remove(task.Id);
                         if (_scroll != null)
                         {

@@ -106,7 +106,7 @@ public class WonderInfoControl : DynamicControl
 
 		ReinforceVisible = CanSendReinforce;
 		// Without the button, the text moves 30 units further down, from -50 to -80.
-		InfoPosition = new Vector3(0f, (float)(CanSendReinforce ? -50 : -80));
+		InfoPosition = new Vector3(0f, CanSendReinforce ? -50 : -80);
 		ButtonText = Common.Reinforcement;
 	}
 

@@ -417,7 +417,7 @@ public class WonderInfoPanelControl : DynamicControl
             var iIndexColor = Convert.ToInt32(iColorID) + 1;
             // The form is indexed by the second field, not by the fourth.
             var iIndexOverlay = Convert.ToInt32(iPaintID) + 1;
-            var item = ((CrestColor)Core.Game.Dictionary.AllianceCrestsColors[iIndexColor]).Forms[iIndexOverlay];
+            var item = Core.Game.Dictionary.AllianceCrestsColors[iIndexColor].Forms[iIndexOverlay];
             string formPath = item.AssetId;
             SetImage(FormTextureProperty, formPath);
         }

@@ -51,7 +51,7 @@ namespace Data
 				// A missing field returns null and caches nothing, so each later call checks the
 				// JSON again.
 				if (!_data.ContainsKey(name))
-					return null as T;
+					return null;
 
 				// T must have a public constructor that takes a single JSONNode, or CreateInstance
 				// throws.

@@ -135,8 +135,8 @@ namespace Server
                     JSONClass sectJson = new JSONClass();
                     // Coordinates are rounded to whole numbers before sending, so 2.5 becomes 2
                     // and 3.5 becomes 4, because Mathf.RoundToInt rounds halves to even.
-                    sectJson["x"] = Mathf.RoundToInt((float)sect.X);
-                    sectJson["y"] = Mathf.RoundToInt((float)sect.Y);
+                    sectJson["x"] = Mathf.RoundToInt(sect.X);
+                    sectJson["y"] = Mathf.RoundToInt(sect.Y);
                     sectorsJson.Add(sectJson);
                 }
                 // One SendAndWait per kingdom. An empty input sends nothing.
