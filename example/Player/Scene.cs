@@ -44,7 +44,7 @@ public static class Scene
         // The main screen's objects that the code finds through the GUI root's bindings (the tutorial's
         // overlay, the left panel's quest button), under the GUI root that Core's Awake made; their view
         // is this folder's MainGui.prefab.json, copied to the output as Resources/Scene/MainGui.
-        var gui = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Scene/MainGui"));
+        var gui = Object.Instantiate(Resources.Load<GameObject>("Scene/MainGui"));
         gui.transform.parent = Ngui.Instance.transform;
         return root;
     }

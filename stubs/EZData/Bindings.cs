@@ -496,7 +496,7 @@ public class NguiItemsSourceBinding : NguiBinding
         {
             return;
         }
-        var instance = (GameObject)Object.Instantiate(ItemTemplate);
+        var instance = Object.Instantiate(ItemTemplate);
         instance.transform.parent = transform;
         instance.transform.localScale = Vector3.one;
         instance.AddComponent<NguiItemDataContext>().SetContext(item);
