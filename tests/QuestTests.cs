@@ -228,8 +228,8 @@ public class QuestTests
             FindAll(dialog, (DynamicControl c) => c.GetType().Name == "AchievementUnlockedContent", content);
             var type = content[0].GetType();
             Assert.Equal("Player got achievment \"Achievements name 0\"", type.GetProperty("GoogleTitleLabel").GetValue(content[0]));
-            Assert.Equal((string)Language.GooglePlay_Dialog.ConnectToGP_Text, type.GetProperty("GoogleInfoLabel").GetValue(content[0]));
-            Assert.Equal((string)Language.GooglePlay_Dialog.ConnectBtn, type.GetProperty("ConnectBtnLabel").GetValue(content[0]));
+            Assert.Equal(Language.GooglePlay_Dialog.ConnectToGP_Text, type.GetProperty("GoogleInfoLabel").GetValue(content[0]));
+            Assert.Equal(Language.GooglePlay_Dialog.ConnectBtn, type.GetProperty("ConnectBtnLabel").GetValue(content[0]));
 
             // Connect: the sign-in stand-in says not signed in, so the dialog stays and no sign-in is kept.
             type.GetMethod("ConnectBtnClick").Invoke(content[0], null);
@@ -261,8 +261,8 @@ public class QuestTests
             // Listed under its headings: done, recommended, then by category.
             var headings = new List<QuestListCategory>();
             FindAll(PanelManager.Instance.ActivePanel, (QuestListCategory c) => true, headings);
-            Assert.Equal((string)Language.Quests_Dialog.Done, headings[0].Text);
-            Assert.Equal((string)Language.Quests_Dialog.Recommended, headings[1].Text);
+            Assert.Equal(Language.Quests_Dialog.Done, headings[0].Text);
+            Assert.Equal(Language.Quests_Dialog.Recommended, headings[1].Text);
 
             item.AwardClick();
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(1) == QuestStatus.Closed, 5));
@@ -335,8 +335,8 @@ public class QuestTests
             // Then its dialog, typed out, with its continue button.
             Assert.True(blocker.TutorialDialogVisible && !blocker.SpotVisible);
             var text = blocker.NextButtonGameObject.transform.parent.Find("Description").GetComponent<UILabel>();
-            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N2_23CompleteRecommendedQuests, 5));
-            Assert.Equal((string)Language.Common.GoOn, blocker.NextButtonGameObject.GetComponentInChildren<UILabel>().text);
+            Assert.True(Start.Until(() => text.text == Language.Tutorial.N2_23CompleteRecommendedQuests, 5));
+            Assert.Equal(Language.Common.GoOn, blocker.NextButtonGameObject.GetComponentInChildren<UILabel>().text);
 
             // Continue: the next stage (the lumber mill's quest 2) points at its quest in the list.
             blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -373,7 +373,7 @@ public class QuestTests
             // Its progress in its panel, and the tutorial's word on the free speed-up.
             var progress = Open<BuildingProgressBlock>();
             Assert.True(Start.Until(() => blocker.TutorialDialogVisible, 5));
-            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N3_14SpeedUpLumberConstructionForFree, 5));
+            Assert.True(Start.Until(() => text.text == Language.Tutorial.N3_14SpeedUpLumberConstructionForFree, 5));
             blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
             Assert.True(Start.Until(() => blocker.TargetObject == progress.FreeBoostGameObject, 5));
             Tap();
@@ -390,7 +390,7 @@ public class QuestTests
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(2) == QuestStatus.Closed, 5));
             // Its award: 5 gold.
             Assert.True(Start.Until(() => user.Money == money + 5, 5));
-            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N3_23ComplimentNowThereIsLumber, 5));
+            Assert.True(Start.Until(() => text.text == Language.Tutorial.N3_23ComplimentNowThereIsLumber, 5));
             blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 
             // The next stage, the academy's research (quest 347): its quest in the list, taken.
@@ -401,7 +401,7 @@ public class QuestTests
             Assert.True(Start.Until(() => blocker.TargetObject == award.TakeQuestButtonGameObject, 5));
             Tap();
             // The word on researches, then the spot on the academy, whose tap opens its researches.
-            Assert.True(Start.Until(() => text.text == (string)Language.Tutorial.N4_7AdvantagesOfResearches, 5));
+            Assert.True(Start.Until(() => text.text == Language.Tutorial.N4_7AdvantagesOfResearches, 5));
             blocker.NextButtonGameObject.SendMessage("OnClick", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
             Assert.True(Start.Until(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<BuildingView>() != null, 10));
             Assert.Equal(DictionaryInfo.BuildingType.Academy, blocker.TargetObject.GetComponent<BuildingView>().Building.Building.Type);

@@ -211,7 +211,7 @@ public class WorldTests
             var dialog = Opened<WorldLocationDialog>();
             var info = Find<WorldLocationInfoBlock>(dialog);
             Assert.Equal(1, info.Level);
-            Assert.Equal((string)Language.Locations_Dialog.WoodAmount, info.ResourcesText);
+            Assert.Equal(Language.Locations_Dialog.WoodAmount, info.ResourcesText);
         });
     }
 
@@ -241,7 +241,7 @@ public class WorldTests
             block.XInput = "x";
             block.YInput = "244";
             block.GoClick();
-            Assert.Equal((string)Language.Bookmarks_Dialog.EnteredWrongCoordinates, Alert());
+            Assert.Equal(Language.Bookmarks_Dialog.EnteredWrongCoordinates, Alert());
             PanelManager.Back();
             block = Shown<GoToPositionBlock>();
             block.XInput = " 121";
@@ -359,7 +359,7 @@ public class WorldTests
                 // No scouts yet: the spy button refuses.
                 Core.Game.KingdomManager.LocationClicked(EnemyCity);
                 Find<WorldEnemyUserButtonBlock>(Opened<WorldLocationDialog>()).RightClick();
-                Assert.Equal((string)Language.Message.NoAvailableForces, Alert());
+                Assert.Equal(Language.Message.NoAvailableForces, Alert());
                 PanelManager.CloseAll();
                 Core.Server.Unit.Buy(City.Id, UnitId.Spy1, 5, ObtainType.Money);
                 Assert.True(Wait(() => City.Units.ContainsKey(UnitId.Spy1) && !Server.BasePlugin.IsWaitCommand));
@@ -413,7 +413,7 @@ public class WorldTests
             Assert.True(Find<WorldLocationMarchBlock>(dialog).Visible);
             var grab = Find<WorldGrabButtonBlock>(dialog);
             Assert.True(grab.Visible);
-            Assert.Equal((string)Language.Common.Cancel, grab.Text);
+            Assert.Equal(Language.Common.Cancel, grab.Text);
             grab.ButtonClick();
             Opened<MarchCancelDialog>();
             var block = Shown<MarchCancelReturnBlock>();
@@ -752,7 +752,7 @@ public class WorldTests
                 List<DignityListItem> rows = null;
                 Assert.True(Wait(() => (rows = All<DignityListItem>(PanelManager.Instance.ActivePanel)).Count == 2 && rows[0].UserVisible));
                 Assert.Contains("Viking" + enemy.Id, rows[0].AssignedToText);
-                Assert.Contains((string)Language.PlaceOfPower_Title_Dialog.TitleNotGiven, rows[1].AssignedToText);
+                Assert.Contains(Language.PlaceOfPower_Title_Dialog.TitleNotGiven, rows[1].AssignedToText);
             }
         });
     }
