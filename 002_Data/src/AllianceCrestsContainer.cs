@@ -27,8 +27,7 @@ public class AllianceCrestsContainer : DynamicControl
     {
         get
         {
-            Transform result = Instance.transform.Find("content");
-            return result;
+            return Instance.transform.Find("content");
         }
     }
     public override Point PreferableSize

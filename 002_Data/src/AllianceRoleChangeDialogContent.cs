@@ -108,8 +108,7 @@ public class AllianceRoleChangeDialogContent : ControlWithAvatar
             // Returns null until the prefab instance exists.
             if (!Instance) return null;
 
-            var trans = Instance.transform.Find("content");
-            return trans;
+            return Instance.transform.Find("content");
         }
     }
     protected override void CreateControls()

@@ -318,8 +318,7 @@ public class CityView_v2 : MapView
 			return -1;
 		// Range with int arguments excludes the upper bound, so the index is always valid.
 		int id = UnityEngine.Random.Range(0, freePlacements.Count);
-		var key = freePlacements[id];
-		return key;
+		return freePlacements[id];
 
 	}
 
@@ -1273,8 +1272,7 @@ public class CityView_v2 : MapView
 	{
 		// Converts a screen-pixel length to world units at the camera's current orthographic size;
 		// the visible height is 2 × size world units over Screen.height pixels.
-		var pixel = f * 2 * Camera.main.orthographicSize / Screen.height;
-		return pixel;
+		return f * 2 * Camera.main.orthographicSize / Screen.height;
 	}
 
 	private void UnloadMapSprites()

@@ -690,8 +690,7 @@ public class DataHelper {
         if (obtains == null) {
             return -1;
         }
-        var cost = DataHelper.GetUpgradePrice(obtains, resource);
-        return cost;
+        return DataHelper.GetUpgradePrice(obtains, resource);
     }
 
     /// <summary>
@@ -710,8 +709,7 @@ public class DataHelper {
         if (obtains == null) {
             return -1;
         }
-        var cost = DataHelper.GetUpgradeTime(obtains);
-        return cost;
+        return DataHelper.GetUpgradeTime(obtains);
     }
 
     public static int GetUpgradeMoney (DictionaryInfo.Building b, int level) {
@@ -719,8 +717,7 @@ public class DataHelper {
         if (obtains == null) {
             return -1;
         }
-        var cost = DataHelper.GetUpgradeMoney(obtains);
-        return cost;
+        return DataHelper.GetUpgradeMoney(obtains);
     }
 
     public static int GetUpgradePopulation (DictionaryInfo.Building b, int level) {
@@ -728,8 +725,7 @@ public class DataHelper {
         if (obtains == null) {
             return -1;
         }
-        var cost = DataHelper.GetUpgradePopulation(obtains);
-        return cost;
+        return DataHelper.GetUpgradePopulation(obtains);
     }
     #endregion
     #region User data
@@ -1793,8 +1789,7 @@ public class DataHelper {
         if (obtains == null) {
             return -1;
         }
-        var cost = DataHelper.GetUpgradePrice(obtains, resourceType);
-        return cost;
+        return DataHelper.GetUpgradePrice(obtains, resourceType);
     }
 
     public static int GetUpgradeMoney (ResearchType type, int level) {
@@ -1802,8 +1797,7 @@ public class DataHelper {
         if (obtains == null) {
             return -1;
         }
-        var cost = DataHelper.GetUpgradeMoney(obtains);
-        return cost;
+        return DataHelper.GetUpgradeMoney(obtains);
     }
 
     public static int GetUpgradeTime (ResearchType type, int level) {
@@ -1811,8 +1805,7 @@ public class DataHelper {
         if (obtains == null) {
             return -1;
         }
-        var cost = DataHelper.GetUpgradeTime(obtains);
-        return cost;
+        return DataHelper.GetUpgradeTime(obtains);
     }
 
     /// <summary>
@@ -1826,8 +1819,7 @@ public class DataHelper {
         if (cityId < 0) {
             cityId = DataHelper.User.CurrentCityId;
         }
-        var result = DataHelper.GetUpgradeProblems(cityId, obtains);
-        return result;
+        return DataHelper.GetUpgradeProblems(cityId, obtains);
     }
 
     /// <summary>
@@ -2054,8 +2046,7 @@ public class DataHelper {
     }
 
     public static DictionaryInfo.Condition GetUpgradeProblems (int cityId, DictionaryInfo.Unit u, int count) {
-        var result = DataHelper.GetUpgradeProblems(cityId, u.Obtains, count);
-        return result;
+        return DataHelper.GetUpgradeProblems(cityId, u.Obtains, count);
     }
 
     /// <summary>
@@ -2139,8 +2130,7 @@ public class DataHelper {
     /// total points divides by zero.
     /// </summary>
     public static float GetPositionOnMainVipSlider () {
-        var value = (float)(Core.Game.User.VipPoints + GetVipPointsToCurrentLevel()) / GetAllLevelsVipPointsNumber();
-        return value;
+        return (float)(Core.Game.User.VipPoints + GetVipPointsToCurrentLevel()) / GetAllLevelsVipPointsNumber();
     }
 
     /// <summary>
@@ -2148,8 +2138,7 @@ public class DataHelper {
     /// </summary>
     public static float GetPositionOnCurrentVipSlider (int id) {
         if (Core.Game.Dictionary.VipLevels.ContainsKey(id)) {
-            var value = (float)Core.Game.User.VipPoints / Core.Game.Dictionary.VipLevels[id].Points;
-            return value;
+            return (float)Core.Game.User.VipPoints / Core.Game.Dictionary.VipLevels[id].Points;
         }
 
         return 1.0f;

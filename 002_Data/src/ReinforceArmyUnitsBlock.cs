@@ -14,8 +14,7 @@ class ReinforceArmyUnitsBlock : ReinforceArmyBlock
         {
             var bounds = NGUIMath.CalculateRelativeWidgetBounds(ContentTransform);
             // Width is always 740; height is the content height plus 150.
-            var size = new Point(Mathf.RoundToInt(740), Mathf.RoundToInt(bounds.size.y + 150));
-            return size;
+            return new Point(Mathf.RoundToInt(740), Mathf.RoundToInt(bounds.size.y + 150));
         }
     }
 

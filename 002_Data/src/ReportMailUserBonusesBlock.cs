@@ -14,8 +14,7 @@ public class ReportMailUserBonusesBlock : ReportMailBattlePartyBlock
     {
         get
         {
-            var contentTransform = Instance.transform.Find("content");
-            return contentTransform;
+            return Instance.transform.Find("content");
         }
     }
 

@@ -269,8 +269,7 @@ public class UserAttackersDetails : ReportMailBattlePartyBlock {
             if(_data == null) {
                 return base.ContentTransform;
             }
-			var result = Instance.transform.Find("childs");
-			return result;
+			return Instance.transform.Find("childs");
 		}
 	}
 
