@@ -304,9 +304,7 @@ public class ForeignMarchButton : Control
 
     private void UpdateButton()
     {
-        bool isVisibleValue = false;
-
-        isVisibleValue = PanelManager.Instance.IsSceneVisible && !Ngui.gui.Common.IsFullscreen;
+        bool isVisibleValue = PanelManager.Instance.IsSceneVisible && !Ngui.gui.Common.IsFullscreen;
         // Outside the city, the button appears only during an attack. Note that && binds tighter
         // than ||.
         isVisibleValue &= ViewSwitcher.Instance.CurrentViewType == GUILocationType.City || _isAttack && _march != null;

@@ -189,8 +189,7 @@ public class KingdomView_v2 : MapView
             return;
 
         List<Data.LocationData> locations = sectorData.Locations;
-        Data.KingdomData kingdom;
-        if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(sectorData.KingdomId, out kingdom))
+        if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(sectorData.KingdomId, out _))
             return;
 
         Point blockPoint = new Point();
@@ -318,8 +317,7 @@ public class KingdomView_v2 : MapView
             return;
 
         Point blockPoint = new Point();
-        Data.KingdomData kingdom;
-        if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(locationPoint.Z, out kingdom))
+        if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(locationPoint.Z, out _))
             return;
 
         blockPoint.X = locationPoint.X / 4;
@@ -357,8 +355,7 @@ public class KingdomView_v2 : MapView
             if (pair.Key.Z != CurrentKingdomId)
                 continue;
 
-            Data.KingdomData kingdom;
-            if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(pair.Key.Z, out kingdom))
+            if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(pair.Key.Z, out _))
                 continue;
 
             Point blockPoint = new Point();
@@ -664,12 +661,11 @@ public class KingdomView_v2 : MapView
         if (this == null || !gameObject.activeSelf)
             return;
 
-        Data.KingdomData kingdom = null;
         if (p.Z == 0)
         {
             p.Z = Core.Game.User.CurrentCity.KingdomId;
         }
-        if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(p.Z, out kingdom))
+        if (!Core.Game.KingdomManager.KingdomsById.TryGetValue(p.Z, out _))
             return;
 
         // marchOffset has one unit per location column and half a unit per row, with y negative

@@ -302,9 +302,7 @@ public class SoundManager
 			return;
 		}
 
-		AudioClip clip = null;
-
-		clip = bundle.mainAsset as AudioClip;
+		AudioClip clip = bundle.mainAsset as AudioClip;
 
 		if (clip == null)
 		{

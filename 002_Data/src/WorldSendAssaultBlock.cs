@@ -143,8 +143,7 @@ class WorldSendAssaultBlock : WorldSendBlock
     /// </summary>
     protected int GetMaxMarchUnit()
     {
-        var addition = 0.0f;
-        addition = DataHelper.GetBuildingBonus(DictionaryInfo.BuildingType.MilitaryBlock, DictionaryInfo.BuildingBonusType.AssaultMaxUnits,
+        var addition = DataHelper.GetBuildingBonus(DictionaryInfo.BuildingType.MilitaryBlock, DictionaryInfo.BuildingBonusType.AssaultMaxUnits,
                Core.Game.User.CurrentCity.Id);
         var count = DataHelper.GetMaxMarchUnit(Core.Game.User.CurrentCityId);
 
