@@ -213,9 +213,8 @@ namespace GameServer
             var text = c.Str("m") ?? string.Empty;
             bool created;
             var mine = Deliver(c.Server, c.User, to, text, 1, time, out created);
-            bool ignored;
             if (to != c.User)
-                Deliver(c.Server, to, c.User, text, 2, time, out ignored);
+                Deliver(c.Server, to, c.User, text, 2, time, out _);
             // A new dialog is added to the lists (prv.add); the dialog's update shows its letter (prv.upd).
             if (created)
                 c.Send("prv.add")["prv"] = new JsonArray(DialogJson(c.Server, mine));
