@@ -61,44 +61,44 @@ public class AllianceItemWithCrest : DynamicControl
 	{
 		// Crest string has four ';' separated parts: icon, form, color and a fourth part only
 		// checked for being non-empty.
-		string[] array = crest.Split(';');
-		if (array.Length != 4)
+		string[] parts = crest.Split(';');
+		if (parts.Length != 4)
 		{
 			return;
 		}
-		string text = array[0];
-		string text2 = array[1];
-		string text3 = array[2];
-		string text4 = array[3];
-		if (text.Length <= 0 || text2.Length <= 0 || text3.Length <= 0 || text4.Length <= 0)
+		string iconIndex = parts[0];
+		string formIndex = parts[1];
+		string colorIndex = parts[2];
+		string extraPart = parts[3];
+		if (iconIndex.Length <= 0 || formIndex.Length <= 0 || colorIndex.Length <= 0 || extraPart.Length <= 0)
 		{
 			return;
 		}
 		// Stored indexes are zero based while the dictionary keys are one based; example: "2"
 		// looks up key 3.
-		int num = Convert.ToInt32(text) + 1;
-		if (!Core.Game.Dictionary.AllianceCrestsIcons.ContainsKey(num))
+		int iconKey = Convert.ToInt32(iconIndex) + 1;
+		if (!Core.Game.Dictionary.AllianceCrestsIcons.ContainsKey(iconKey))
 		{
-			Core.LogWarning("Error - can't find icon key " + num + " in crests collections!");
+			Core.LogWarning("Error - can't find icon key " + iconKey + " in crests collections!");
 			return;
 		}
-		string assetId = Core.Game.Dictionary.AllianceCrestsIcons[num].AssetId;
-		SetImage(IconTextureProperty, assetId);
-		int num2 = Convert.ToInt32(text3) + 1;
-		if (!Core.Game.Dictionary.AllianceCrestsColors.ContainsKey(num2))
+		string iconAssetId = Core.Game.Dictionary.AllianceCrestsIcons[iconKey].AssetId;
+		SetImage(IconTextureProperty, iconAssetId);
+		int colorKey = Convert.ToInt32(colorIndex) + 1;
+		if (!Core.Game.Dictionary.AllianceCrestsColors.ContainsKey(colorKey))
 		{
-			Core.LogWarning("Error - can't find color key " + num2 + " in crests collections!");
+			Core.LogWarning("Error - can't find color key " + colorKey + " in crests collections!");
 			// A missing color leaves the icon set but the form unset.
 			return;
 		}
-		CrestColor crestColor = Core.Game.Dictionary.AllianceCrestsColors[num2];
-		int num3 = Convert.ToInt32(text2) + 1;
-		if (!crestColor.Forms.ContainsKey(num3))
+		CrestColor crestColor = Core.Game.Dictionary.AllianceCrestsColors[colorKey];
+		int formKey = Convert.ToInt32(formIndex) + 1;
+		if (!crestColor.Forms.ContainsKey(formKey))
 		{
-			Core.LogWarning("Error - can't find form key " + num3 + " in crests collections!");
+			Core.LogWarning("Error - can't find form key " + formKey + " in crests collections!");
 			return;
 		}
-		string assetId2 = crestColor.Forms[num3].AssetId;
-		SetImage(FormTextureProperty, assetId2);
+		string formAssetId = crestColor.Forms[formKey].AssetId;
+		SetImage(FormTextureProperty, formAssetId);
 	}
 }

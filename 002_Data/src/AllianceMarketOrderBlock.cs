@@ -648,11 +648,11 @@ internal class AllianceMarketOrderBlock : DynamicControl
   private void updatePrice()
   {
     // The total is multiplied in int arithmetic before it is widened to long.
-    long num1 = (this.CatalogSubstate() ? this._item.ValourPoints : this._item.LoyaltyPoints) * this.SelectedItemsNumber;
-    long num2 = this.CatalogSubstate() ? Core.Game.User.ValourPoints : Core.Game.User.LoyaltyPoints;
+    long cost = (this.CatalogSubstate() ? this._item.ValourPoints : this._item.LoyaltyPoints) * this.SelectedItemsNumber;
+    long balance = this.CatalogSubstate() ? Core.Game.User.ValourPoints : Core.Game.User.LoyaltyPoints;
     // The result reads as "cost/balance" in two colours using the label's colour tags, e.g.
     // "120/500".
-    this.Price = "[ffe49c]" + Helper.FormatNumberWithSeparator(num1, 0, ",") + "/[febe72]" + Helper.FormatNumberWithSeparator(num2, 0, ",") + "[-][-]";
+    this.Price = "[ffe49c]" + Helper.FormatNumberWithSeparator(cost, 0, ",") + "/[febe72]" + Helper.FormatNumberWithSeparator(balance, 0, ",") + "[-][-]";
   }
 
   private bool CatalogSubstate()

@@ -249,8 +249,8 @@ public class MarchView : MonoBehaviour
 	{
 		var go = Instantiate(Resources.Load<GameObject>("ViewPrefabs/GlobalMap/MarchPrefab5"));
 		go.transform.parent = parent.transform;
-		var arrow = go.GetComponent<MarchView>();
-		return arrow;
+		var marchView = go.GetComponent<MarchView>();
+		return marchView;
 	}
 }
 

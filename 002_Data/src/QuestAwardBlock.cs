@@ -169,38 +169,38 @@ public class QuestAwardBlock : DynamicControl
 		{
 			return;
 		}
-		int num = this._quest.Awards.Count;
+		int awardCount = this._quest.Awards.Count;
 		// Rows of up to four awards: 9 awards give (9-1)/4+1 = 3 rows.
-		int num2 = (num - 1) / 4 + 1;
-		int num3 = 0;
-		for (int i = 1; i <= num2; i++)
+		int rowCount = (awardCount - 1) / 4 + 1;
+		int awardIndex = 0;
+		for (int i = 1; i <= rowCount; i++)
 		{
-			DynamicControl member = base.AddChild(new HorizontalLayout(HorizontalAnchor.Center));
+			DynamicControl row = base.AddChild(new HorizontalLayout(HorizontalAnchor.Center));
 			base.AddChild(new SpacingControl(2, 10));
-			int num4 = 4;
-			if (num <= 4)
+			int rowSize = 4;
+			if (awardCount <= 4)
 			{
-				num4 = num;
+				rowSize = awardCount;
 			}
-			else if (i == num2)
+			else if (i == rowCount)
 			{
-				num4 = num % 4;
+				rowSize = awardCount % 4;
 				// An exact multiple fills the last row, so 8 awards give 4 and 4.
-				if (num4 == 0)
+				if (rowSize == 0)
 				{
-					num4 = 4;
+					rowSize = 4;
 				}
 			}
-			for (int j = 0; j < num4; j++)
+			for (int j = 0; j < rowSize; j++)
 			{
-				DictionaryInfo.AwardBase award = this._quest.Awards[num3];
-				member.AddChild(new QuestAwardItem(award));
+				DictionaryInfo.AwardBase award = this._quest.Awards[awardIndex];
+				row.AddChild(new QuestAwardItem(award));
 				// Spacers go only between items, never after the last one.
-				if (j != num4 - 1)
+				if (j != rowSize - 1)
 				{
-					member.AddChild(new SpacingControl(7, 2));
+					row.AddChild(new SpacingControl(7, 2));
 				}
-				num3++;
+				awardIndex++;
 			}
 		}
 		this.AwardEnabled = this.GetAwardEnabled();

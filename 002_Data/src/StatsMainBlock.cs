@@ -621,45 +621,45 @@ public class StatsMainBlock : DynamicControl
 			// The crest string holds four ';'-separated fields: index 0 is the icon, 1 the form, 2
 			// the colour, and 3 is checked but not read. Any other field count, or an empty field,
 			// leaves the crest textures unchanged.
-			string[] array = user.Alliance.Gerb.Split(new char[]
+			string[] parts = user.Alliance.Gerb.Split(new char[]
 			{
 				';'
 			});
-			if (array.Length == 4)
+			if (parts.Length == 4)
 			{
-				string text = array[0];
-				string text2 = array[1];
-				string text3 = array[2];
-				string text4 = array[3];
-				if (text.Length > 0 && text2.Length > 0 && text3.Length > 0 && text4.Length > 0)
+				string iconIndex = parts[0];
+				string formIndex = parts[1];
+				string colorIndex = parts[2];
+				string extraPart = parts[3];
+				if (iconIndex.Length > 0 && formIndex.Length > 0 && colorIndex.Length > 0 && extraPart.Length > 0)
 				{
 					// Dictionary keys are one higher than the stored values, so a stored icon 0
 					// looks up key 1. Convert.ToInt32 throws on non-numeric text.
-					string assetId = Core.Game.Dictionary.AllianceCrestsIcons[Convert.ToInt32(text) + 1].AssetId;
-					this.SetImage(this.IconTextureProperty, assetId);
+					string iconAssetId = Core.Game.Dictionary.AllianceCrestsIcons[Convert.ToInt32(iconIndex) + 1].AssetId;
+					this.SetImage(this.IconTextureProperty, iconAssetId);
 					// The form is looked up inside the chosen colour's Forms table, so the colour
 					// must be resolved first.
-					CrestColor crestColor = Core.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(text3) + 1];
-					string assetId2 = crestColor.Forms[Convert.ToInt32(text2) + 1].AssetId;
-					this.SetImage(this.FormTextureProperty, assetId2);
+					CrestColor crestColor = Core.Game.Dictionary.AllianceCrestsColors[Convert.ToInt32(colorIndex) + 1];
+					string formAssetId = crestColor.Forms[Convert.ToInt32(formIndex) + 1].AssetId;
+					this.SetImage(this.FormTextureProperty, formAssetId);
 				}
 			}
 		}
 		// An empty or null photo falls back to the built-in default avatar resource.
-		string text5 = user.Photo;
-		if (string.IsNullOrEmpty(text5))
+		string photoPath = user.Photo;
+		if (string.IsNullOrEmpty(photoPath))
 		{
-			text5 = "GUI/Avatars/avatar_0";
+			photoPath = "GUI/Avatars/avatar_0";
 		}
 		// Any path containing "http" is treated as a remote Facebook avatar and loaded into
 		// AvatarProperty asynchronously. Anything else is loaded as a Unity Resources path.
-		if (text5.IndexOf("http") >= 0)
+		if (photoPath.IndexOf("http") >= 0)
 		{
-			Helper.GetUserFBAvatar(text5, this.AvatarProperty, null);
+			Helper.GetUserFBAvatar(photoPath, this.AvatarProperty, null);
 		}
 		else
 		{
-			this.Avatar = Resources.Load<Texture2D>(text5);
+			this.Avatar = Resources.Load<Texture2D>(photoPath);
 		}
 	}
 

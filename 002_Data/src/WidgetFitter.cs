@@ -53,9 +53,9 @@ public class WidgetFitter : UIWidget
     /// </summary>
     private void FitMin()
     {
-        float num1 = this.height / this.OriginalSize.y;
-        float num2 = this.width / this.OriginalSize.x;
-        if (num1 > num2)
+        float yScale = this.height / this.OriginalSize.y;
+        float xScale = this.width / this.OriginalSize.x;
+        if (yScale > xScale)
             this.FitWidth();
         else
             this.FitHeight();
@@ -67,9 +67,9 @@ public class WidgetFitter : UIWidget
     /// </summary>
     private void FitMax()
     {
-        float num1 = this.height / this.OriginalSize.y;
-        float num2 = this.width / this.OriginalSize.x;
-        if (num1 > num2)
+        float yScale = this.height / this.OriginalSize.y;
+        float xScale = this.width / this.OriginalSize.x;
+        if (yScale > xScale)
             this.FitHeight();
         else
             this.FitWidth();
@@ -92,9 +92,9 @@ public class WidgetFitter : UIWidget
         // anchor pass.
         if (this.WidgetToFit.cachedTransform.localScale != localScale)
             this.WidgetToFit.cachedTransform.localScale = localScale;
-        int num = Mathf.RoundToInt(originalSize.y);
-        if (this.WidgetToFit.height != num)
-            this.WidgetToFit.height = num;
+        int fittedHeight = Mathf.RoundToInt(originalSize.y);
+        if (this.WidgetToFit.height != fittedHeight)
+            this.WidgetToFit.height = fittedHeight;
         if (Mathf.RoundToInt(originalSize.x) == this.WidgetToFit.width)
             return;
         this.WidgetToFit.width = Mathf.RoundToInt(originalSize.x);
@@ -113,9 +113,9 @@ public class WidgetFitter : UIWidget
             originalSize = new Vector2(this.height * this.OriginalSize.x / this.OriginalSize.y, this.height);
         if (this.WidgetToFit.cachedTransform.localScale != localScale)
             this.WidgetToFit.cachedTransform.localScale = localScale;
-        int num = Mathf.RoundToInt(originalSize.y);
-        if (this.WidgetToFit.height != num)
-            this.WidgetToFit.height = num;
+        int fittedHeight = Mathf.RoundToInt(originalSize.y);
+        if (this.WidgetToFit.height != fittedHeight)
+            this.WidgetToFit.height = fittedHeight;
         if (Mathf.RoundToInt(originalSize.x) == this.WidgetToFit.width)
             return;
         this.WidgetToFit.width = Mathf.RoundToInt(originalSize.x);
