@@ -8,19 +8,19 @@ public class ParallaxController_v2 : MonoBehaviour
 {
     public float Scale;
 
-    private CityView_v2 ic;
+    private CityView_v2 _cityView;
     
     // Use this for initialization
 	void Start ()
 	{
-        ic = FindObjectOfType<CityView_v2>();
+        _cityView = FindObjectOfType<CityView_v2>();
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
-        Vector3 camPos = ic.CurrentCameraPosition;
+        Vector3 camPos = _cityView.CurrentCameraPosition;
 
-        gameObject.transform.position = new Vector3((camPos.x - ic.GetLeftPosition()) * Scale, (camPos.y - ic.GetTopPosition()) * Scale, 0);
+        gameObject.transform.position = new Vector3((camPos.x - _cityView.GetLeftPosition()) * Scale, (camPos.y - _cityView.GetTopPosition()) * Scale, 0);
 	}
 }
