@@ -125,15 +125,15 @@ public class Advisor : IAdvisor
         if (this.UnitsManagerChanged != null)
             this.UnitsManagerChanged(type, cityId, list);
     }
-    protected virtual void InternalResearchQueueChangedHandler(UpdateTypes v1, List<int> v2)
+    protected virtual void InternalResearchQueueChangedHandler(UpdateTypes type, List<int> list)
     {
         if (this.ResearchQueueChanged != null)
-            this.ResearchQueueChanged(v1, v2);
+            this.ResearchQueueChanged(type, list);
     }
-    protected virtual void InternalResearchChangedHandler(UpdateTypes v1, List<ResearchType> v2)
+    protected virtual void InternalResearchChangedHandler(UpdateTypes type, List<ResearchType> list)
     {
         if (this.ResearchChanged != null)
-            this.ResearchChanged(v1, v2);
+            this.ResearchChanged(type, list);
     }
     protected virtual void InternalViewChangedHandler()
     {

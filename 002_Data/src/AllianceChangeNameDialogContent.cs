@@ -218,7 +218,7 @@ public class AllianceChangeNameDialogContent : AllianceChangeInfoControl
     /// Refreshes the owned count and HasItem whenever the inventory changes; the update arguments
     /// are ignored.
     /// </summary>
-    private void ItemsChangedHandler(UpdateTypes v1, List<int> v2)
+    private void ItemsChangedHandler(UpdateTypes type, List<int> list)
     {
         _item = DataHelper.GetUserItem(_dictionaryItem.Id);
         ItemCount = _item == null || _item.Count == 0 ? Language.Items_Store_Dialog.PlayerHas + "x0" : Language.Items_Store_Dialog.PlayerHas + "x" + _item.Count.ToString();

@@ -110,7 +110,7 @@ public abstract class BaseBlock : DynamicControl
 		this.BuildingsUpdated();
 	}
 
-	private void BuildingDestroyChanged(UpdateTypes v1, Int32 v2, List<Int32> v3)
+	private void BuildingDestroyChanged(UpdateTypes type, Int32 cityId, List<Int32> list)
 	{
 		this.BuildingsUpdated();
 	}

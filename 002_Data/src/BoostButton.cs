@@ -183,7 +183,7 @@ public class BoostButton : DynamicControl
     /// dictionary, or mapping to UnknownBoost, are not counted. The event arguments are ignored and
     /// the total is rebuilt every time.
     /// </summary>
-    private void ItemsChangedHandler(UpdateTypes v1, System.Collections.Generic.List<int> v2)
+    private void ItemsChangedHandler(UpdateTypes updateType, System.Collections.Generic.List<int> list)
     {
         if (Core.Game.User == null)
             return;

@@ -330,7 +330,7 @@ public class BoostItem : DynamicControl
         return Language.Boosts.ActiveBoostsDescription[(int)boostData.Id] != null ? string.Format(Language.Boosts.ActiveBoostsDescription[(int)boostData.Id], boostData.Value) : string.Empty;
     }
 
-    private void ItemsChangedHandler(UpdateTypes v1, System.Collections.Generic.List<int> v2)
+    private void ItemsChangedHandler(UpdateTypes type, System.Collections.Generic.List<int> list)
     {
         UpdateItemsCounter();
     }

@@ -665,7 +665,7 @@ public class BottomPanel : Control
 	/// Any building change, queue change or destroy change rechecks assaults, because a
 	/// MilitaryBlock appearing or disappearing decides whether the badge updates.
 	/// </summary>
-	void BuildingChangeHandler (UpdateTypes arg1, int arg2, List<int> arg3)
+	void BuildingChangeHandler (UpdateTypes type, int cityId, List<int> list)
 	{
 		AssaultCountUpdateHandler();
 	}

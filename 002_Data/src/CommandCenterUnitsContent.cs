@@ -56,14 +56,14 @@ public class CommandCenterUnitsContent : DynamicControl
 	/// <summary>
 	/// Any unit change rebuilds the whole own-army list; the event arguments are not used.
 	/// </summary>
-	private void UnitsChangedHandler(UpdateTypes v1, int v2, List<UnitId> v3)
+	private void UnitsChangedHandler(UpdateTypes type, int cityId, List<UnitId> list)
 	{
 		List<ArmyBaseBlock.UnitData> myUnits = GetMyUnits();
 		myUnits.Sort((u1, u2) => u1.Id - u2.Id);
 		_myArmy.SetUnits(myUnits);
 	}
 
-	private void DefenceChangedHandler(UpdateTypes v1, int v2, List<int> v3)
+	private void DefenceChangedHandler(UpdateTypes type, int cityId, List<int> list)
 	{
 		List<ArmyBaseBlock.UnitData> defendUnits = GetDefendUnits();
 		defendUnits.Sort((u1, u2) => u1.Id - u2.Id);

@@ -301,7 +301,7 @@ public class DeleteBuildingDestroyBlock : DynamicControl
 		Core.Game.ItemManager.ItemsChanged -= ItemsChangedHandler;
 	}
 
-	private void ItemsChangedHandler(UpdateTypes v1, List<int> v2)
+	private void ItemsChangedHandler(UpdateTypes type, List<int> list)
 	{
 		// Item changes caused by the pending purchase must not redraw the block mid-request.
 		if(this._waitingForUse) {

@@ -69,7 +69,7 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
     /// Rebuilds the scroll from scratch; it always shows research bonuses, whatever view was chosen
     /// in ShowStatistics.
     /// </summary>
-    private void ResearchChange(UpdateTypes v1, List<Braredex.Vikings.Server.API.Dictionary.ResearchType> v2)
+    private void ResearchChange(UpdateTypes type, List<Braredex.Vikings.Server.API.Dictionary.ResearchType> list)
     {
         _scroll.CleanChilds();
         FillResearchBonusesStatistics();
@@ -79,7 +79,7 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
     /// Rebuilds the scroll from scratch with building bonuses on any building change, whatever view
     /// was chosen in ShowStatistics.
     /// </summary>
-    private void BuildingChange(UpdateTypes v1, int v2, List<int> v3)
+    private void BuildingChange(UpdateTypes type, int cityId, List<int> list)
     {
         _scroll.CleanChilds();
         FillBuildingBonusesStatistics();

@@ -189,17 +189,17 @@ public partial class DetailOtherStatistics : DynamicControl
         }
     }
 
-    private void ResearchChanged(UpdateTypes v1, List<ResearchType> v2)
+    private void ResearchChanged(UpdateTypes type, List<ResearchType> list)
     {
         UserChanged();
     }
 
-    private void UnitsChanged(UpdateTypes v1, int v2, List<UnitId> v3)
+    private void UnitsChanged(UpdateTypes type, int cityId, List<UnitId> list)
     {
         UserChanged();
     }
 
-    private void BuildingChanged(UpdateTypes v1, int v2, List<int> v3)
+    private void BuildingChanged(UpdateTypes type, int cityId, List<int> list)
     {
         UserChanged();
     }

@@ -239,7 +239,7 @@ public class ForeignMarchButton : Control
         UpdateScreenWarning();
     }
 
-    private void BuildingChangedHandler(UpdateTypes v1, int v2, List<int> v3)
+    private void BuildingChangedHandler(UpdateTypes type, int cityId, List<int> list)
     {
         _canShowMarch = CanShowForeignMarchValue(0);
         _canShowTime = CanShowForeignMarchValue(5);

@@ -59,10 +59,10 @@ public class HeroXpItemsPanel : CaptionPanel
         data.Result = true;
     }
 
-    private void WaitUseCommandHandler(string v1, CommandWaitingType type, int error)
+    private void WaitUseCommandHandler(string message, CommandWaitingType command, int error)
     {
         // Intermediate Waiting notifications are skipped. Only the final state ends the wait.
-        if (type == CommandWaitingType.Waiting)
+        if (command == CommandWaitingType.Waiting)
             return;
 
         if (_item != null) {

@@ -60,7 +60,7 @@ public class ResearchClassListContent : DynamicControl
 		}
 	}
 
-	private void ResearchesUpdatedHandler(UpdateTypes v1, List<ResearchType> v2)
+	private void ResearchesUpdatedHandler(UpdateTypes type, List<ResearchType> list)
 	{
 		_scroll.Update();
 	}

@@ -626,7 +626,7 @@ public class ResearchClassListItem : DynamicControl
 		}
 	}
 
-	private void ResearchesUpdatedHandler(UpdateTypes v1, List<ResearchType> v2)
+	private void ResearchesUpdatedHandler(UpdateTypes type, List<ResearchType> list)
 	{
 		UpdateView();
 	}
@@ -653,12 +653,12 @@ public class ResearchClassListItem : DynamicControl
 		HelpEnabled = !FreeSpeedupEnabled && Core.Game.User.Alliance != null && Core.Game.User.Alliance.Id > 0 && !Core.Game.User.ContainsUserHelpRequest(HelpType.Research, _rqdata.QueueKey);
 	}
 
-	private void QueueChangedHandler(UpdateTypes v1, List<int> v2)
+	private void QueueChangedHandler(UpdateTypes type, List<int> list)
 	{
 		UpdateViewType();
 	}
 
-	private void BuildingChangedHandler(UpdateTypes v1, int v2, List<int> v3)
+	private void BuildingChangedHandler(UpdateTypes type, int cityId, List<int> list)
 	{
 		UpdateView();
 	}

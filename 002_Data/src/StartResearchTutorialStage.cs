@@ -203,7 +203,7 @@ public class StartResearchTutorialStage : TutorialStage
         TutorialManager.Instance.ResearchQueueChanged += FocusOnBoostResearchBtnInResearchItemPanel;
     }
 
-    void FocusOnBoostResearchBtnInResearchItemPanel(UpdateTypes v1, List<int> v2)
+    void FocusOnBoostResearchBtnInResearchItemPanel(UpdateTypes type, List<int> list)
     {
         TutorialManager.Instance.ResearchQueueChanged -= FocusOnBoostResearchBtnInResearchItemPanel;
         var scroll = _itemContent.FindChild<Scroll>();
@@ -235,7 +235,7 @@ public class StartResearchTutorialStage : TutorialStage
         TutorialManager.Instance.ResearchQueueChanged += FocusOnQuestButton;
     }
 
-    void FocusOnQuestButton(UpdateTypes v1, List<int> v2)
+    void FocusOnQuestButton(UpdateTypes type, List<int> list)
     {
         TutorialManager.Instance.ResearchQueueChanged -= FocusOnQuestButton;
         TutorialHelper.FocusOnQuestButton();

@@ -282,7 +282,7 @@ public class WorldLocationDialog : CompactDialog
         }
     }
 
-    private void MarchChangedHandler(UpdateTypes arg1, int arg2, List<int> arg3)
+    private void MarchChangedHandler(UpdateTypes type, int cityId, List<int> list)
     {
         Update();
     }
