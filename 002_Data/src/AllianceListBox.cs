@@ -42,13 +42,13 @@ public class AllianceListBox : DynamicControl
     public override DynamicControl AddChild(DynamicControl control, int beforePosition = -1)
     {
         if (!_listBox) { return null; }
-        DynamicControl control1 = base.AddChild(control, beforePosition);
-        if (!control1.UIWidget)
+        DynamicControl addedControl = base.AddChild(control, beforePosition);
+        if (!addedControl.UIWidget)
         {
             Core.LogWarning("Add ListBox to parent, and after add childs to it");
         }
-        _listBox.AddItem(control1);
-        return control1;
+        _listBox.AddItem(addedControl);
+        return addedControl;
     }
     public void SelectItem(int i)
     {

@@ -77,11 +77,11 @@ public class AllianceMarketHistoryContent : DynamicControl
     // Nothing is requested when the history is empty; the empty notice is shown instead.
     if (this.CheckNoMore())
       return;
-    int num = messagesCount > 0 ? messagesCount : Mathf.Min(70, this.HistoryCount - this._currentStartIndex);
-    Core.Server.Alliance.AllianceShopHistory(messagesCount > 0 ? start : this.HistoryCount - this._currentStartIndex - num, num);
+    int requestCount = messagesCount > 0 ? messagesCount : Mathf.Min(70, this.HistoryCount - this._currentStartIndex);
+    Core.Server.Alliance.AllianceShopHistory(messagesCount > 0 ? start : this.HistoryCount - this._currentStartIndex - requestCount, requestCount);
     // Only default paging advances the cursor; an explicit range leaves it unchanged.
     if (messagesCount == 0)
-      this._currentStartIndex += num;
+      this._currentStartIndex += requestCount;
     // An explicit range forces the load-more control to be removed.
     this.UpdateLoadMore(messagesCount != 0);
     if (this._loadMore == null)

@@ -244,8 +244,8 @@ using EZData;
 				// Negative X scale mirrors the bar; position X gets the opposite sign of the scale
 				// so the mirrored bar stays in place. E.g. x=40 becomes -40 when left to right.
 				ProgressSliderScale = new Vector3(_progressLeftToRight ? 1 : -1, 1, 1);
-				var vector = ProgressSliderPosition;
-				ProgressSliderPosition = new Vector3(Mathf.Abs(vector.x) * (_progressLeftToRight ? -1 : 1), vector.y, vector.z);
+				var position = ProgressSliderPosition;
+				ProgressSliderPosition = new Vector3(Mathf.Abs(position.x) * (_progressLeftToRight ? -1 : 1), position.y, position.z);
 			}
 
 		}

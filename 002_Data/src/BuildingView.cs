@@ -349,8 +349,8 @@ public class BuildingView : InteractiveMapObject
         else
         {
             // A new material is made per model every time, so these are not shared or cached.
-            Material material2 = new Material(Shader.Find("Custom/Diffuse Shadowed"));
-            material2.name = "Diffuse Shadowed";
+            Material shadowedMaterial = new Material(Shader.Find("Custom/Diffuse Shadowed"));
+            shadowedMaterial.name = "Diffuse Shadowed";
 
             if (model.sharedMaterial == null)
             {
@@ -358,8 +358,8 @@ public class BuildingView : InteractiveMapObject
                 return;
             }
 
-            material2.mainTexture = model.sharedMaterial.mainTexture;
-            model.sharedMaterial = material2;
+            shadowedMaterial.mainTexture = model.sharedMaterial.mainTexture;
+            model.sharedMaterial = shadowedMaterial;
             // The shader projects the model onto the plane of the shadow renderer through this
             // matrix.
             model.sharedMaterial.SetMatrix("_World2Receiver", shadow.GetComponent<Renderer>().worldToLocalMatrix);

@@ -1257,12 +1257,12 @@ public class CityView_v2 : MapView
 	/// the margins converted from pixels. The map is laid out with Y pointing down, which is why Y
 	/// bounds use negated map coordinates.
 	/// </summary>
-	private Vector2 CalcCameraPosition(Vector2 vector2)
+	private Vector2 CalcCameraPosition(Vector2 position)
 	{
 		var cS = Vector2.zero;
 		cS.y = CameraHelper.Instance.OrthographicSize;
 		cS.x = cS.y * Screen.width / Screen.height;
-		var newPosition = (Vector3)vector2;
+		var newPosition = (Vector3)position;
 		newPosition.x = Mathf.Clamp(newPosition.x, -ViewportToPixel(LeftMargine) + MapViewRect.x + cS.x, ViewportToPixel(RightMargine) + MapViewRect.x + MapViewRect.width - cS.x);
 		newPosition.y = Mathf.Clamp(newPosition.y, -ViewportToPixel(BottomMargine) - MapViewRect.y - MapViewRect.height + cS.y, ViewportToPixel(TopMargine) - MapViewRect.y - cS.y);
 		return newPosition;

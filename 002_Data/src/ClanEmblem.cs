@@ -25,9 +25,9 @@ public class CrestColor : ICrest
         AssetId = json["color"];
 
         var elementsNode = json["forms"].AsArray;
-        foreach (JSONNode jSONNode in elementsNode)
+        foreach (JSONNode formNode in elementsNode)
         {
-            var element = new CrestForm(jSONNode);
+            var element = new CrestForm(formNode);
             // Add throws on a repeated form id within one color.
             Forms.Add(element.Id, element);
         }

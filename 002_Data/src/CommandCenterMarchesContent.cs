@@ -191,14 +191,14 @@ public class CommandCenterMarchesContent : MarchControl
 		// Counts from the user's current city rather than Data.City, so the two can differ if the
 		// panel shows another city.
 		CityData city = Core.Game.User.CurrentCity;
-		int num = 0;
+		int count = 0;
 		foreach(var i in city.March) {
-			num += CanAddMarch(i.Value) ? 1 : 0;
+			count += CanAddMarch(i.Value) ? 1 : 0;
 		}
 		foreach(var i in city.ForeignMarch) {
-			num += CanAddMarch(i.Value) ? 1 : 0;
+			count += CanAddMarch(i.Value) ? 1 : 0;
 		}
-		return num;
+		return count;
 	}
 
 	private void SwitchPlaceholderVisibility()

@@ -141,34 +141,34 @@ public class CommandCenterUnitsBlock : DynamicControl
 		// Layout updates are locked while the children are rebuilt, and unlocked at the end.
 		LockUpdate(true);
 		CleanChilds();
-		int num = 0;
-		DynamicControl dynamicControl = null;
+		int unitCount = 0;
+		DynamicControl row = null;
 		foreach(var unit in _units) {
 			// A new row starts once the current one holds more than three units, so each row has
 			// up to four.
-			if(dynamicControl == null || dynamicControl.GetChildsCount<ArmyUnit>() > 3) {
-				if(dynamicControl != null) {
+			if(row == null || row.GetChildsCount<ArmyUnit>() > 3) {
+				if(row != null) {
 					AddChild(new SpacingControl(1, 10));
 				}
-				dynamicControl = new HorizontalLayout(HorizontalAnchor.Center);
-				AddChild(dynamicControl);
+				row = new HorizontalLayout(HorizontalAnchor.Center);
+				AddChild(row);
 			}
 			// A spacer goes before every child but the first in a row.
-			if(dynamicControl.ChildCount > 0) {
-				dynamicControl.AddChild(new SpacingControl(2, 1));
+			if(row.ChildCount > 0) {
+				row.AddChild(new SpacingControl(2, 1));
 			}
 			// Zero-count units get no icon but still add a spacer and are summed, so a row may end
 			// with spacers only.
 			if(unit.Count > 0) {
-				dynamicControl.AddChild(new ArmyUnit(unit, showDetails: _showDetails, isMyUnit: _isMyUnit, isDismissal: _isDismissal));
+				row.AddChild(new ArmyUnit(unit, showDetails: _showDetails, isMyUnit: _isMyUnit, isDismissal: _isDismissal));
 			}
-			num += unit.Count;
+			unitCount += unit.Count;
 		}
-		UnitCount = num;
+		UnitCount = unitCount;
 		UnitCountString = Helper.FormatNumberWithSeparator(UnitCount);
 		// Content sits lower when units are shown, at -111 instead of -55.
-		ContentPosition = new Vector3(0f, num > 0 ? -111f : -55, 0f);
-		if(num == 0) {
+		ContentPosition = new Vector3(0f, unitCount > 0 ? -111f : -55, 0f);
+		if(unitCount == 0) {
 			AddChild(new SimpleTextBlock(Language.CommandCenter_Dialog.NoForces, 20));
 		}
 		LockUpdate(false);

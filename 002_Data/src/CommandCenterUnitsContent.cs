@@ -86,17 +86,17 @@ public class CommandCenterUnitsContent : DynamicControl
 	{
 		// Survivors of the same unit type are summed across all defence marches, e.g. 30 and 20 of
 		// one type give one entry of 50.
-		Dictionary<UnitId, int> dictionary = new Dictionary<UnitId, int>();
+		Dictionary<UnitId, int> survivedById = new Dictionary<UnitId, int>();
 		foreach(var i in Data.City.DefenceMarch) {
 			foreach(UnitData j in i.Value.Units.List) {
-				if(!dictionary.ContainsKey(j.Id)) {
-					dictionary[j.Id] = 0;
+				if(!survivedById.ContainsKey(j.Id)) {
+					survivedById[j.Id] = 0;
 				}
-				dictionary[j.Id] += j.Survived;
+				survivedById[j.Id] += j.Survived;
 			}
 		}
 		List<ArmyBaseBlock.UnitData> list = new List<ArmyBaseBlock.UnitData>();
-		foreach(var k in dictionary) {
+		foreach(var k in survivedById) {
 			list.Add(new ArmyBaseBlock.UnitData {
 				Id = k.Key,
 				Count = k.Value

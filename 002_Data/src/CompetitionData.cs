@@ -67,31 +67,31 @@ public class CompetitionData : TimerData
             foreach (JSONNode caption in captions) {
                 Caption[caption["l"]] = caption["t"];
             }
-        JSONArray jSONArray = data["pnt"].AsArray;
-        if (jSONArray != null)
-            foreach (JSONNode data3 in jSONArray) {
-                CompetitionCheckPoint checkPoint = new CompetitionCheckPoint(data3);
+        JSONArray checkPoints = data["pnt"].AsArray;
+        if (checkPoints != null)
+            foreach (JSONNode checkPointNode in checkPoints) {
+                CompetitionCheckPoint checkPoint = new CompetitionCheckPoint(checkPointNode);
                 CheckPoints[checkPoint.PointId] = checkPoint;
             }
-        JSONArray jSONArray2 = data["rul"].AsArray;
-        if (jSONArray2 != null)
-            foreach (JSONNode data4 in jSONArray2) {
-                Rules[(CompetitionRuleType)data4["rid"].AsInt] = data4["v"].AsInt;
+        JSONArray rules = data["rul"].AsArray;
+        if (rules != null)
+            foreach (JSONNode ruleNode in rules) {
+                Rules[(CompetitionRuleType)ruleNode["rid"].AsInt] = ruleNode["v"].AsInt;
             }
         // Reads from the stored _data instead of the data argument, which the base constructor is
         // expected to keep.
-        JSONArray jSONArray3 = _data["win"].AsArray;
-        if (jSONArray3 != null)
-            foreach (JSONNode data2 in jSONArray3) {
-                CompetitionWinnerData winnner = new CompetitionWinnerData(data2);
-                WinnersPlaces.Add(winnner);
+        JSONArray winners = _data["win"].AsArray;
+        if (winners != null)
+            foreach (JSONNode winnerNode in winners) {
+                CompetitionWinnerData winner = new CompetitionWinnerData(winnerNode);
+                WinnersPlaces.Add(winner);
             }
         // Runs after TimerId can be read, because the member type lookup depends on it.
         ParseMembers();
-        JSONArray jSONArray4 = data["dsc"].AsArray;
-        if (jSONArray4 != null)
-            foreach (JSONNode data5 in jSONArray4) {
-                Description[data5["l"]] = data5["t"];
+        JSONArray descriptions = data["dsc"].AsArray;
+        if (descriptions != null)
+            foreach (JSONNode descriptionNode in descriptions) {
+                Description[descriptionNode["l"]] = descriptionNode["t"];
             }
     }
 

@@ -294,11 +294,11 @@ public class CraftArmorImproveBlock : DynamicControl
 		this._materialsCount = this._armor.MaterialBoosts.Count;
 		// Speed bonuses are percentages summed from boost, hero skill and forge building, then
 		// applied as a divisor.
-		float num2 = (float)DataHelper.GetBoostBonus(BoostType.ArmorCraftTime) + DataHelper.GetHeroBonusValue(HeroSkillsType.CraftingArmor, null) + DataHelper.GetBuildingBonusSum(DictionaryInfo.BuildingType.Forge, DictionaryInfo.BuildingBonusType.CraftSpeed, base.Data.CityId);
-		num2 /= 100f;
+		float speedBonus = (float)DataHelper.GetBoostBonus(BoostType.ArmorCraftTime) + DataHelper.GetHeroBonusValue(HeroSkillsType.CraftingArmor, null) + DataHelper.GetBuildingBonusSum(DictionaryInfo.BuildingType.Forge, DictionaryInfo.BuildingBonusType.CraftSpeed, base.Data.CityId);
+		speedBonus /= 100f;
 		// E.g. 3600 s with 20 + 10 + 20 = 50% bonus gives 3600 / 1.5 = 2400 s.
-		string text = Helper.SecondsToString((float)this._armor.Time / (1f + num2), " ");
-		this.ImproveTime = text;
+		string improveTime = Helper.SecondsToString((float)this._armor.Time / (1f + speedBonus), " ");
+		this.ImproveTime = improveTime;
 		this.DonatePrice = Helper.FormatNumberWithSeparator(this._armor.MoneyPrice.Value, 0, ",");
 		Core.Game.CraftManager.CraftChanged += new UpdateHandler<int>(this.CraftManagerOnCraftChanged);
 		Core.Server.Error.Error += new ParameterHandler<int>(this.ErrorHandler);
@@ -351,19 +351,19 @@ public class CraftArmorImproveBlock : DynamicControl
 	internal void UpdatePercentage(Dictionary<MaterialSlot, CraftSelectedMaterial> selectedMaterials)
 	{
 		this._craftSelected = selectedMaterials;
-		Dictionary<MaterialClassType, int> dictionary = new Dictionary<MaterialClassType, int>();
+		Dictionary<MaterialClassType, int> classCounts = new Dictionary<MaterialClassType, int>();
 		bool helperPresent = true;
 		foreach (KeyValuePair<MaterialSlot, CraftSelectedMaterial> current in selectedMaterials)
 		{
 			if (current.Value.ClassType != MaterialClassType.Helper)
 			{
-				if (!dictionary.ContainsKey(current.Value.ClassType))
+				if (!classCounts.ContainsKey(current.Value.ClassType))
 				{
-					dictionary.Add(current.Value.ClassType, 1);
+					classCounts.Add(current.Value.ClassType, 1);
 				}
 				else
 				{
-					dictionary[current.Value.ClassType]++;
+					classCounts[current.Value.ClassType]++;
 				}
 			}
 			else if (!current.Value.Present)
@@ -371,7 +371,7 @@ public class CraftArmorImproveBlock : DynamicControl
 				helperPresent = false;
 			}
 		}
-		this._percentageBlock.UpdatePercentage(dictionary, helperPresent);
+		this._percentageBlock.UpdatePercentage(classCounts, helperPresent);
 		this._percentageBlock.StartUpdate(0f, 0f);
 	}
 

@@ -675,9 +675,9 @@ public class HeroEquipmentBlock : DynamicControl
 			protectionType = ProtectionType.Armor;
 			break;
 		}
-		// The flag stays true only when the user owns no item of this protection type and the slot
+		// offerForge stays true only when the user owns no item of this protection type and the slot
 		// is empty. Only then is the forge offered instead of the inventory.
-		bool flag = true;
+		bool offerForge = true;
 		foreach (KeyValuePair<int, ArmorData> item in Core.Game.User.Armor)
 		{
 			// Owned items with no dictionary entry are logged and skipped rather than indexed, so
@@ -690,15 +690,15 @@ public class HeroEquipmentBlock : DynamicControl
 			Armor armor = Core.Game.Dictionary.Armors[item.Value.Id];
 			if (armor.ProtectionType == protectionType)
 			{
-				flag = false;
+				offerForge = false;
 				break;
 			}
 		}
 		// A worn item counts as having something for the slot, so it can still be removed or
 		// dismantled even when nothing else fits.
-		flag = flag && GetWearedArmor(slotId) == null;
+		offerForge = offerForge && GetWearedArmor(slotId) == null;
 		SoundManager.Instance.PlaySoundByName("click_base");
-		if (flag)
+		if (offerForge)
 		{
 			// The message names the slot from its slot id, while the forge tab is chosen by
 			// protection type, so slots 5 and 6 both lead to the trinket tab.
@@ -813,11 +813,11 @@ public class HeroEquipmentBlock : DynamicControl
 			ExpText = string.Format("{0} / {1}", Helper.FormatNumberWithSeparator((float)city.Hero.Xp), Helper.FormatNumberWithSeparator((float)value.Xp));
 		}
 		HeroData hero = city.Hero;
-		HeroSkin value2;
+		HeroSkin heroSkin;
 		// If the skin id is missing from the dictionary, the previous model image stays.
-		if (Core.Game.Dictionary.HeroSkins.TryGetValue(hero.SkinId, out value2))
+		if (Core.Game.Dictionary.HeroSkins.TryGetValue(hero.SkinId, out heroSkin))
 		{
-			SetImage(_privateHeroModelProperty, value2.Model);
+			SetImage(_privateHeroModelProperty, heroSkin.Model);
 		}
 		FreePoints = city.Hero.FreePoints;
 		ArmorData wearedArmor = GetWearedArmor(2);
@@ -890,16 +890,16 @@ public class HeroEquipmentBlock : DynamicControl
 		{
 			WearedAccessoriesRightBackVisible = true;
 		}
-		Item value3;
+		Item iconItem;
 		// Items 11 and 13 provide the icons for the rename and change-look buttons; if an entry is
 		// missing, that icon is left as it was.
-		if (Core.Game.Dictionary.Items.TryGetValue(11, out value3))
+		if (Core.Game.Dictionary.Items.TryGetValue(11, out iconItem))
 		{
-			SetImage(_privateChangeNameIconProperty, value3.IconURL);
+			SetImage(_privateChangeNameIconProperty, iconItem.IconURL);
 		}
-		if (Core.Game.Dictionary.Items.TryGetValue(13, out value3))
+		if (Core.Game.Dictionary.Items.TryGetValue(13, out iconItem))
 		{
-			SetImage(_privateChangeSkinIconProperty, value3.IconURL);
+			SetImage(_privateChangeSkinIconProperty, iconItem.IconURL);
 		}
 	}
 

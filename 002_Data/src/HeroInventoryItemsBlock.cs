@@ -203,57 +203,57 @@ public class HeroInventoryItemsBlock : DynamicControl
 		Items.Clear();
 		HeroData hero = Core.Game.User.GetCity(Data.CityId).Hero;
 		List<HeroArmorItem> list = new List<HeroArmorItem>();
-		HeroArmorItem heroArmorItem = null;
+		HeroArmorItem wornItem = null;
 		foreach (ArmorData armor in Core.Game.User.GetCity(Data.CityId).Hero.Armors.List)
 		{
 			if (armor.SlotId != _slotId)
 			{
 				continue;
 			}
-			HeroArmorItem heroArmorItem2 = (heroArmorItem = new HeroArmorItem(armor, hero)
+			HeroArmorItem wornArmorItem = (wornItem = new HeroArmorItem(armor, hero)
 			{
 				IsWeared = true
 			});
-			heroArmorItem2.Clicked += SelectItem;
-			list.Add(heroArmorItem2);
+			wornArmorItem.Clicked += SelectItem;
+			list.Add(wornArmorItem);
 		}
 		foreach (KeyValuePair<int, ArmorData> item in Core.Game.User.Armor)
 		{
 			// Indexed without a check, unlike the lookup in HeroEquipmentBlock, so an owned item
 			// missing from the dictionary throws here.
-			Armor armor2 = Core.Game.Dictionary.Armors[item.Value.Id];
-			if (armor2.ProtectionType != _protectionType)
+			Armor armorInfo = Core.Game.Dictionary.Armors[item.Value.Id];
+			if (armorInfo.ProtectionType != _protectionType)
 			{
 				continue;
 			}
-			HeroArmorItem heroArmorItem3 = new HeroArmorItem(item.Value, hero)
+			HeroArmorItem ownedArmorItem = new HeroArmorItem(item.Value, hero)
 			{
 				IsWeared = false
 			};
-			heroArmorItem3.Clicked += SelectItem;
-			list.Add(heroArmorItem3);
+			ownedArmorItem.Clicked += SelectItem;
+			list.Add(ownedArmorItem);
 		}
 		// Sorted with the highest class first, then the worn item is moved to the top so it is the
 		// one selected by default.
 		list.Sort((HeroArmorItem i1, HeroArmorItem i2) => i2.Armor.ClassType.CompareTo(i1.Armor.ClassType));
-		if (heroArmorItem != null)
+		if (wornItem != null)
 		{
-			list.Remove(heroArmorItem);
-			list.Insert(0, heroArmorItem);
+			list.Remove(wornItem);
+			list.Insert(0, wornItem);
 		}
-		foreach (HeroArmorItem item2 in list)
+		foreach (HeroArmorItem armorItem in list)
 		{
-			Items.Add(item2);
+			Items.Add(armorItem);
 		}
 		SelectFirstItem();
 	}
 
 	private void UpdateTopAnchorPosition()
 	{
-		int num = ((SelectedItem != null) ? SelectedItem.ItemCharacteristics.Count : 0);
+		int lineCount = ((SelectedItem != null) ? SelectedItem.ItemCharacteristics.Count : 0);
 		// The top anchor moves down 24 per characteristic line from a base of 262; for example, 3
 		// lines give 334.
-		TopAnchorPosition = new Vector3(0f, 262 + num * 24, 0f);
+		TopAnchorPosition = new Vector3(0f, 262 + lineCount * 24, 0f);
 	}
 
 	private void SelectItem(HeroArmorItem item)

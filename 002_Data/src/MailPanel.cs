@@ -22,12 +22,12 @@ public class MailPanel : CaptionPanel
 	public override bool Back()
 	{
 		IRequireBack requireBack = this._tabs.GetTab(this._tabs.SelectedIndex) as IRequireBack;
-		bool flag = requireBack != null && requireBack.Back();
-		if (flag && this.CaptionControl != null)
+		bool handled = requireBack != null && requireBack.Back();
+		if (handled && this.CaptionControl != null)
 		{
 			this.CaptionControl.BackWasClicked = false;
 		}
-		return flag;
+		return handled;
 	}
 
 	protected override void CreateControls()

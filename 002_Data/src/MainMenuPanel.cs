@@ -16,10 +16,10 @@ public class MainMenuPanel : CaptionPanel
 	{
 		base.CreateControls();
 		this.Caption = Language.BottomPanel.Menu;
-		DynamicControl dynamicControl = base.AddChild(new BackgroundControl(), -1);
-		dynamicControl.AddChild(new SpacingControl(0, 14), -1);
-		DynamicControl dynamicControl2 = dynamicControl.AddChild(new Scroll(), -1);
-		dynamicControl2.AddChild(new MainMenuBlock(), -1);
-		dynamicControl.AddChild(new VBottomBorderSpacingControl(12), -1);
+		DynamicControl background = base.AddChild(new BackgroundControl(), -1);
+		background.AddChild(new SpacingControl(0, 14), -1);
+		DynamicControl scroll = background.AddChild(new Scroll(), -1);
+		scroll.AddChild(new MainMenuBlock(), -1);
+		background.AddChild(new VBottomBorderSpacingControl(12), -1);
 	}
 }

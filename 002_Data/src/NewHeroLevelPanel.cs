@@ -473,8 +473,8 @@ public class NewHeroLevelPanel : Control
 		int width = Screen.width;
 		int height = Screen.height;
 		// The aspect ratio is only logged; layout still always picks the wide variant below.
-		float num = width / (float)height;
-		Debug.Log("Screen=" + num.ToString());
+		float aspectRatio = width / (float)height;
+		Debug.Log("Screen=" + aspectRatio.ToString());
 		this.HighVisible = false;
 		this.WideVisible = true;
 		this.OneRewardVisible = true;
@@ -499,20 +499,20 @@ public class NewHeroLevelPanel : Control
 		Data.HeroData hero = Core.Game.User.CurrentCity.Hero;
 		// An unknown skin id leaves the path empty, and that empty path is still compared and
 		// loaded below.
-		string text = string.Empty;
+		string heroIconPath = string.Empty;
 		DictionaryInfo.HeroSkin heroSkin;
 		if (Core.Game.Dictionary.HeroSkins.TryGetValue(hero.SkinId, out heroSkin))
 		{
-			text = heroSkin.Icon;
+			heroIconPath = heroSkin.Icon;
 		}
 		// Only reloads when the skin changes, so repeated Show calls for several levels keep one
 		// loaded texture.
-		if (this._heroPath != text)
+		if (this._heroPath != heroIconPath)
 		{
 			// The old texture is unloaded before the path is replaced, so each Show holds at most
 			// one hero texture.
 			Bundles.Textures.UnloadAsset(this._heroPath, false);
-			this._heroPath = text;
+			this._heroPath = heroIconPath;
 			Bundles.Textures.Load(new LoadWaiter<Texture2D>
 			{
 				sender = this,

@@ -367,21 +367,21 @@ public class ReportMailBattlePartyBlock : ReportMailBattleBlock
 	{
 		if (_user != null)
 		{
-			string text = _user.Photo;
+			string photoPath = _user.Photo;
 			// A player without a photo falls back to the built-in default avatar resource.
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(photoPath))
 			{
-				text = "GUI/Avatars/avatar_0";
+				photoPath = "GUI/Avatars/avatar_0";
 			}
 			// Any path containing "http" is fetched remotely into AvatarProperty. Everything else
 			// is loaded synchronously from Resources.
-			if (text.IndexOf("http") >= 0)
+			if (photoPath.IndexOf("http") >= 0)
 			{
-				Helper.GetUserFBAvatar(text, AvatarProperty);
+				Helper.GetUserFBAvatar(photoPath, AvatarProperty);
 			}
 			else
 			{
-				Avatar = UnityEngine.Resources.Load<Texture2D>(text);
+				Avatar = UnityEngine.Resources.Load<Texture2D>(photoPath);
 			}
 		}
 	}
@@ -390,19 +390,19 @@ public class ReportMailBattlePartyBlock : ReportMailBattleBlock
 	{
 		if (_hero != null)
 		{
-			string text = string.Empty;
-			DictionaryInfo.HeroSkin value;
-			if (Core.Game.Dictionary.HeroSkins.TryGetValue(_hero.SkinId, out value))
+			string iconPath = string.Empty;
+			DictionaryInfo.HeroSkin heroSkin;
+			if (Core.Game.Dictionary.HeroSkins.TryGetValue(_hero.SkinId, out heroSkin))
 			{
-				text = value.Icon;
+				iconPath = heroSkin.Icon;
 			}
 			// A skin missing from the dictionary leaves the path empty, so no hero portrait is
 			// loaded.
-			if (text.Length != 0)
+			if (iconPath.Length != 0)
 			{
 				// Unloads any cached copy first, so Load then fetches the texture again instead of
 				// reusing it.
-				Bundles.Textures.UnloadAsset(text, false);
+				Bundles.Textures.UnloadAsset(iconPath, false);
 				Bundles.Textures.Load(new LoadWaiter<Texture2D>
 				{
 					sender = this,
@@ -410,7 +410,7 @@ public class ReportMailBattlePartyBlock : ReportMailBattleBlock
 					{
 						HeroAvatar = texture;
 					}
-				}, text);
+				}, iconPath);
 			}
 		}
 	}

@@ -61,10 +61,10 @@ public class ReportMailImage : ReportMailBattleBlock
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		string text = string.Empty;
+		string iconName = string.Empty;
 		// A mail with no battle counts as a success. Otherwise success means AttackerVictory, even
 		// for defence mails, where the same outcome shows the defence_ variants.
-		bool flag = Mail.Battle == null || Mail.Battle.ResultType == BattleResultType.AttackerVictory;
+		bool success = Mail.Battle == null || Mail.Battle.ResultType == BattleResultType.AttackerVictory;
 		if (Mail.IsAlliance)
 		{
 			MessageType allianceType = Mail.AllianceType;
@@ -73,20 +73,20 @@ public class ReportMailImage : ReportMailBattleBlock
 				switch (Battle.Type)
 				{
 				case BattleMailType.Attack:
-					Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
-					text = ((!flag) ? "attack_failed" : "attack_success");
+					Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
+					iconName = ((!success) ? "attack_failed" : "attack_success");
 					break;
 				case BattleMailType.Espionage:
-					Text = ((!flag) ? Language.Mail_Dialog.UnsuccessfulEspionage : Language.Mail_Dialog.SuccessfulEspionage);
-					text = ((!flag) ? "spy_failed" : "spy_success");
+					Text = ((!success) ? Language.Mail_Dialog.UnsuccessfulEspionage : Language.Mail_Dialog.SuccessfulEspionage);
+					iconName = ((!success) ? "spy_failed" : "spy_success");
 					break;
 				case BattleMailType.Loot:
-					Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
-					text = ((!flag) ? "attack_failed" : "attack_success");
+					Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
+					iconName = ((!success) ? "attack_failed" : "attack_success");
 					break;
 				case BattleMailType.Reinforce:
-					Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
-					text = ((!flag) ? "defence_failed" : "defence_success");
+					Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
+					iconName = ((!success) ? "defence_failed" : "defence_success");
 					break;
 				}
 			}
@@ -98,17 +98,17 @@ public class ReportMailImage : ReportMailBattleBlock
 					switch (Battle.Type)
 					{
 					case BattleMailType.Defense:
-						Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.Mail_Dialog.SuccessfulDefense);
-						text = ((!flag) ? "defence_failed" : "defence_success");
+						Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.Mail_Dialog.SuccessfulDefense);
+						iconName = ((!success) ? "defence_failed" : "defence_success");
 						break;
 					case BattleMailType.CounterEspionage:
-						Text = ((!flag) ? Language.Mail_Dialog.EnemySuccessfullyConductedEspionage : Language.Mail_Dialog.YouExposedEspionage);
-						text = ((!flag) ? "spy_failed" : "spy_success");
+						Text = ((!success) ? Language.Mail_Dialog.EnemySuccessfullyConductedEspionage : Language.Mail_Dialog.YouExposedEspionage);
+						iconName = ((!success) ? "spy_failed" : "spy_success");
 						break;
 					case BattleMailType.Loot:
 					case BattleMailType.Reinforce:
-						Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
-						text = ((!flag) ? "defence_failed" : "defence_success");
+						Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
+						iconName = ((!success) ? "defence_failed" : "defence_success");
 						break;
 					}
 				}
@@ -122,33 +122,33 @@ public class ReportMailImage : ReportMailBattleBlock
 				switch (Battle.Type)
 				{
 				case BattleMailType.Attack:
-					Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
-					text = ((!flag) ? "attack_failed" : "attack_success");
+					Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
+					iconName = ((!success) ? "attack_failed" : "attack_success");
 					break;
 				case BattleMailType.Defense:
-					Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.Mail_Dialog.SuccessfulDefense);
-					text = ((!flag) ? "defence_failed" : "defence_success");
+					Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.Mail_Dialog.SuccessfulDefense);
+					iconName = ((!success) ? "defence_failed" : "defence_success");
 					break;
 				case BattleMailType.Espionage:
-					Text = ((!flag) ? Language.Mail_Dialog.UnsuccessfulEspionage : Language.Mail_Dialog.SuccessfulEspionage);
-					text = ((!flag) ? "spy_failed" : "spy_success");
+					Text = ((!success) ? Language.Mail_Dialog.UnsuccessfulEspionage : Language.Mail_Dialog.SuccessfulEspionage);
+					iconName = ((!success) ? "spy_failed" : "spy_success");
 					break;
 				case BattleMailType.CounterEspionage:
-					Text = ((!flag) ? Language.Mail_Dialog.EnemySuccessfullyConductedEspionage : Language.Mail_Dialog.YouExposedEspionage);
-					text = ((!flag) ? "spy_failed" : "spy_success");
+					Text = ((!success) ? Language.Mail_Dialog.EnemySuccessfullyConductedEspionage : Language.Mail_Dialog.YouExposedEspionage);
+					iconName = ((!success) ? "spy_failed" : "spy_success");
 					break;
 				// Aggressor mails always show successful collection, whatever the result.
 				case BattleMailType.Aggressor:
 					Text = Language.Mail_Dialog.SuccessfulCollectionOfResources;
-					text = "loot_success";
+					iconName = "loot_success";
 					break;
 				case BattleMailType.Loot:
-					Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
-					text = ((!flag) ? "attack_failed" : "attack_success");
+					Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
+					iconName = ((!success) ? "attack_failed" : "attack_success");
 					break;
 				case BattleMailType.Reinforce:
-					Text = ((!flag) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
-					text = ((!flag) ? "defence_failed" : "defence_success");
+					Text = ((!success) ? Language.ReportsMoreDetailed_Dialogs.Fail : Language.ReportsMoreDetailed_Dialogs.Success);
+					iconName = ((!success) ? "defence_failed" : "defence_success");
 					break;
 				}
 				break;
@@ -160,42 +160,42 @@ public class ReportMailImage : ReportMailBattleBlock
 					return;
 				}
 				Text = ((Mail.Reinforce.Direction == ReinforceDirection.Arrival) ? Language.Mail_Dialog.ArrivedReinforcements : Language.Mail_Dialog.YouHaveBeenLeftByReinforcements);
-				text = ((Mail.Reinforce.Direction == ReinforceDirection.Arrival) ? "reinforcement_come" : "reinforcement_withdraw");
+				iconName = ((Mail.Reinforce.Direction == ReinforceDirection.Arrival) ? "reinforcement_come" : "reinforcement_withdraw");
 				break;
 			case MailType.AllianceOutgoing:
 				Text = Language.Mail_Dialog.UnsuccessfulAttack;
-				text = "attack_failed";
+				iconName = "attack_failed";
 				break;
 			case MailType.AllianceOutgoingFist:
 				Text = Language.Mail_Dialog.UnsuccessfulOnslaught;
-				text = "attack_failed";
+				iconName = "attack_failed";
 				break;
 			case MailType.BattleSpy:
 				Text = Language.Mail_Dialog.UnsuccessfulEspionage;
-				text = "spy_failed";
+				iconName = "spy_failed";
 				break;
 			case MailType.BattleResource:
 				Text = Language.Mail_Dialog.SuccessfulCollectionOfResources;
-				text = "loot_success";
+				iconName = "loot_success";
 				break;
 			case MailType.ResourcesArrival:
 				Text = Language.Mail_Dialog.ResourcesReceived;
-				text = "resources_come";
+				iconName = "resources_come";
 				break;
 			// Unknown mail types show their raw type as text and get no icon, because of the empty
 			// path check below.
 			default:
 				Text = "UNKNOWN: " + Mail.Type;
-				text = string.Empty;
+				iconName = string.Empty;
 				break;
 			}
 		}
-		Debug.Log("ICON_PATH: resources/mail_headers/" + text + ".unity3d");
+		Debug.Log("ICON_PATH: resources/mail_headers/" + iconName + ".unity3d");
 		// Combinations that match no case above also leave the path empty, so no image is
 		// requested.
-		if (!string.IsNullOrEmpty(text))
+		if (!string.IsNullOrEmpty(iconName))
 		{
-			SetImage(IconProperty, "resources/mail_headers/" + text + ".unity3d");
+			SetImage(IconProperty, "resources/mail_headers/" + iconName + ".unity3d");
 		}
 	}
 }

@@ -37,9 +37,9 @@ public class ReportMailResourceGain : ReportMailBattleBlock
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		DynamicControl dynamicControl = null;
-		Dictionary<ResourceType, int> dictionary;
-		ArrayData<PresentData> arrayData = null;
+		DynamicControl row = null;
+		Dictionary<ResourceType, int> resources;
+		ArrayData<PresentData> presents = null;
 		// Alliance and battle mails take resources from Battle. Resource-loot mails use Loot and
 		// also list the attacker's presents. Any other type logs a warning and builds nothing.
 		if (Mail.IsAlliance || Mail.Type == MailType.Battle)
@@ -52,7 +52,7 @@ public class ReportMailResourceGain : ReportMailBattleBlock
 			{
 				ActionText = ((Battle.Type != BattleMailType.Espionage) ? Language.ReportsMoreDetailed_Dialogs.Trophies : Language.ReportsMoreDetailed_Dialogs.Results);
 			}
-			dictionary = Battle.Resources.Resources;
+			resources = Battle.Resources.Resources;
 		}
 		else
 		{
@@ -62,60 +62,60 @@ public class ReportMailResourceGain : ReportMailBattleBlock
 				return;
 			}
 			ActionText = Language.ReportsMoreDetailed_Dialogs.Trophies;
-			dictionary = Loot.Resources.Resources;
-			arrayData = Loot.Attacker.Presents;
+			resources = Loot.Resources.Resources;
+			presents = Loot.Attacker.Presents;
 		}
-		foreach (KeyValuePair<ResourceType, int> item in dictionary)
+		foreach (KeyValuePair<ResourceType, int> item in resources)
 		{
 			// A new centred row starts before the first entry and whenever the current row already
 			// holds 2 children.
-			if (dynamicControl == null || dynamicControl.ChildCount >= 2)
+			if (row == null || row.ChildCount >= 2)
 			{
-				dynamicControl = AddChild(new HorizontalLayout(HorizontalAnchor.Center));
+				row = AddChild(new HorizontalLayout(HorizontalAnchor.Center));
 			}
-			string text = Helper.FormatNumberWithSeparator(item.Value, 0, ",");
-			string value = text;
+			string amount = Helper.FormatNumberWithSeparator(item.Value, 0, ",");
+			string value = amount;
 			if (Battle != null)
 			{
 				if (Battle.Type == BattleMailType.Attack)
 				{
-					value = "+" + text;
+					value = "+" + amount;
 				}
 				// A defence victory marks nonzero amounts as losses with "-". Zero amounts stay
 				// unsigned, and other battle types without a rule also stay unsigned.
 				if (Battle.Type == BattleMailType.Defense && Battle.ResultType == BattleResultType.DefenderVictory && item.Value != 0)
 				{
-					value = "-" + text;
+					value = "-" + amount;
 				}
 				if (Battle.Type == BattleMailType.Aggressor)
 				{
-					value = "+" + text;
+					value = "+" + amount;
 				}
 			}
 			else
 			{
-				value = "+" + text;
+				value = "+" + amount;
 			}
-			ReportMailResourceGainItem item2 = new ReportMailResourceGainItem(item.Key, value);
-			dynamicControl.AddChild(item2);
+			ReportMailResourceGainItem resourceItem = new ReportMailResourceGainItem(item.Key, value);
+			row.AddChild(resourceItem);
 		}
-		if (arrayData != null)
+		if (presents != null)
 		{
-			for (int i = 0; i < arrayData.Count; i++)
+			for (int i = 0; i < presents.Count; i++)
 			{
-				if (dynamicControl == null || dynamicControl.ChildCount >= 2)
+				if (row == null || row.ChildCount >= 2)
 				{
-					dynamicControl = AddChild(new HorizontalLayout(HorizontalAnchor.Center));
+					row = AddChild(new HorizontalLayout(HorizontalAnchor.Center));
 				}
-				ReportMailGainItem item3 = new ReportMailGainItem(arrayData[i]);
-				dynamicControl.AddChild(item3);
+				ReportMailGainItem presentItem = new ReportMailGainItem(presents[i]);
+				row.AddChild(presentItem);
 			}
 		}
 		// A half-filled final row is padded with a spacer so its single entry keeps the same
 		// position as in a full row.
-		if (dynamicControl != null && dynamicControl.ChildCount < 2)
+		if (row != null && row.ChildCount < 2)
 		{
-			dynamicControl.AddChild(new SpacingControl(0, 2));
+			row.AddChild(new SpacingControl(0, 2));
 		}
 	}
 }

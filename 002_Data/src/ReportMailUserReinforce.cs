@@ -326,10 +326,10 @@ public class ReportMailUserReinforce : ReportMailBattlePartyBlock
 			// The bar target is the next level's Xp. At or past the last key it falls back to the
 			// last entry. This assumes the keys run 0..Count-1; e.g. with Count 10 and level 9,
 			// entry 9 is used.
-			int num = (this._hero.Level + 1 >= heroLevels.Count) ? heroLevels[heroLevels.Count - 1].Xp : heroLevels[this._hero.Level + 1].Xp;
+			int nextLevelXp = (this._hero.Level + 1 >= heroLevels.Count) ? heroLevels[heroLevels.Count - 1].Xp : heroLevels[this._hero.Level + 1].Xp;
 			// Fill ratio of the first bar. With 500 of 1000 xp it is 0.5. The second bar is always
 			// empty here.
-			this.ScrollValueFirst = this._hero.Xp / (float)num;
+			this.ScrollValueFirst = this._hero.Xp / (float)nextLevelXp;
 			this.ScrollValueSecond = 0f;
 			// Below the top level the labels are the current and next level. At the top the first
 			// label is empty and the second shows Count, e.g. Level + "10".

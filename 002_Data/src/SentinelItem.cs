@@ -951,8 +951,8 @@ public class SentinelItem : DynamicControl
 			{
 				var name = Language.Buildings.Name;
 				DictionaryInfo.Building buildingInfo = DataHelper.GetBuildingInfo(DictionaryInfo.BuildingType.Market);
-				string text = string.Format(Language.Message.ToPerformThisActionYouHaveToConstructBuildingN, name[buildingInfo.Id]);
-				PanelManager.OpenAlertDialog(Language.Message.Attention, text, PanelManager.Back, Language.Common.Close, null, null, true);
+				string message = string.Format(Language.Message.ToPerformThisActionYouHaveToConstructBuildingN, name[buildingInfo.Id]);
+				PanelManager.OpenAlertDialog(Language.Message.Attention, message, PanelManager.Back, Language.Common.Close, null, null, true);
 			}
 			else
 			{

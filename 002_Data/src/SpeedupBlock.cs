@@ -93,16 +93,16 @@ public class SpeedupBlock : ProgressBlock
       // Fraction done, from 0 to 1. For example, total 600 and remaining 150 give 450 / 600 =
       // 0.75.
       this.ScrollValue = (this._queueData.TotalTime - this._queueData.RemainingTime) / this._queueData.TotalTime;
-      Vector3 vector3 = this.TimePosition;
-      int num = -245;
-      vector3.x = num;
-      this.TimePosition = vector3;
+      Vector3 timePosition = this.TimePosition;
+      int timeX = -245;
+      timePosition.x = timeX;
+      this.TimePosition = timePosition;
       // The bar shrinks from 700 to 450 and its x moves from 251 to 130 to leave room for the free
       // button. Width and position must change together.
       this.ProgressWidth = this.FreeBoostEnabled ? 450 : 700;
       Vector3 progressPosition = this.ProgressPosition;
-      float num1 = this.FreeBoostEnabled ? 130f : 251f;
-      progressPosition.x = num1;
+      float progressX = this.FreeBoostEnabled ? 130f : 251f;
+      progressPosition.x = progressX;
       this.ProgressPosition = progressPosition;
     }
 }

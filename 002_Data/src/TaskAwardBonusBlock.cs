@@ -175,7 +175,7 @@ public class TaskAwardBonusBlock : DynamicControl
       base.CreateControls();
       // Countable rewards (items, units, materials) switch this prefix to "x". Everything else
       // keeps "+".
-      string str1 = "+";
+      string valuePrefix = "+";
       switch (this._present.Type)
       {
         case PresentType.Experience:
@@ -191,13 +191,13 @@ public class TaskAwardBonusBlock : DynamicControl
           this.NotURLImage = true;
           break;
         case PresentType.Item:
-          str1 = "x";
+          valuePrefix = "x";
           this.Title = "[DCA563]" + (string) Language.Items.Name[this._present.ItemId] + "[-]";
           this.NotURLImage = false;
           // Throws if ItemId is missing from the item dictionary, because the indexer is used
           // directly.
-          string iconUrl1 = Core.Game.Dictionary.Items[this._present.ItemId].IconURL;
-          this.SetImage(this.ImageProperty, iconUrl1);
+          string iconUrl = Core.Game.Dictionary.Items[this._present.ItemId].IconURL;
+          this.SetImage(this.ImageProperty, iconUrl);
           break;
         case PresentType.Resource:
           // Resource kinds not listed here leave Title and image unset, but the amount line is
@@ -232,7 +232,7 @@ public class TaskAwardBonusBlock : DynamicControl
           }
           break;
         case PresentType.Unit:
-          str1 = "x";
+          valuePrefix = "x";
           // The unit name is looked up by UnitId, and only if the language table holds that key.
           // Otherwise it falls back to the unit dictionary name.
           this.Title = Language.Units.Name.ContainsKey(((int) this._present.UnitId).ToString()) ? "[DCA563]" + (object) Language.Units.Name[(int) this._present.UnitId] + "[-]" : "[DCA563]" + Core.Game.Dictionary.Units[this._present.UnitId].Name + "[-]";
@@ -242,7 +242,7 @@ public class TaskAwardBonusBlock : DynamicControl
           break;
         case PresentType.Material:
           this.ShowBorder = true;
-          str1 = "x";
+          valuePrefix = "x";
           switch (this._present.MaterialClassType)
           {
             case MaterialClassType.Legendary:
@@ -298,6 +298,6 @@ public class TaskAwardBonusBlock : DynamicControl
       }
       // The amount is cast to float and printed with no decimals and a comma separator, so 12500
       // becomes "+12,500".
-      this.Value = str1 + Helper.FormatNumberWithSeparator((float) this._present.Value, 0, ",");
+      this.Value = valuePrefix + Helper.FormatNumberWithSeparator((float) this._present.Value, 0, ",");
     }
 }

@@ -442,14 +442,14 @@ public class TaskBlock : DynamicControl
       this.TaskTimeTitle = Language.Tasks_Dialog.Time;
       this.TaskTimeValue = this._task.Status == Braredex.Vikings.Server.API.Dictionary.TaskStatus.Performed ? Language.Tasks_Dialog.TaskIsDone : string.Empty;
       this.TaskTimeValueSmall = this._task.Status == Braredex.Vikings.Server.API.Dictionary.TaskStatus.Performed ? string.Empty : Helper.SecondsToString(this._task.TotalTime, " ");
-      bool flag;
+      bool canStart;
       switch (this._task.Status)
       {
         case Braredex.Vikings.Server.API.Dictionary.TaskStatus.Available:
           // Starting is disabled while another task of the same class is already enqueued, so one
           // task per class can run at a time.
           Dictionary<int, TaskData> tasks = Core.Game.User.Tasks;
-          flag = true;
+          canStart = true;
           Dictionary<int, TaskData>.Enumerator enumerator = tasks.GetEnumerator();
 
           while (enumerator.MoveNext())
@@ -457,12 +457,12 @@ public class TaskBlock : DynamicControl
             KeyValuePair<int, TaskData> keyValuePair = enumerator.Current;
             if (keyValuePair.Value.Status == Braredex.Vikings.Server.API.Dictionary.TaskStatus.Enqueued && keyValuePair.Value.Class == this._task.Class)
             {
-              flag = false;
+              canStart = false;
               break;
             }
           }
 
-          this.ActivateBtnIsEnabled = flag;
+          this.ActivateBtnIsEnabled = canStart;
           this.ActivateTaskBtnText = Language.Common.Begin;
           break;
         case Braredex.Vikings.Server.API.Dictionary.TaskStatus.Enqueued:

@@ -257,37 +257,37 @@ public class WorldSendUnitsPanel : CaptionPanel
 		if (sum > maxCapacity)
 		{
 			sum = maxCapacity;
-			Boolean flag;
+			Boolean dropped;
 			do
 			{
-				flag = false;
+				dropped = false;
 				// Evens out the march limit across unit types: each pass drops any type holding
 				// fewer than an equal share and returns its full count to the pool. Example: limit
 				// 100, counts 10, 60, 80 give a share of 33, so the 10 is dropped and the pool
 				// becomes 90 for two types.
-				int half = sum / byType.Count;
+				int share = sum / byType.Count;
 				List<UnitId> keys = new List<UnitId>(byType.Keys);
 				foreach (var key in keys)
 				{
-					if (byType[key] < half)
+					if (byType[key] < share)
 					{
 						byType.Remove(key);
 						sum -= result[key];
-						flag = true;
+						dropped = true;
 					}
 				}
 				// Once every type left holds at least the share, each is capped at it, so limit 90
 				// over two types gives 45 each.
-				if (!flag)
+				if (!dropped)
 				{
 					foreach (var key in keys)
 					{
-						result[key] = half;
-						sum -= half;
+						result[key] = share;
+						sum -= share;
 					}
 				}
 			}
-			while (flag);
+			while (dropped);
 
 			// Integer division leaves a remainder below the number of types; it goes out one unit
 			// at a time to types that still have spare troops.
@@ -364,34 +364,34 @@ public class WorldSendUnitsPanel : CaptionPanel
 			return;
 		}
 
-		Boolean flag;
+		Boolean dropped;
 		do
 		{
-			flag = false;
+			dropped = false;
 			// Same equal-share split as in ChooseMaxUnits, done over the current selections
 			// instead of the city's full counts.
-			int half = maxCapacity / byType.Count;
+			int share = maxCapacity / byType.Count;
 			List<UnitId> keys = new List<UnitId>(byType.Keys);
 			foreach (var key in keys)
 			{
-				if (byType[key] < half)
+				if (byType[key] < share)
 				{
 					maxCapacity -= byType[key];
 					byType.Remove(key);
-					flag = true;
+					dropped = true;
 				}
 			}
 
-			if (!flag)
+			if (!dropped)
 			{
 				foreach (var key in keys)
 				{
-					byType[key] = half;
-					maxCapacity -= half;
+					byType[key] = share;
+					maxCapacity -= share;
 				}
 			}
 		}
-		while (flag);
+		while (dropped);
 
 		if (maxCapacity > 0)
 		{

@@ -23,13 +23,13 @@ namespace Data
             X2 = data.GetInt("x2");
             Y1 = data.GetInt("y1");
             Y2 = data.GetInt("y2");
-            JSONArray jSONArray = data.GetArray("cs");
+            JSONArray locationNodes = data.GetArray("cs");
             // Without a "cs" array only the kingdom id and the bounds are set.
-            if (jSONArray == null)
+            if (locationNodes == null)
                 return;
-            for (int i = 0; i < jSONArray.Count; i++)
+            for (int i = 0; i < locationNodes.Count; i++)
             {
-                Locations.Add(new LocationData(jSONArray[i]));
+                Locations.Add(new LocationData(locationNodes[i]));
             }
         }
     }
