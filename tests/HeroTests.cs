@@ -291,7 +291,7 @@ public class HeroTests
             // No rename item owned: the server refuses it (UserError.ItemNotEnough).
             Input(content).value = "Ragnar";
             content.Use();
-            Assert.True(Waits(() => error == 107));
+            Assert.True(Waits(() => error == (int)UserError.ItemNotEnough));
             Assert.Equal("Hero", hero.Name);
         });
     }
@@ -614,7 +614,7 @@ public class HeroTests
             Assert.False(Core.Game.CraftManager.CraftArmor(99, 0, ObtainType.Virtual, Materials(MaterialType.Material1, MaterialClassType.Quality1, 1)));
             // More materials than owned: the server refuses (UserError.MaterialNotFound), nothing is taken.
             Assert.True(Core.Game.CraftManager.CraftArmor(1, 0, ObtainType.Virtual, Materials(MaterialType.Material1, MaterialClassType.Quality1, 20)));
-            Assert.True(Waits(() => error == 134));
+            Assert.True(Waits(() => error == (int)UserError.MaterialNotFound));
             Assert.Empty(user.CraftQueue);
             Assert.Equal(8, user.Materials[MaterialType.Material1].Classes[MaterialClassType.Quality1]);
         });

@@ -355,7 +355,7 @@ public class SocialTests
             int error = 0;
             Core.Server.Error.Error += e => error = e;
             OpenChangeName()("Bjorn");
-            Assert.True(Wait(() => error == 107));
+            Assert.True(Wait(() => error == (int)UserError.ItemNotEnough));
             Assert.Equal("Ivar", user.Name);
         });
     }

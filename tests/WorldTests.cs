@@ -201,8 +201,8 @@ public class WorldTests
             Assert.True(Wait(() => !Server.BasePlugin.IsWaitCommand));
             using (var enemy = new OtherPlayer(server.Port, "enemy"))
             {
-                var unt = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 1 });
-                var mrq = enemy.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = 1, ["x"] = Wood.X, ["y"] = Wood.Y, ["unt"] = unt }, "mrq.add");
+                var unt = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Warrior1, ["c"] = 1 });
+                var mrq = enemy.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = (int)MarchType.Attack, ["x"] = Wood.X, ["y"] = Wood.Y, ["unt"] = unt }, "mrq.add");
                 enemy.Send(new JsonObject { ["e"] = "act.mrs", ["cid"] = 1, ["mkk"] = (int)mrq["mrq"][0]["mkk"], ["iid"] = 130, ["m"] = true }, "act.mrs");
                 Assert.True(Wait(() => Core.Game.User.WorldLocations[Wood].Data.User?.Id == enemy.Id), "the change did not come");
             }
@@ -443,20 +443,20 @@ public class WorldTests
                 Assert.Empty(City.March);
 
                 // The server refuses more units than the city has, and a return of a march on its way out.
-                Assert.Equal(1014, ErrorOf(() => Core.Server.March.Send(City.Id, MarchType.Attack, EnemyCity,
+                Assert.Equal((int)UserWarning.UnitNotEnough, ErrorOf(() => Core.Server.March.Send(City.Id, MarchType.Attack, EnemyCity,
                     new Dictionary<UnitId, int> { { UnitId.Warrior1, 1000 } }, false, false)));
                 Assert.Empty(City.March);
                 // The other player's attack shows in this player's watch tower.
                 List<Data.EnemyMarchData> coming = null;
                 Core.Game.MarchManager.EnemyMarchesChanged += (type, list) => coming = list;
-                var sent = enemy.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = 1, ["x"] = 120, ["y"] = 240,
-                    ["h"] = "false", ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 1 }) }, "mrq.add");
+                var sent = enemy.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = (int)MarchType.Attack, ["x"] = MyCity.X, ["y"] = MyCity.Y,
+                    ["h"] = "false", ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Warrior1, ["c"] = 1 }) }, "mrq.add");
                 int key = (int)sent["mrq"][0]["mkk"];
                 Assert.True(Wait(() => coming != null && coming.Count == 1));
                 Assert.Equal(enemy.Id, coming[0].User.Id);
                 Assert.Equal(MyCity.X, coming[0].EndPoint.X);
-                Assert.Equal(1013, (int)enemy.Send(new JsonObject { ["e"] = "act.mrr", ["cid"] = 1, ["mkk"] = key }, "act.err")["eid"]);
-                Assert.Equal(1016, (int)enemy.Send(new JsonObject { ["e"] = "act.mrc", ["cid"] = 1, ["mkk"] = key + 1000, ["m"] = "false" }, "act.err")["eid"]);
+                Assert.Equal((int)UserWarning.MarchDirection, (int)enemy.Send(new JsonObject { ["e"] = "act.mrr", ["cid"] = 1, ["mkk"] = key }, "act.err")["eid"]);
+                Assert.Equal((int)UserWarning.MarchQueueKey, (int)enemy.Send(new JsonObject { ["e"] = "act.mrc", ["cid"] = 1, ["mkk"] = key + 1000, ["m"] = "false" }, "act.err")["eid"]);
             }
         });
     }
@@ -509,7 +509,7 @@ public class WorldTests
                 Assert.InRange(Count(ResourceType.Wood, at), wood - 510, wood - 490);
 
                 // Too many resources are refused.
-                Assert.Equal(1006, ErrorOf(() => Core.Server.March.SendSupport(City.Id, EnemyCity,
+                Assert.Equal((int)UserWarning.ResourceNotEnough, ErrorOf(() => Core.Server.March.SendSupport(City.Id, EnemyCity,
                     new Dictionary<ResourceType, int> { { ResourceType.Wood, 1000000 } })));
             }
         });
@@ -566,8 +566,8 @@ public class WorldTests
                 Assert.True(Wait(() => invitations != null));
                 Core.Server.Alliance.ConfirmRequestToUser(invitations.List[0].Key);
                 Assert.True(Wait(() => Core.Game.User.Alliance != null));
-                var sent = astrid.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = 3, ["x"] = MyCity.X, ["y"] = MyCity.Y,
-                    ["h"] = "false", ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 5 }) }, "mrq.add");
+                var sent = astrid.Send(new JsonObject { ["e"] = "act.mra", ["cid"] = 1, ["mid"] = (int)MarchType.Reinforce, ["x"] = MyCity.X, ["y"] = MyCity.Y,
+                    ["h"] = "false", ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Warrior1, ["c"] = 5 }) }, "mrq.add");
                 astrid.Send(new JsonObject { ["e"] = "act.mrs", ["cid"] = 1, ["mkk"] = sent["mrq"][0]["mkk"].DeepClone(), ["iid"] = 130 }, "act.mrs");
 
                 // The embassy's reinforcements tab shows them; sent back from their details, they are gone.
@@ -656,7 +656,7 @@ public class WorldTests
                 Assert.Equal("Asgard", Shown<StatsMainBlock>().City);
 
                 // An unknown player is refused.
-                Assert.Equal(1032, (int)enemy.Send(new JsonObject { ["e"] = "act.stt", ["uid"] = 999 }, "act.err")["eid"]);
+                Assert.Equal((int)UserWarning.UserNotFound, (int)enemy.Send(new JsonObject { ["e"] = "act.stt", ["uid"] = 999 }, "act.err")["eid"]);
             }
         });
     }
@@ -854,17 +854,17 @@ public class WorldTests
                 Assert.False(rows[1].PlaceFilled);
                 Assert.Equal(0, Units());
                 // One assault of one's own at a time: the server's warning shows over the details.
-                Assert.Equal(1079, ErrorOf(() => Core.Server.Assault.CreateAssault(City.Id, EnemyCity,
+                Assert.Equal((int)UserWarning.MarchMaxMarches, ErrorOf(() => Core.Server.Assault.CreateAssault(City.Id, EnemyCity,
                     new Dictionary<UnitId, int> { { UnitId.Warrior1, 1 } }, false, 0)));
                 Assert.Equal((string)Language.Message.Warnings[79], Alert());
                 PanelManager.Back();
 
                 // Another player joins; a second join and the attacked player's are refused.
                 var join = new JsonObject { ["e"] = "act.aaj", ["aid"] = assault.Id, ["cid"] = 1, ["h"] = "false",
-                    ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 2 }) };
+                    ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Warrior1, ["c"] = 2 }) };
                 ally.Send((JsonObject)join.DeepClone(), "ass.upd");
-                Assert.Equal(1013, (int)ally.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
-                Assert.Equal(1013, (int)target.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
+                Assert.Equal((int)UserWarning.MarchDirection, (int)ally.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
+                Assert.Equal((int)UserWarning.MarchDirection, (int)target.Send((JsonObject)join.DeepClone(), "act.err")["eid"]);
                 Assert.True(Wait(() => (rows = Rows(3))[1].PlaceFilled));
                 Assert.Equal("Viking" + ally.Id, rows[1].PlayerName);
 
@@ -894,7 +894,7 @@ public class WorldTests
 
                 // The other player's assault, listed in the military block and joined from its free row.
                 var other = ally.Send(new JsonObject { ["e"] = "act.aad", ["cid"] = 1, ["x"] = EnemyCity.X, ["y"] = EnemyCity.Y, ["h"] = "false",
-                    ["tid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = 1, ["c"] = 2 }) }, "ass.add");
+                    ["tid"] = 1, ["unt"] = new JsonArray(new JsonObject { ["uid"] = (int)UnitId.Warrior1, ["c"] = 2 }) }, "ass.add");
                 PanelManager.CloseAll();
                 PanelManager.OpenAssaultInfo();
                 Opened<BuildingPanel>();
