@@ -200,7 +200,7 @@ public class AllianceChangeNameDialogContent : AllianceChangeInfoControl
         // colour.
         ItemBlockText = string.Format("[dca563]" + Language.Alliance_PlayerIn_ChangeName_Screen.WithHelpOfItemChangeClanNameYouCanChangeTagAndClanName + "[-]", 
             "[fff5bb]"+(string)Language.Items.Name[_dictionaryItem.Id]+"[-]");
-        ItemPriceText = (int)_dictionaryItem.RealMoney;
+        ItemPriceText = _dictionaryItem.RealMoney;
         ApplytButtonText = Language.Common.Apply;
         BuyAndApplyButtonText = Language.Common.BuyAndApply;
         _item = DataHelper.GetUserItem(_dictionaryItem.Id);
@@ -218,7 +218,7 @@ public class AllianceChangeNameDialogContent : AllianceChangeInfoControl
     /// Refreshes the owned count and HasItem whenever the inventory changes; the update arguments
     /// are ignored.
     /// </summary>
-    private void ItemsChangedHandler(UpdateTypes v1, List<int> v2)
+    private void ItemsChangedHandler(UpdateTypes type, List<int> list)
     {
         _item = DataHelper.GetUserItem(_dictionaryItem.Id);
         ItemCount = _item == null || _item.Count == 0 ? Language.Items_Store_Dialog.PlayerHas + "x0" : Language.Items_Store_Dialog.PlayerHas + "x" + _item.Count.ToString();

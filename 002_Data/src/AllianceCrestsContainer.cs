@@ -27,8 +27,7 @@ public class AllianceCrestsContainer : DynamicControl
     {
         get
         {
-            Transform result = Instance.transform.Find("content");
-            return result;
+            return Instance.transform.Find("content");
         }
     }
     public override Point PreferableSize
@@ -70,7 +69,7 @@ public class AllianceCrestsContainer : DynamicControl
     public void Refresh(int id)
     {
         if (_type != CrestColor.ContainerType.Forms) { return; }
-        var crestColor = (CrestColor)Core.Game.Dictionary.AllianceCrestsColors[id + 1];
+        var crestColor = Core.Game.Dictionary.AllianceCrestsColors[id + 1];
         if (crestColor == null) { return; }
         Dictionary<int, CrestForm> forms = crestColor.Forms;
         if (forms == null) { return; }

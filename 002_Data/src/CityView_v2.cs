@@ -44,7 +44,7 @@ public class CityView_v2 : MapView
 	bool _resetZoom = true;
 	public float ClickDelta = 10;
 
-	private Vector3 _currentCameraPosition = (Vector2)Vector2.zero;
+	private Vector3 _currentCameraPosition = Vector2.zero;
 
 	public Vector3 CurrentCameraPosition
 	{
@@ -318,8 +318,7 @@ public class CityView_v2 : MapView
 			return -1;
 		// Range with int arguments excludes the upper bound, so the index is always valid.
 		int id = UnityEngine.Random.Range(0, freePlacements.Count);
-		var key = freePlacements[id];
-		return key;
+		return freePlacements[id];
 
 	}
 
@@ -511,7 +510,7 @@ public class CityView_v2 : MapView
 	{
 		CameraHelper.Instance.OrthographicSize = currentCameraZoom;
 
-		_currentCameraPosition = (Vector2)CalcCameraPosition(_currentCameraPosition);
+		_currentCameraPosition = CalcCameraPosition(_currentCameraPosition);
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 	}
 
@@ -522,7 +521,7 @@ public class CityView_v2 : MapView
 		if (zoomCoroutine != null)
 			StopCoroutine(zoomCoroutine);
 		
-		_currentCameraPosition = (Vector2)CalcCameraPosition(_currentCameraPosition - delta);
+		_currentCameraPosition = CalcCameraPosition(_currentCameraPosition - delta);
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 	}
 
@@ -782,7 +781,7 @@ public class CityView_v2 : MapView
 		
 		// The pool may not hold the effects yet; the city is then shown without them.
 		var effects = PoolManager.Instance.GetResource<GameObject>("Effects/CityEffects/CityEffects");
-		cityEffects = effects ? Instantiate(effects) as GameObject : null;
+		cityEffects = effects ? Instantiate(effects) : null;
 		if (cityEffects != null)
 		{
 			cityEffects.AddComponent<ParticleSystemHelper>().Init(false);
@@ -1028,7 +1027,7 @@ public class CityView_v2 : MapView
 				continue;
 			}
 
-			GameObject instantiated = Instantiate(prefab) as GameObject;
+			GameObject instantiated = Instantiate(prefab);
 
 			sb.Remove(0, sb.Length);
 			sb.Append(placementId);
@@ -1107,7 +1106,7 @@ public class CityView_v2 : MapView
 
 		// Each time the city camera is restored, it is reset to this fixed map point (clamped to
 		// the bounds) instead of keeping the previous position.
-		_currentCameraPosition = (Vector2)CalcCameraPosition(new Vector2(1810, -1500));
+		_currentCameraPosition = CalcCameraPosition(new Vector2(1810, -1500));
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 		
 	}
@@ -1222,7 +1221,7 @@ public class CityView_v2 : MapView
 			_currentCameraPosition = Vector3.SmoothDamp(_currentCameraPosition, targetPosition, ref currentMoveSpeed, 0.3f);
 			SetZoom();
 		}
-		_currentCameraPosition = (Vector2)CalcCameraPosition(targetPosition);
+		_currentCameraPosition = CalcCameraPosition(targetPosition);
 		SetZoom();
 		_tutorialShowPlacementCoroutine = null;
 		// The callback runs one frame-end later so the final camera placement is rendered before
@@ -1248,7 +1247,7 @@ public class CityView_v2 : MapView
 		var point = city.Skin.Grid[placementId];
 		var position = new Vector2(point.X, -point.Y);
 
-		_currentCameraPosition = (Vector2)CalcCameraPosition(position);
+		_currentCameraPosition = CalcCameraPosition(position);
 
 		CameraHelper.Instance.SetPosition(_currentCameraPosition);
 	}
@@ -1258,12 +1257,12 @@ public class CityView_v2 : MapView
 	/// the margins converted from pixels. The map is laid out with Y pointing down, which is why Y
 	/// bounds use negated map coordinates.
 	/// </summary>
-	private Vector2 CalcCameraPosition(Vector2 vector2)
+	private Vector2 CalcCameraPosition(Vector2 position)
 	{
 		var cS = Vector2.zero;
 		cS.y = CameraHelper.Instance.OrthographicSize;
 		cS.x = cS.y * Screen.width / Screen.height;
-		var newPosition = (Vector3)vector2;
+		var newPosition = (Vector3)position;
 		newPosition.x = Mathf.Clamp(newPosition.x, -ViewportToPixel(LeftMargine) + MapViewRect.x + cS.x, ViewportToPixel(RightMargine) + MapViewRect.x + MapViewRect.width - cS.x);
 		newPosition.y = Mathf.Clamp(newPosition.y, -ViewportToPixel(BottomMargine) - MapViewRect.y - MapViewRect.height + cS.y, ViewportToPixel(TopMargine) - MapViewRect.y - cS.y);
 		return newPosition;
@@ -1273,8 +1272,7 @@ public class CityView_v2 : MapView
 	{
 		// Converts a screen-pixel length to world units at the camera's current orthographic size;
 		// the visible height is 2 × size world units over Screen.height pixels.
-		var pixel = f * 2 * Camera.main.orthographicSize / Screen.height;
-		return pixel;
+		return f * 2 * Camera.main.orthographicSize / Screen.height;
 	}
 
 	private void UnloadMapSprites()

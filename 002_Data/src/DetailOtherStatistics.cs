@@ -189,17 +189,17 @@ public partial class DetailOtherStatistics : DynamicControl
         }
     }
 
-    private void ResearchChanged(UpdateTypes v1, List<ResearchType> v2)
+    private void ResearchChanged(UpdateTypes type, List<ResearchType> list)
     {
         UserChanged();
     }
 
-    private void UnitsChanged(UpdateTypes v1, int v2, List<UnitId> v3)
+    private void UnitsChanged(UpdateTypes type, int cityId, List<UnitId> list)
     {
         UserChanged();
     }
 
-    private void BuildingChanged(UpdateTypes v1, int v2, List<int> v3)
+    private void BuildingChanged(UpdateTypes type, int cityId, List<int> list)
     {
         UserChanged();
     }
@@ -277,7 +277,7 @@ public partial class DetailOtherStatistics : DynamicControl
                 var temp = CheckForRatio(statisctic.Key); // Temp, damit die Funktion nicht mehrmals aufgerufen wird
                 // CheckForRatio returns key 0 when there is no ratio, so this test relies on no
                 // ratio statistic having the enum value 0.
-                if (temp.Key != (StatisticType)0)
+                if (temp.Key != 0)
                 {
                     float val1;
                     // val1 is the counterpart statistic (RequestedHelp or SentResources) and val2

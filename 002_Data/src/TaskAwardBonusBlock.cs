@@ -175,7 +175,7 @@ public class TaskAwardBonusBlock : DynamicControl
       base.CreateControls();
       // Countable rewards (items, units, materials) switch this prefix to "x". Everything else
       // keeps "+".
-      string str1 = "+";
+      string valuePrefix = "+";
       switch (this._present.Type)
       {
         case PresentType.Experience:
@@ -191,13 +191,13 @@ public class TaskAwardBonusBlock : DynamicControl
           this.NotURLImage = true;
           break;
         case PresentType.Item:
-          str1 = "x";
+          valuePrefix = "x";
           this.Title = "[DCA563]" + (string) Language.Items.Name[this._present.ItemId] + "[-]";
           this.NotURLImage = false;
           // Throws if ItemId is missing from the item dictionary, because the indexer is used
           // directly.
-          string iconUrl1 = Core.Game.Dictionary.Items[this._present.ItemId].IconURL;
-          this.SetImage(this.ImageProperty, iconUrl1);
+          string iconUrl = Core.Game.Dictionary.Items[this._present.ItemId].IconURL;
+          this.SetImage(this.ImageProperty, iconUrl);
           break;
         case PresentType.Resource:
           // Resource kinds not listed here leave Title and image unset, but the amount line is
@@ -232,17 +232,17 @@ public class TaskAwardBonusBlock : DynamicControl
           }
           break;
         case PresentType.Unit:
-          str1 = "x";
+          valuePrefix = "x";
           // The unit name is looked up by UnitId, and only if the language table holds that key.
           // Otherwise it falls back to the unit dictionary name.
-          this.Title = ((SimpleJson.JSONNode) Language.Units.Name).ContainsKey(((int) this._present.UnitId).ToString()) ? "[DCA563]" + (object) Language.Units.Name[(int) this._present.UnitId] + "[-]" : "[DCA563]" + Core.Game.Dictionary.Units[this._present.UnitId].Name + "[-]";
+          this.Title = Language.Units.Name.ContainsKey(((int) this._present.UnitId).ToString()) ? "[DCA563]" + (object) Language.Units.Name[(int) this._present.UnitId] + "[-]" : "[DCA563]" + Core.Game.Dictionary.Units[this._present.UnitId].Name + "[-]";
           this.NotURLImage = false;
           string icon1 = Core.Game.Dictionary.Units[this._present.UnitId].Icon;
           this.SetImage(this.ImageProperty, icon1);
           break;
         case PresentType.Material:
           this.ShowBorder = true;
-          str1 = "x";
+          valuePrefix = "x";
           switch (this._present.MaterialClassType)
           {
             case MaterialClassType.Legendary:
@@ -271,7 +271,7 @@ public class TaskAwardBonusBlock : DynamicControl
           this.SetImage(this.ImageProperty, icon2);
           // The background sprite name ends in the numeric class value, so a new class needs a
           // matching resource.
-          this.SetImageFromResource(this.ImageBackgroundProperty, "materialClassBackground/little_material_background" + (object) (int) this._present.MaterialClassType, false, false);
+          this.SetImageFromResource(this.ImageBackgroundProperty, "materialClassBackground/little_material_background" + (int) this._present.MaterialClassType, false, false);
           break;
         case PresentType.Vip:
           this.Title = "[DCA563]" + Language.Bank_Dialog.VipPoints + "[-]";
@@ -298,6 +298,6 @@ public class TaskAwardBonusBlock : DynamicControl
       }
       // The amount is cast to float and printed with no decimals and a comma separator, so 12500
       // becomes "+12,500".
-      this.Value = str1 + Helper.FormatNumberWithSeparator((float) this._present.Value, 0, ",");
+      this.Value = valuePrefix + Helper.FormatNumberWithSeparator((float) this._present.Value, 0, ",");
     }
 }
