@@ -1,5 +1,5 @@
 // Plain stand-in for the game's server: the game dictionary it answers from, the same file the client
-// reads (002_Data/Resources/bundles/dictionary, copied beside the program as dictionary.json).
+// reads (Data/Resources/bundles/dictionary, copied beside the program as dictionary.json).
 using System;
 using System.IO;
 using System.Text.Json.Nodes;

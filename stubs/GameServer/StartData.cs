@@ -25,7 +25,7 @@ namespace GameServer
 
         /// <summary>
         /// { building id, placement id, level }; the keys (bkk) are 1, 2, 3… in this order. As in the
-        /// client's dictionary (002_Data/Resources/bundles/dictionary), a building's id is its BuildingType:
+        /// client's dictionary (Data/Resources/bundles/dictionary), a building's id is its BuildingType:
         /// castle 1 on placement 1, wood 2, stone 3, metal 4 and food 5 on resource placements 10-13,
         /// barracks 8 on inner placement 20; academy 9, forge 13 and warriors' palace 18 on inner placements 23-25;
         /// the command centre 16 (marches) on 22, the watchtower 6 on 2; the hospital 12 on 21.
