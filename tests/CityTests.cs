@@ -76,7 +76,7 @@ public class CityTests
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             var building = BuildingAt(14);
             Assert.Equal(2, building.Id);
-            Assert.InRange(Count(ResourceType.Wood, at), wood - 110, wood - 90);
+            Moved(ResourceType.Wood, wood, at, -100);
 
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0, 20));
             Assert.Equal(1, BuildingAt(14).Level);
@@ -112,7 +112,7 @@ public class CityTests
             Assert.Equal("Cost of improve 2", improve.ImproveText);
             improve.ImproveClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
-            Assert.InRange(Count(ResourceType.Wood, at), wood - 310, wood - 290);
+            Moved(ResourceType.Wood, wood, at, -300);
             var progress = Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel);
             Assert.True(Wait(() => progress.Visible && progress.FreeBoostEnabled));
             Assert.Equal("Building " + Language.Buildings.Name[1].Value + " is improved up to level 2", progress.Title);
@@ -129,7 +129,7 @@ public class CityTests
             Find<BuildingProgressBlock>(PanelManager.Instance.ActivePanel).CancelClick();
             Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0));
-            Assert.InRange(Count(ResourceType.Wood, at), wood - 10, wood + 10);
+            Moved(ResourceType.Wood, wood, at, 0);
             Assert.Equal(1, Level(2));
             PanelManager.CloseAll();
 
@@ -414,7 +414,7 @@ public class CityTests
             Assert.Contains("100", train.MetalPrice);
             train.ImproveClick();
             Assert.True(Wait(() => City.UnitsQueue.Count == 1));
-            Assert.InRange(Count(ResourceType.Food, at), food - 160, food - 140);
+            Moved(ResourceType.Food, food, at, -150);
             Assert.False(Find<BarrackMessageBlock>(Opened<BuildingPanel>(() => PanelManager.OpenBuildingPanel(City.Buildings[6], 2))).Visible);
 
             // Removing the barracks while they train opens the barrack-full dialog.
@@ -428,7 +428,7 @@ public class CityTests
             progress.CancelClick();
             Find<AlertContentElements>(Opened<AlertDialog>()).YesClick();
             Assert.True(Wait(() => City.UnitsQueue.Count == 0));
-            Assert.InRange(Count(ResourceType.Food, at), food - 10, food + 10);
+            Moved(ResourceType.Food, food, at, 0);
             Assert.Equal(20, Units(UnitId.Warrior1));
             PanelManager.CloseAll();
 
@@ -510,7 +510,7 @@ public class CityTests
             content.RecoverClick();
             Assert.True(Wait(() => Core.Game.User.RecoveryQueue.Count == 1));
             Assert.Equal(2, Wounded(UnitId.Warrior1));
-            Assert.InRange(Count(ResourceType.Food, at), food - 40, food - 20);
+            Moved(ResourceType.Food, food, at, -30);
 
             // Sped up for gold: the minute item's price taken, the 3 are back among the units.
             var progress = Find<ProgressBlock>(content);

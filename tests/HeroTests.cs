@@ -72,7 +72,7 @@ public class HeroTests
 
             block.ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 1));
-            Assert.InRange(Count(ResourceType.Wood, at), wood - 210, wood - 190);
+            Moved(ResourceType.Wood, wood, at, -200);
             var progress = Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel);
             Assert.True(progress.Visible);
             Assert.False(block.Visible);
@@ -132,13 +132,13 @@ public class HeroTests
             block.ImproveClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 1));
             Assert.Equal(30, user.ResearchQueue.Values.Single().TotalTime);
-            Assert.InRange(Count(ResourceType.Wood, at), wood - 110, wood - 90);
-            Assert.InRange(Count(ResourceType.Food, at), food - 60, food - 40);
+            Moved(ResourceType.Wood, wood, at, -100);
+            Moved(ResourceType.Food, food, at, -50);
 
             Find<ResearchProgressBlock>(PanelManager.Instance.ActivePanel).CancelClick();
             Open<AlertContentElements>().YesClick();
             Assert.True(Waits(() => user.ResearchQueue.Count == 0));
-            Assert.InRange(Count(ResourceType.Food, at), food - 10, food + 10);
+            Moved(ResourceType.Food, food, at, 0);
             Assert.Equal(0, DataHelper.GetUserResearchLevel(ResearchType.FastWork));
 
             block = OpenResearch(ResearchType.FastWork);

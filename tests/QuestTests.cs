@@ -266,7 +266,7 @@ public class QuestTests
 
             item.AwardClick();
             Assert.True(Start.Until(() => user.Quests.GetQuestStatus(1) == QuestStatus.Closed, 5));
-            Assert.InRange(Count(ResourceType.Wood, at), wood + 490, wood + 510);
+            Moved(ResourceType.Wood, wood, at, 500);
             // Its 50 experience, the hero's on the top panel.
             Assert.True(Start.Until(() => Ngui.gui.UpPanel.ExpText.StartsWith("50/"), 5));
             Assert.DoesNotContain(user.Quests.Completed, q => q.Id == 1);

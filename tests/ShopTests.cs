@@ -341,7 +341,7 @@ public class ShopTests
             var march = new List<Data.MarchData>(city.March.Values)[0];
             Assert.Equal(Braredex.Vikings.Server.API.MarchType.Support, march.Type);
             Assert.Equal(500, march.Resources.Resources[ResourceType.Food]);
-            Assert.InRange(Count(ResourceType.Food, at), food - 510, food - 490);
+            Moved(ResourceType.Food, food, at, -500);
         });
     }
 

@@ -97,6 +97,17 @@ public static class Start
     }
 
     /// <summary>
+    /// Asserts that a resource's count (Count since 'since') is 'before' moved by 'change'. The client's
+    /// figure lags the server's by the time its last event took to arrive, which the gain turns into a
+    /// difference: the slack grows with the gain (a fifth of a second's worth).
+    /// </summary>
+    public static void Moved(Braredex.Vikings.Server.API.Dictionary.ResourceType type, int before, DateTime since, int change)
+    {
+        int slack = 10 + (int)Math.Abs(DataHelper.GetResource(type).Gain * 0.2);
+        Assert.InRange(Count(type, since), before + change - slack, before + change + slack);
+    }
+
+    /// <summary>
     /// Starts the game, runs the test and stops the server.
     /// </summary>
     public static void Play(Action test)

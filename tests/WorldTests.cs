@@ -506,7 +506,7 @@ public class WorldTests
                 int wood = Count(ResourceType.Wood, at);
                 Core.Server.March.SendSupport(City.Id, EnemyCity, new Dictionary<ResourceType, int> { { ResourceType.Wood, 500 } });
                 Assert.True(Wait(() => City.March.Count == 3));
-                Assert.InRange(Count(ResourceType.Wood, at), wood - 510, wood - 490);
+                Moved(ResourceType.Wood, wood, at, -500);
 
                 // Too many resources are refused.
                 Assert.Equal((int)UserWarning.ResourceNotEnough, ErrorOf(() => Core.Server.March.SendSupport(City.Id, EnemyCity,
