@@ -695,6 +695,18 @@ public class WorldTests
                 Shown<SentinelContent>();
                 var item = Shown<SentinelItem>();
                 Assert.Equal("1", item.LevelText);
+                var found = Shown<SentinelNavigationInfoBlock>();
+                Assert.Equal("2", found.ResultText);
+
+                // Closed, it leaves later search replies alone (levels 4-6 find no city).
+                PanelManager.CloseAll();
+                int replies = 0;
+                ParameterHandler<Data.WorldSectorData> counted = v => replies++;
+                Core.Server.Kingdom.WorldLocationsUpdateEvent += counted;
+                Core.Server.Kingdom.RequestWorldLocations(City.Id, 4, 6, LocationType.City);
+                Assert.True(Wait(() => replies == 1), "the search was not answered");
+                Core.Server.Kingdom.WorldLocationsUpdateEvent -= counted;
+                Assert.Equal("2", found.ResultText);
             }
         });
     }

@@ -142,6 +142,12 @@ public class SentinelContent : DynamicControl
 		Core.Server.Kingdom.WorldLocationsUpdateEvent += WorldLocationUpdateHandler;
 	}
 
+	public override void Clean()
+	{
+		Core.Server.Kingdom.WorldLocationsUpdateEvent -= WorldLocationUpdateHandler;
+		base.Clean();
+	}
+
     private void UpdateContent()
     {
         // Both selections must exist; this also guards the calls made during setup before both are
