@@ -147,8 +147,12 @@ public class AllianceTests
     {
         Game(() =>
         {
+            // A text field made before the list's: its edits are not taken for the search bar's.
+            var other = new UnityEngine.GameObject("Other input").AddComponent<UIInputEx>();
             var panel = OpenAlliancePanel(1);
             Assert.True(Wait(() => All<AllianceSearchItemControl>(panel).Count == 2), "alliances not listed");
+            other.value = "skal";
+            Assert.False(Find<AlliancesListControl>(panel).Data.Contain("allianceSearchText"));
             var rows = All<AllianceSearchItemControl>(panel);
             Assert.Equal(new[] { "[NRD] Northmen", "[RVN] Ravens" }, rows.Select(r => r.Name).OrderBy(n => n));
             // The Ravens invited the user: their row's request button is blocked.

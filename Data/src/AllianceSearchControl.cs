@@ -128,9 +128,8 @@ public class AllianceSearchControl : DynamicControl
         SearchBtnTitle = Language.Common.Search;
         AllyName = string.Empty;
         
-        // This picks the first UIInputEx in the scene rather than one inside this control. If none
-        // exists, change notifications are never raised.
-        _input = UnityEngine.Object.FindObjectOfType<UIInputEx>();
+        // The control's own input; without one, change notifications are never raised.
+        _input = Instance.GetComponentInChildren<UIInputEx>();
         if (_input == null) return;
         _input.Changed += ChangedHandler;
     }
