@@ -127,6 +127,12 @@ public class SocialTests
             input.SendClicked();
             Assert.True(Wait(() => !Preview.Message1Label.text.EndsWith("Hail, vikings of the kingdom![-]")
                 && Preview.Message1Label.text != Preview.Message2Label.text));
+
+            // An input made for a public chat room with its id sends to that room.
+            var room = new ChatInputFieldControl(ChatRoomType.PublicChatRoom, 7);
+            room.CurrentText = "Hej";
+            room.SendClicked();
+            Assert.True(Wait(() => manager.GetMessages(ChatRoomType.PublicChatRoom, 7).Count == 1), "not in room 7");
         });
     }
 

@@ -32,7 +32,7 @@ public class ChatInputFieldControl : MailInputFieldControl
             return;
         }
         
-        Core.Server.Chat.SendMessage(message, _roomType);
+        Core.Server.Chat.SendMessage(message, _roomType, _roomId);
         CurrentText = string.Empty;
 
         SoundManager.Instance.PlaySoundByName("click_base");

@@ -49,6 +49,7 @@ namespace GameServer
             s.On("usr.cht", c =>
             {
                 var o = Message(c.User, c.Int("rid"), c.Str("m") ?? string.Empty);
+                o["id"] = c.Int("id");
                 if (c.Int("rid") == PublicRoom)
                 {
                     lock (history)

@@ -57,10 +57,11 @@ namespace Server
 
         #region Public methods
 
-        public void SendMessage(string message, ChatRoomType room)
+        public void SendMessage(string message, ChatRoomType room, int roomId = 0)
         {
             Send(RequestBuilder.Build(CHAT_MESSAGE)
                 .AddParam("rid", (int)room)
+                .AddParam("id", roomId)
                 .AddParam("m", message));
         }
 
