@@ -116,6 +116,14 @@ public class MailTests
                 // The resources received: each resource's amount.
                 if (row.Mail.Type == MailType.Support)
                     Assert.Equal(new[] { "+300", "+200" }, All<ReportResourceItem>(dialog).Select(i => i.Count));
+                // The player's own attack: the player, its attacker, is shown first and the defender after.
+                var report = (Data.ReportMailData)dialog.MailData;
+                if (report.Type == MailType.Battle && report.Battle.Type == BattleMailType.Attack)
+                {
+                    var users = All<ReportMailUser>(dialog);
+                    Assert.Equal(user.Name, users[0].Nickname);
+                    Assert.StartsWith("Sigrid", users[1].Nickname);
+                }
                 content.Back();
             }
             Assert.True(Wait(() => user.BattleUnreadCount == 0));

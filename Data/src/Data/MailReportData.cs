@@ -104,11 +104,11 @@ namespace Data
                 // Battle is non-null here, because Type is Battle and the mail is not an alliance
                 // mail.
                 var battle = Battle;
-                // The attacker counts as mine only when this mail was not sent from the attacker,
-                // solo or solo inside side.
-                return !(battle.Type == BattleMailType.Attacker ||
-                         battle.Type == BattleMailType.Solo ||
-                         battle.Type == BattleMailType.SoloInside);
+                // The attacker counts as mine unless this mail was sent to the defending side of a
+                // battle, an espionage or an assault.
+                return !(battle.Type == BattleMailType.Defense ||
+                         battle.Type == BattleMailType.CounterEspionage ||
+                         battle.Type == BattleMailType.AssaultDefence);
             }
         }
     }
