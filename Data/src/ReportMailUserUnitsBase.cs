@@ -102,15 +102,9 @@ public class ReportMailUserUnitsBase : ReportMailBattlePartyBlock
         var unitsCount = 0;
         foreach (var unitData in _units)
         {
-            // When died units are not counted, a fully lost unit is skipped and also decrements
-            // unitsCount if it is above zero. As a result, the returned count can be lower than
-            // the number of rows actually added.
+            // When died units are not counted, a fully lost unit is skipped and not counted.
             if(!_countDiedUnits && unitData.Total == unitData.Lost)
             {
-                if(unitsCount > 0)
-                {
-                    unitsCount--;
-                }
                 continue;
             }
 
