@@ -128,6 +128,14 @@ public class QuestTests
             var log = Record();
             Core.Server.Competitions.GetOpenInfo(7);
             Assert.True(Start.Until(() => log.Contains("act.evo:Error:1069"), 5));
+
+            // The competition still open, the system mail of its award shows the award's two presents.
+            Assert.NotNull(user.CompetitionOpened);
+            Assert.True(Start.Until(() => !PanelManager.Instance.IsPanelOpening, 5));
+            PanelManager.OpenMails();
+            Find<TabControl>(Opened<MailPanel>()).SetSelectedIndex(2);
+            Open<SystemMailListItem>().Click();
+            Assert.Equal(2, All<CompetitionAwardsListItemControl>(Open<SystemMailDialog>()).Count);
         });
     }
 

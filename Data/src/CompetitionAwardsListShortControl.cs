@@ -11,9 +11,10 @@ public class CompetitionAwardsListShortControl : DynamicControl
     private readonly Property<string> _privateTitleProperty = new Property<string>();
     private readonly Property<bool> _privateAchievedProperty = new Property<bool>();
 
-    public CompetitionAwardsListShortControl()
+    public CompetitionAwardsListShortControl(CompetitionCheckPoint checkPoint = null)
         : base("Competitions/CompetitionAwardsListShortControl")
     {
+        _checkPoint = checkPoint;
     }
 
     public Property<string> TitleProperty
@@ -62,9 +63,9 @@ public class CompetitionAwardsListShortControl : DynamicControl
         base.CreateControls();
 
         CompetitionData competitionOpened = Core.Game.User.CompetitionOpened;
-        // Without an opened competition, Title and Achieved are not set and no points subscription
-        // is made.
-        if (competitionOpened == null)
+        // Without an opened competition or a checkpoint (a system mail's awards have none), Title and
+        // Achieved are not set and no points subscription is made.
+        if (competitionOpened == null || _checkPoint == null)
         {
             return;
         }
