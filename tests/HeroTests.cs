@@ -382,6 +382,12 @@ public class HeroTests
         Play(() =>
         {
             var user = Core.Game.User;
+            // Opened and closed once first: the closed content no longer follows the hero.
+            PanelManager.ShowHeroChangeView(user.CurrentCityId);
+            var closed = Open<ChangeSkinContent>();
+            var skin = closed.Skins.GetItem(0);
+            PanelManager.Back();
+            Assert.True(Waits(() => !closed.IsCreated && !PanelManager.Instance.IsPanelOpening));
             PanelManager.ShowHeroChangeView(user.CurrentCityId);
             var content = Open<ChangeSkinContent>();
             Assert.Equal(2, content.Skins.Count);
@@ -389,6 +395,7 @@ public class HeroTests
             content.BuyAndUseClick();
             Assert.True(Waits(() => user.CurrentCity.Hero.SkinId == 2));
             Assert.Equal(950, user.Money);
+            Assert.Same(skin, closed.Skins.GetItem(0));
         });
     }
 

@@ -198,9 +198,14 @@ public class ChangeSkinContent : DynamicControl
     // count and selection follow the server.
     Refresh(Data.CityId);
 
-    // The handler is added here and never removed in this class, so each created content keeps
-    // receiving hero changes.
+    // The handler is added here and removed in Clean.
     Core.Game.HeroManager.HeroChanged += HeroManagerOnHeroChanged;
+  }
+
+  public override void Clean()
+  {
+    base.Clean();
+    Core.Game.HeroManager.HeroChanged -= HeroManagerOnHeroChanged;
   }
 
   private void HeroManagerOnHeroChanged(int cityId)
