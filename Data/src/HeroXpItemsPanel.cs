@@ -53,7 +53,7 @@ public class HeroXpItemsPanel : CaptionPanel
 
         _item = data.Item;
         SoundManager.Instance.PlaySoundByName("apply_subject");
-        Core.Server.Item.UseItem(1, _item.Id);
+        Core.Server.Item.UseItem(Core.Game.User.CurrentCityId, _item.Id);
         // The handler stays subscribed until a reply that is not a Waiting one arrives.
         Server.BasePlugin.Waiting += WaitUseCommandHandler;
         data.Result = true;
