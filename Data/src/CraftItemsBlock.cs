@@ -76,7 +76,8 @@ public class CraftItemsBlock : BaseBlock
         // Each queued craft is handled as an Add, which rebuilds the list, so FillItems must not
         // run again after CheckCraft.
         CheckCraft();
-        FillItems();
+        if (Core.Game.User.CraftQueue.Count == 0)
+            FillItems();
 
         _scroll.RestorePosition(ProtectionType.ToString());
 
