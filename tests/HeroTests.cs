@@ -519,6 +519,12 @@ public class HeroTests
             var slots = Find<CraftArmorSelectMaterialBlock>(PanelManager.Instance.ActivePanel);
             Assert.Equal(MaterialClassType.Quality1, slots.EnabledMaterials[MaterialSlot.One].ClassType);
             Assert.False(slots.EnabledMaterials[MaterialSlot.There].Enabled);
+            // The odds counted up over two seconds in half-second steps end on the full odds.
+            var odds = Find<CraftPercentageBlock>(PanelManager.Instance.ActivePanel);
+            var full = odds.SimplePercent;
+            odds.StartUpdate(2, 0.5f);
+            Start.Run(3.5);
+            Assert.Equal(full, odds.SimplePercent);
             block.ImproveClick();
             Assert.True(Waits(() => user.CraftQueue.Count == 1));
             Assert.Equal(gold - 500, DataHelper.GetResourceCount(ResourceType.Gold));

@@ -278,7 +278,7 @@ public class CraftPercentageBlock : DynamicControl
 
     private void CheckUpdateTime()
     {
-        if (_currentUdateTime >= _updateDuration && _updateCoroutine != null)
+        if (_currentUdateTime >= _updateDuration + _updateInterval && _updateCoroutine != null)
         {
             PanelManager.Instance.StopCoroutine(_updateCoroutine);
             _updateCoroutine = null;
