@@ -45,7 +45,7 @@ public class ShopTests
     [Fact]
     public void TheMyItemsTabListsTheUsersItemsAndUsesThem()
     {
-        Play(() =>
+        Play(server =>
         {
             PanelManager.OpenItemShop(ItemType.All, -1);
             var myItems = Open<TabButton>(t => t.Text == Language.Items_Store_Dialog.Tab_MyItems);
@@ -58,7 +58,40 @@ public class ShopTests
             card.Use();
             Open<AlertContentElements>().YesClick();
             Assert.True(Start.Until(() => ItemCount(4) == 0, 5));
+
+            // An inventory extension (the dictionary has none: item 4 is made one) used twice: each use shows one
+            // dialog when the server tells the new size (inv.upd), and a later inv.upd without a use shows none.
+            Core.Game.Dictionary.Items[4] = new DictionaryInfo.Item(SimpleJson.JSON.Parse("{\"_id\":4,\"itemType\":21,\"itemGroup\":8,\"accessType\":2,\"value\":5,\"price\":30}"));
+            GameServer.Pushes.Items(server, Core.Game.User.Id, 4, 2);
+            Assert.True(Start.Until(() => ItemCount(4) == 2, 5));
+            for (int left = 1; left >= 0; left--)
+            {
+                Open<ItemShopPanel>().GroupTabClickedHandler(4);
+                Open<InventoryItem>(c => c.Item != null && c.Item.Id == 4 && c.Item.Type == ItemType.IncreaseInventorySizeBy5).Use();
+                Assert.True(Start.Until(() => ItemCount(4) == left, 5));
+                Assert.Equal(1, InventoryUpdate(30 - 5 * left));
+            }
+            Assert.Equal(0, InventoryUpdate(30));
         });
+    }
+
+    /// <summary>
+    /// The server's inv.upd with the inventory's new size, handed to the client's dispatch as its socket does;
+    /// returns the number of alerts then shown, each closed with its button.
+    /// </summary>
+    private static int InventoryUpdate(int size)
+    {
+        var message = new Server.SocketEventData { Data = SimpleJson.JSON.Parse("{\"e\":\"inv.upd\",\"i\":" + size + "}") };
+        typeof(Server.ServerController).GetMethod("ProcessMessageHandler", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(Core.Server, new object[] { new Server.SocketMessageEventArgs(message) });
+        var dialogs = 0;
+        while (Start.Until(() => PanelManager.Instance.ActivePanel is AlertDialog && !PanelManager.Instance.IsPanelOpening, 1))
+        {
+            dialogs++;
+            Open<AlertContentElements>().YesClick();
+            Start.Run(0.3);
+        }
+        return dialogs;
     }
 
     /// <summary>

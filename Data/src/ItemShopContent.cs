@@ -499,12 +499,17 @@ public class ItemShopContent : DynamicControl
                 var invCount = Core.Game.Dictionary.Items[data.Item.Id].Value;
                 Core.Server.Item.UseItem(1, data.Item.Id);
 
-                // A new handler is added on every use and never removed, so after repeated uses
-                // one InventoryUpdate event shows a dialog for each earlier use.
-                Core.Server.User.InventoryUpdate += (inventorySize) =>
+                // Each use adds a handler that removes itself on the next InventoryUpdate, so that
+                // event shows one dialog for this use.
+                ParameterHandler<int> inventoryUpdated = null;
+                inventoryUpdated = (inventorySize) =>
+                {
+                    Core.Server.User.InventoryUpdate -= inventoryUpdated;
                     PanelManager.OpenAlertDialog(Language.Message.Attention,
                         string.Format(Language.Message.NumberOfAvailableSlotsInInventorySuccessfullyExtendedForAnotherNowYouCanUseSlots, invCount, inventorySize),
                         PanelManager.Back, Language.Common.Close, null, null, false);
+                };
+                Core.Server.User.InventoryUpdate += inventoryUpdated;
                 break;
 
             case ItemType.ChangeClanName:
