@@ -572,6 +572,13 @@ public class HeroTests
             progress.FreeBoostClick();
             Assert.True(Waits(() => user.CraftQueue.Count == 0));
             Assert.Equal(2, user.Armor.Count);
+
+            // A category opened while a craft runs lists each of its armours once.
+            Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Virtual, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
+            Assert.True(Waits(() => user.CraftQueue.Count == 1));
+            var type = Core.Game.Dictionary.Armors[2].ProtectionType;
+            Start.Open<CraftItemsCategory>(c => c.CategoryType == type).Click();
+            Assert.Equal(Core.Game.Dictionary.Armors.Values.Count(a => a.ProtectionType == type), All<CraftArmorItem>(Open<CraftItemsBlock>()).Count);
         });
     }
 
