@@ -526,6 +526,12 @@ public class HeroTests
             var slots = Find<CraftArmorSelectMaterialBlock>(PanelManager.Instance.ActivePanel);
             Assert.Equal(MaterialClassType.Quality1, slots.EnabledMaterials[MaterialSlot.One].ClassType);
             Assert.False(slots.EnabledMaterials[MaterialSlot.There].Enabled);
+            // The odds counted up over two seconds in half-second steps end on the full odds.
+            var odds = Find<CraftPercentageBlock>(PanelManager.Instance.ActivePanel);
+            var full = odds.SimplePercent;
+            odds.StartUpdate(2, 0.5f);
+            Start.Run(3.5);
+            Assert.Equal(full, odds.SimplePercent);
             block.ImproveClick();
             Assert.True(Waits(() => user.CraftQueue.Count == 1));
             Assert.Equal(gold - 500, DataHelper.GetResourceCount(ResourceType.Gold));
@@ -573,6 +579,13 @@ public class HeroTests
             progress.FreeBoostClick();
             Assert.True(Waits(() => user.CraftQueue.Count == 0));
             Assert.Equal(2, user.Armor.Count);
+
+            // A category opened while a craft runs lists each of its armours once.
+            Core.Game.CraftManager.CraftArmor(2, 0, ObtainType.Virtual, Materials(MaterialType.Material2, MaterialClassType.Quality1, 1));
+            Assert.True(Waits(() => user.CraftQueue.Count == 1));
+            var type = Core.Game.Dictionary.Armors[2].ProtectionType;
+            Start.Open<CraftItemsCategory>(c => c.CategoryType == type).Click();
+            Assert.Equal(Core.Game.Dictionary.Armors.Values.Count(a => a.ProtectionType == type), All<CraftArmorItem>(Open<CraftItemsBlock>()).Count);
         });
     }
 
