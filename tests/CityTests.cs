@@ -76,6 +76,8 @@ public class CityTests
             Assert.True(Wait(() => City.BuildingsQueue.Count == 1));
             var building = BuildingAt(14);
             Assert.Equal(2, building.Id);
+            // Built with the rotation the panel asks for.
+            Assert.Equal(1, building.Rotation);
             Moved(ResourceType.Wood, wood, at, -100);
 
             Assert.True(Wait(() => City.BuildingsQueue.Count == 0, 20));

@@ -70,6 +70,7 @@ namespace Server
                 .AddParam("cid", cityId)
                 .AddParam("bid", id)
                 .AddParam("pid", placementId)
+                .AddParam("r", rotation)
                 .AddParam("oid", (int)obtains) );
         }
 
