@@ -372,6 +372,12 @@ public class WorldTests
                 Assert.Equal(UnitId.Spy1, unit.Unit.Id);
                 var send = Find<WorldSendBlock>(panel);
                 send.ChooseAllClick();
+                // Plus at all 5 scouts reports no scout more, not even for a moment.
+                var reported = new List<int>();
+                unit.Changed += (id, count, capacity) => reported.Add(count);
+                unit.PlusClick();
+                Assert.DoesNotContain(reported, count => count > 0);
+                Assert.Equal(5, unit.SelectedCount);
                 send.SendClick();
                 Assert.True(Wait(() => City.March.Count == 1));
                 var march = System.Linq.Enumerable.Single(City.March.Values);

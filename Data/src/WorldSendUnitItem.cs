@@ -128,9 +128,7 @@ public class WorldSendUnitItem : DynamicControl
     /// </summary>
     public void PlusClick()
     {
-        SelectedUnitsNumber++;
-        if (SelectedUnitsNumber > Unit.Count)
-            SelectedUnitsNumber = Unit.Count;
+        SelectedUnitsNumber = Mathf.Min(SelectedUnitsNumber + 1, Unit.Count);
         SoundManager.Instance.PlaySoundByName("click_base");
         _isUpdateByButtons = true;
         UpdateCount();
