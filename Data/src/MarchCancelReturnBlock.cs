@@ -41,10 +41,10 @@ public class MarchCancelReturnBlock : MarchControl {
 	#endregion
 
 	/// <summary>
-	/// Sends nothing for inbound marches, even though the block is visible for them.
+	/// Sends nothing for a march the block is not shown for.
 	/// </summary>
 	public void Click() {
-		if (MarchBase.Direction == MarchDirection.Inbound) {
+		if (MarchBase.Direction != MarchDirection.AttackIndependentMercenary && MarchBase.Direction != MarchDirection.Inbound) {
 			return;
 		}
 
