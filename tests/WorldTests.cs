@@ -297,6 +297,38 @@ public class WorldTests
     }
 
     [Fact]
+    public void TheKingdomsMapDrawsTheKingdomsAroundTheHomeKingdom()
+    {
+        Game(server =>
+        {
+            Assert.True(Start.Shown());
+            // What the kingdoms map's scene gives it, as the program ships no view of it: the backdrop's sprites
+            // and prefab, the kingdom marker's prefab (inactive, as a prefab is) and its label's.
+            var kingdoms = (KingdomsView)ViewSwitcher.Instance.KingdomsView;
+            for (int i = 0; i <= KingdomsView.SPRITE_TOP_2; i++)
+                kingdoms.BackSprites.Add(UnityEngine.Resources.Load<UnityEngine.Sprite>("KingdomsBack" + i));
+            kingdoms.KingdomsBackPrefab = new UnityEngine.GameObject("KingdomsBack");
+            kingdoms.KingdomsBackPrefab.AddComponent<UnityEngine.SpriteRenderer>();
+            var prefabs = new UnityEngine.GameObject("Prefabs");
+            prefabs.SetActive(false);
+            kingdoms.KingdomsInfoPrefab = new UnityEngine.GameObject("KingdomsInfo");
+            kingdoms.KingdomsInfoPrefab.transform.parent = prefabs.transform;
+            var wonder = new UnityEngine.GameObject("Wonder");
+            wonder.transform.parent = kingdoms.KingdomsInfoPrefab.transform;
+            kingdoms.KingdomsInfoPrefab.AddComponent<KingdomsInfoView>().Texture = wonder.AddComponent<UnityEngine.MeshRenderer>();
+            UnityEngine.Resources.Load<UnityEngine.GameObject>("ViewPrefabs/KingdomsMap/KingdomUILabel").AddComponent<KingdomUILabel>();
+
+            Ngui.gui.LeftPanel.OpenMap();
+            Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomsView && !ViewSwitcher.Instance.IsSwitching, 20), "the kingdoms map did not show");
+            // Midgard's marker (and the home kingdom's second one) shows its wonder, and the game goes on.
+            Assert.True(Wait(() => kingdoms.gameObject.GetComponentsInChildren<KingdomsInfoView>().Length == 2), "the kingdoms were not drawn");
+            var marker = kingdoms.gameObject.GetComponentsInChildren<KingdomsInfoView>()[0];
+            Assert.Equal("wonder1_map", marker.Texture.sharedMaterial.mainTexture.name);
+            Assert.True(Core.Game.IsStarted);
+        });
+    }
+
+    [Fact]
     public void AttackAnotherPlayerSeenInHisWatchTowerThenCancelAndSpeedUpTheReturn()
     {
         Game(server =>

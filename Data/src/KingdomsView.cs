@@ -353,6 +353,13 @@ public class KingdomsView : MapView
             });
         }
 
+       // The kingdoms' markers read these textures, and input is only subscribed after them, so
+       // every distinct texture is preloaded first and early taps and scrolls are ignored.
+       while (preloadedTextures.Count<textureNames.Count)
+        {
+            yield return null;
+        }
+
         foreach (KeyValuePair<Point, KingdomData> pointKingdomData in Core.Game.KingdomManager.KingdomsByPoint)
         {
             Vector3 pos = CalcKingdomPosition(pointKingdomData.Key);
@@ -364,12 +371,6 @@ public class KingdomsView : MapView
             // Adds a second info node at the origin for the player's current kingdom.
             if (pointKingdomData.Value.KingdomId == Core.Game.User.CurrentCity.KingdomId)
                 childs.Add(KingdomsInfoView.AddInfoNode(pointKingdomData.Key.X, pointKingdomData.Key.Y, new Vector2(0f, 0f), transform));
-        }
-       // Input is only subscribed once every distinct kingdom background texture is preloaded,
-       // so early taps and scrolls are ignored.
-       while (preloadedTextures.Count<textureNames.Count)
-        {
-            yield return null;
         }
 
         if (_inputController != null)
