@@ -325,6 +325,10 @@ public class WorldTests
             var marker = kingdoms.gameObject.GetComponentsInChildren<KingdomsInfoView>()[0];
             Assert.Equal("wonder1_map", marker.Texture.sharedMaterial.mainTexture.name);
             Assert.True(Core.Game.IsStarted);
+            // The camera comes to Midgard, at (0, 0): pixel (168, 232) of its 2048-pixel cell, from the cell's centre.
+            Ngui.gui.UpPanel.HomeKingdom();
+            Assert.Equal(168 / 2048f - 0.5f, CameraHelper.Instance.position.x, 4);
+            Assert.Equal(0.5f - 232 / 2048f, CameraHelper.Instance.position.y, 4);
         });
     }
 

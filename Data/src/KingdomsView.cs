@@ -332,6 +332,18 @@ public class KingdomsView : MapView
         CreateSprite(SPRITE_RIGHT_2, 2000, 1000);
         CreateSprite(SPRITE_MAIN_BACK, 500, 0);
 
+        // The camera's bounds are the unit cells holding the kingdoms: a kingdom's position rounds
+        // to the centre of its cell.
+        MinimumPosition = new Vector3(float.MaxValue, float.MaxValue);
+        MaximumPosition = new Vector3(float.MinValue, float.MinValue);
+        foreach (KingdomData kingdom in Core.Game.KingdomManager.KingdomsById.Values)
+        {
+            Vector3 cell = CalcKingdomPosition(kingdom.Point);
+            cell = new Vector3(Mathf.Round(cell.x), Mathf.Round(cell.y));
+            MinimumPosition = Vector3.Min(MinimumPosition, cell - new Vector3(0.5f, 0.5f));
+            MaximumPosition = Vector3.Max(MaximumPosition, cell + new Vector3(0.5f, 0.5f));
+        }
+
         // Runs after the background sprites are made and before textures load, so the camera is
         // placed as soon as the view opens.
         RestoreCameraPosition();
