@@ -258,6 +258,19 @@ public class WorldTests
             Assert.Equal(Wood.X, cell.Location.Point.X);
             cell.Location.OnClick();
             Assert.Equal(Wood, Opened<WorldLocationDialog>().Data.WorldLocation.Point);
+
+            // A city's name tag (as the map's pool makes it) whose owner changes alliance, and back, before the new
+            // emblem comes shows the alliance he is in.
+            var tag = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUIName")).GetComponent<LocationUIName>();
+            var owner = new Data.UserData(SimpleJson.JSON.Parse("{\"uid\":1001,\"fn\":\"Sigrid\"}"));
+            var one = new Data.AllianceData(SimpleJson.JSON.Parse("{\"aid\":1,\"tg\":\"ONE\",\"g\":\"0;0;0;0\"}"));
+            var two = new Data.AllianceData(SimpleJson.JSON.Parse("{\"aid\":2,\"tg\":\"TWO\",\"g\":\"1;1;1;1\"}"));
+            tag.Init(owner, one);
+            Run(0.1);
+            tag.Init(owner, two);
+            tag.Init(owner, one);
+            Run(0.1);
+            Assert.Equal("icon1", tag.AllyDecor.mainTexture.name);
         });
     }
 

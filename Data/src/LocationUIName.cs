@@ -39,8 +39,8 @@ public class LocationUIName : MonoBehaviour
     }
 
     /// <summary>
-    /// Asset paths of the currently loaded emblem textures, kept so they can be unloaded when they
-    /// change or the tag is destroyed.
+    /// Asset paths of the emblem textures loaded or on their way, kept so they can be unloaded when
+    /// they change or the tag is destroyed.
     /// </summary>
     private string lastAllyBackPath;
     private string lastAllyDecorPath;
@@ -266,24 +266,24 @@ public class LocationUIName : MonoBehaviour
     }
 
     /// <summary>
-    /// The path is recorded only once the texture arrives. If the tag is destroyed before that, the
-    /// callback unloads the asset itself, since Unity's == null is true for destroyed objects.
+    /// The path is recorded as the load starts, so a later Init or Clear unloads the asset still on
+    /// its way. A texture that arrives after the tag was destroyed (Unity's == null is true for
+    /// destroyed objects) or its path replaced is not shown: that Clear or Init let its asset go.
     /// </summary>
     private void SetImageDecor(UITexture texture, string iconURL)
     {
+        lastAllyDecorPath = iconURL;
         Bundles.Textures.Load(new LoadWaiter<Texture2D>
         {
             sender = this,
             Callback = (tx) =>
             {
-                if (this == null)
+                if (this == null || iconURL != lastAllyDecorPath)
                 {
-                    Bundles.Textures.UnloadAsset(iconURL, true);
                     return;
                 }
 
                 texture.mainTexture = tx;
-                lastAllyDecorPath = iconURL;
             }
         }, iconURL);
     }
