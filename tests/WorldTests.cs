@@ -271,6 +271,7 @@ public class WorldTests
             tag.Init(owner, one);
             Run(0.1);
             Assert.Equal("icon1", tag.AllyDecor.mainTexture.name);
+            Assert.Equal("form1_1", tag.AllyBack.mainTexture.name);
         });
     }
 

@@ -290,19 +290,18 @@ public class LocationUIName : MonoBehaviour
 
     private void SetImageBack(UITexture texture, string iconURL)
     {
+        lastAllyBackPath = iconURL;
         Bundles.Textures.Load(new LoadWaiter<Texture2D>
         {
             sender = this,
             Callback = (tx) =>
             {
-                if (this == null)
+                if (this == null || iconURL != lastAllyBackPath)
                 {
-                    Bundles.Textures.UnloadAsset(iconURL, true);
                     return;
                 }
 
                 texture.mainTexture = tx;
-                lastAllyBackPath = iconURL;
             }
         }, iconURL);
     }
