@@ -334,6 +334,8 @@ public class WorldTests
 
             Ngui.gui.LeftPanel.OpenMap();
             Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomsView && !ViewSwitcher.Instance.IsSwitching, 20), "the kingdoms map did not show");
+            // The screen change's clouds, closed over the city, open again over the kingdoms.
+            Assert.True(Wait(() => Ngui.gui.Common.ChangeScreenState == 0), "the clouds stayed");
             // Midgard's marker (and the home kingdom's second one) shows its wonder, and the game goes on.
             Assert.True(Wait(() => kingdoms.gameObject.GetComponentsInChildren<KingdomsInfoView>().Length == 2), "the kingdoms were not drawn");
             var marker = kingdoms.gameObject.GetComponentsInChildren<KingdomsInfoView>()[0];

@@ -97,7 +97,7 @@ public class KingdomsView : MapView
             currentCameraZoom = MinimumZoom + (MaximumZoom - MinimumZoom)/2;
     }
 
-    public override bool HideClouds { get { return false; } }
+    public override bool HideClouds { get { return true; } }
 
     public override void Init()
     {
