@@ -258,6 +258,20 @@ public class WorldTests
             Assert.Equal(Wood.X, cell.Location.Point.X);
             cell.Location.OnClick();
             Assert.Equal(Wood, Opened<WorldLocationDialog>().Data.WorldLocation.Point);
+
+            // A city's name tag (as the map's pool makes it) whose owner changes alliance, and back, before the new
+            // emblem comes shows the alliance he is in.
+            var tag = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("ViewPrefabs/GlobalMap/LocationUI/LocationUIName")).GetComponent<LocationUIName>();
+            var owner = new Data.UserData(SimpleJson.JSON.Parse("{\"uid\":1001,\"fn\":\"Sigrid\"}"));
+            var one = new Data.AllianceData(SimpleJson.JSON.Parse("{\"aid\":1,\"tg\":\"ONE\",\"g\":\"0;0;0;0\"}"));
+            var two = new Data.AllianceData(SimpleJson.JSON.Parse("{\"aid\":2,\"tg\":\"TWO\",\"g\":\"1;1;1;1\"}"));
+            tag.Init(owner, one);
+            Run(0.1);
+            tag.Init(owner, two);
+            tag.Init(owner, one);
+            Run(0.1);
+            Assert.Equal("icon1", tag.AllyDecor.mainTexture.name);
+            Assert.Equal("form1_1", tag.AllyBack.mainTexture.name);
         });
     }
 
@@ -293,6 +307,44 @@ public class WorldTests
             Assert.True(Wait(() => KingdomView_v2.Instance.CurrentKingdomSkin != null), "the map's layout did not load");
             Assert.True(Wait(() => KingdomView_v2.Instance.ActiveBlocks.ContainsKey(new Point(30, 30, 0))));
             Assert.True(KingdomView_v2.Instance.ActiveBlocks[new Point(30, 30, 0)].ChildsTransform.gameObject.activeSelf);
+        });
+    }
+
+    [Fact]
+    public void TheKingdomsMapDrawsTheKingdomsAroundTheHomeKingdom()
+    {
+        Game(server =>
+        {
+            Assert.True(Start.Shown());
+            // What the kingdoms map's scene gives it, as the program ships no view of it: the backdrop's sprites
+            // and prefab, the kingdom marker's prefab (inactive, as a prefab is) and its label's.
+            var kingdoms = (KingdomsView)ViewSwitcher.Instance.KingdomsView;
+            for (int i = 0; i <= KingdomsView.SPRITE_TOP_2; i++)
+                kingdoms.BackSprites.Add(UnityEngine.Resources.Load<UnityEngine.Sprite>("KingdomsBack" + i));
+            kingdoms.KingdomsBackPrefab = new UnityEngine.GameObject("KingdomsBack");
+            kingdoms.KingdomsBackPrefab.AddComponent<UnityEngine.SpriteRenderer>();
+            var prefabs = new UnityEngine.GameObject("Prefabs");
+            prefabs.SetActive(false);
+            kingdoms.KingdomsInfoPrefab = new UnityEngine.GameObject("KingdomsInfo");
+            kingdoms.KingdomsInfoPrefab.transform.parent = prefabs.transform;
+            var wonder = new UnityEngine.GameObject("Wonder");
+            wonder.transform.parent = kingdoms.KingdomsInfoPrefab.transform;
+            kingdoms.KingdomsInfoPrefab.AddComponent<KingdomsInfoView>().Texture = wonder.AddComponent<UnityEngine.MeshRenderer>();
+            UnityEngine.Resources.Load<UnityEngine.GameObject>("ViewPrefabs/KingdomsMap/KingdomUILabel").AddComponent<KingdomUILabel>();
+
+            Ngui.gui.LeftPanel.OpenMap();
+            Assert.True(Wait(() => ViewSwitcher.Instance.CurrentView is KingdomsView && !ViewSwitcher.Instance.IsSwitching, 20), "the kingdoms map did not show");
+            // The screen change's clouds, closed over the city, open again over the kingdoms.
+            Assert.True(Wait(() => Ngui.gui.Common.ChangeScreenState == 0), "the clouds stayed");
+            // Midgard's marker (and the home kingdom's second one) shows its wonder, and the game goes on.
+            Assert.True(Wait(() => kingdoms.gameObject.GetComponentsInChildren<KingdomsInfoView>().Length == 2), "the kingdoms were not drawn");
+            var marker = kingdoms.gameObject.GetComponentsInChildren<KingdomsInfoView>()[0];
+            Assert.Equal("wonder1_map", marker.Texture.sharedMaterial.mainTexture.name);
+            Assert.True(Core.Game.IsStarted);
+            // The camera comes to Midgard, at (0, 0): pixel (168, 232) of its 2048-pixel cell, from the cell's centre.
+            Ngui.gui.UpPanel.HomeKingdom();
+            Assert.Equal(168 / 2048f - 0.5f, CameraHelper.Instance.position.x, 4);
+            Assert.Equal(0.5f - 232 / 2048f, CameraHelper.Instance.position.y, 4);
         });
     }
 

@@ -97,7 +97,7 @@ public class KingdomsView : MapView
             currentCameraZoom = MinimumZoom + (MaximumZoom - MinimumZoom)/2;
     }
 
-    public override bool HideClouds { get { return false; } }
+    public override bool HideClouds { get { return true; } }
 
     public override void Init()
     {
@@ -332,6 +332,18 @@ public class KingdomsView : MapView
         CreateSprite(SPRITE_RIGHT_2, 2000, 1000);
         CreateSprite(SPRITE_MAIN_BACK, 500, 0);
 
+        // The camera's bounds are the unit cells holding the kingdoms: a kingdom's position rounds
+        // to the centre of its cell.
+        MinimumPosition = new Vector3(float.MaxValue, float.MaxValue);
+        MaximumPosition = new Vector3(float.MinValue, float.MinValue);
+        foreach (KingdomData kingdom in Core.Game.KingdomManager.KingdomsById.Values)
+        {
+            Vector3 cell = CalcKingdomPosition(kingdom.Point);
+            cell = new Vector3(Mathf.Round(cell.x), Mathf.Round(cell.y));
+            MinimumPosition = Vector3.Min(MinimumPosition, cell - new Vector3(0.5f, 0.5f));
+            MaximumPosition = Vector3.Max(MaximumPosition, cell + new Vector3(0.5f, 0.5f));
+        }
+
         // Runs after the background sprites are made and before textures load, so the camera is
         // placed as soon as the view opens.
         RestoreCameraPosition();
@@ -353,6 +365,13 @@ public class KingdomsView : MapView
             });
         }
 
+       // The kingdoms' markers read these textures, and input is only subscribed after them, so
+       // every distinct texture is preloaded first and early taps and scrolls are ignored.
+       while (preloadedTextures.Count<textureNames.Count)
+        {
+            yield return null;
+        }
+
         foreach (KeyValuePair<Point, KingdomData> pointKingdomData in Core.Game.KingdomManager.KingdomsByPoint)
         {
             Vector3 pos = CalcKingdomPosition(pointKingdomData.Key);
@@ -364,12 +383,6 @@ public class KingdomsView : MapView
             // Adds a second info node at the origin for the player's current kingdom.
             if (pointKingdomData.Value.KingdomId == Core.Game.User.CurrentCity.KingdomId)
                 childs.Add(KingdomsInfoView.AddInfoNode(pointKingdomData.Key.X, pointKingdomData.Key.Y, new Vector2(0f, 0f), transform));
-        }
-       // Input is only subscribed once every distinct kingdom background texture is preloaded,
-       // so early taps and scrolls are ignored.
-       while (preloadedTextures.Count<textureNames.Count)
-        {
-            yield return null;
         }
 
         if (_inputController != null)
