@@ -11,10 +11,9 @@ public class CompetitionAwardsListShortControl : DynamicControl
     private readonly Property<string> _privateTitleProperty = new Property<string>();
     private readonly Property<bool> _privateAchievedProperty = new Property<bool>();
 
-    public CompetitionAwardsListShortControl(CompetitionCheckPoint checkPoint = null)
+    public CompetitionAwardsListShortControl()
         : base("Competitions/CompetitionAwardsListShortControl")
     {
-        _checkPoint = checkPoint;
     }
 
     public Property<string> TitleProperty
